@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+using MessagePack;
+
+namespace AI.Domain.Logging;
+
+[MessagePackObject]
+public class ElasticSearchSettings : ITargetSettings
+{
+    public ElasticSearchSettings()
+    {
+        // ExtraFields has no setter, so it is created here; it starts empty, never null.
+        ExtraFields = new Dictionary<string, string>();
+    }
+
+    /// <summary>
+    /// String keys from member names: renaming a property changes the serialized key.
+    /// </summary>
+    [Key(nameof(Host))]
+    public string Host { get; set; }
+
+    [Key(nameof(Port))]
+    public int Port { get; set; }
+
+    [Key(nameof(IsEnabled))]
+    public bool IsEnabled { get; set; }
+
+    [Key(nameof(IsStructured))]
+    public bool IsStructured { get; set; }
+
+    [Key(nameof(ExtraFields))]
+    public IDictionary<string, string> ExtraFields { get; }
+}

@@ -1,0 +1,16 @@
+namespace AI.Enterprise.Mappings.Projects {
+    using AI.Common.Extensions;
+    using AI.Domain.Tags;
+    using AI.Enterprise.Models.Tags;
+    using global::AutoMapper;
+    using Utilities.Common;
+    
+    
+    public class TagMappingProfile : Profile {
+        
+        public TagMappingProfile() {
+            // ReverseMap makes the conversion two-way, so member names must match in both types.
+            this.CreateMap<Tag, TagModel>().ReverseMap();
+        }
+    }
+}

@@ -1,0 +1,39 @@
+using System;
+using AI.Enterprise.Notifications.Messages.Common;
+using MessagePack;
+using Newtonsoft.Json;
+
+namespace AI.Enterprise.Notifications.Messages.IssueTracker
+{
+    /// <summary>
+    /// Represents issue tracker connection changed message.
+    /// </summary>
+    [MessagePackObject]
+    public sealed class IssueTrackerConnectionChangedMessage : BroadcastMessage
+    {
+        /// <summary>
+        /// New id per call; only the connection id travels, with no details of the change.
+        /// </summary>
+        public IssueTrackerConnectionChangedMessage(Guid connectionId)
+            : this(Guid.NewGuid(), connectionId)
+        {
+        }
+
+        /// <summary>
+        /// Deserialization entry; keeps the transmitted id.
+        /// </summary>
+        [JsonConstructor]
+        [SerializationConstructor]
+        public IssueTrackerConnectionChangedMessage(Guid id, Guid connectionId)
+            : base(id)
+        {
+            ConnectionId = connectionId;
+        }
+
+        /// <summary>
+        /// Issue tracker connection identifier.
+        /// </summary>
+        [Key(1)]
+        public Guid ConnectionId { get; }
+    }
+}

@@ -1,0 +1,30 @@
+using System;
+using AI.Enterprise.Notifications.Messages.Common;
+using MessagePack;
+using Newtonsoft.Json;
+
+namespace AI.Enterprise.Notifications.Messages.PmRule
+{
+    /// <summary>
+    /// Broadcast when a rule is deleted; the id is a string.
+    /// </summary>
+    [MessagePackObject]
+    public class PmRuleDeletedMessage : BroadcastMessage
+    {
+        /// <summary>
+        /// A new id is made for every call.
+        /// </summary>
+        public PmRuleDeletedMessage(string pmRuleId) : this(Guid.NewGuid(), pmRuleId)
+        {
+        }
+
+        [JsonConstructor, SerializationConstructor]
+        public PmRuleDeletedMessage(Guid id, string pmRuleId) : base(id)
+        {
+            PmRuleId = pmRuleId;
+        }
+
+        [Key(1)]
+        public string PmRuleId { get; }
+    }
+}

@@ -1,0 +1,40 @@
+using System;
+using AI.Enterprise.Notifications.Messages.Common;
+using Newtonsoft.Json;
+using MessagePack;
+
+namespace AI.Enterprise.Notifications.Messages.ScanScheduler;
+
+/// <summary>
+/// Subscribed to under "ScanAgentStopped", not a key derived from the class name.
+/// </summary>
+[MessagePackObject]
+public sealed class StopAgentMessage : BroadcastMessage
+{
+    /// <summary>
+    /// The parameterless form chains to a Guid.Empty scan result id, so it carries no particular
+    /// scan.
+    /// </summary>
+    public StopAgentMessage()
+        : this(Guid.Empty)
+    {
+    }
+
+    public StopAgentMessage(Guid scanResutId)
+        : this(Guid.NewGuid(), scanResutId)
+    {
+    }
+
+    /// <summary>
+    /// Both serializers use this constructor. The spelling of the parameter name differs from the
+    /// ScanResultId property, which matters for JSON name matching.
+    /// </summary>
+    [JsonConstructor, SerializationConstructor]
+    public StopAgentMessage(Guid id, Guid scanResutId) : base(id)
+    {
+        ScanResultId = scanResutId;
+    }
+
+    [Key(1)]
+    public Guid ScanResultId { get; }
+}

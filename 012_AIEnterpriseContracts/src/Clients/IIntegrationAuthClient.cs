@@ -1,0 +1,17 @@
+using System.Threading;
+using System.Threading.Tasks;
+using AI.Enterprise.Models.Auth;
+
+namespace AI.Enterprise.Contracts.Clients
+{
+    public interface IIntegrationAuthClient
+    {
+        string ApiUri { get; }
+        /// <summary>
+        /// Returns the same AuthResultModel type that IAuthorizationClient returns.
+        /// </summary>
+        Task<AuthResultModel> GetTokensAsync(string code,
+            CancellationToken cancellationToken = default,
+            InvokeOptions options = InvokeOptions.None);
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+
+namespace AI.Enterprise.Contracts.ServicesSettings.Certificate
+{
+    public class CertificateValidCheckSettings
+    {
+        /// <summary>
+        /// Both intervals default to TimeSpan.Zero when they are absent from configuration.
+        /// </summary>
+        public TimeSpan CheckInterval { get; set; }
+        public TimeSpan ExpiredNotificationInterval { get; set; }
+    }
+}

@@ -1,0 +1,46 @@
+using System.Collections.Generic;
+using MessagePack;
+using Newtonsoft.Json;
+
+namespace AI.Enterprise.Contracts.ServicesSettings.Logging
+{
+    /// <summary>
+    /// MessagePackObject(false) needs explicit keys. They match the JSON names, so both formats
+    /// agree on field names.
+    /// </summary>
+    [MessagePackObject(false)]
+    public class SyslogSettings
+    {
+        public SyslogSettings()
+        {
+            ExtraFields = new Dictionary<string, string>();
+        }
+
+        [JsonProperty("Host")]
+        [Key("Host")]
+        public string Host { get; set; }
+
+        [JsonProperty("Port")]
+        [Key("Port")]
+        public int Port { get; set; }
+
+        [JsonProperty("IsEnabled")]
+        [Key("IsEnabled")]
+        public bool IsEnabled { get; set; }
+
+        [JsonProperty("IsStructured")]
+        [Key("IsStructured")]
+        public bool IsStructured { get; set; }
+
+        /// <summary>
+        /// This property is get-only and created in the constructor, so it is never null.
+        /// </summary>
+        [JsonProperty("ExtraFields")]
+        [Key("ExtraFields")]
+        public IDictionary<string, string> ExtraFields { get; }
+
+        [JsonProperty("LogLevel")]
+        [Key("LogLevel")]
+        public string LogLevel { get; set; }
+    }
+}

@@ -1,0 +1,90 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using AI.Tools;
+using static AI.Tools.XMLOperate;
+using AI.Cameras.Entitys;
+
+
+namespace AI.Cameras
+{
+    /// <summary>
+    /// 相机类配置
+    /// </summary>
+    class Config
+    {
+        /// <summary>
+        /// 文件目录
+        /// </summary>
+        static string Floder = "Config/";
+
+        /// <summary>
+        /// 配置文件
+        /// </summary>
+
+        static string ConfigFile = "CameraTypes.xml";
+
+        /// <summary>
+        /// 获取全部相机类型
+        /// </summary>
+        public static Type[] GetCameras()
+        {
+            // Returns concrete parameter entity classes from the entity assembly; names ending in
+            // "Base" (any case) are left out.
+            return Assembly.GetAssembly(typeof(Entitys.ICameraParamEntity)).GetTypes().Where(t => typeof(Entitys.ICameraParamEntity).IsAssignableFrom(t) && t.IsClass & !t.Name.EndsWith("Base", StringComparison.CurrentCultureIgnoreCase)).ToArray();
+        }
+
+        /// <summary>
+        /// 相机配置信息
+        /// </summary>
+        public static AI.Cameras.Entitys.CameraConfigEntity CameraConfig = new Entitys.CameraConfigEntity();
+
+        /// <summary>
+        /// 保存配置
+        /// </summary>
+        public static void SaveConfig()
+        {
+            // The type list is saved in the same order as the camera files, so position N in it
+            // matches CameraN.xml.
+            XMLOperate.SaveToXml(Floder + ConfigFile, CameraConfig.CameraTypes);
+            int index = 1;
+            foreach (var item in CameraConfig.Cameras)
+            {
+                // File numbering starts at 1, for example Config/Cameras/Camera1.xml for the first
+                // camera.
+                XMLOperate.SaveToXml(string.Format("{0}Cameras/Camera{1}.xml",Floder, index++), item,item.Type);
+            }
+        }
+
+        /// <summary>
+        /// 读取配置
+        /// </summary>
+        public static void ReadConfig()
+        {
+            // A missing or unreadable type list leaves the current config unchanged.
+            XMLOperate.LoadFromXml(Floder + ConfigFile, out List<string> types);
+            if (types == null)
+                return;
+            var ts = Config.GetCameras();
+            CameraConfig.CameraTypes = types;
+            int index = 1;
+            foreach (var item in CameraConfig.CameraTypes)
+            {
+                // An unknown type name is skipped without advancing index, so later types are read
+                // from earlier-numbered files.
+                var t = ts.FirstOrDefault((o) => o.FullName == item);
+                if (t != null)
+                {
+                    if (XMLOperate.LoadFromXml(string.Format("{0}Cameras/Camera{1}.xml", Floder, index++), t) is AI.Cameras.Entitys.CameraParamEntity c)
+                    {
+                        // Appends to the existing list, so calling ReadConfig twice duplicates
+                        // cameras.
+                        CameraConfig.Cameras.Add(c);
+                    }
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using Newtonsoft.Json;
+
+namespace AI.Enterprise.Models.Report;
+
+/// <summary>
+/// Параметры создания патча для WAF.
+/// </summary>
+public class WafPatchGenerateModel : BaseReportGenerateModel
+{
+}

@@ -1,0 +1,12 @@
+using Newtonsoft.Json;
+
+namespace AI.Enterprise.Models.Scan.Error.ErrorBaseModels;
+
+/// <summary>
+/// Error carrying the custom rules path.
+/// </summary>
+public class PygrepCustomRulesWrongPathErrorModel : ErrorBaseModel
+{
+    [JsonProperty("path")]
+    public string Path { get; set; }
+}

@@ -1,0 +1,19 @@
+using System;
+using AI.Enterprise.Contracts.Entities;
+
+namespace AI.Enterprise.Security.Entities
+{
+    /// <summary>
+    /// Stored token; Scopes is a flag combination resolved through the permissions container.
+    /// </summary>
+    public class AccessToken : Entity
+    {
+        public long Id { get; set; }
+        public string Name { get; set; }
+        public string Key { get; set; }
+        public DateTime ExpiresDateTime { get; set; }
+        public DateTime CreatedDateTime { get; set; }
+        public string UserCreator { get; set; }
+        public AccessTokenScopeType Scopes { get; set; }
+    }
+}

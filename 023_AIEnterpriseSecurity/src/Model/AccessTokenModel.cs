@@ -1,0 +1,19 @@
+using System;
+using AI.Enterprise.Contracts.Model;
+using AI.Enterprise.Security.Entities;
+
+namespace AI.Enterprise.Security.Model
+{
+    /// <summary>
+    /// Outgoing token view; it has no Key, so the secret is not exposed through this model.
+    /// </summary>
+    public class AccessTokenModel
+	{
+		public long Id { get; set; }
+        public string Name { get; set; }
+        public AccessTokenScopeType Scopes { get; set; }
+        public DateTime ExpiresDateTime { get; set; }
+        public DateTime CreatedDateTime { get; set; }
+        public User Creator { get; set; }
+	}
+}
