@@ -2,7 +2,7 @@ using System;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
 
-namespace AI.Common.Exceptions
+namespace Messages.Exceptions
 {
     [Serializable]
     public sealed class InvalidServerUriException : Exception

@@ -151,7 +151,7 @@ namespace AI.ScanAgent.Common.BaseScanAgent
         {
             var manager = await Task.Run(() => CreateAsync(scanTarget, politicsPath, reportsFolder, reports, saveReportsOnServer));
 
-            return await manager.RunByScanResultAsync(projectId, scanResultId);
+            return await manager.RunByScanResultAsync(projectId, scanResultId, scanTarget, CommandParameters.Incremental);
         }
 
         public async Task<int> UpdatePolicyAsync(string projectName, SystemPath policyFilePath)

@@ -1,6 +1,6 @@
 using System;
 
-namespace AI.ScanAgent.Common.Exceptions
+namespace AI.Domain.Exceptions
 {
     /// <summary>
     /// Thrown when a settings file declares a version outside the supported range.

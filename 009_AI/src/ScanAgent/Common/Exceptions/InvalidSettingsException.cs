@@ -1,6 +1,6 @@
 using System;
 
-namespace AI.ScanAgent.Common.Exceptions
+namespace AI.Domain.Exceptions
 {
     /// <summary>
     /// Thrown when settings JSON cannot be parsed, mapped or schema-validated.

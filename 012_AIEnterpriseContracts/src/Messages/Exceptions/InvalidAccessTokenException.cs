@@ -1,0 +1,12 @@
+using System;
+
+namespace Messages.Exceptions
+{
+    public sealed class InvalidAccessTokenException : Exception
+    {
+        public InvalidAccessTokenException(string message)
+            : base(message)
+        {
+        }
+    }
+}

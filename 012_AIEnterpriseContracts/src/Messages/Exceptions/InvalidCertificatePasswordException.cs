@@ -1,0 +1,12 @@
+using System;
+
+namespace Messages.Exceptions
+{
+    public sealed class InvalidCertificatePasswordException : Exception
+    {
+        public InvalidCertificatePasswordException(string message)
+            : base(message)
+        {
+        }
+    }
+}

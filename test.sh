@@ -1,0 +1,29 @@
+#!/usr/bin/env bash
+# Builds Security.sln and runs every test runner; the last line sums them: "N passed, N failed".
+set -uo pipefail
+cd "$(dirname "$0")"
+
+passed=0
+failed=0
+
+add_counts() { # $1: runner output
+    local p f
+    p=$(grep -oE 'Passed: +[0-9]+' <<<"$1" | awk '{s+=$2} END {print s+0}')
+    f=$(grep -oE 'Failed: +[0-9]+' <<<"$1" | awk '{s+=$2} END {print s+0}')
+    passed=$((passed + ${p:-0}))
+    failed=$((failed + ${f:-0}))
+}
+
+if ! dotnet build Security.sln -nologo -v q; then
+    echo "0 passed, 1 failed"
+    exit 1
+fi
+
+out=$(dotnet test Security.sln --no-build -nologo 2>&1)
+status=$?
+echo "$out"
+add_counts "$out"
+if [ $status -ne 0 ] && [ $failed -eq 0 ]; then failed=1; fi
+
+echo "$passed passed, $failed failed"
+[ $failed -eq 0 ]
