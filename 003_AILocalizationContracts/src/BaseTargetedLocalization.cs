@@ -75,7 +75,7 @@ public abstract class BaseTargetedLocalization<T> : BaseLocalization<T>, ITarget
                 var previousCulture = _currentCulture;
 
                 // The out parameter overwrites _currentResources even on failure, so the previous
-                // set was saved first.
+                // set was saved first and is put back below.
                 if (TryGetResources(culture, out _currentResources, out var resourcesCulture))
                 {
                     _currentCulture = resourcesCulture;
@@ -87,6 +87,8 @@ public abstract class BaseTargetedLocalization<T> : BaseLocalization<T>, ITarget
 
                     return true;
                 }
+
+                _currentResources = previousResources;
             }
         }
 

@@ -8,7 +8,7 @@ using Microsoft.Extensions.Logging;
 namespace AI.Localization;
 
 /// <summary>Represents app default localization as the source string.</summary>
-public sealed class AppLocalization : BaseStringTargetedLocalization
+public sealed class AppLocalization : BaseStringTargetedLocalization, ILocalization
 {
   /// <summary>Initializes a new instance of the <see cref="AppLocalization"/> class.</summary>
   /// <param name="logger">The logger.</param>
