@@ -14,6 +14,17 @@ add_counts() { # $1: runner output
     failed=$((failed + ${f:-0}))
 }
 
+# Native stand-ins: each stubs/<Name>/<Name>.c is built with the machine's C compiler into
+# stubs/<Name>/lib<Name>.so, which Security.csproj copies next to the program and the tests.
+for src in stubs/*/*.c; do
+    [ -e "$src" ] || continue
+    name=$(basename "$src" .c)
+    if ! gcc -shared -fPIC -O2 -Wall -o "$(dirname "$src")/lib$name.so" "$src" -lm; then
+        echo "0 passed, 1 failed"
+        exit 1
+    fi
+done
+
 if ! dotnet build Security.sln -nologo -v q; then
     echo "0 passed, 1 failed"
     exit 1

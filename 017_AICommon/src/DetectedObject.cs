@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.Serialization;
 
 namespace AI.Common
@@ -7,9 +10,19 @@ namespace AI.Common
     /// a data member, so all five are serialized.
     /// </summary>
     [DataContract]
-    [KnownType(typeof(DetectedObject))]
+    [KnownType(nameof(GetDescriptionTypes))]
     public class DetectedObject : IDetectedObject
     {
+        /// <summary>
+        /// Descriptions are held as IDescription, so every description class must be known to
+        /// read them back.
+        /// </summary>
+        private static IEnumerable<Type> GetDescriptionTypes()
+        {
+            return typeof(IDescription).Assembly.GetTypes()
+                .Where(t => typeof(IDescription).IsAssignableFrom(t) && !t.IsInterface && !t.IsAbstract);
+        }
+
         private int _label;
         private float _confidence;
         /// <summary>

@@ -912,7 +912,7 @@ namespace AI.Common
                 pData = srcDataPtr
             };
 
-            RawImage resizedImg = new RawImage(new byte[dstWidth * dstHeight * image.BytesPerPixel], dstWidth, dstHeight, image.ColorType, flipBuffer: false);
+            RawImage resizedImg = new RawImage(new byte[dstWidth * dstHeight * image.BytesPerPixel], dstWidth, dstHeight, image.ColorType);
             var dataResizedPin = System.Runtime.InteropServices.GCHandle.Alloc(resizedImg.DataBuffer, GCHandleType.Pinned);
             IntPtr dstDataPtr = dataResizedPin.AddrOfPinnedObject();
             StructImageInfo dstImg = new StructImageInfo
@@ -1048,7 +1048,7 @@ namespace AI.Common
                 pData = srcDataPtr
             };
 
-            RawImage croppedImg = new RawImage(new byte[cropRect.Width * cropRect.Height * image.BytesPerPixel], cropRect.Width, cropRect.Height, image.ColorType, flipBuffer: false);
+            RawImage croppedImg = new RawImage(new byte[cropRect.Width * cropRect.Height * image.BytesPerPixel], cropRect.Width, cropRect.Height, image.ColorType);
             var dataResizedPin = System.Runtime.InteropServices.GCHandle.Alloc(croppedImg.DataBuffer, GCHandleType.Pinned);
             IntPtr dstDataPtr = dataResizedPin.AddrOfPinnedObject();
             StructImageInfo dstImg = new StructImageInfo

@@ -163,6 +163,53 @@ namespace AI.Common
             this._contour = new ContourPoints(pointsArray);
         }
 
+        #region interactive with 2D image
+        /// <summary>
+        /// The corners are walked clockwise on screen, so an inside point lies to the right of
+        /// every edge. As in RotatedRect, the tolerance shrinks the accepted area inward, and a
+        /// negative tolerance counts as 0.
+        /// </summary>
+        public override bool InShape(Point2D point, float distanceTolerance = 0)
+        {
+            float dt = distanceTolerance < 0 ? 0 : distanceTolerance;
+            Point2D[] corners = { this._leftUp, this._rightUp, this._rightDown, this._leftDown };
+            for (int i = 0; i < 4; i++)
+            {
+                Point2D from = corners[i];
+                Point2D to = corners[(i + 1) % 4];
+                float edgeLength = Point2D.Distance(from, to);
+                float cross = (to.X - from.X) * (point.Y - from.Y) - (to.Y - from.Y) * (point.X - from.X);
+                if (edgeLength <= 0 || cross / edgeLength < dt)
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+        /// <summary>
+        /// Moves the center and the corners together, since the contour is traced from the
+        /// corners.
+        /// </summary>
+        public override void DragWholeGeometry(Point2D dragStartPoint, Point2D dragEndPoint)
+        {
+            int xInc = dragEndPoint.X - dragStartPoint.X;
+            int yInc = dragEndPoint.Y - dragStartPoint.Y;
+            this._center = new Point2D(this._center.X + xInc, this._center.Y + yInc);
+            this._leftUp = new Point2D(this._leftUp.X + xInc, this._leftUp.Y + yInc);
+            this._rightUp = new Point2D(this._rightUp.X + xInc, this._rightUp.Y + yInc);
+            this._leftDown = new Point2D(this._leftDown.X + xInc, this._leftDown.Y + yInc);
+            this._rightDown = new Point2D(this._rightDown.X + xInc, this._rightDown.Y + yInc);
+            this.OnValueChange();
+        }
+        /// <summary>
+        /// No control points are built for a parallelogram, so every index is out of range.
+        /// </summary>
+        public override void DragControlPoint(int controlPointIndex, Point2D dragStartPoint, Point2D dragEndPoint)
+        {
+            throw new ArgumentOutOfRangeException("controlPointIndex", "A Parallelogram has no control points.");
+        }
+        #endregion
+
         #region IEquatable<T> members
         public bool Equals(Parallelogram other)
         {

@@ -1431,13 +1431,19 @@ namespace AI.Common
                 // 先算双线性差值的Y的比重
                 fy = (float)((i + 0.5) * srcHeight - 0.5);
                 sy = Convert.ToInt32(Math.Floor(fy));
-                // The fraction is taken before sy is clamped. Near the top edge, fy = -0.25 gives
-                // floor -1 and fraction 0.75, while sy is then clamped to 0.
                 fy -= sy;
-                // Clamping to height - 2 keeps row sy + 1 inside the source, so this path needs a
-                // source at least 2 rows high.
-                sy = Math.Min(sy, this._height - 2);
-                sy = Math.Max(0, sy);
+                // As for the columns below, the weight falls entirely on the edge row when a clamp
+                // applies. Row sy + 1 must exist, so this path needs a source at least 2 rows high.
+                if (sy < 0)
+                {
+                    fy = 0f;
+                    sy = 0;
+                }
+                if (sy >= this._height - 1)
+                {
+                    fy = 1.0f;
+                    sy = this._height - 2;
+                }
 
                 // Bilinear weights use 11-bit fixed point, where 1.0 is 2048. For example, fy =
                 // 0.25 gives cbufy = {1536, 512}. The second weight is 2048 minus the first, so
@@ -1459,10 +1465,10 @@ namespace AI.Common
                     }
 
                     // sx is kept at or below width - 2 so that column sx + 1 is a valid index, and
-                    // fx is zeroed so the weight stays on column sx.
-                    if (sx >= this._width - 2)
+                    // fx is set to 1 so the weight falls on the last column.
+                    if (sx >= this._width - 1)
                     {
-                        fx = 0.0f;
+                        fx = 1.0f;
                         sx = this._width - 2;
                     }
 

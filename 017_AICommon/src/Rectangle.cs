@@ -185,6 +185,43 @@ namespace AI.Common
             this._contour = new ContourPoints(pointsArray);
         }
 
+        #region interactive with 2D image
+        /// <summary>
+        /// Tests against the corners the contour is traced from. As in RotatedRect, the tolerance
+        /// shrinks the accepted area inward, and a negative tolerance counts as 0.
+        /// </summary>
+        public override bool InShape(Point2D point, float distanceTolerance = 0)
+        {
+            float dt = distanceTolerance < 0 ? 0 : distanceTolerance;
+            return point.X >= Math.Min(this._leftUp.X, this._rightDown.X) + dt &&
+                point.X <= Math.Max(this._leftUp.X, this._rightDown.X) - dt &&
+                point.Y >= Math.Min(this._leftUp.Y, this._rightDown.Y) + dt &&
+                point.Y <= Math.Max(this._leftUp.Y, this._rightDown.Y) - dt;
+        }
+        /// <summary>
+        /// Moves the center and the corners together, since the contour is traced from the
+        /// corners.
+        /// </summary>
+        public override void DragWholeGeometry(Point2D dragStartPoint, Point2D dragEndPoint)
+        {
+            int xInc = dragEndPoint.X - dragStartPoint.X;
+            int yInc = dragEndPoint.Y - dragStartPoint.Y;
+            this._center = new Point2D(this._center.X + xInc, this._center.Y + yInc);
+            this._leftUp = new Point2D(this._leftUp.X + xInc, this._leftUp.Y + yInc);
+            this._rightUp = new Point2D(this._rightUp.X + xInc, this._rightUp.Y + yInc);
+            this._leftDown = new Point2D(this._leftDown.X + xInc, this._leftDown.Y + yInc);
+            this._rightDown = new Point2D(this._rightDown.X + xInc, this._rightDown.Y + yInc);
+            this.OnValueChange();
+        }
+        /// <summary>
+        /// No control points are built for a rectangle, so every index is out of range.
+        /// </summary>
+        public override void DragControlPoint(int controlPointIndex, Point2D dragStartPoint, Point2D dragEndPoint)
+        {
+            throw new ArgumentOutOfRangeException("controlPointIndex", "A Rectangle has no control points.");
+        }
+        #endregion
+
         #region IEquatable<T> members
         public bool Equals(Rectangle other)
         {

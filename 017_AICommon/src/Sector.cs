@@ -88,9 +88,7 @@ namespace AI.Common
             get { return this._angleSpan; }
             set
             {
-                // This checks the stored span, not the incoming value, so a negative value passed
-                // in is still accepted.
-                if(this._angleSpan < 0)
+                if(value < 0)
                 {
                     throw new System.ArgumentException("AngleSpan", "AngleSpan should be greater than 0.");
                 }
@@ -123,7 +121,7 @@ namespace AI.Common
             get { return this._radiusSpan; }
             set
             {
-                if (this._radiusSpan < 0)
+                if (value < 0)
                 {
                     throw new System.ArgumentException("RadiusSpan", "RadiusSpan should be greater than 0.");
                 }
@@ -213,9 +211,8 @@ namespace AI.Common
 
             #region create control points
 
-            // The array is allocated with eleven slots, but only slot 0, the position control at
-            // the arc center, is filled here.
-            this._controlPoints = new GeometryControlPoint[11];
+            // One handle: the position control at the arc center.
+            this._controlPoints = new GeometryControlPoint[1];
             this._controlPoints[0] = new GeometryControlPoint(EnumGeometryControlPointType.PositionControl,
                 this._centerOfArc, 0);
 
@@ -351,6 +348,16 @@ namespace AI.Common
             // at the last rebuild.
             this.CenterOfArc = new Point2D(this._controlPoints[0].Position.X + xInc,
                 this._controlPoints[0].Position.Y + yInc);
+        }
+        /// <summary>
+        /// The only handle is the position control, which moves the whole sector.
+        /// </summary>
+        public override void DragControlPoint(int controlPointIndex, Point2D dragStartPoint, Point2D dragEndPoint)
+        {
+            if (this._controlPoints[controlPointIndex].Type == EnumGeometryControlPointType.PositionControl)
+            {
+                this.DragWholeGeometry(dragStartPoint, dragEndPoint);
+            }
         }
         #endregion
     }

@@ -134,15 +134,15 @@ namespace AI.Common.Log
             {
                 lock (_errorLogLocker)
                 {
-                    _errorLogFileName = logDir + "\\" +  now.ToString("yyyyMMdd") + "_error.log";
+                    _errorLogFileName = Path.Combine(logDir, now.ToString("yyyyMMdd") + "_error.log");
                 }
                 lock (_warnLogLocker)
                 {
-                    _warnLogFileName = logDir + "\\" + now.ToString("yyyyMMdd") + "_warn.log";
+                    _warnLogFileName = Path.Combine(logDir, now.ToString("yyyyMMdd") + "_warn.log");
                 }
                 lock (_infoLogLocker)
                 {
-                    _infoLogFileName = logDir + "\\" + now.ToString("yyyyMMdd") + "_info.log";
+                    _infoLogFileName = Path.Combine(logDir, now.ToString("yyyyMMdd") + "_info.log");
                 }
 
                 _starTime = now;

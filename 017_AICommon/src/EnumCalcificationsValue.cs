@@ -1,0 +1,9 @@
+namespace AI.Common
+{
+    /// <summary>
+    /// Values of the "Calcifications" description.
+    /// </summary>
+    public enum EnumCalcificationsValue
+    {
+    }
+}

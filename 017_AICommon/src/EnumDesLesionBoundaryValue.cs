@@ -1,0 +1,9 @@
+namespace AI.Common
+{
+    /// <summary>
+    /// Values of the "LesionBoundary" description.
+    /// </summary>
+    public enum EnumDesLesionBoundaryValue
+    {
+    }
+}

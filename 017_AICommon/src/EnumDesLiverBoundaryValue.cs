@@ -1,0 +1,9 @@
+namespace AI.Common
+{
+    /// <summary>
+    /// Values of the "LiverBoundary" description.
+    /// </summary>
+    public enum EnumDesLiverBoundaryValue
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace AI.Common
+{
+    /// <summary>
+    /// Values of the "LiverEchoTexture" description.
+    /// </summary>
+    public enum EnumDesLiverEchoTextureValue
+    {
+    }
+}

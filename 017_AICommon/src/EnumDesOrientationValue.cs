@@ -1,0 +1,9 @@
+namespace AI.Common
+{
+    /// <summary>
+    /// Values of the "Orientation" description.
+    /// </summary>
+    public enum EnumDesOrientationValue
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace AI.Common
+{
+    /// <summary>
+    /// Values of the "QlaqueEchoPattern" description.
+    /// </summary>
+    public enum EnumDesQlaqueEchoPatternValue
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace AI.Common
+{
+    /// <summary>
+    /// Values of the "QlaqueLocation" description.
+    /// </summary>
+    public enum EnumDesQlaqueLocationValue
+    {
+    }
+}

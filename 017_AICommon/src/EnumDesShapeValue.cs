@@ -1,0 +1,9 @@
+namespace AI.Common
+{
+    /// <summary>
+    /// Values of the "Shape" description.
+    /// </summary>
+    public enum EnumDesShapeValue
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace AI.Common
+{
+    /// <summary>
+    /// Values of the "ThyroidShape" description.
+    /// </summary>
+    public enum EnumDesThyroidShapeValue
+    {
+    }
+}

@@ -1,0 +1,13 @@
+namespace AI.Common
+{
+    /// <summary>
+    /// Level of a log entry.
+    /// </summary>
+    public enum EnumLogType
+    {
+        InfoLog,
+        WarnLog,
+        ErrorLog,
+        FatalLog
+    }
+}

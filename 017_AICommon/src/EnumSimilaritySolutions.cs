@@ -1,0 +1,10 @@
+namespace AI.Common
+{
+    /// <summary>
+    /// Image similarity algorithm.
+    /// </summary>
+    public enum EnumSimilaritySolutions
+    {
+        MSSSIMAddSIFT
+    }
+}

@@ -1,0 +1,9 @@
+namespace AI.Common
+{
+    /// <summary>
+    /// A set of contours with their hierarchy.
+    /// </summary>
+    public interface IContour
+    {
+    }
+}

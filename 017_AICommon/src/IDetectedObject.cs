@@ -1,0 +1,9 @@
+namespace AI.Common
+{
+    /// <summary>
+    /// A detection result.
+    /// </summary>
+    public interface IDetectedObject
+    {
+    }
+}
