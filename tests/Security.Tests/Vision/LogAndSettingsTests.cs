@@ -34,6 +34,20 @@ public class LogAndSettingsTests
         Assert.Contains("info " + marker + "\nsecond line", File.ReadAllText(Path.Combine(logDir, day + "_info.log")));
         Assert.Contains("error " + marker, File.ReadAllText(Path.Combine(logDir, day + "_error.log")));
         Assert.DoesNotContain("off " + marker, Logs());
+
+        string imageDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "AIDebugImages");
+        var image = new RawImage(new byte[] { 1, 2, 3, 4 }, 2, 2, EnumColorType.Gray8);
+        LogHelper.EnableDebugImageWrite = true;
+        try
+        {
+            LogHelper.SaveDebugImages(image, marker);
+        }
+        finally
+        {
+            LogHelper.EnableDebugImageWrite = false;
+        }
+        string saved = Assert.Single(Directory.GetFiles(imageDir, marker + "_*"));
+        Assert.Equal(image.DataBuffer, RawImage.ReadRawImageFromFile(saved).DataBuffer);
     }
 
     [Fact]
