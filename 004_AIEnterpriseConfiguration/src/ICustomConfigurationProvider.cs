@@ -8,15 +8,6 @@ using Microsoft.Extensions.Configuration;
 namespace AI.Enterprise.Configuration
 {
     /// <summary>
-    /// The sign-in protocol types an auth provider can be configured with.
-    /// </summary>
-    public enum AuthProviderScheme
-    {
-        OpenIdConnect,
-        Saml2,
-        Ldap
-    }
-    /// <summary>
     /// Contract for reading typed settings from configuration. The overloads without a section
     /// argument read the provider's default section. Those taking an IConfigurationSection read
     /// from the section passed in.

@@ -1,3 +1,4 @@
+using AI.Enterprise.Configuration;
 using Messages.DataContracts.Enums;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;

@@ -1,3 +1,4 @@
+using AI.Enterprise.Configuration;
 using System;
 
 using Messages.DataContracts.Enums;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
-using AI.Enterprise.Contracts.Model.ScanScheduler;
+using AI.Enterprise.Models.ScanScheduler;
 using Messages.DataContracts.Enums;
 
 namespace AI.Enterprise.Contracts

@@ -2,7 +2,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using System;
 using MessagePack;
-using Messages.DataContracts.Queue;
+using AI.Enterprise.Notifications.Messages.Common;
 
 namespace AI.Enterprise.Contracts
 {

@@ -1,3 +1,6 @@
+using AI.Enterprise.Models.User;
+using AI.Domain.Report.Enums;
+using AI.Domain.Report;
 using AI.Enterprise.Contracts.Model;
 using Messages.DataContracts;
 using Newtonsoft.Json;
@@ -27,7 +30,7 @@ namespace AI.Enterprise.Contracts
 
         public string OutputFileName { get; set; }
 
-        public User Creator { get; set; }
+        public UserModel Creator { get; set; }
 
         public DateTime CreationDate { get; set; }
         #endregion public properties

@@ -1,3 +1,4 @@
+using AI.Domain.Scan;
 using System;
 using AI.Enterprise.Contracts.Entities;
 using MessagePack;

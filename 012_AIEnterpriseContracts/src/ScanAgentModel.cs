@@ -1,3 +1,4 @@
+using AI.Domain.Scan;
 using Messages.DataContracts;
 using System;
 

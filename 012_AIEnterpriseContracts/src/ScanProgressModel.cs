@@ -1,3 +1,4 @@
+using AI.Domain.Scan.Enums;
 using Messages.DataContracts.Enums;
 
 using Newtonsoft.Json;

@@ -19,6 +19,7 @@ namespace AI.Enterprise.Contracts
         public bool IncludeGlossary { get; set; }
         public Guid ReportTemplateId { get; set; }
         public ReportFormatType FormatType { get; set; }
+        public bool CreatePdfPrintVersion { get; set; }
         public Guid? UserId { get; set; }
         public Guid? AccessTokenId { get; set; }
     }

@@ -1,4 +1,5 @@
 using MessagePack;
+using Messages.DataContracts;
 
 namespace AI.Domain.Report
 {
@@ -25,6 +26,17 @@ namespace AI.Domain.Report
         
         [Key("accessTokenId")]
         public Guid? AccessTokenId { get; set; }
+
+        [Key("formatType")]
+        public ReportFormatType FormatType { get; set; }
+        [Key("createPdfPrintVersion")]
+        public bool CreatePdfPrintVersion { get; set; }
+        [Key("includeSuppressedVulnerabilities")]
+        public bool IncludeSuppressedVulnerabilities { get; set; }
+        [Key("includeDiscardedVulnerabilities")]
+        public bool IncludeDiscardedVulnerabilities { get; set; }
+        [Key("includeSuspectedVulnerabilities")]
+        public bool IncludeSuspectedVulnerabilities { get; set; }
 
         /// <summary>
         /// Builds parameters with glossary, DFD and comments on and filters off; a null, empty or

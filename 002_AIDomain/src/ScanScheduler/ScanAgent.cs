@@ -1,4 +1,5 @@
 #region
+using AI.Enterprise.Contracts;
 
 using System;
 using System.Collections.Generic;

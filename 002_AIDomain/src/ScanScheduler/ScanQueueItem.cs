@@ -1,3 +1,5 @@
+using Messages.DataContracts.Enums;
+using AI.Enterprise.Contracts.ScanScheduler;
 using System;
 using System.Collections.Generic;
 using AI.Domain.Scan.Enums;

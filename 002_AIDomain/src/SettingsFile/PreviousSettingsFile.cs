@@ -1,4 +1,3 @@
-using AI.Domain.ScanSettings.Extensions;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using AI.Domain.ScanSettings.Enums;

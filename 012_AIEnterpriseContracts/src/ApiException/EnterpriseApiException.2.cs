@@ -3,8 +3,6 @@ using System.Collections;
 using System.Net;
 using System.Runtime.Serialization;
 
-using AI.Domain.API.Error;
-using AI.Enterprise.Models.API.Error;
 
 #pragma warning disable CA1032 // Implement standard exception constructors
 

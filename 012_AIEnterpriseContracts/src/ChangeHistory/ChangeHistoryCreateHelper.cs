@@ -1,3 +1,4 @@
+using AI.Domain.IssueTracker;
 using System;
 using System.Collections.Generic;
 using AI.Enterprise.Contracts.Model;

@@ -1,7 +1,7 @@
 using System.Threading;
 using System.Threading.Tasks;
 using AI.Domain.Auth;
-using AI.Enterprise.Models.Auth;
+using AI.Enterprise.Contracts.Model;
 
 namespace AI.Enterprise.Contracts.Clients
 {

@@ -1,3 +1,4 @@
+using ScanResultModel = AI.Enterprise.Models.PreviousVersion.ScanResult.ScanResultModel;
 using System;
 using System.Collections.Generic;
 using System.Threading;

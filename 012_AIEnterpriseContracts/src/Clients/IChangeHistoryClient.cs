@@ -1,5 +1,4 @@
 using AI.Domain.ChangeHistory;
-using AI.Enterprise.Models.ChangeHistory;
 using System;
 using System.Collections.Generic;
 using System.Threading;

@@ -1,9 +1,10 @@
+using Messages.DataContracts.GlobalSettings;
 using System;
 using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
 
-using AI.Enterprise.Models.ServerSettings;
+using AI.Enterprise.Contracts.Model;
 
 using Messages.DataContracts.GlobalSettings;
 

@@ -1,6 +1,6 @@
 using System.Threading;
 using System.Threading.Tasks;
-using AI.Enterprise.Models.Auth;
+using AI.Enterprise.Contracts.Model;
 
 namespace AI.Enterprise.Contracts.Clients
 {

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 
-using AI.Domain.Initiator;
+using AI.Enterprise.Contracts.Model.Initiator;
 
 namespace AI.Enterprise.Contracts.Clients
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Threading;
 using System.Threading.Tasks;
-using AI.Domain.Initiator;
+using AI.Enterprise.Contracts.Model.Initiator;
 using AI.Enterprise.Models.Initiator;
 using AI.Enterprise.Models.User;
 

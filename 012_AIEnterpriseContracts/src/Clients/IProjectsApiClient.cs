@@ -13,7 +13,7 @@ using AI.Enterprise.Models.ProjectWizard;
 using AI.Enterprise.Models.Scan.Settings;
 using AI.Enterprise.Models.Scan.Settings.BlackBox;
 using AI.Enterprise.Models.Tags;
-using AI.Enterprise.Models.UpdateScanResults;
+using ScanResultModel = AI.Enterprise.Models.PreviousVersion.ScanResult.ScanResultModel;
 using AI.Enterprise.Models.Scan.Lifetime;
 using Messages.DataContracts;
 using Messages.DataContracts.Issue;

@@ -1,3 +1,4 @@
+using Messages.DataContracts.Enums;
 using AI.Domain.Scan.Enums;
 
 namespace AI.Enterprise.Contracts.Clients;

@@ -1,3 +1,4 @@
+using Messages.DataContracts;
 using AI.Enterprise.Contracts.Model.Project;
 using Messages.DataContracts.PmTaint;
 using System.Collections.Generic;

@@ -1,3 +1,5 @@
+using Messages.DataContracts.Description.DescriptionValue;
+using Messages.DataContracts.Description.Abstract;
 using System;
 
 using Messages.DataContracts;

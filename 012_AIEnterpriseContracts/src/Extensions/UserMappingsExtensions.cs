@@ -1,3 +1,4 @@
+using AI.Enterprise.Security.Settings;
 using System;
 using AI.Domain.ExternalAuth;
 using AI.Domain.ExternalAuth.Enums;

@@ -1,6 +1,6 @@
 namespace AI.Enterprise.Contracts.Extensions
 {
-    using Messages.DataContracts.Report;
+    using AI.Domain.Report;
     using Model.Initiator;
 
     public static class UserReportParametersExtensions

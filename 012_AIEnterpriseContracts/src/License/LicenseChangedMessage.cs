@@ -1,4 +1,4 @@
-using Messages.DataContracts.Queue;
+using AI.Enterprise.Notifications.Messages.Common;
 
 using MessagePack;
 

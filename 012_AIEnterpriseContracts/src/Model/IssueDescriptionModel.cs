@@ -1,3 +1,4 @@
+using Messages.DataContracts.Description.DescriptionValue;
 using Messages.DataContracts;
 using Messages.DataContracts.Enums;
 using ServiceModel.Attributes;

@@ -1,3 +1,4 @@
+using Messages.DataContracts.Enums;
 using Messages.DataContracts;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;

@@ -1,6 +1,6 @@
 using System;
 using Messages.DataContracts;
-using Messages.DataContracts.Report;
+using AI.Domain.Report;
 
 namespace AI.Enterprise.Contracts.Model
 {

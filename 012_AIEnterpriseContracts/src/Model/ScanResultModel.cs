@@ -1,3 +1,4 @@
+using AI.Enterprise.Models.ScanResult;
 using Messages.DataContracts.Enums;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;

@@ -1,4 +1,4 @@
-using Messages.DataContracts.Report;
+using AI.Domain.Report;
 
 namespace AI.Enterprise.Contracts.Report
 {

@@ -1,6 +1,6 @@
 using System.Text.Json.Serialization;
 using Messages.DataContracts;
-using Messages.DataContracts.Report;
+using AI.Domain.Report;
 using Newtonsoft.Json;
 
 namespace AI.Enterprise.Contracts.Report

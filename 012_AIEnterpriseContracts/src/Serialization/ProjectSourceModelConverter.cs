@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using AI.Enterprise.Contracts.Model.ProjectWizard;
-using Messages.DataContracts.VFS;
+using Messages.DataContracts.VFS.Enums;
 using Messages.Serialization;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using AI.Domain.SettingsProvider;
+using AI.Enterprise.Contracts.SettingsProvider;
 
 namespace AI.Enterprise.Contracts.ServicesSettings
 {

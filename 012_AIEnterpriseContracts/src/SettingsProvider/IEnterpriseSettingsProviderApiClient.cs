@@ -1,3 +1,4 @@
+using Messages.DataContracts.GlobalSettings;
 using System;
 using System.IO;
 using System.Threading.Tasks;

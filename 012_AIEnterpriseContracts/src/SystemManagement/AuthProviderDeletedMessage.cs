@@ -3,7 +3,7 @@ using Newtonsoft.Json;
 
 using MessagePack;
 
-using Messages.DataContracts.Queue;
+using AI.Enterprise.Notifications.Messages.Common;
 
 namespace AI.Enterprise.Contracts.SystemManagement
 {

@@ -1,3 +1,4 @@
+using HashCode = AI.Common.HashCode;
 using System;
 using MessagePack;
 using Utilities.Common;

@@ -1,6 +1,5 @@
 using AI.Domain.Issue;
 using Messages;
-using Messages.AI2.PmItems;
 using Messages.DataContracts.PmTaint;
 using Messages.Serialization.JsonConverters;
 using Newtonsoft.Json;

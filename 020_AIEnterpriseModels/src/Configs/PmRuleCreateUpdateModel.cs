@@ -1,7 +1,5 @@
 using System.ComponentModel.DataAnnotations;
 using AI.Domain.Issue;
-using AI.Enterprise.Models.Validation;
-using AI.Enterprise.ModelUtilities.Validation;
 using Messages.DataContracts.PmTaint;
 
 namespace AI.Enterprise.Models.Configs

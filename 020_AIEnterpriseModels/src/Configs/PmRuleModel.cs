@@ -1,11 +1,7 @@
 using System;
 using AI.Domain.Issue;
-using AI.Enterprise.Models.Core;
 using AI.Enterprise.Models.User;
-using AI.Enterprise.Models.Validation;
-using AI.Enterprise.ModelUtilities.Validation;
 using Messages.DataContracts.PmTaint;
-using Serialization.Hydration;
 
 namespace AI.Enterprise.Models.Configs
 {

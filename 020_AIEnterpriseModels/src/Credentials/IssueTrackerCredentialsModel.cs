@@ -1,5 +1,5 @@
 using System;
-using AI.Domain.Credential;
+using AI.CredentialsContracts;
 using Newtonsoft.Json;
 using Utilities.Serialization.Json.Attributes;
 

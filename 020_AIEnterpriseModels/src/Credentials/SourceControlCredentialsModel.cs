@@ -1,4 +1,4 @@
-using AI.Domain.Credential;
+using AI.CredentialsContracts;
 using Newtonsoft.Json;
 using System;
 using Utilities.Serialization.Json.Attributes;

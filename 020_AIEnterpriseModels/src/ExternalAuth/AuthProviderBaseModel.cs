@@ -1,3 +1,5 @@
+using AI.Enterprise.Contracts.Serialization.JsonConverters;
+using AI.Enterprise.Configuration;
 using Newtonsoft.Json;
 using AI.Domain.ExternalAuth.Enums;
 using AI.Enterprise.Models.Permission;

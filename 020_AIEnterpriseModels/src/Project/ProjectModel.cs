@@ -1,3 +1,4 @@
+using AI.Enterprise.Contracts.Serialization.JsonConverters;
 using System;
 using AI.Enterprise.Models.Serialization.JsonConverters;
 using Messages.DataContracts;

@@ -1,4 +1,4 @@
-using Messages.DataContracts.ScanSettings;
+using Messages.DataContracts.PmTaint;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 

@@ -1,3 +1,4 @@
+using AI.Enterprise.Contracts;
 using AI.Enterprise.Models.ScanScheduler;
 using Messages.DataContracts.Enums;
 using Newtonsoft.Json;

@@ -1,3 +1,4 @@
+using AI.Enterprise.Contracts.Model;
 using AI.Domain.Permission;
 using AI.Enterprise.Models.ScanResult;
 using MessagePack;

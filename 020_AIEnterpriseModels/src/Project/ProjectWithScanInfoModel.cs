@@ -1,3 +1,4 @@
+using AI.Enterprise.Contracts.Model;
 using System.Collections.Generic;
 using AI.Domain.Permission;
 using AI.Domain.ScanSettings.Enums;

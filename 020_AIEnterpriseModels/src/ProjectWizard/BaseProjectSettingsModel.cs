@@ -1,3 +1,4 @@
+using AI.Enterprise.Contracts.Serialization.JsonConverters;
 using System;
 
 namespace AI.Enterprise.Models.ProjectWizard

@@ -1,3 +1,4 @@
+using AI.Enterprise.Contracts.Serialization.JsonConverters;
 using AI.Domain.ScanSettings.Enums;
 using AI.Enterprise.Models.Scan.Settings.BlackBox;
 using AI.Enterprise.Models.Serialization.JsonConverters;

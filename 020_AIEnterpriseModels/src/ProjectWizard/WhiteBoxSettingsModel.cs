@@ -1,9 +1,30 @@
+using Messages.DataContracts.Enums;
+using Messages.DataContracts.ScanSettings.Abstract;
 using Newtonsoft.Json;
 
 namespace AI.Enterprise.Models.ProjectWizard;
 
 public class WhiteBoxSettingsModel
 {
+    public WhiteBoxSettingsModel()
+    {
+    }
+
+    /// <summary>
+    /// Reads the switches back from the engines of the settings, the reverse of
+    /// WhiteBoxSettingsModelExtensions.ToScanAppType.
+    /// </summary>
+    public WhiteBoxSettingsModel(IScanSettings scanSettings)
+    {
+        var scanAppType = scanSettings.Common.ScanAppType;
+
+        StaticCodeAnalysisEnabled = (scanAppType & (ScanAppType.Taint | ScanAppType.OverflowCheckJS)) != ScanAppType.None;
+        PatternMatchingEnabled = scanAppType.HasFlag(ScanAppType.TaintPM);
+        SearchForVulnerableComponentsEnabled = scanAppType.HasFlag(ScanAppType.FingerprintDetector);
+        SearchForConfigurationFlawsEnabled = scanAppType.HasFlag(ScanAppType.Inspector);
+        SearchWithScaEnabled = scanAppType.HasFlag(ScanAppType.SCAClient);
+    }
+
     [JsonProperty("staticCodeAnalysisEnabled")]
     public bool StaticCodeAnalysisEnabled { get; set; }
 

@@ -1,3 +1,4 @@
+using AI.Domain.UpdateIssue;
 using System;
 using Messages.DataContracts.Enums;
 using Messages.DataContracts.Issue;

@@ -1,3 +1,4 @@
+using AI.Domain.ExternalAuth.Enums;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 

@@ -1,4 +1,4 @@
-using Messages.DataContracts.Enums;
+using AI.Domain.ExternalAuth.Enums;
 
 using Newtonsoft.Json;
 
@@ -12,7 +12,7 @@ namespace AI.Enterprise.Security.Settings
 	{
 		[JsonProperty("field")]
 		[JsonConverter(typeof(Newtonsoft.Json.Converters.StringEnumConverter))]
-		public UserMappingField Field { get; set; }
+		public UserMappingFieldType Field { get; set; }
 
 		[JsonProperty("value")]
 		public string Value { get; set; }

@@ -1,7 +1,7 @@
 using AI.Enterprise.Contracts.Model.Project;
 using System.Collections.Generic;
 using System.Linq;
-using Messages.DataContracts.ScanSettings;
+using Messages.DataContracts.PmTaint;
 
 namespace AI.Enterprise.Contracts.Arrangers.FilterRules
 {

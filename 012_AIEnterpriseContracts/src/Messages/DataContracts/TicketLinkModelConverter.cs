@@ -1,7 +1,8 @@
+using AI.Domain.IssueTracker;
 using System;
 using System.Collections.Generic;
 
-using AI.Enterprise.Contracts.Model.IssueTracker;
+using AI.Enterprise.Models.IssueTracker.Link;
 
 using Messages.DataContracts;
 using Messages.Serialization;

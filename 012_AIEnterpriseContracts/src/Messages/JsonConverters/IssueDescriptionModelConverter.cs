@@ -29,11 +29,11 @@ namespace Messages.JsonConverters
 				    case DataContracts.Enums.IssueType.BadPractice:
 				    case DataContracts.Enums.IssueType.Cve:
 				    case DataContracts.Enums.IssueType.Secret:
-                        model.DescriptionValue = jsonObject["descriptionValue"].ToObject<DataContracts.DescriptionValue>();
+                        model.DescriptionValue = jsonObject["descriptionValue"].ToObject<DataContracts.Description.DescriptionValue.DescriptionValue>();
                         break;
 				
 				    case DataContracts.Enums.IssueType.FileCryptocurrency:
-                        model.DescriptionValue = jsonObject["descriptionValue"].ToObject<DataContracts.FingerprintDescriptionValue>();
+                        model.DescriptionValue = jsonObject["descriptionValue"].ToObject<DataContracts.Description.DescriptionValue.FingerprintDescriptionValue>();
                         break;					
                                      
 					// Any issue type not listed here fails the whole read instead of leaving the

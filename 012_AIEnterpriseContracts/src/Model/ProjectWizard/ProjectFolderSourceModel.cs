@@ -1,4 +1,4 @@
-using Messages.DataContracts.VFS;
+using Messages.DataContracts.VFS.Enums;
 
 using Newtonsoft.Json;
 

@@ -1,7 +1,7 @@
 using System;
 
 using Messages.DataContracts;
-using Messages.DataContracts.VFS;
+using Messages.DataContracts.VFS.Enums;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;

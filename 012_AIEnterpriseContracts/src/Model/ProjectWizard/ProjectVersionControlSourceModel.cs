@@ -1,5 +1,5 @@
 using Messages.DataContracts.Enums;
-using Messages.DataContracts.VFS;
+using Messages.DataContracts.VFS.Enums;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;

@@ -1,3 +1,4 @@
+using AI.Domain.ScanSettings.Enums;
 using Messages.DataContracts.Enums;
 
 using Newtonsoft.Json;

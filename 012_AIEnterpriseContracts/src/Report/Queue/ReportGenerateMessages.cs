@@ -1,6 +1,6 @@
 using System;
 using MessagePack;
-using Messages.DataContracts.Queue;
+using AI.Enterprise.Notifications.Messages.Common;
 using Newtonsoft.Json;
 
 namespace AI.Enterprise.Contracts.Report.Queue

@@ -1,7 +1,8 @@
+using AI.Domain.Scan;
 using System;
 using MessagePack;
 using Messages.DataContracts;
-using Messages.DataContracts.Queue;
+using AI.Enterprise.Notifications.Messages.Common;
 using Newtonsoft.Json;
 
 namespace AI.Enterprise.Contracts.ScanScheduler.Queue

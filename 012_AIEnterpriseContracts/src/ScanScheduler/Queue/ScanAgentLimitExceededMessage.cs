@@ -1,6 +1,6 @@
 using System;
 
-using Messages.DataContracts.Queue;
+using AI.Enterprise.Notifications.Messages.Common;
 
 using MessagePack;
 using Newtonsoft.Json;

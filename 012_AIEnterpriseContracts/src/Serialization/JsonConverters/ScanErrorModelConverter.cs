@@ -1,5 +1,6 @@
+using AI.Enterprise.Models.Scan.Error.ErrorBaseModels;
 using System;
-using AI.Enterprise.Contracts.Model;
+using AI.Enterprise.Models.Scan.Error;
 using Messages.Serialization;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

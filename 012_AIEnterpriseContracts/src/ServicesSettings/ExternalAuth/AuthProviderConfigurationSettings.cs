@@ -1,3 +1,4 @@
+using AI.Enterprise.Configuration;
 using AI.Domain.ExternalAuth.Enums;
 using System;
 using System.Text.Json.Serialization;

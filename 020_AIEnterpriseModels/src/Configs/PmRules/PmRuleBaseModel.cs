@@ -1,5 +1,4 @@
 using AI.Domain.Issue;
-using Messages.AI2.PmItems;
 using Messages.DataContracts.PmTaint;
 using Messages.Serialization.JsonConverters;
 using Newtonsoft.Json;

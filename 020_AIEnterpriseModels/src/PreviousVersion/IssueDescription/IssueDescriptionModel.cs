@@ -1,3 +1,4 @@
+using AI.Enterprise.Contracts.Model;
 using System;
 using System.Collections.Generic;
 

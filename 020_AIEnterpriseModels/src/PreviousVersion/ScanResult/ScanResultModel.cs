@@ -1,3 +1,5 @@
+using AI.Enterprise.Contracts.Model;
+using AI.Enterprise.Contracts;
 using System;
 
 namespace AI.Enterprise.Models.PreviousVersion.ScanResult

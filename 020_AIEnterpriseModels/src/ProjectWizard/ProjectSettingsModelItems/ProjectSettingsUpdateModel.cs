@@ -1,3 +1,4 @@
+using AI.Enterprise.Contracts.Serialization.JsonConverters;
 using System;
 using AI.Domain.ScanSettings.Enums;
 using AI.Enterprise.Models.ProjectWizard.ProjectSettingsModelItems.Source;

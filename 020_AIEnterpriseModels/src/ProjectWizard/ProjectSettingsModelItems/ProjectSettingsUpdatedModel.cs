@@ -1,3 +1,4 @@
+using AI.Enterprise.Contracts.Serialization.JsonConverters;
 using AI.Enterprise.Models.ProjectWizard.ProjectSettingsModelItems.Source;
 using AI.Enterprise.Models.Scan.Settings;
 using AI.Enterprise.Models.Serialization.JsonConverters;

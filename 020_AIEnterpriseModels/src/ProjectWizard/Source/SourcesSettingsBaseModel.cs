@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Messages.DataContracts.ScanSettings;
+using Messages.DataContracts.PmTaint;
 using Messages.DataContracts.SourcesSettings.Enums;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;

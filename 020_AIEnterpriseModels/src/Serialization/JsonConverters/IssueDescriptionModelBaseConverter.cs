@@ -1,4 +1,4 @@
-using AI.Enterprise.Models.PreviousVersion.IssueDescription;
+using AI.Enterprise.Models.IssueDescription;
 using AI.Enterprise.Models.Serialization.JsonConverters;
 
 using Messages.DataContracts.Enums;
@@ -6,7 +6,7 @@ using Messages.DataContracts.Enums;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
-using Utilities.Serialization.MessagePack;
+using Messages.Serialization;
 
 using System;
 

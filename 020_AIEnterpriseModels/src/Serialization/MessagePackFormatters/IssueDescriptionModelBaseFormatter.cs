@@ -1,4 +1,4 @@
-using AI.Enterprise.Models.PreviousVersion.IssueDescription;
+using AI.Enterprise.Models.IssueDescription;
 
 using MessagePack;
 using MessagePack.Formatters;

@@ -1,3 +1,4 @@
+using HashCode = AI.Common.HashCode;
 using AI.Common;
 using MessagePack;
 using System;

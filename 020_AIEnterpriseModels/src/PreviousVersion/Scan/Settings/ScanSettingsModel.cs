@@ -1,3 +1,4 @@
+using Messages.DataContracts;
 using AI.Domain.ScanSettings.Enums;
 using AI.Enterprise.Models.Scan.Settings;
 using AI.Enterprise.Models.Scan.Settings.BlackBox;

@@ -1,6 +1,4 @@
 using System.ComponentModel.DataAnnotations;
-using AI.Enterprise.Models.Scan.Error.SecurityBaseModels;
-using AI.Enterprise.ModelUtilities.Validation;
 
 namespace AI.Enterprise.Models.Scan.Error.ErrorBaseModels
 {

@@ -1,3 +1,4 @@
+using AI.Domain.UpdateIssue;
 using System;
 using System.Collections.Generic;
 using MessagePack;

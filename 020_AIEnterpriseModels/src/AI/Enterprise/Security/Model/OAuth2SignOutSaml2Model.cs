@@ -1,4 +1,4 @@
-using AI.Domain.API.Error;
+using AI.Enterprise.Contracts.ApiException;
 using ITfoxtec.Identity.Saml2;
 
 namespace AI.Enterprise.Security.Model

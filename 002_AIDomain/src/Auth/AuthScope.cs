@@ -1,0 +1,6 @@
+namespace AI.Domain.Auth
+{
+    public enum AuthScope
+    {
+    }
+}

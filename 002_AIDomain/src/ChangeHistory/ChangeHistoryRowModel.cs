@@ -1,0 +1,6 @@
+namespace AI.Domain.ChangeHistory
+{
+    public class ChangeHistoryRowModel
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace AI.Domain.ExternalAuth.Enums
+{
+    public enum OpenIdResponseMode
+    {
+        Query,
+        FormPost,
+        Fragment
+    }
+}

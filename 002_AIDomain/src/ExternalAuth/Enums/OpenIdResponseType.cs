@@ -1,0 +1,14 @@
+namespace AI.Domain.ExternalAuth.Enums
+{
+    public enum OpenIdResponseType
+    {
+        None,
+        Code,
+        IdToken,
+        Token,
+        CodeIdToken,
+        CodeToken,
+        IdTokenToken,
+        CodeIdTokenToken
+    }
+}

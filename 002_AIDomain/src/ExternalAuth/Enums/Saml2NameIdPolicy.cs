@@ -1,0 +1,6 @@
+namespace AI.Domain.ExternalAuth.Enums
+{
+    public enum Saml2NameIdPolicy
+    {
+    }
+}

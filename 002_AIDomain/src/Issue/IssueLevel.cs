@@ -1,0 +1,6 @@
+namespace AI.Domain.Issue
+{
+    public enum IssueLevel
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace AI.Domain.IssueTracker.Credential
+{
+    public class Credentials
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace AI.Domain.IssueTracker.Fields
+{
+    public enum FieldType
+    {
+    }
+}

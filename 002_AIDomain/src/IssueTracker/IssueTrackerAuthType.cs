@@ -1,0 +1,6 @@
+namespace AI.Domain.IssueTracker
+{
+    public enum IssueTrackerAuthType
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace AI.Domain.IssueTracker
+{
+    public enum TrackerType
+    {
+        Jira,
+        Tfs,
+        Youtrack
+    }
+}

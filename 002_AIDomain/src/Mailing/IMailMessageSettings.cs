@@ -1,0 +1,6 @@
+namespace AI.Domain.Mailing
+{
+    public interface IMailMessageSettings
+    {
+    }
+}

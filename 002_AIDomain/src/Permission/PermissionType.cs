@@ -1,0 +1,55 @@
+namespace AI.Domain.Permission
+{
+    /// <summary>
+    /// A permission that a role grants; SystemRolesContainer lists which built-in role holds which.
+    /// </summary>
+    public enum PermissionType
+    {
+        None,
+        CreateProject,
+        ManageIssueTrackerIntegration,
+        ReadIssueTrackerIntegration,
+        ManageLicense,
+        ReadLicense,
+        ManageScanQueue,
+        ReadScanQueue,
+        WorkWithScanScheduler,
+        SetAutoApprove,
+        ManageScanAgents,
+        ReadScanAgents,
+        ManageCustomRules,
+        ReadCustomRules,
+        ManageAccessTokens,
+        ReadAccessTokens,
+        ReadSSLCert,
+        LoadLogs,
+        ReadLogSettings,
+        ManageLogSettings,
+        ManageSystemProxySettings,
+        ReadSystemProxySettings,
+        ManageMailProfileSettings,
+        ReadMailProfileSettings,
+        ManageReportSettings,
+        ReadReportSettings,
+        ManageSSOSettings,
+        ReadSSOSettings,
+        ManageUsers,
+        ReadUsers,
+        ManageRoles,
+        ReadRoles,
+        ViewProject,
+        UpdateProject,
+        DeleteProject,
+        ManageProjectMembership,
+        ChangeVulnStatus,
+        DeleteScanResult,
+        DeleteIssueTrackerTicket,
+        CreateIssueTrackerTicket,
+        ManageScan,
+        ChangeVulnStatusWithoutComment,
+        CreateDisposableProject,
+        ManageProjectsSync,
+        ViewProjectsSync,
+        ManageProjectTags
+    }
+}

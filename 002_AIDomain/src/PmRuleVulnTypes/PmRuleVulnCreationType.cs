@@ -1,0 +1,7 @@
+namespace AI.Domain.PmRuleVulnTypes
+{
+    public enum PmRuleVulnCreationType
+    {
+        User
+    }
+}

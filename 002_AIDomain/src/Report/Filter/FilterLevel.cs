@@ -1,0 +1,7 @@
+namespace AI.Domain.Report.Filter
+{
+    public enum FilterLevel
+    {
+        All
+    }
+}

@@ -1,0 +1,6 @@
+namespace AI.Domain.ScanSettings.BlackBox.Enums
+{
+    public enum BlackBoxFormDetection
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace AI.Domain.ScanSettings.BlackBox
+{
+    public enum ProxyType
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace AI.Domain.ScanSettings.Enums
+{
+    public enum ProgrammingLanguageGroup
+    {
+        Java,
+        DotNetFramework,
+        DotNetCore
+    }
+}

@@ -1,0 +1,6 @@
+namespace AI.Domain.ScanSettings.Enums
+{
+    public enum ScanModuleType
+    {
+    }
+}

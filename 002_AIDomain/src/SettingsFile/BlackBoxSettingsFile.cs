@@ -1,0 +1,6 @@
+namespace AI.Domain.SettingsFile
+{
+    public sealed class BlackBoxSettingsFile
+    {
+    }
+}

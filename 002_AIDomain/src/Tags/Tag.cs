@@ -1,0 +1,6 @@
+namespace AI.Domain.Tags
+{
+    public class Tag
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace AI.Domain.UpdateIssue
+{
+    public enum IssueApprovalState
+    {
+    }
+}

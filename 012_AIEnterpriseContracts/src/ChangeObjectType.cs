@@ -1,0 +1,11 @@
+namespace AI.Enterprise.Contracts
+{
+    public enum ChangeObjectType
+    {
+        None,
+        IssueApprovalState,
+        Favorite,
+        Exploit,
+        ScanQueueItem
+    }
+}

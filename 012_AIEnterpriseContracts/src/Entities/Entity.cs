@@ -1,0 +1,6 @@
+namespace AI.Enterprise.Contracts.Entities
+{
+    public abstract class Entity
+    {
+    }
+}

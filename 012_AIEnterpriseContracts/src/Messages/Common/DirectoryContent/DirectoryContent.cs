@@ -1,0 +1,6 @@
+namespace Messages.Common.DirectoryContent
+{
+    public class DirectoryContent
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Messages.Common
+{
+    public class Progress
+    {
+    }
+}

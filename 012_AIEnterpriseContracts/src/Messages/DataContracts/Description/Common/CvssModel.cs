@@ -1,0 +1,9 @@
+namespace Messages.DataContracts.Description.Common
+{
+    public class CvssModel
+    {
+        public string BaseVector { get; set; }
+
+        public string BaseScore { get; set; }
+    }
+}

@@ -1,0 +1,17 @@
+namespace Messages.DataContracts.Description.DescriptionValue
+{
+    /// <summary>
+    /// Description of a vulnerable component.
+    /// </summary>
+    public class FingerprintDescriptionValue : DescriptionValue
+    {
+        public FingerprintDescriptionValue(string header, string description, string html, string markdown, string recommendation)
+            : base(header, description, html)
+        {
+            Markdown = markdown;
+            Recommendation = recommendation;
+        }
+
+        public string Recommendation { get; set; }
+    }
+}

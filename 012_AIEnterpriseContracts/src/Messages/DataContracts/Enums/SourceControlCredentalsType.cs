@@ -1,0 +1,8 @@
+namespace Messages.DataContracts.Enums
+{
+    public enum SourceControlCredentalsType
+    {
+        UserNamePassword,
+        Token
+    }
+}

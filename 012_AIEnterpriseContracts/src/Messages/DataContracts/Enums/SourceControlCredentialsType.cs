@@ -1,0 +1,10 @@
+namespace Messages.DataContracts.Enums
+{
+    public enum SourceControlCredentialsType
+    {
+        PersonalUsernameAndPassword,
+        UsernameAndPasswordAuthType,
+        PersonalAccessToken,
+        SshKeyType
+    }
+}

@@ -1,0 +1,6 @@
+namespace Messages.DataContracts.Enums
+{
+    public enum ThreatLevel
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Messages.DataContracts.GlobalSettings
+{
+    public class ProxySettings
+    {
+    }
+}

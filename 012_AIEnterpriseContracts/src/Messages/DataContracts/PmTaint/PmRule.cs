@@ -1,0 +1,6 @@
+namespace Messages.DataContracts.PmTaint
+{
+    public class PmRule
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Messages.DataContracts.PmTaint
+{
+    [Flags]
+    public enum ProgrammingLanguages
+    {
+    }
+}

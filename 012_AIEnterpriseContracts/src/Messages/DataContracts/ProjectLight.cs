@@ -1,0 +1,6 @@
+namespace Messages.DataContracts
+{
+    public class ProjectLight
+    {
+    }
+}

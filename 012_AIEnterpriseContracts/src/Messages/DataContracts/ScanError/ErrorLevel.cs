@@ -1,0 +1,6 @@
+namespace Messages.DataContracts.ScanError
+{
+    public enum ErrorLevel
+    {
+    }
+}

@@ -1,0 +1,22 @@
+using Messages.DataContracts.Enums;
+
+namespace Messages.DataContracts.ScanSettings
+{
+    /// <summary>
+    /// Stored connection to the version control system that holds a project's sources.
+    /// </summary>
+    public class SourceControlSettings
+    {
+        public RepositoryType RepositoryType { get; set; }
+
+        public string RepositoryUrl { get; set; }
+
+        public SourceControlCredentialsType SourceControlCredentialsType { get; set; }
+
+        public string User { get; set; }
+
+        public string Password { get; set; }
+
+        public string SshKey { get; set; }
+    }
+}

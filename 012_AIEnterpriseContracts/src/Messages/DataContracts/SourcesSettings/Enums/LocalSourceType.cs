@@ -1,0 +1,6 @@
+namespace Messages.DataContracts.SourcesSettings.Enums
+{
+    public enum LocalSourceType
+    {
+    }
+}

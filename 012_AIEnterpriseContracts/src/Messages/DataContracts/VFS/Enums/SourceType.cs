@@ -1,0 +1,10 @@
+namespace Messages.DataContracts.VFS.Enums
+{
+    public enum SourceType
+    {
+        None,
+        File,
+        Folder,
+        VersionControl
+    }
+}

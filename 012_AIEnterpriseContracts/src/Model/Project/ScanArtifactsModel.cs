@@ -1,0 +1,6 @@
+namespace AI.Enterprise.Contracts.Model.Project
+{
+    public class ScanArtifactsModel
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace AI.Enterprise.Contracts.Update
+{
+    public class ServerConfigParameterMetadata
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace AI.Enterprise.Models.Configs.PmRules.Import
+{
+    public class ImportedPmRuleFileModel
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace AI.Enterprise.Models.Initiator
+{
+    public class MemberModel
+    {
+    }
+}

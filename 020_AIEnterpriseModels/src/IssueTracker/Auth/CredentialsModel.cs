@@ -1,0 +1,6 @@
+namespace AI.Enterprise.Models.IssueTracker.Auth
+{
+    public class CredentialsModel
+    {
+    }
+}

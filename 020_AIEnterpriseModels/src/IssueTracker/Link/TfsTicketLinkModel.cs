@@ -1,0 +1,6 @@
+namespace AI.Enterprise.Models.IssueTracker.Link
+{
+    public class TfsTicketLinkModel : BaseTicketLinkModel
+    {
+    }
+}

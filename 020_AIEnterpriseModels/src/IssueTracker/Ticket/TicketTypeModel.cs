@@ -1,0 +1,6 @@
+namespace AI.Enterprise.Models.IssueTracker.Ticket
+{
+    public class TicketTypeModel
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace AI.Enterprise.Models.OAuth2
+{
+    public class OAuth2AccessTokenModel
+    {
+    }
+}

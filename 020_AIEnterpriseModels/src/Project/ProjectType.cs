@@ -1,0 +1,6 @@
+namespace AI.Enterprise.Models.Project
+{
+    public enum ProjectType
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace AI.Enterprise.Models.ProjectWizard
+{
+    public class BaseCreateProjectModel
+    {
+    }
+}

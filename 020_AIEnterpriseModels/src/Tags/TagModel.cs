@@ -1,0 +1,6 @@
+namespace AI.Enterprise.Models.Tags
+{
+    public class TagModel
+    {
+    }
+}
