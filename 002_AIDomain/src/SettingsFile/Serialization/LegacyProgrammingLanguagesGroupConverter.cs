@@ -36,7 +36,7 @@ public class LegacyProgrammingLanguagesGroupConverter : StringEnumConverter
 
     public override bool CanConvert(Type objectType)
     {
-        return objectType == typeof(JavaVersions);
+        return objectType == typeof(LegacyProgrammingLanguageGroup);
     }
 
     public override object ReadJson(JsonReader reader, Type objectType, object existingValue,
