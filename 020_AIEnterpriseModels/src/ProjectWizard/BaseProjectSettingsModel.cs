@@ -1,4 +1,3 @@
-using AI.Enterprise.Contracts.Serialization.JsonConverters;
 using System;
 
 namespace AI.Enterprise.Models.ProjectWizard
@@ -15,6 +14,7 @@ namespace AI.Enterprise.Models.ProjectWizard
 
 	using Utilities;
 
+	using AI.Enterprise.Contracts.Serialization.JsonConverters;
 	using AI.Enterprise.Models.Serialization.JsonConverters;
 
 	#region Base
