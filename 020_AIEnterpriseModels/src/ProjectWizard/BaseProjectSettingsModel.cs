@@ -14,6 +14,7 @@ namespace AI.Enterprise.Models.ProjectWizard
 
 	using Utilities;
 
+	using AI.Enterprise.Contracts.Serialization.JsonConverters;
 	using AI.Enterprise.Models.Serialization.JsonConverters;
 
 	#region Base

@@ -1,6 +1,7 @@
 using AI.Domain.Issue;
 using AI.Domain.Scan;
 using AI.Domain.Scan.Enums;
+using Messages.DataContracts;
 using Messages.DataContracts.PmTaint;
 
 namespace AI.ScanAgent.Common.Helpers;

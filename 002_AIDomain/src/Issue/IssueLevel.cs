@@ -1,0 +1,11 @@
+namespace AI.Domain.Issue
+{
+    public enum IssueLevel
+    {
+        None,
+        Low,
+        Medium,
+        High,
+        Potential
+    }
+}
