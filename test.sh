@@ -25,5 +25,18 @@ echo "$out"
 add_counts "$out"
 if [ $status -ne 0 ] && [ $failed -eq 0 ]; then failed=1; fi
 
+# The WinForms ListView (001_AI/Meldemex.Control.csproj) runs under Debian's Mono with an X display.
+mono_pkgs="mono-runtime libmono-system-windows-forms4.0-cil libmono-system-drawing4.0-cil libmono-system-design4.0-cil libgdiplus fonts-dejavu-core xvfb xauth"
+missing=$(for p in $mono_pkgs; do dpkg-query -W -f='${Status}' "$p" 2>/dev/null | grep -q 'ok installed' || echo "$p"; done)
+if [ -n "$missing" ]; then
+    apt-get update -qq && DEBIAN_FRONTEND=noninteractive apt-get install -y -qq --no-install-recommends $missing >/dev/null
+fi
+out=$(timeout 600 xvfb-run -a mono tests/Meldemex.Control.Tests/bin/Debug/net48/Meldemex.Control.Tests.exe 2>&1)
+status=$?
+echo "$out"
+before=$failed
+add_counts "$out"
+if [ $status -ne 0 ] && [ $failed -eq $before ]; then failed=$((failed + 1)); fi
+
 echo "$passed passed, $failed failed"
 [ $failed -eq 0 ]

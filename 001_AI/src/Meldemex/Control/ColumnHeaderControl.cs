@@ -5,6 +5,8 @@ using System.Windows.Forms;
 using System.Drawing;
 using Meldemex.Renderer;
 using Meldemex.Renderer.Controls;
+using ToolTip = Meldemex.Renderer.Controls.ToolTip;
+using ToolStripDropDown = Meldemex.Renderer.Controls.ToolStripDropDown;
 
 namespace Meldemex.Control
 {

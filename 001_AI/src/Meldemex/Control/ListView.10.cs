@@ -11,7 +11,6 @@ namespace Meldemex.Control
 {
     partial class ListView
     {
-		[Description("Class to host a ListViewItem object and handles all of its operations.")]
 		private partial class ListViewItemHost
 		{
 			[Description("Class to host a ListViewSubItem, used in Details view.")]
@@ -135,7 +134,7 @@ namespace Meldemex.Control
 								// Only left-aligned plain text shrinks to its own width; other
 								// alignments, bars and check boxes span the whole column so they
 								// can be placed inside it.
-								if (columnHeader.ColumnAlign == ColumnAlign.Left
+								if (columnHeader.ColumnAlign == HorizontalAlignment.Left
 									&& columnHeader.Format != ColumnFormat.Bar
 									&& columnHeader.Format != ColumnFormat.Check)
 									_displaySize = new Size((int)Math.Ceiling(_originalSize.Width)+1, (int)_originalSize.Height);
@@ -151,7 +150,7 @@ namespace Meldemex.Control
 							}
 							else
 							{
-								if (columnHeader.ColumnAlign == ColumnAlign.Left
+								if (columnHeader.ColumnAlign == HorizontalAlignment.Left
 									&& columnHeader.Format != ColumnFormat.Bar)
 									_displaySize = new Size((int)_originalSize.Width, (int)_originalSize.Height);
 								else
@@ -421,7 +420,7 @@ namespace Meldemex.Control
 						_subItemHosts[0].measureDisplay();
 						// List uses the original size, not the displayed size, because there are
 						// no columns to clip it.
-						_size = (Size)_subItemHosts[0].OriginalSize;
+						_size = Size.Truncate(_subItemHosts[0].OriginalSize);
 						// 22 pixels for the check box, then the total is capped at 380, so a 450
 						// px text shows as 380 px.
 						if (_owner._checkBoxes)
@@ -523,7 +522,7 @@ namespace Meldemex.Control
 				Rectangle rect = new Rectangle(0, 0, 0, 0);
 				// Uses the measured size of the first subitem, which must have been measured for
 				// the size to be non-zero; otherwise the font height and a width of 10 are used.
-				rect.Size = (Size)_subItemHosts[0].OriginalSize;
+				rect.Size = Size.Truncate(_subItemHosts[0].OriginalSize);
 				if (rect.Height == 0)
 				{
 					rect.Height = _item.Font.Height;

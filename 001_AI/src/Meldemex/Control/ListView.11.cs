@@ -7,7 +7,7 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Text;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
-using Ai.Renderer;
+using Meldemex.Renderer;
 
 namespace Meldemex.Control
 {
@@ -68,7 +68,7 @@ namespace Meldemex.Control
                             // is assigned in every branch below before the brush is used.
                             LinearGradientBrush linBrush =
                                 new LinearGradientBrush(fillRect, Color.Black, Color.White, LinearGradientMode.Vertical);
-                            GraphicsPath path = Ai.Renderer.Drawing.roundedRectangle(fillRect, 2, 2, 2, 2);
+                            GraphicsPath path = Meldemex.Renderer.Drawing.roundedRectangle(fillRect, 2, 2, 2, 2);
                             Pen borderPen = null;
 
                             // Precedence: selected and hovered, then selected with focus, then
@@ -77,27 +77,27 @@ namespace Meldemex.Control
                             {
                                 if (_onHover)
                                 {
-                                    borderPen = Ai.Renderer.ListItem.SelectedHLiteBorderPen();
-                                    linBrush.InterpolationColors = Ai.Renderer.ListItem.SelectedHLiteBlend();
+                                    borderPen = Meldemex.Renderer.ListItem.SelectedHLiteBorderPen();
+                                    linBrush.InterpolationColors = Meldemex.Renderer.ListItem.SelectedHLiteBlend();
                                 }
                                 else
                                 {
                                     if (_owner._owner.Focused)
                                     {
-                                        borderPen = Ai.Renderer.ListItem.SelectedBorderPen();
-                                        linBrush.InterpolationColors = Ai.Renderer.ListItem.SelectedBlend();
+                                        borderPen = Meldemex.Renderer.ListItem.SelectedBorderPen();
+                                        linBrush.InterpolationColors = Meldemex.Renderer.ListItem.SelectedBlend();
                                     }
                                     else
                                     {
-                                        borderPen = Ai.Renderer.ListItem.SelectedBlurBorderPen();
-                                        linBrush.InterpolationColors = Ai.Renderer.ListItem.SelectedBlurBlend();
+                                        borderPen = Meldemex.Renderer.ListItem.SelectedBlurBorderPen();
+                                        linBrush.InterpolationColors = Meldemex.Renderer.ListItem.SelectedBlurBlend();
                                     }
                                 }
                             }
                             else
                             {
-                                borderPen = Ai.Renderer.ListItem.HLitedBorderPen();
-                                linBrush.InterpolationColors = Ai.Renderer.ListItem.HLitedBlend();
+                                borderPen = Meldemex.Renderer.ListItem.HLitedBorderPen();
+                                linBrush.InterpolationColors = Meldemex.Renderer.ListItem.HLitedBlend();
                             }
 
                             // Fill before outlining so the border stays on top of the gradient.
@@ -145,7 +145,7 @@ namespace Meldemex.Control
 
                         if (ch)
                         {
-                            Ai.Renderer.CheckBox.drawCheck(g, rec, CheckState.Checked, 14, _owner._owner.Enabled);
+                            Meldemex.Renderer.CheckBox.drawCheck(g, rec, CheckState.Checked, 14, _owner._owner.Enabled);
                         }
                     }
                     else
@@ -170,12 +170,12 @@ namespace Meldemex.Control
                         if (index == 0 && _owner._item.SmallImage != null)
                         {
                             Rectangle iconRect = new Rectangle(fillRect.Location, new Size(20, fillRect.Height));
-                            iconRect = Ai.Renderer.Drawing.getImageRectangle(_owner._item.SmallImage, iconRect, 16);
+                            iconRect = Meldemex.Renderer.Drawing.getImageRectangle(_owner._item.SmallImage, iconRect, 16);
 
                             if (_owner._owner.Enabled)
                                 g.DrawImage(_owner._item.SmallImage, iconRect);
                             else
-                                Ai.Renderer.Drawing.grayScaledImage(_owner._item.SmallImage, iconRect, g);
+                                Meldemex.Renderer.Drawing.grayScaledImage(_owner._item.SmallImage, iconRect, g);
 
                             fillRect.X += 20;
                             fillRect.Width -= 20;

@@ -807,7 +807,7 @@ namespace Meldemex.Control
             if (!_columns[0].Visible) return;
             ItemEventArgs ev = new ItemEventArgs(aHost.Item);
             // Handlers may set Cancel to veto the edit before the editor is shown.
-            if (ItemEdit != null) ItemEdit(this, ev);
+            if (BeforeLabelEdit != null) BeforeLabelEdit(this, ev);
             if (ev.Cancel) return;
             _currentEditedHost = aHost;
             if (_allowMultiline)

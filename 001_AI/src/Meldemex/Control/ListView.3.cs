@@ -6,10 +6,10 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using System.Globalization;
 using Meldemex.Renderer;
+using ToolTip = Meldemex.Renderer.Controls.ToolTip;
 using System.Drawing.Drawing2D;
 using System.Threading;
 using DrawingPoint = System.Drawing.Point;
-using DrawingPara = Meldemex.Renderer.Paragraph;
 
 namespace Meldemex.Control
 {
@@ -276,8 +276,8 @@ namespace Meldemex.Control
             // collections and the repaint are left to the code running that update.
             if (_internalThread)
             {
-                if (kn != null)
-                    this.kn(this, new ItemEventArgs(item));
+                if (ItemAfterCheck != null)
+                    this.ItemAfterCheck(this, new ItemEventArgs(item));
                 return;
             }
             // Bookkeeping runs only for items that belong to a group. An item with no group
@@ -306,8 +306,8 @@ namespace Meldemex.Control
 
                 // The control repaints only when the changed item is on screen.
                 if (host.IsVisible) this.Invalidate();
-                if (kn != null)
-                    this.kn(this, new ItemEventArgs(item));
+                if (ItemAfterCheck != null)
+                    this.ItemAfterCheck(this, new ItemEventArgs(item));
                 break;
             }
 
@@ -882,8 +882,8 @@ namespace Meldemex.Control
             relocateAll();
             Invalidate();
             // The column event is raised only after the layout and repaint have been requested.
-            if (kd != null)
-                this.kd(this, new ColumnEventArgs(_columns[index]));
+            if (ColumnFilterChanged != null)
+                this.ColumnFilterChanged(this, new ColumnEventArgs(_columns[index]));
         }
 
         public void filterItem(int index, object maxValue, object minValue, FilterRangeMode mode)
@@ -908,8 +908,8 @@ namespace Meldemex.Control
             measureAll();
             relocateAll();
             Invalidate();
-            if (kd != null)
-                this.kd(this, new ColumnEventArgs(_columns[index]));
+            if (ColumnFilterChanged != null)
+                this.ColumnFilterChanged(this, new ColumnEventArgs(_columns[index]));
         }
 
         public void filterItem(int index, string words, FilterRangeMode mode)
@@ -930,8 +930,8 @@ namespace Meldemex.Control
             measureAll();
             relocateAll();
             Invalidate();
-            if (kd != null)
-                this.kd(this, new ColumnEventArgs(_columns[index]));
+            if (ColumnFilterChanged != null)
+                this.ColumnFilterChanged(this, new ColumnEventArgs(_columns[index]));
         }
 
         #endregion

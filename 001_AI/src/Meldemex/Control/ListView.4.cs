@@ -119,7 +119,7 @@ namespace Meldemex.Control
                     Invalidate(true);
                     // The view-changed event is raised only after measuring, relocation and
                     // repaint, so handlers see the new layout.
-                    if (this.kh != null) this.kh(this, new EventArgs());
+                    if (this.ViewChanged != null) this.ViewChanged(this, new EventArgs());
                 }
             }
         }
@@ -737,7 +737,7 @@ namespace Meldemex.Control
             if (_view == View.Preview) drawPreviewHosts();
             Invalidate(true);
             // The cleared event is raised only after all state and layout have been reset.
-            if (this.kk != null) this.kk(this, new EventArgs());
+            if (this.ItemsClear != null) this.ItemsClear(this, new EventArgs());
         }
 
         private void _items_AfterInsert(object sender, CollectionEventArgs e)
@@ -778,7 +778,7 @@ namespace Meldemex.Control
             if (_view == View.Preview) drawPreviewHosts();
             Invalidate(true);
             // The added event is raised after the item is placed and repainted.
-            if (this.ki != null) this.ki(this, new ItemEventArgs(item));
+            if (this.ItemAdded != null) this.ItemAdded(this, new ItemEventArgs(item));
         }
 
         private void _items_AfterRemove(object sender, CollectionEventArgs e)
@@ -808,7 +808,7 @@ namespace Meldemex.Control
             if (_view == View.Preview) drawPreviewHosts();
             Invalidate(true);
             // The removed event carries the removed item after the layout is rebuilt.
-            if (this.kj != null) this.kj(this, new ItemEventArgs(item));
+            if (this.ItemRemoved != null) this.ItemRemoved(this, new ItemEventArgs(item));
         }
 
         private void ListView_Disposed(object sender, EventArgs e)

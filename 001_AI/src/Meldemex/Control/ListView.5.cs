@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Text;
-using Ai.R2D;
 
 namespace Meldemex.Control {
     /// <summary>
@@ -610,12 +609,12 @@ namespace Meldemex.Control {
                         Bitmap img = new Bitmap(80, 80); // img 80x80 ebadinda bir Bitmap olusturur
                         Graphics g = Graphics.FromImage(img);   // img bitmap resmi uzerinde bir Graphics GDI+ nesnesi olusturulur
                         if (_customDrawDragBitmap) { // Eger drag bitmap custom draw'a girmis ise
-                            if (la != null) {   // Eger la null degilse
+                            if (DrawDragBitmap != null) {   // Eger DrawDragBitmap null degilse
                                 // The handler receives a graphics object on the drag bitmap with
                                 // clip rectangle 0,0,80,80; when _customDrawDragBitmap is set, it
                                 // alone draws the preview.
                                 PaintEventArgs ev = new PaintEventArgs(g, new Rectangle(0, 0, 80, 80)); // ev, drag durumunda custom draw'a girer
-                                la(this, ev);   // la ile cagirilip drag eventi custom draw edilir
+                                DrawDragBitmap(this, ev);   // DrawDragBitmap ile cagirilip drag eventi custom draw edilir
                             }
                         } else {                        // Drag custom draw'a girmemis ise
                             g.SmoothingMode = SmoothingMode.AntiAlias;  // Grafik Ui daha dogru goruntu almak alinmak icin SmoothingMo AntiAlias yapilir

@@ -9,7 +9,7 @@ using System.Drawing.Imaging;
 using System.Drawing.Text;
 using System.Security;
 using System.Windows.Forms;
-using Ai.Renderer;
+using Meldemex.Renderer;
 
 namespace Meldemex.Control
 {
@@ -42,8 +42,8 @@ namespace Meldemex.Control
                     rect = _columnControl.ColumnRectangle(col);
                     rect.Y = _clientArea.Y;
                     rect.Height = _clientArea.Height;
-                    if (ItemColumnBackgroundPaint != null)
-                        ItemColumnBackgroundPaint(this, new ColumnBackgroundPaintEventArgs(col, _columns.IndexOf(col), e.Graphics, rect));
+                    if (ColumnBackgroundPaint != null)
+                        ColumnBackgroundPaint(this, new ColumnBackgroundPaintEventArgs(col, _columns.IndexOf(col), e.Graphics, rect));
                     e.Graphics.DrawLine(borderPen, rect.Right, rect.Y, rect.Right, rect.Bottom);
                 }
 
@@ -71,8 +71,8 @@ namespace Meldemex.Control
                         rect = _columnControl.ColumnRectangle(col);
                         rect.Y = _clientArea.Y;
                         rect.Height = _clientArea.Height;
-                        if (ItemColumnBackgroundPaint != null)
-                            ItemColumnBackgroundPaint(this, new ColumnBackgroundPaintEventArgs(col, _columns.IndexOf(col), e.Graphics, rect));
+                        if (ColumnBackgroundPaint != null)
+                            ColumnBackgroundPaint(this, new ColumnBackgroundPaintEventArgs(col, _columns.IndexOf(col), e.Graphics, rect));
                         e.Graphics.DrawLine(borderPen, rect.Right, rect.Y, rect.Right, rect.Bottom);
                     }
 
@@ -106,8 +106,8 @@ namespace Meldemex.Control
                         rect = _columnControl.ColumnRectangle(col);
                         rect.Y = _clientArea.Y;
                         rect.Height = _clientArea.Height;
-                        if (ItemColumnBackgroundPaint != null)
-                            ItemColumnBackgroundPaint(this, new ColumnBackgroundPaintEventArgs(col, _columns.IndexOf(col), e.Graphics, rect));
+                        if (ColumnBackgroundPaint != null)
+                            ColumnBackgroundPaint(this, new ColumnBackgroundPaintEventArgs(col, _columns.IndexOf(col), e.Graphics, rect));
                         e.Graphics.DrawLine(borderPen, rect.Right, rect.Y, rect.Right, rect.Bottom);
                     }
 
@@ -129,8 +129,8 @@ namespace Meldemex.Control
                             rect = _columnControl.ColumnRectangle(col);
                             rect.Y = _clientArea.Y;
                             rect.Height = _clientArea.Height;
-                            if (ItemColumnBackgroundPaint != null)
-                                ItemColumnBackgroundPaint(this, new ColumnBackgroundPaintEventArgs(col, _columns.IndexOf(col), e.Graphics, rect));
+                            if (ColumnBackgroundPaint != null)
+                                ColumnBackgroundPaint(this, new ColumnBackgroundPaintEventArgs(col, _columns.IndexOf(col), e.Graphics, rect));
                             e.Graphics.DrawLine(borderPen, rect.Right, rect.Y, rect.Right, rect.Bottom);
                         }
 
@@ -376,7 +376,7 @@ namespace Meldemex.Control
             else _dragSource = e.Data;
 
             ItemDragDropEventArgs ev = new ItemDragDropEventArgs(_dragSource, null, null, e.KeyState);
-            if (ItemDragEnter != null) ItemDragEnter(this, ev);
+            if (ItemDragStart != null) ItemDragStart(this, ev);
 
             // workaround
             e.Effect = ev.Effects;
@@ -495,14 +495,14 @@ namespace Meldemex.Control
 
             if (needRedraw) Invalidate();
 
-            if (ItemDragOver != null)
+            if (ItemDragMove != null)
             {
                 ItemDragDropEventArgs ev;
                 // The hovered host's item becomes the drop target candidate reported to handlers.
                 // It is null when nothing is hovered.
                 if (_hoverHost != null) ev = new ItemDragDropEventArgs(_dragSource, null, _hoverHost.Item, e.KeyState);
                 else ev = new ItemDragDropEventArgs(_dragSource, null, null, e.KeyState);
-                ItemDragOver(this, ev);
+                ItemDragMove(this, ev);
 
                 // workaround
                 e.Effect = ev.Effects;
@@ -590,7 +590,7 @@ namespace Meldemex.Control
         private void _columnControl_AfterColumnCustomFilter(object sender, ColumnEventArgs e)
         {
             ColumnCustomFilterEventArgs ev = new ColumnCustomFilterEventArgs(e.Column);
-            if (CustomFilter != null) CustomFilter(this, ev);
+            if (ColumnCustomFilter != null) ColumnCustomFilter(this, ev);
 
             // Visibility is recomputed only if no handler cancelled the filter. AfterColumnFilter
             // is raised only in that case.
@@ -605,7 +605,7 @@ namespace Meldemex.Control
                 relocateAll();
                 Invalidate();
 
-                if (AfterColumnFilter != null) AfterColumnFilter(this, e);
+                if (ColumnFilterChanged != null) ColumnFilterChanged(this, e);
             }
         }
 
@@ -618,7 +618,7 @@ namespace Meldemex.Control
             relocateAll();
             Invalidate();
 
-            if (AfterColumnFilter != null) AfterColumnFilter(this, e);
+            if (ColumnFilterChanged != null) ColumnFilterChanged(this, e);
         }
 
         private void _columnControl_AfterColumnResize(object sender, ColumnEventArgs e)
@@ -630,7 +630,7 @@ namespace Meldemex.Control
             relocateAll();
             Invalidate();
 
-            if (AfterColumnResize != null) AfterColumnResize(this, e);
+            if (ColumnSizeChanged != null) ColumnSizeChanged(this, e);
         }
 
         private void _columnControl_CheckedChanged(object sender, EventArgs e)
@@ -753,37 +753,37 @@ namespace Meldemex.Control
 
         private void _defaultGroup_AfterCheck(object sender, GroupEventArgs e)
         {
-            if (AfterGroupCheck != null) AfterGroupCheck(this, e);
+            if (DefaultGroupAfterCheck != null) DefaultGroupAfterCheck(this, e);
         }
 
         private void _defaultGroup_AfterCollapse(object sender, GroupEventArgs e)
         {
-            if (AfterGroupCollapse != null) AfterGroupCollapse(this, e);
+            if (DefaultGroupAfterCollape != null) DefaultGroupAfterCollape(this, e);
         }
 
         private void _defaultGroup_AfterExpand(object sender, GroupEventArgs e)
         {
-            if (AfterGroupExpand != null) AfterGroupExpand(this, e);
+            if (DefaultGroupAfterExpand != null) DefaultGroupAfterExpand(this, e);
         }
 
         private void _defaultGroup_BeforeCheck(object sender, GroupEventArgs e)
         {
-            if (BeforeGroupCheck != null) BeforeGroupCheck(this, e);
+            if (DefaultGroupBeforeCheck != null) DefaultGroupBeforeCheck(this, e);
         }
 
         private void _defaultGroup_BeforeCollapse(object sender, GroupEventArgs e)
         {
-            if (BeforeGroupCollapse != null) BeforeGroupCollapse(this, e);
+            if (DefaultGroupBeforeCollapse != null) DefaultGroupBeforeCollapse(this, e);
         }
 
         private void _defaultGroup_BeforeExpand(object sender, GroupEventArgs e)
         {
-            if (BeforeGroupExpand != null) BeforeGroupExpand(this, e);
+            if (DefaultGroupBeforeExpand != null) DefaultGroupBeforeExpand(this, e);
         }
 
         private void _tooltip_Draw(object sender, DrawEventArgs e)
         {
-            Ai.Renderer.ToolTip.drawToolTip(e.Graphics, new System.Drawing.Rectangle((int)e.Rectangle.X, (int)e.Rectangle.Y, (int)e.Rectangle.Width, (int)e.Rectangle.Height), _currentToolTipTitle, _currentToolTip, _currentToolTipImage);
+            Meldemex.Renderer.ToolTip.drawToolTip(e.Graphics, new System.Drawing.Rectangle((int)e.Rectangle.X, (int)e.Rectangle.Y, (int)e.Rectangle.Width, (int)e.Rectangle.Height), _currentToolTipTitle, _currentToolTip, _currentToolTipImage);
             // The fields are cleared after drawing, so a later tooltip does not reuse stale text
             // or images.
             _currentToolTipTitle = "";
@@ -795,7 +795,7 @@ namespace Meldemex.Control
         {
             // Popup is sized from the same current title, text and image that Draw will use, so
             // both must be set before the tooltip shows.
-            e.Size = (SizeF)Ai.Renderer.ToolTip.measureSize(_currentToolTipTitle, _currentToolTip, _currentToolTipImage);
+            e.Size = (SizeF)Meldemex.Renderer.ToolTip.measureSize(_currentToolTipTitle, _currentToolTip, _currentToolTipImage);
         }
 
         private void _txtEditor_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
@@ -814,11 +814,11 @@ namespace Meldemex.Control
                     {
                         if (_currentEditedHost != null)
                         {
-                            // ItemChanged is raised only when the text actually differs.
+                            // AfterLabelEdit is raised only when the text actually differs.
                             if (_currentEditedHost.Item.Text != _txtEditor.Text)
                             {
                                 _currentEditedHost.Item.Text = _txtEditor.Text;
-                                if (ItemChanged != null) ItemChanged(this, new ItemEventArgs(_currentEditedHost.Item));
+                                if (AfterLabelEdit != null) AfterLabelEdit(this, new ItemEventArgs(_currentEditedHost.Item));
                             }
                         }
 
@@ -833,7 +833,7 @@ namespace Meldemex.Control
                             if (_currentEditedHost.Item.Text != _txtEditor.Text)
                             {
                                 _currentEditedHost.Item.Text = _txtEditor.Text;
-                                if (ItemChanged != null) ItemChanged(this, new ItemEventArgs(_currentEditedHost.Item));
+                                if (AfterLabelEdit != null) AfterLabelEdit(this, new ItemEventArgs(_currentEditedHost.Item));
                             }
                         }
 

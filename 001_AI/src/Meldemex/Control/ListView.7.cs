@@ -219,7 +219,7 @@ namespace Meldemex.Control
                     header.CustomFormatChanged -= new EventHandler<EventArgs>(columnCustomFormatChanged);
                 }
 
-                if (mh != null) mh(this, new CollectionEventArgs(CollectionEventArgs.EventType.OnClear));
+                if (Clearing != null) Clearing(this, new CollectionEventArgs(CollectionEventArgs.EventType.OnClear));
             }
 
             protected override void OnClearComplete()
@@ -229,14 +229,14 @@ namespace Meldemex.Control
                 _owner._columnControl.clearHosts();
                 _owner._columnControl.Invalidate();
 
-                if (mi != null) mi(this, new CollectionEventArgs(CollectionEventArgs.EventType.OnClearComplete));
+                if (AfterClear != null) AfterClear(this, new CollectionEventArgs(CollectionEventArgs.EventType.OnClearComplete));
             }
 
             protected override void OnInsert(int index, Object value)
             {
-                if (mj != null)
+                if (Inserting != null)
                 {
-                    mj(this, new CollectionEventArgs(CollectionEventArgs.EventType.OnInsert, index, value));
+                    Inserting(this, new CollectionEventArgs(CollectionEventArgs.EventType.OnInsert, index, value));
                 }
             }
 
@@ -247,33 +247,33 @@ namespace Meldemex.Control
                 _owner._columnControl.addHost((ColumnHeader)value);
                 _owner._columnControl.Invalidate();
 
-                if (mk != null)
+                if (AfterInsert != null)
                 {
-                    mk(this, new CollectionEventArgs(CollectionEventArgs.EventType.OnInsertComplete, index, value));
+                    AfterInsert(this, new CollectionEventArgs(CollectionEventArgs.EventType.OnInsertComplete, index, value));
                 }
             }
 
             protected override void OnRemove(int index, Object value)
             {
-                if (ml != null)
+                if (Removing != null)
                 {
-                    ml(this, new CollectionEventArgs(CollectionEventArgs.EventType.OnRemove, index, value));
+                    Removing(this, new CollectionEventArgs(CollectionEventArgs.EventType.OnRemove, index, value));
                 }
             }
 
             protected override void OnRemoveComplete(int index, Object value)
             {
-                if (mm != null)
+                if (AfterRemove != null)
                 {
-                    mm(this, new CollectionEventArgs(CollectionEventArgs.EventType.OnRemoveComplete, index, value));
+                    AfterRemove(this, new CollectionEventArgs(CollectionEventArgs.EventType.OnRemoveComplete, index, value));
                 }       
             }
 
             protected override void OnSet(int index, Object oldValue, Object newValue)
             {
-                if (mn != null)
+                if (Setting != null)
                 {
-                    mn(this, new CollectionEventArgs(CollectionEventArgs.EventType.OnSet, index, oldValue, newValue));
+                    Setting(this, new CollectionEventArgs(CollectionEventArgs.EventType.OnSet, index, oldValue, newValue));
                 }
             }
 
@@ -283,9 +283,9 @@ namespace Meldemex.Control
             /// </summary>
             protected override void OnSetComplete(int index, Object oldValue, Object newValue)
             {
-                if (mo != null)
+                if (AfterSet != null)
                 {
-                    mo(this, new CollectionEventArgs(CollectionEventArgs.EventType.OnSet, index, oldValue, newValue));
+                    AfterSet(this, new CollectionEventArgs(CollectionEventArgs.EventType.OnSet, index, oldValue, newValue));
                 }
             }
             #endregion

@@ -1,4 +1,4 @@
-using Ai.Renderer;
+using Meldemex.Renderer;
 using System;
 
 namespace Meldemex.Control
@@ -93,7 +93,7 @@ namespace Meldemex.Control
                     // The normal gradient is always painted first. The hover, pressed or selected
                     // fill is then painted over it.
                     System.Drawing.Drawing2D.LinearGradientBrush lgb = new System.Drawing.Drawing2D.LinearGradientBrush(_rect, System.Drawing.Color.Black, System.Drawing.Color.White, System.Drawing.Drawing2D.LinearGradientMode.Vertical);
-                    lgb.InterpolationColors = Ai.Renderer.Column.NormalBlend();
+                    lgb.InterpolationColors = Meldemex.Renderer.Column.NormalBlend();
                     g.FillRectangle(lgb, _rect);
                     lgb.Dispose();
                     lgb = null;
@@ -104,7 +104,7 @@ namespace Meldemex.Control
                         // The filter drop-down part is the rightmost 10 px of the column.
                         // mouseMove hit-tests the same rectangle.
                         System.Drawing.Rectangle rcSplit = new System.Drawing.Rectangle(_rect.Right - 10, _rect.Y, 10, _rect.Height);
-                        System.Drawing.Pen borderPen = Ai.Renderer.Column.NormalBorderPen();
+                        System.Drawing.Pen borderPen = Meldemex.Renderer.Column.NormalBorderPen();
                         // Hover takes priority over selection. A selected column shows its
                         // selected fill only while the mouse is not over it.
                         if (_onHover)
@@ -118,20 +118,20 @@ namespace Meldemex.Control
                                 splitlgb = new System.Drawing.Drawing2D.LinearGradientBrush(rcSplit, System.Drawing.Color.Black, System.Drawing.Color.White, System.Drawing.Drawing2D.LinearGradientMode.Vertical);
                                 if (_onMouseDownSplit)
                                 {
-                                    splitlgb.InterpolationColors = Ai.Renderer.Column.PressedBlend();
+                                    splitlgb.InterpolationColors = Meldemex.Renderer.Column.PressedBlend();
                                 }
                                 else
                                 {
                                     if (_onHoverSplit)
-                                        splitlgb.InterpolationColors = Ai.Renderer.Column.HLitedDropDownBlend();
-                                    else splitlgb.InterpolationColors = Ai.Renderer.Column.HLitedBlend();
+                                        splitlgb.InterpolationColors = Meldemex.Renderer.Column.HLitedDropDownBlend();
+                                    else splitlgb.InterpolationColors = Meldemex.Renderer.Column.HLitedBlend();
 
                                 }
                             }
 
                             if (_onMouseDown)
-                                lgb.InterpolationColors = Ai.Renderer.Column.PressedBlend();
-                            else lgb.InterpolationColors = Ai.Renderer.Column.HLitedBlend();
+                                lgb.InterpolationColors = Meldemex.Renderer.Column.PressedBlend();
+                            else lgb.InterpolationColors = Meldemex.Renderer.Column.HLitedBlend();
 
                         }
                         else
@@ -140,14 +140,14 @@ namespace Meldemex.Control
                             {
                                 lgb = new System.Drawing.Drawing2D.LinearGradientBrush(_rect, System.Drawing.Color.Black, System.Drawing.Color.White, System.Drawing.Drawing2D.LinearGradientMode.Vertical);
 
-                                lgb.InterpolationColors = Ai.Renderer.Column.SelectedBlend();
+                                lgb.InterpolationColors = Meldemex.Renderer.Column.SelectedBlend();
                             }
                         }
                         // Any hot fill, whether hover, pressed or selected, also switches the
                         // divider to the active border pen.
                         if (lgb != null)
                         {
-                            borderPen = Ai.Renderer.Column.ActiveBorderPen();
+                            borderPen = Meldemex.Renderer.Column.ActiveBorderPen();
                             g.FillRectangle(lgb, _rect);
                             lgb.Dispose();
                         }
@@ -160,7 +160,7 @@ namespace Meldemex.Control
                         if (_column.EnableFiltering)
                         {
                             g.DrawLine(borderPen, _rect.Right - 10, _rect.Y + 1, _rect.Right - 10, _rect.Bottom - 2);
-                            Ai.Renderer.Drawing.drawTriangle(g, _rect.Right - 8, _rect.Y + (_rect.Height - 6) / 2, System.Drawing.Color.FromArgb(21, 66, 139), System.Drawing.Color.White, Drawing.TriangleDirection.Down);
+                            Meldemex.Renderer.Drawing.drawTriangle(g, _rect.Right - 8, _rect.Y + (_rect.Height - 6) / 2, System.Drawing.Color.FromArgb(21, 66, 139), System.Drawing.Color.White, Drawing.TriangleDirection.Down);
                         }
                     }
                     else
@@ -168,7 +168,7 @@ namespace Meldemex.Control
                         if (_column.EnableFiltering)
                         {
                             g.DrawLine(System.Drawing.Pens.Gray, _rect.Right - 10, _rect.Y + 1, _rect.Right - 10, _rect.Bottom - 2);
-                            Ai.Renderer.Drawing.drawTriangle(g, _rect.Right - 8, _rect.Y + (_rect.Height - 6) / 2, System.Drawing.Color.Gray, System.Drawing.Color.White, Drawing.TriangleDirection.Down);
+                            Meldemex.Renderer.Drawing.drawTriangle(g, _rect.Right - 8, _rect.Y + (_rect.Height - 6) / 2, System.Drawing.Color.Gray, System.Drawing.Color.White, Drawing.TriangleDirection.Down);
                         }
                     }
 
@@ -181,7 +181,7 @@ namespace Meldemex.Control
                         else Drawing.grayScaledImage(_column.Image, rcImage, g);
                     }
 
-                    g.DrawString(_column.Text, _owner.Font, _owner.Enabled ? Ai.Renderer.Column.TextBrush() : Drawing.DisabledTextBrush(), rc, format);
+                    g.DrawString(_column.Text, _owner.Font, _owner.Enabled ? Meldemex.Renderer.Column.TextBrush() : Drawing.DisabledTextBrush(), rc, format);
 
                     if (_column.EnableSorting)
                     {
@@ -202,7 +202,7 @@ namespace Meldemex.Control
 
                     // The pressed shadow is drawn last so it lies on top of the text and arrows.
                     if (_onMouseDown)
-                        Ai.Renderer.Column.drawPressedShadow(g, _rect);
+                        Meldemex.Renderer.Column.drawPressedShadow(g, _rect);
                 }
 
                 /// <summary>
@@ -362,7 +362,7 @@ namespace Meldemex.Control
                                 _owner._currentToolTipRect = this._rect;
                                 // An explicit tooltip set on the column wins. Otherwise the column
                                 // text is used, but only when it is trimmed.
-                                if (Ai.Renderer.ToolTip.containsToolTip(_column.ToolTipTitle, _column.ToolTip, _column.ToolTipImage))
+                                if (Meldemex.Renderer.ToolTip.containsToolTip(_column.ToolTipTitle, _column.ToolTip, _column.ToolTipImage))
                                 {
                                     _owner._currentToolTip = _column.ToolTip;
                                     _owner._currentToolTipTitle = _column.ToolTipTitle;
@@ -494,7 +494,7 @@ namespace Meldemex.Control
                         _resumePainting = false;
                         // While the options popup is open, painting is held off until
                         // _toolStrip_Closed, the same as for the filter popup.
-                        OptionControl oc = new OptionControl(this, Ai.Renderer.ToolTip.TextFont);
+                        OptionControl oc = new OptionControl(this, Meldemex.Renderer.ToolTip.TextFont);
 
                         System.Windows.Forms.ToolStripControlHost cc = new System.Windows.Forms.ToolStripControlHost(oc);
                         System.Drawing.Point p = PointToScreen(new System.Drawing.Point(_optRect.X, _optRect.Bottom + 1));
@@ -517,8 +517,8 @@ namespace Meldemex.Control
                         else _chkState = System.Windows.Forms.CheckState.Unchecked;
                         if (_resumePainting)
                             this.Invalidate();
-                        if (ms != null)
-                            ms(this, new EventArgs());
+                        if (CheckedChanged != null)
+                            CheckedChanged(this, new EventArgs());
                     }
                     else if (Cursor == System.Windows.Forms.Cursors.VSplit)
                     {
@@ -689,7 +689,7 @@ namespace Meldemex.Control
 
                     // The tooltip is shown or hidden only when something changed, so it is not
                     // restarted on every move within one element.
-                    if (isChange && Ai.Renderer.ToolTip.containsToolTip(_currentToolTipTitle, _currentToolTip, _currentToolTipImage))
+                    if (isChange && Meldemex.Renderer.ToolTip.containsToolTip(_currentToolTipTitle, _currentToolTip, _currentToolTipImage))
                     {
                         _toolTip.show(this, _currentToolTipRect);
                     }
@@ -816,8 +816,8 @@ namespace Meldemex.Control
 
                     // The resize event is raised after the width is set, and before _resizeHost is
                     // cleared.
-                    if (mt != null)
-                        mt(this, new ColumnEventArgs(_resizeHost.Column));
+                    if (AfterColumnResize != null)
+                        AfterColumnResize(this, new ColumnEventArgs(_resizeHost.Column));
 
                     _resizeHost = null;
                 }
@@ -869,8 +869,8 @@ namespace Meldemex.Control
                     // The reorder event is raised only when a swap took place, not for a click
                     // that sorted.
                     if (isReorder)
-                        if (mp != null)
-                            mp(this, new ColumnEventArgs(_reorderHost.Column));
+                        if (ColumnOrderChanged != null)
+                            ColumnOrderChanged(this, new ColumnEventArgs(_reorderHost.Column));
                     _reorderHost = null;
                     _reorderTarget = null;
                 }
@@ -1011,13 +1011,13 @@ namespace Meldemex.Control
                     {
                         if (_shownChooser.Result == FilterChooserResult.OK)
                         {
-                            if(mq != null)
-                                mq(this, new ColumnEventArgs(_shownChooser.FilterHandle.Column));
+                            if(AfterColumnFilter != null)
+                                AfterColumnFilter(this, new ColumnEventArgs(_shownChooser.FilterHandle.Column));
                         }
                         else
                         {
-                            if(mr != null)
-                                mr(this,new ColumnEventArgs(_shownChooser.FilterHandle.Column));
+                            if(AfterColumnCustomFilter != null)
+                                AfterColumnCustomFilter(this,new ColumnEventArgs(_shownChooser.FilterHandle.Column));
                         }
                     }
                     _shownChooser.Dispose();
@@ -1031,7 +1031,7 @@ namespace Meldemex.Control
             /// </summary>
             private void _toolTip_Draw(object sender, DrawEventArgs e)
             {
-                Ai.Renderer.ToolTip.drawToolTip(e.Graphics, new System.Drawing.Rectangle((int)e.Rectangle.X, (int)e.Rectangle.Y, (int)e.Rectangle.Width, (int)e.Rectangle.Height), _currentToolTipTitle, _currentToolTip, _currentToolTipImage);
+                Meldemex.Renderer.ToolTip.drawToolTip(e.Graphics, new System.Drawing.Rectangle((int)e.Rectangle.X, (int)e.Rectangle.Y, (int)e.Rectangle.Width, (int)e.Rectangle.Height), _currentToolTipTitle, _currentToolTip, _currentToolTipImage);
                 _currentToolTipTitle = "";
                 _currentToolTip = "";
                 _currentToolTipImage = null;
@@ -1043,7 +1043,7 @@ namespace Meldemex.Control
             /// </summary>
             private void _toolTip_Popup(object sender, PopupEventArgs e)
             {
-                e.Size = Ai.Renderer.ToolTip.measureSize(_currentToolTipTitle, _currentToolTip, _currentToolTipImage);
+                e.Size = Meldemex.Renderer.ToolTip.measureSize(_currentToolTipTitle, _currentToolTip, _currentToolTipImage);
             }
             #endregion
         }

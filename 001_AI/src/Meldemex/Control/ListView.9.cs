@@ -9,8 +9,7 @@ using System.Drawing.Design;
 using System.Collections.Generic;
 using System.Drawing.Drawing2D;
 
-using Ai;
-using Ai.Renderer;
+using Meldemex.Renderer;
 
 #endregion
 
@@ -68,7 +67,7 @@ public partial class ListView : System.Windows.Forms.Control
                         // button area.
                         rectDropDown = new Rectangle(_rect.Right - 10, _rect.Y, 10, _rect.Height);
                         _owner.showFilterPopup(new FilterChooser(_filterHandler, _owner._toolStrip,
-                            Ai.Renderer.ToolTip.TextFont, _owner._owner._ci), rectDropDown);
+                            Meldemex.Renderer.ToolTip.TextFont, _owner._owner._ci), rectDropDown);
                     }
                     else
                     {
@@ -410,12 +409,12 @@ public partial class ListView : System.Windows.Forms.Control
                     rectText = new Rectangle(bounds.X + 22, bounds.Y, bounds.Width - 22, bounds.Height);
 
                     if (hover)
-                        Ai.Renderer.Button.draw(g, bounds, Ai.Renderer.Drawing.ColorTheme.Blue, 2, true, false, false, true);
+                        Meldemex.Renderer.Button.draw(g, bounds, Meldemex.Renderer.Drawing.ColorTheme.Blue, 2, true, false, false, true);
 
                     if (check)
-                        Ai.Renderer.CheckBox.drawCheck(g, rectCheck, System.Windows.Forms.CheckState.Checked);
+                        Meldemex.Renderer.CheckBox.drawCheck(g, rectCheck, System.Windows.Forms.CheckState.Checked);
 
-                    g.DrawString(column.Text, owner.Font, Ai.Renderer.Drawing.NormalTextBrush(), rectText, owner.txtFormat);
+                    g.DrawString(column.Text, owner.Font, Meldemex.Renderer.Drawing.NormalTextBrush(), rectText, owner.txtFormat);
                 }
 
                 private Rectangle bounds;
@@ -1041,16 +1040,16 @@ public partial class ListView : System.Windows.Forms.Control
 
                 // The background is cleared, then the 22 px check strip and its separator are
                 // drawn under everything else.
-                e.Graphics.Clear(Ai.Renderer.Popup.BackgroundBrush().Color);
-                e.Graphics.FillRectangle(Ai.Renderer.Popup.PlacementBrush(), new Rectangle(0, 0, 22, Height));
-                e.Graphics.DrawLine(Ai.Renderer.Popup.SeparatorPen(), 22, 0, 22, Height);
+                e.Graphics.Clear(Meldemex.Renderer.Popup.BackgroundBrush().Color);
+                e.Graphics.FillRectangle(Meldemex.Renderer.Popup.PlacementBrush(), new Rectangle(0, 0, 22, Height));
+                e.Graphics.DrawLine(Meldemex.Renderer.Popup.SeparatorPen(), 22, 0, 22, Height);
 
                 ItemHost item;
                 if (itemsVisibility.Count > 0)
                 {
-                    e.Graphics.FillRectangle(Ai.Renderer.Popup.SeparatorBrush(), new Rectangle(0, chkVisibilityRect.Y, Width, chkVisibilityRect.Height));
-                    e.Graphics.DrawLine(Ai.Renderer.Popup.SeparatorPen(), 0, chkVisibilityRect.Bottom, Width, chkVisibilityRect.Bottom);
-                    Ai.Renderer.CheckBox.drawCheckBox(e.Graphics, chkVisibilityRect, chkVisibilityState, 14, true, chkVisibilityHover);
+                    e.Graphics.FillRectangle(Meldemex.Renderer.Popup.SeparatorBrush(), new Rectangle(0, chkVisibilityRect.Y, Width, chkVisibilityRect.Height));
+                    e.Graphics.DrawLine(Meldemex.Renderer.Popup.SeparatorPen(), 0, chkVisibilityRect.Bottom, Width, chkVisibilityRect.Bottom);
+                    Meldemex.Renderer.CheckBox.drawCheckBox(e.Graphics, chkVisibilityRect, chkVisibilityState, 14, true, chkVisibilityHover);
                     e.Graphics.DrawString("Visible", Font, Drawing.NormalTextBrush(), txtVisibilityRect, txtFormat);
 
                     if (vscVisibility.Visible)
@@ -1072,9 +1071,9 @@ public partial class ListView : System.Windows.Forms.Control
 
                 if (itemsFreeze.Count > 0)
                 {
-                    e.Graphics.FillRectangle(Ai.Renderer.Popup.SeparatorBrush(), new Rectangle(0, chkFreezeRect.Y, Width, chkFreezeRect.Height));
-                    e.Graphics.DrawLine(Ai.Renderer.Popup.SeparatorPen(), 0, chkFreezeRect.Bottom, Width, chkFreezeRect.Bottom);
-                    Ai.Renderer.CheckBox.drawCheckBox(e.Graphics, chkFreezeRect, chkFreezeState, 14, true, chkFreezeHover);
+                    e.Graphics.FillRectangle(Meldemex.Renderer.Popup.SeparatorBrush(), new Rectangle(0, chkFreezeRect.Y, Width, chkFreezeRect.Height));
+                    e.Graphics.DrawLine(Meldemex.Renderer.Popup.SeparatorPen(), 0, chkFreezeRect.Bottom, Width, chkFreezeRect.Bottom);
+                    Meldemex.Renderer.CheckBox.drawCheckBox(e.Graphics, chkFreezeRect, chkFreezeState, 14, true, chkFreezeHover);
                     e.Graphics.DrawString("Freeze", Font, Drawing.NormalTextBrush(), txtFreezeRect, txtFormat);
 
                     if (vscFreeze.Visible)
@@ -1097,9 +1096,9 @@ public partial class ListView : System.Windows.Forms.Control
 
                 // The button strip is painted last over the bottom area, hiding any row drawn
                 // below the last list.
-                e.Graphics.FillRectangle(Ai.Renderer.Popup.BackgroundBrush(), new Rectangle(0, btnRect.Y - 2, Width, Height - (btnRect.Y - 2)));
-                e.Graphics.DrawLine(Ai.Renderer.Popup.SeparatorPen(), 0, btnRect.Y - 2, Width, btnRect.Y - 2);
-                Ai.Renderer.Button.draw(e.Graphics, btnRect, Ai.Renderer.Drawing.ColorTheme.Blue, 3, true, false, false, btnHover);
+                e.Graphics.FillRectangle(Meldemex.Renderer.Popup.BackgroundBrush(), new Rectangle(0, btnRect.Y - 2, Width, Height - (btnRect.Y - 2)));
+                e.Graphics.DrawLine(Meldemex.Renderer.Popup.SeparatorPen(), 0, btnRect.Y - 2, Width, btnRect.Y - 2);
+                Meldemex.Renderer.Button.draw(e.Graphics, btnRect, Meldemex.Renderer.Drawing.ColorTheme.Blue, 3, true, false, false, btnHover);
                 e.Graphics.DrawString("OK", Font, Drawing.NormalTextBrush(), btnRect, txtFormatCenter);
 
                 // The centered format is created per paint, so it is disposed here; txtFormat
@@ -1198,7 +1197,7 @@ public partial class ListView : System.Windows.Forms.Control
                 // the row edges.
                 barRect.Y = barRect.Y + 1;
                 barRect.Height = barRect.Height - 3;
-                path = Ai.Renderer.Drawing.roundedRectangle(barRect, 2, 2, 2, 2);
+                path = Meldemex.Renderer.Drawing.roundedRectangle(barRect, 2, 2, 2, 2);
 
                 try
                 {
@@ -1224,7 +1223,7 @@ public partial class ListView : System.Windows.Forms.Control
                         region.Intersect(valueRect);
 
                         LinearGradientBrush glowBrush = new LinearGradientBrush(valueRect, Color.Black, Color.White, LinearGradientMode.Vertical);
-                        glowBrush.InterpolationColors = Ai.Renderer.Drawing.BarGlow;
+                        glowBrush.InterpolationColors = Meldemex.Renderer.Drawing.BarGlow;
 
                         // A disabled owner draws the bar gray whatever the subitem's color.
                         if (_owner.Enabled)

@@ -14,7 +14,6 @@ namespace Meldemex.Control
 {
     public partial class ListView : System.Windows.Forms.Control
     {
-        [Description("Class to host a ListViewItem object and handles all of its operations.")]
         private partial class ListViewItemHost
         {
             #region public methods

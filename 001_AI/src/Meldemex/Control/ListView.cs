@@ -7,6 +7,7 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using System.ComponentModel;
 using Meldemex.Renderer;
+using ToolTip = Meldemex.Renderer.Controls.ToolTip;
 
 namespace Meldemex.Control
 {

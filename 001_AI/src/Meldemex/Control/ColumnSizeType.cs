@@ -1,0 +1,13 @@
+namespace Meldemex.Control
+{
+    /// <summary>
+    /// How the width of a column is worked out.
+    /// </summary>
+    public enum ColumnSizeType
+    {
+        Fixed,
+        Auto,
+        Fill,
+        Percentage
+    }
+}

@@ -1,0 +1,58 @@
+using System;
+using System.Collections;
+
+namespace Meldemex.Control
+{
+    /// <summary>
+    /// The selected items of a ListView; the ListView marks and unmarks their hosts as the
+    /// collection changes.
+    /// </summary>
+    public class SelectedListViewItemCollection : CollectionBase
+    {
+        internal ListView _owner;
+
+        public event EventHandler<CollectionEventArgs> AfterInsert;
+        public event EventHandler<CollectionEventArgs> AfterRemove;
+        public event EventHandler<CollectionEventArgs> AfterClear;
+
+        public SelectedListViewItemCollection(ListView owner)
+        {
+            _owner = owner;
+        }
+
+        public ListViewItem this[int index]
+        {
+            get { return (ListViewItem)List[index]; }
+        }
+
+        public void Add(ListViewItem item)
+        {
+            if (!List.Contains(item)) List.Add(item);
+        }
+
+        public void Remove(ListViewItem item)
+        {
+            if (List.Contains(item)) List.Remove(item);
+        }
+
+        public bool Contains(ListViewItem item)
+        {
+            return List.Contains(item);
+        }
+
+        protected override void OnInsertComplete(int index, object value)
+        {
+            if (AfterInsert != null) AfterInsert(this, new CollectionEventArgs(CollectionEventArgs.EventType.OnInsertComplete, index, value));
+        }
+
+        protected override void OnRemoveComplete(int index, object value)
+        {
+            if (AfterRemove != null) AfterRemove(this, new CollectionEventArgs(CollectionEventArgs.EventType.OnRemoveComplete, index, value));
+        }
+
+        protected override void OnClearComplete()
+        {
+            if (AfterClear != null) AfterClear(this, new CollectionEventArgs(CollectionEventArgs.EventType.OnClearComplete));
+        }
+    }
+}
