@@ -10,38 +10,46 @@ namespace Meldemex.Control
     /// keep the checked ones, Cancel, and Custom to ask the ListView's ColumnCustomFilter
     /// handlers. Result tells which closed it; closing it any other way cancels.
     /// </summary>
-    public class FilterChooser : UserControl
+    public class FilterChooser : System.Windows.Forms.Control
     {
         private ColumnFilterHandle _handle;
         private ToolStripDropDown _toolStrip;
         private CheckedListBox _list = new CheckedListBox();
+        private System.Windows.Forms.Button[] _buttons;
         private FilterChooserResult _result = FilterChooserResult.Cancel;
 
         public FilterChooser(ColumnFilterHandle handle, ToolStripDropDown toolStrip, Font font, CultureInfo ci)
         {
             _handle = handle;
             _toolStrip = toolStrip;
-            Font = font;
 
             _list.CheckOnClick = true;
-            _list.Dock = DockStyle.Fill;
+            _list.IntegralHeight = false;
             foreach (ColumnFilterItem item in handle.Items)
             {
                 string text = item.Value == null ? "" : Convert.ToString(item.Value, ci);
                 _list.Items.Add(text, handle.FilterMode != FilterMode.ByValue || item.Selected);
             }
-
-            FlowLayoutPanel buttons = new FlowLayoutPanel();
-            buttons.Dock = DockStyle.Bottom;
-            buttons.FlowDirection = FlowDirection.RightToLeft;
-            buttons.Height = 30;
-            buttons.Controls.Add(button("Cancel", FilterChooserResult.Cancel));
-            buttons.Controls.Add(button("OK", FilterChooserResult.OK));
-            buttons.Controls.Add(button("Custom", FilterChooserResult.Custom));
+            _buttons = new System.Windows.Forms.Button[] { button("Custom", FilterChooserResult.Custom),
+                button("OK", FilterChooserResult.OK), button("Cancel", FilterChooserResult.Cancel) };
 
             Controls.Add(_list);
-            Controls.Add(buttons);
-            Height = Math.Min(Math.Max(handle.Items.Count, 1), 10) * _list.ItemHeight + buttons.Height + 8;
+            Controls.AddRange(_buttons);
+            Font = font;
+            Size = new Size(200, Math.Min(Math.Max(handle.Items.Count, 1), 10) * _list.ItemHeight + 36);
+        }
+
+        // The list fills the control above a row of buttons on its right.
+        protected override void OnLayout(LayoutEventArgs e)
+        {
+            base.OnLayout(e);
+            _list.Bounds = new Rectangle(0, 0, Width, Height - 30);
+            int x = Width;
+            for (int i = _buttons.Length - 1; i >= 0; i--)
+            {
+                x -= _buttons[i].Width + 3;
+                _buttons[i].Location = new Point(x, Height - 27);
+            }
         }
 
         public ColumnFilterHandle FilterHandle
@@ -58,7 +66,7 @@ namespace Meldemex.Control
         {
             System.Windows.Forms.Button b = new System.Windows.Forms.Button();
             b.Text = text;
-            b.Width = 58;
+            b.Size = new Size(60, 24);
             b.Click += delegate { close(result); };
             return b;
         }
