@@ -860,9 +860,9 @@ namespace Meldemex.Control
         }
         private void drawPreviewHosts()
         {
-            // The previous bitmap is disposed before any early return. With no items,
-            // _slideBgImage is left referring to a disposed bitmap.
-            if (_slideBgImage != null) _slideBgImage.Dispose();
+            // The previous bitmap is disposed and dropped before any early return, so with no
+            // items nothing is drawn behind the preview.
+            if (_slideBgImage != null) { _slideBgImage.Dispose(); _slideBgImage = null; }
             if (_itemHosts.Count == 0) return;
             // The bitmap excludes the column header's height, and it is rebuilt in full on every
             // selection change in Preview view.
