@@ -1,0 +1,12 @@
+namespace AI.Enterprise.Utilities.Certificates;
+
+/// <summary>
+/// Why a certificate failed validation
+/// </summary>
+public enum ValidationErrorType
+{
+    FileNotFound,
+    Expired,
+    Invalid,
+    Unknown,
+}
