@@ -14,6 +14,50 @@ add_counts() { # $1: runner output
     failed=$((failed + ${f:-0}))
 }
 
+# PostgreSQL for the storage tests (015, 004): a private cluster under /tmp that listens on
+# 127.0.0.1:$PG_PORT only, run by the postgres user (the server refuses root). Debian's postgresql
+# is installed when missing; a server already running there is reused.
+PG_PORT=55432
+PG_DATA=/tmp/security-pg
+PG_DB=security
+# Schema files loaded into $PG_DB in this order, each written to run again harmlessly.
+# Part 2 of issue 12 adds 004's settings-store schema (its four JSON-column tables) here.
+PG_SCHEMA_FILES=()
+export SECURITY_TEST_POSTGRES="Host=127.0.0.1;Port=$PG_PORT;Database=$PG_DB;Username=security;Password=security"
+
+as_pg() { if [ "$(id -u)" = 0 ]; then runuser -u postgres -- "$@"; else "$@"; fi; }
+pg_sql() { as_pg psql -X -q -v ON_ERROR_STOP=1 -h "$PG_DATA" -p "$PG_PORT" -U postgres "$@"; }
+
+start_postgres() {
+    local bin
+    bin=$(ls -d /usr/lib/postgresql/*/bin 2>/dev/null | sort -V | tail -1)
+    if [ -z "$bin" ]; then
+        { apt-get update -qq && DEBIAN_FRONTEND=noninteractive apt-get install -y -qq postgresql; } >/dev/null || return 1
+        bin=$(ls -d /usr/lib/postgresql/*/bin | sort -V | tail -1)
+    fi
+    if ! "$bin/pg_isready" -q -h 127.0.0.1 -p "$PG_PORT"; then
+        if [ ! -s "$PG_DATA/PG_VERSION" ]; then
+            rm -rf "$PG_DATA" && mkdir -p "$PG_DATA" && chmod 700 "$PG_DATA" || return 1
+            [ "$(id -u)" = 0 ] && chown postgres: "$PG_DATA"
+            as_pg "$bin/initdb" -D "$PG_DATA" -U postgres -A trust --auth-host=scram-sha-256 >/dev/null || return 1
+        fi
+        as_pg "$bin/pg_ctl" -D "$PG_DATA" -l "$PG_DATA/server.log" -w -o \
+            "-c listen_addresses=127.0.0.1 -p $PG_PORT -k $PG_DATA" start >/dev/null 9>&- || return 1
+    fi
+    pg_sql -d postgres -tAc "SELECT 1 FROM pg_roles WHERE rolname = 'security'" | grep -q 1 ||
+        pg_sql -d postgres -c "CREATE ROLE security LOGIN PASSWORD 'security'" || return 1
+    pg_sql -d postgres -tAc "SELECT 1 FROM pg_database WHERE datname = '$PG_DB'" | grep -q 1 ||
+        pg_sql -d postgres -c "CREATE DATABASE $PG_DB OWNER security" || return 1
+    local file
+    for file in "${PG_SCHEMA_FILES[@]}"; do
+        as_pg psql -X -q -v ON_ERROR_STOP=1 -h "$PG_DATA" -p "$PG_PORT" -U security -d "$PG_DB" -f - <"$file" || return 1
+    done
+}
+
+if ! ( flock 9 && start_postgres ) 9>/tmp/security-pg.lock; then
+    echo "PostgreSQL could not be started on 127.0.0.1:$PG_PORT: the storage tests will fail" >&2
+fi
+
 if ! dotnet build Security.sln -nologo -v q; then
     echo "0 passed, 1 failed"
     exit 1
