@@ -8,7 +8,7 @@ namespace AI.Enterprise.Mappings.Extensions
 {
     public static class FileSettingsMigratorExtensions
     {
-        public static AiprojSettingsFile ConvertToNewFormat(OldSettingsFile settingsFile, IMapper mapper)
+        public static AiprojSettingsFile ConvertToNewFormat(this OldSettingsFile settingsFile, IMapper mapper)
         {
             // General options are copied whatever scan types are enabled. A missing UsePmAnalysis
             // is passed to the module selection as false.

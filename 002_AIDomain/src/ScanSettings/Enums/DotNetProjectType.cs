@@ -2,5 +2,8 @@ namespace AI.Domain.ScanSettings.Enums
 {
     public enum DotNetProjectType
     {
+        Default,
+        SolutionFile,
+        WebSite
     }
 }

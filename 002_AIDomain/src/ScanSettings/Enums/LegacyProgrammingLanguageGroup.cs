@@ -10,6 +10,16 @@ namespace AI.Domain.ScanSettings.Enums
         CSHARP_PORTABLE,
         CSHARP_WINDOWS,
         JavaScript,
-        EcmaScript
+        EcmaScript,
+        JavaScriptTypeScript,
+        Java,
+        Go,
+        Php,
+        Python,
+        Ruby,
+        NetCsharpVB,
+        VisualBasic,
+        Jsa,
+        LongTail
     }
 }

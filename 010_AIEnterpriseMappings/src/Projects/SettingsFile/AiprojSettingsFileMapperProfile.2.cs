@@ -1,17 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
-using AI.Domain.ConnectionProxySettings;
-using AI.Domain.Projects;
 using AI.Domain.ScanSettings.Enums;
 using AI.Domain.SettingsFile;
-using AI.Enterprise.Contracts.AutoMapper;
 using AutoMapper;
-using Messages.DataContracts.Validations;
 using Messages.Enterprise;
-using Messages.Enterprise.Common;
-using Messages.Enterprise.ConnectionProxySettings;
-using Messages.Enterprise.FileFetching;
-using Messages.Enterprise.PmRulesImport;
 using Messages.DataContracts.Enums;
 using Messages.DataContracts.ScanSettings;
 using Utilities.Common.Extensions;

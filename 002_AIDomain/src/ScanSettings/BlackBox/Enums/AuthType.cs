@@ -5,6 +5,9 @@ namespace AI.Domain.ScanSettings.BlackBox.Enums
     /// </summary>
     public enum AuthType
     {
-        None
+        None,
+        Form,
+        Http,
+        Cookie
     }
 }

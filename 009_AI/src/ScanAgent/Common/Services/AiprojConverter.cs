@@ -1,6 +1,6 @@
 using System.Runtime.CompilerServices;
 using AI.Common.Interfaces;
-using Messages.DataContracts;
+using AI.Domain.SettingsFile;
 using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
 #pragma warning disable CA1305

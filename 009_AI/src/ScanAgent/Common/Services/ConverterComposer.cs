@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using AI.Common.Exceptions;
+using AI.Domain.Exceptions;
 using AI.Common.Interfaces;
 
 namespace AI.ScanAgent.Common.Services

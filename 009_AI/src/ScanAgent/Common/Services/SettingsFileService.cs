@@ -4,7 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using AI.Domain.SettingsFile;
-using AI.ScanAgent.Common.Exceptions;
+using AI.Domain.Exceptions;
 using AI.ScanAgent.Common.Interfaces;
 using AutoMapper;
 using Microsoft.Extensions.Logging;

@@ -17,6 +17,13 @@ namespace Messages.DataContracts.Enums
         Inspector = 1 << 5,
         SCAClient = 1 << 6,
         OverflowCheckJS = 1 << 7,
-        BlackBox = 1 << 8
+        BlackBox = 1 << 8,
+        Enterprise = 1 << 9,
+
+        // Names the settings-file converters use for the engines above.
+        D = TaintPM,
+        AIOne = OverflowCheckJS,
+        Sca = SCAClient,
+        Web = BlackBox
     }
 }

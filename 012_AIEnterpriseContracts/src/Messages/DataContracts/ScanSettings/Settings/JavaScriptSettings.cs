@@ -1,0 +1,12 @@
+namespace Messages.DataContracts.ScanSettings.Settings
+{
+    public class JavaScriptSettings
+    {
+        public string CustomParameters { get; set; }
+        public bool UsePublicAnalysisMethod { get; set; }
+        public bool UseEntryPointAnalysisMethod { get; set; }
+        public bool DownloadDependencies { get; set; }
+        public bool UseTaintAnalysis { get; set; }
+        public bool UseJsaAnalysis { get; set; }
+    }
+}

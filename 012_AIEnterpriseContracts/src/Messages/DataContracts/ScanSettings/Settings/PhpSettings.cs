@@ -1,0 +1,10 @@
+namespace Messages.DataContracts.ScanSettings.Settings
+{
+    public class PhpSettings
+    {
+        public string CustomParameters { get; set; }
+        public bool UsePublicAnalysisMethod { get; set; }
+        public bool UseEntryPointAnalysisMethod { get; set; }
+        public bool DownloadDependencies { get; set; }
+    }
+}
