@@ -1,20 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using AI.Common.Helpers.ScanSettings;
 using AI.Domain.ScanSettings;
 using AI.Domain.ScanSettings.BlackBox;
 using AI.Domain.ScanSettings.Enums;
 using AI.Domain.SettingsFile;
-using AI.Domain.SettingsFile.Interfaces;
-using AI.Enterprise.Contracts.Models.Notifications;
-using AI.Enterprise.Contracts.Models.Projects;
-using AI.Enterprise.Models.Notifications;
 using AI.Enterprise.Models.ProjectWizard;
 using AI.Enterprise.Models.ProjectWizard.ProjectSettingsModelItems;
 using AI.Enterprise.Models.ProjectWizard.ProjectSettingsModelItems.Source;
-using AI.Enterprise.Models.ProjectWizard.ProjectSettingsModelItems.Source.LocalFiles;
-using AI.Enterprise.Models.ProjectWizard.ProjectSettingsModelItems.Source.VersionControl;
 using AI.Enterprise.Models.Scan.Settings;
 using AI.Enterprise.Models.Scan.Settings.BlackBox;
 using AI.Enterprise.Models.Scan.Settings.BlackBox.Authentication;
@@ -295,7 +288,7 @@ namespace AI.Enterprise.Mappings.Projects.SettingsFile
                 });
 
             CreateMap<PreviousSettingFile, AiprojSettingsFile>()
-                .ForMember(dest => dest.ProgrammingLanguages, AfterScanActionsSetting())
+                .ForMember(dest => dest.ProgrammingLanguages, opt => opt.MapFrom(src => new[] { src.ProgrammingLanguage }))
                 .ForMember(dest => dest.JsaScriptingFolder, opt => opt.Ignore())
                 .ForMember(dest => dest.Tags, opt => opt.Ignore())
                 .ForMember(dest => dest.ScanModules, opt => opt.MapFrom<IReadOnlyCollection<ScanModuleType>>(src => MapPreviousScanModuleTypes(src)))
