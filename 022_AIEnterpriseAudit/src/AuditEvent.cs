@@ -10,6 +10,11 @@ public record struct AuditEvent(string Class, string Name)
     {
     }
 
+    /// <summary>
+    /// Sign-in events (the LDAP provider's failed logins).
+    /// </summary>
+    public static AuditEvent Authentication { get; } = new("Authentication");
+
     public static implicit operator (string Class, string Name)(AuditEvent value) => (value.Class, value.Name);
 
     public static implicit operator AuditEvent((string Class, string Name) value) => new(value.Class, value.Name);

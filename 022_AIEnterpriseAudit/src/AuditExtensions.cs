@@ -1,5 +1,5 @@
 using AI.Domain.ExternalAuth;
-using AI.Domain.ExternalAuth.Enums;
+using AI.Enterprise.Configuration;
 using AI.Enterprise.Audit.Subjects;
 
 namespace AI.Enterprise.Audit;
@@ -27,7 +27,7 @@ public static class AuditExtensions
         var address = provider.Scheme switch
         {
             AuthProviderScheme.Ldap => provider.LdapSettings?.Host,
-            AuthProviderScheme.OpenId => provider.OpenIdSettings?.Authority,
+            AuthProviderScheme.OpenIdConnect => provider.OpenIdSettings?.Authority,
             AuthProviderScheme.Saml2 => provider.Saml2Settings?.SingleSignOnDestination,
             _ => null
         };

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using AI.Enterprise.Contracts;
 using MessagePack;
 
 namespace AI.Domain.Logging;
@@ -29,4 +30,7 @@ public class ElasticSearchSettings : ITargetSettings
 
     [Key(nameof(ExtraFields))]
     public IDictionary<string, string> ExtraFields { get; }
+
+    [Key(nameof(LogLevel))]
+    public LogLevel LogLevel { get; set; }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using AI.Enterprise.Contracts;
 using MessagePack;
 
 namespace AI.Domain.Logging;
@@ -31,4 +32,7 @@ public class SplunkSettings : ITargetSettings
 
     [Key(nameof(ExtraFields))]
     public IDictionary<string, string> ExtraFields { get; }
+
+    [Key(nameof(LogLevel))]
+    public LogLevel LogLevel { get; set; }
 }

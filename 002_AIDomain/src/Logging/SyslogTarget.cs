@@ -1,3 +1,4 @@
+using AI.Enterprise.Contracts;
 using MessagePack;
 using Newtonsoft.Json;
 

@@ -286,7 +286,7 @@ namespace AI.Domain.Logging.Cef
                 {
                     SignatureID = signatureID,
                     Name = name,
-                    ExtKV = extKV
+                    ExtKV = extKV ?? new Dictionary<string, string>()
                 }),
                 exception,
                 (state, e) => state.Message);                                                                  

@@ -100,6 +100,15 @@ public static class LoggerConfigurationExtensions
 
     private static readonly ILogger _logger = NLog.LogManager.GetCurrentClassLogger();
     private static readonly object _syncRoot = new();
+
+    /// <summary>
+    /// The syslog layouts below name ${cef-message} and jsonwithdefproperties: NLog knows them
+    /// once their types are registered.
+    /// </summary>
+    static LoggerConfigurationExtensions()
+    {
+        NLog.LogManager.Setup().SetupExtensions(s => s.RegisterType<LayoutRenderers.CefMessageLayoutRenderer>().RegisterType<Layouts.JsonWithDefinedPropertiesLayout>());
+    }
     
     /// <summary>
     /// Applies the file level, syslog and Elasticsearch settings to the live NLog configuration. A
@@ -178,7 +187,7 @@ public static class LoggerConfigurationExtensions
     /// <summary>
     /// Only rules that write to a FileTarget are touched. With no file targets nothing changes.
     /// </summary>
-    private static bool ChangeFileLogLevel(LoggingConfiguration configuration, AI.Common.LogLevel level)
+    private static bool ChangeFileLogLevel(LoggingConfiguration configuration, AI.Enterprise.Contracts.LogLevel level)
     {
         var fileTargets = configuration.AllTargets.OfType<FileTarget>()
             .ToDictionary(x => x.Name, x => x);
@@ -295,17 +304,17 @@ public static class LoggerConfigurationExtensions
         configuration.LoggingRules.Add(rule);
     }
 
-    public static LogLevel ToNLogLevel(this AI.Common.LogLevel level)
+    public static LogLevel ToNLogLevel(this AI.Enterprise.Contracts.LogLevel level)
     {
         return level switch
         {
-            AI.Common.LogLevel.Undefined => LogLevel.Off,
-            AI.Common.LogLevel.Trace => LogLevel.Trace,
-            AI.Common.LogLevel.Debug => LogLevel.Debug,
-            AI.Common.LogLevel.Info => LogLevel.Info,
-            AI.Common.LogLevel.Warn => LogLevel.Warn,
-            AI.Common.LogLevel.Error => LogLevel.Error,
-            AI.Common.LogLevel.Fatal => LogLevel.Fatal,
+            AI.Enterprise.Contracts.LogLevel.Undefined => LogLevel.Off,
+            AI.Enterprise.Contracts.LogLevel.Trace => LogLevel.Trace,
+            AI.Enterprise.Contracts.LogLevel.Debug => LogLevel.Debug,
+            AI.Enterprise.Contracts.LogLevel.Info => LogLevel.Info,
+            AI.Enterprise.Contracts.LogLevel.Warn => LogLevel.Warn,
+            AI.Enterprise.Contracts.LogLevel.Error => LogLevel.Error,
+            AI.Enterprise.Contracts.LogLevel.Fatal => LogLevel.Fatal,
             _ => LogLevel.Off
         };
     }

@@ -1,4 +1,5 @@
 using AI.Domain.Logging;
+using AI.Enterprise.Contracts;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 

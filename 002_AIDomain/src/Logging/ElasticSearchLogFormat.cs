@@ -1,0 +1,9 @@
+namespace AI.Domain.Logging
+{
+    public enum ElasticSearchLogFormat
+    {
+        Normal,
+        Plain,
+        Json
+    }
+}

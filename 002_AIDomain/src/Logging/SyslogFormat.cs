@@ -1,0 +1,10 @@
+namespace AI.Domain.Logging
+{
+    public enum SyslogFormat
+    {
+        Normal,
+        Plain,
+        Json,
+        Cef
+    }
+}

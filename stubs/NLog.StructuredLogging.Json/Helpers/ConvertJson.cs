@@ -1,0 +1,16 @@
+// Small working replacement for the NLog.StructuredLogging.Json package (not served), for
+// 002_AIDomain Logging/Layouts/JsonWithDefinedPropertiesLayout and LoggerConfigurationExtensions.
+using Newtonsoft.Json;
+
+namespace NLog.StructuredLogging.Json.Helpers;
+
+public static class ConvertJson
+{
+    /// <summary>
+    /// One JSON object on one line, keys in the dictionary's order.
+    /// </summary>
+    public static string Serialize(IDictionary<string, object> properties)
+    {
+        return JsonConvert.SerializeObject(properties, Formatting.None);
+    }
+}

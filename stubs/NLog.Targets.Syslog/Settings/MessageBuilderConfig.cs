@@ -1,0 +1,12 @@
+// Small working replacement for the NLog.Targets.Syslog package (not served), for
+// 002_AIDomain Logging/Extensions/LoggerConfigurationExtensions.
+namespace NLog.Targets.Syslog.Settings;
+
+public class MessageBuilderConfig
+{
+    public Facility Facility { get; set; } = Facility.LocalUse4;
+
+    public RfcNumber Rfc { get; set; } = RfcNumber.Rfc3164;
+
+    public Rfc3164Config Rfc3164 { get; set; } = new Rfc3164Config();
+}

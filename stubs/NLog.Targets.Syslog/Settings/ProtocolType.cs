@@ -1,0 +1,9 @@
+// Small working replacement for the NLog.Targets.Syslog package (not served), for
+// 002_AIDomain Logging/Extensions/LoggerConfigurationExtensions.
+namespace NLog.Targets.Syslog.Settings;
+
+public enum ProtocolType
+{
+    Udp,
+    Tcp
+}

@@ -1,0 +1,14 @@
+// Small working replacement for the NLog.Targets.Syslog package (not served), for
+// 002_AIDomain Logging/Extensions/LoggerConfigurationExtensions.
+namespace NLog.Targets.Syslog.Settings;
+
+public class TcpConfig
+{
+    public string Server { get; set; }
+
+    public int Port { get; set; }
+
+    public KeepAliveConfig KeepAlive { get; set; } = new KeepAliveConfig();
+
+    public FramingMethod Framing { get; set; } = FramingMethod.OctetCounting;
+}

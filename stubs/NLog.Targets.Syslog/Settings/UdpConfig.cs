@@ -1,0 +1,10 @@
+// Small working replacement for the NLog.Targets.Syslog package (not served), for
+// 002_AIDomain Logging/Extensions/LoggerConfigurationExtensions.
+namespace NLog.Targets.Syslog.Settings;
+
+public class UdpConfig
+{
+    public string Server { get; set; }
+
+    public int Port { get; set; }
+}
