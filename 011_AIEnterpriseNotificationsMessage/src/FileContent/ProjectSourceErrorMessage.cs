@@ -1,5 +1,5 @@
 using System;
-using AI.Enterprise.Models.API.Error;
+using AI.Enterprise.Contracts.ApiException;
 using AI.Enterprise.Notifications.Messages.Common;
 using MessagePack;
 using Newtonsoft.Json;

@@ -1,5 +1,5 @@
 using AI.Enterprise.Notifications.Messages.Common;
-using AI.Enterprise.Models.API.Error;
+using AI.Enterprise.Contracts.ApiException;
 using MessagePack;
 using System;
 using Newtonsoft.Json;

@@ -17,15 +17,15 @@ namespace AI.Enterprise.Notifications.Messages.Permission
         }
 
         /// <summary>
-        /// The parameter is userAction, not UserActions; deserialization pairs them by matching
-        /// names, so renaming either side can leave the array null.
+        /// JSON deserialization pairs the parameters with the properties by name, so userActions
+        /// must keep the name of UserActions.
         /// </summary>
         [JsonConstructor]
         [SerializationConstructor]
-        public MembersPermissionChangeMessage(Guid id, Guid projectId, UserPermissionActionModel[] userAction, PermissionType permissionType) : base(id)
+        public MembersPermissionChangeMessage(Guid id, Guid projectId, UserPermissionActionModel[] userActions, PermissionType permissionType) : base(id)
         {
             ProjectId = projectId;
-            UserActions = userAction;
+            UserActions = userActions;
             PermissionType = permissionType;
         }
 

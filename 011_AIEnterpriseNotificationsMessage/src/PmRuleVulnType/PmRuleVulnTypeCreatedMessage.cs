@@ -25,10 +25,10 @@ namespace AI.Enterprise.Notifications.Messages.PmRuleVulnType
         /// </summary>
         [JsonConstructor]
         [SerializationConstructor]
-        public PmRuleVulnTypeCreatedMessage(Guid id, Guid pmPmRuleVulnTypeId)
+        public PmRuleVulnTypeCreatedMessage(Guid id, Guid pmRuleVulnTypeId)
             : base(id)
         {
-            PmRuleVulnTypeId = pmPmRuleVulnTypeId;
+            PmRuleVulnTypeId = pmRuleVulnTypeId;
         }
 
         /// <summary>

@@ -21,16 +21,16 @@ namespace AI.Enterprise.Notifications.Messages.Report
         }
 
         /// <summary>
-        /// Deserialization entry; keeps the transmitted id. The message argument is stored as
-        /// ErrorMessage under key 4.
+        /// Deserialization entry; keeps the transmitted id. JSON pairs errorMessage with
+        /// ErrorMessage by name.
         /// </summary>
         [JsonConstructor]
         [SerializationConstructor]
-        public ReportGenerateErrorMessage(Guid id, Guid sessionId, Guid projectId, Guid branchId, string message)
+        public ReportGenerateErrorMessage(Guid id, Guid sessionId, Guid projectId, Guid branchId, string errorMessage)
             : base(id)
         {
             SessionId = sessionId;
-            ErrorMessage = message;
+            ErrorMessage = errorMessage;
             ProjectId = projectId;
             BranchId = branchId;
         }

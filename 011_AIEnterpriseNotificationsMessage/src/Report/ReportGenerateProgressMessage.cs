@@ -22,18 +22,18 @@ namespace AI.Enterprise.Notifications.Messages.Report
         }
 
         /// <summary>
-        /// Deserialization entry; keeps the transmitted id. message becomes ProgressMessage under
-        /// key 4 and value ProgressValue under key 5.
+        /// Deserialization entry; keeps the transmitted id. JSON pairs progressMessage and
+        /// progressValue with ProgressMessage and ProgressValue by name.
         /// </summary>
         [JsonConstructor]
         [SerializationConstructor]
         public ReportGenerateProgressMessage(Guid id, Guid sessionId, Guid projectId, Guid branchId,
-            string message, float value)
+            string progressMessage, float progressValue)
             : base(id)
         {
             SessionId = sessionId;
-            ProgressMessage = message;
-            ProgressValue = value;
+            ProgressMessage = progressMessage;
+            ProgressValue = progressValue;
             ProjectId = projectId;
             BranchId = branchId;
         }

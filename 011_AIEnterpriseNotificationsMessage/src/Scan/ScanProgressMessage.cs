@@ -2,6 +2,7 @@ using AI.Enterprise.Notifications.Messages.Common;
 using MessagePack;
 using Newtonsoft.Json;
 using AI.Enterprise.Models.ScanResult;
+using AI.Enterprise.Contracts;
 
 namespace AI.Enterprise.Notifications.Messages.Scan;
 

@@ -1,4 +1,4 @@
-using AI.Domain.ScanScheduler;
+using AI.Enterprise.Contracts;
 using AI.Enterprise.Notifications.Messages.Common;
 using AI.Enterprise.Models.ScanResult;
 using MessagePack;

@@ -25,9 +25,9 @@ namespace AI.Enterprise.Notifications.Messages.ScanScheduler
         /// </summary>
         [JsonConstructor]
         [SerializationConstructor]
-        public StopAgentMessage(Guid id, Guid scanResutId) : base(id)
+        public StopAgentMessage(Guid id, Guid scanResultId) : base(id)
         {
-            ScanResultId = scanResutId;
+            ScanResultId = scanResultId;
         }
 
         [Key(1)]

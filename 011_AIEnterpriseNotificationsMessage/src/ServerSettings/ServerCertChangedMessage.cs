@@ -1,4 +1,4 @@
-using AI.Enterprise.Models.ServerSettings;
+using AI.Enterprise.Contracts.Model;
 using AI.Enterprise.Notifications.Messages.Common;
 using MessagePack;
 using Newtonsoft.Json;

@@ -1,4 +1,4 @@
-using AI.Domain.Update;
+using AI.Enterprise.Contracts.Update;
 using AI.Enterprise.Notifications.Messages.Common;
 
 using MessagePack;

@@ -80,7 +80,7 @@ namespace AI.Enterprise.Notifications.Client
                 disconnectedHandler ?? ((sender, exception) =>
                 {
                     _logger.LogError(exception, "Notifications client disconnected with error");
-                }), httpMessageHandlerFactory, false);
+                }), httpMessageHandlerFactory, connectionParams.UseExponentialRetry);
             _client = new SignalRClient(_connectParams, GetTokenAsync);
             _stateKeeper = new SubscriptionStateKeeper();
             // Disposing the token provider disconnects this client, so no connection stays open

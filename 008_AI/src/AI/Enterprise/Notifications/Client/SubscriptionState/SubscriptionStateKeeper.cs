@@ -22,6 +22,29 @@ namespace AI.Enterprise.Notifications.Client.SubscriptionState
             }
         }
 
+        /// <summary>
+        /// Without ids the whole subscription of the type goes; with ids only those ids go, and the
+        /// subscription with them once it has no ids left.
+        /// </summary>
+        internal void RemoveSubscription(string notificationTypeName, IReadOnlyCollection<Guid> messageIds)
+        {
+            lock (Sync)
+            {
+                if (!Subscriptions.TryGetValue(notificationTypeName, out var stateItem))
+                {
+                    return;
+                }
+                if (messageIds != null)
+                {
+                    stateItem.Ids.ExceptWith(messageIds);
+                }
+                if (messageIds == null || stateItem.Ids.Count == 0)
+                {
+                    Subscriptions.Remove(notificationTypeName);
+                }
+            }
+        }
+
 
         /// <summary>
         /// A null subscription is ignored. When the type is already present the first handler stays
