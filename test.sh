@@ -14,6 +14,19 @@ add_counts() { # $1: runner output
     failed=$((failed + ${f:-0}))
 }
 
+# Debian libraries the tests load: libgdiplus (System.Drawing on Linux, for 019's DaHua camera part)
+# and GTK 3 (needed by OpenCvSharp's native library, for 014's inference).
+missing=()
+for pkg in libgdiplus libgtk-3-0; do
+    dpkg -s "$pkg" >/dev/null 2>&1 || missing+=("$pkg")
+done
+if [ ${#missing[@]} -gt 0 ]; then
+    if ! { apt-get update -q && DEBIAN_FRONTEND=noninteractive apt-get install -y -q "${missing[@]}"; } >/dev/null; then
+        echo "0 passed, 1 failed"
+        exit 1
+    fi
+fi
+
 # Native stand-ins: each stubs/<Name>/<Name>.c is built with the machine's C compiler into
 # stubs/<Name>/lib<Name>.so, which Security.csproj copies next to the program and the tests.
 for src in stubs/*/*.c; do

@@ -1,7 +1,6 @@
 using AI.DeepLearning.Entitys;
 using AI.DeepLearning.VisionDll;
 using AI.Entitys;
-using halcon;
 using HalconDotNet;
 using System;
 using System.Collections.Generic;
@@ -41,7 +40,7 @@ namespace AI.DeepLearning
                 // steps contain an entry with that label.
                 bool clsmodel = (Config.SingleVisionConfig.VisionEntities.Where(s => s.Label == "分类").FirstOrDefault() != null);
                 bool segmodel = (Config.SingleVisionConfig.VisionEntities.Where(s => s.Label == "分割").FirstOrDefault() != null);
-                halconEx.LoadModel(modelpath + "\\model_best.hdl", clsmodel, segmodel);
+                halconEx.LoadModel(System.IO.Path.Combine(modelpath, "model_best.hdl"), clsmodel, segmodel);
             }
         }
 
@@ -231,7 +230,7 @@ namespace AI.DeepLearning
 
                 // The buffer must hold Height × Width bytes of 8-bit grey. It is converted to
                 // 3-channel BGR for drawing the result.
-                OpenCvSharp.Mat src12 = new OpenCvSharp.Mat(cellEntity.Image.Height, cellEntity.Image.Width, OpenCvSharp.MatType.CV_8UC1, cellEntity.Image.Buff);
+                OpenCvSharp.Mat src12 = OpenCvSharp.Mat.FromPixelData(cellEntity.Image.Height, cellEntity.Image.Width, OpenCvSharp.MatType.CV_8UC1, cellEntity.Image.Buff);
                 OpenCvSharp.Mat dst12 = new OpenCvSharp.Mat(cellEntity.Image.Height, cellEntity.Image.Width, OpenCvSharp.MatType.CV_8UC3);
                 OpenCvSharp.Cv2.CvtColor(src12, dst12, OpenCvSharp.ColorConversionCodes.GRAY2BGR);
                 cellEntity.ResultImage.ImageObject = dst12;

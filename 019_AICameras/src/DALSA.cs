@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Runtime.InteropServices;
-using System.Windows.Forms;
 
 using AI.Cameras.Entitys;
 using AI.Languages;
@@ -216,12 +215,12 @@ namespace AI.Cameras
         {
             // Must match the key LoadSettings reads, so values saved here come back on the next
             // Open.
-            string registrySubKey = "Software\\Teledyne DALSA\\" + Application.ProductName + "\\SapAcquisition";
-            RegistryKey saveKey = Registry.CurrentUser.CreateSubKey(registrySubKey);
+            string registrySubKey = "Software\\Teledyne DALSA\\" + AppDomain.CurrentDomain.FriendlyName + "\\SapAcquisition";
+            RegistryKey saveKey = Registry.CurrentUser?.CreateSubKey(registrySubKey);
             Log.Info($"***相机配置{m_ConfigFile}***");
-            saveKey.SetValue("Server", m_ServerNames);
-            saveKey.SetValue("ConfigFile", m_ConfigFile);
-            saveKey.SetValue("Resource", m_ResourceIndex);
+            saveKey?.SetValue("Server", m_ServerNames);
+            saveKey?.SetValue("ConfigFile", m_ConfigFile);
+            saveKey?.SetValue("Resource", m_ResourceIndex);
 
         }
 
@@ -519,8 +518,8 @@ namespace AI.Cameras
         private void LoadSettings()
         {
             // Choose the Server and Resource Index of the frame grabber
-            string registrySubKey = "Software\\Teledyne DALSA\\" + Application.ProductName + "\\SapAcquisition";
-            RegistryKey loadKey = Registry.CurrentUser.OpenSubKey(registrySubKey);
+            string registrySubKey = "Software\\Teledyne DALSA\\" + AppDomain.CurrentDomain.FriendlyName + "\\SapAcquisition";
+            RegistryKey loadKey = Registry.CurrentUser?.OpenSubKey(registrySubKey);
             if (loadKey != null)
             {
                 m_ServerNames = loadKey.GetValue("Server", "").ToString();

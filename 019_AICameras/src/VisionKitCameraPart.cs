@@ -6,6 +6,7 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
 using VisionKitApi;
+using VkCamera = VisionKitApi.Camera;
 
 namespace AI.Cameras
 {
@@ -22,7 +23,7 @@ namespace AI.Cameras
         /// <summary>
         /// 相机实体
         /// </summary>
-        private Camera camera;
+        private VkCamera camera;
 
   
 
@@ -108,7 +109,7 @@ namespace AI.Cameras
         /// </summary>
         /// <param name="name"></param>
         /// <returns></returns>
-        private Camera FindCamera(string name)
+        private VkCamera FindCamera(string name)
         {
             // An empty or null name returns null, which leaves Init without a camera.
             if (!string.IsNullOrEmpty(name))
@@ -136,7 +137,7 @@ namespace AI.Cameras
                         if (CamName.Contains(name.Trim()))
                         {
                             // Uses the full buffer string, as the card lookup above does.
-                            Camera cam = card.VkCpGetCamera(CamStr);
+                            VkCamera cam = card.VkCpGetCamera(CamStr);
 
                             return cam;
                         }

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Xml.Serialization;
 
-namespace AI.Cameras
+namespace AI.Tools
 {
     /// <summary>
     /// Helpers around XmlSerializer for reading and writing configuration objects.

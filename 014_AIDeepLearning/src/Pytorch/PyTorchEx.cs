@@ -36,7 +36,7 @@ namespace AI.DeepLearning.Pytorch
                 testMatData = new byte[mat.Width * mat.Height * 3];
                 Marshal.Copy(mat.Data, testMatData, 0, testMatData.Length);
 
-                GlobalVision.aivision.InitModelFile(modelpath + "\\solar_cell_cls.onnx", isCpuRun);
+                GlobalVision.aivision.InitModelFile(System.IO.Path.Combine(modelpath, "solar_cell_cls.onnx"), isCpuRun);
             }
             catch (Exception ex)
             {

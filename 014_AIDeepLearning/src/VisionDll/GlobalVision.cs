@@ -17,7 +17,7 @@ namespace AI.DeepLearning.VisionDll
         {
             try
             {
-                aoivision.LaodDll(visionpath + "\\AOI.Vision.Lorvebex.dll");
+                aoivision.LaodDll(System.IO.Path.Combine(visionpath, "AOI.Vision.Lorvebex.dll"));
                 Log.Info("加载算法库[AOI.Vision.Lorvebex.dll]成功！");
             }catch(Exception)
             {
@@ -25,7 +25,7 @@ namespace AI.DeepLearning.VisionDll
             }
             try
             {
-                aivision.LaodDll(visionpath + "\\Zalsalix.Vision.AI.dll");
+                aivision.LaodDll(System.IO.Path.Combine(visionpath, "Zalsalix.Vision.AI.dll"));
                 Log.Info("加载算法库[Zalsalix.Vision.AI.dll]成功！");
             }
             catch (Exception)
@@ -34,7 +34,7 @@ namespace AI.DeepLearning.VisionDll
             }
             try
             {
-                regionvision.LaodDll(visionpath + "\\Zalsalix.Vision.Region.dll");
+                regionvision.LaodDll(System.IO.Path.Combine(visionpath, "Zalsalix.Vision.Region.dll"));
                 Log.Info("加载算法库[Zalsalix.Vision.Region.dll]成功！");
             }
             catch (Exception)
@@ -43,7 +43,7 @@ namespace AI.DeepLearning.VisionDll
             }
             try
             {
-                cornervision.LaodDll(visionpath + "\\Zalsalix.Vision.Corner.dll");
+                cornervision.LaodDll(System.IO.Path.Combine(visionpath, "Zalsalix.Vision.Corner.dll"));
                 Log.Info("加载算法库[Zalsalix.Vision.Corner.dll]成功！");
             }
             catch (Exception)

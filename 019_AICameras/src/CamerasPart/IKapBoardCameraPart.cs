@@ -432,7 +432,7 @@ namespace AI.Cameras.CamerasPart
         {
             string itekRoot = Environment.GetEnvironmentVariable("ITEK_ROOT");
             // Throws if the folder does not exist; in Open that is swallowed by the catch.
-            FileTimeInfo fileInfo = GetLatestFileTimeInfo($@"{itekRoot}\{configFileName}", ".vlcf");
+            FileTimeInfo fileInfo = GetLatestFileTimeInfo(Path.Combine(itekRoot, configFileName), ".vlcf");
             return fileInfo.FileName;
         }
 

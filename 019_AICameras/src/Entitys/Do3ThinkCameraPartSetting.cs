@@ -34,6 +34,6 @@ namespace AI.Cameras.Entitys
         /// <summary>
         /// Tells the caller which camera part class consumes these settings.
         /// </summary>
-        public override Type CameraEnityType => typeof(CamerasPart.Do3ThinkCameraPart);
+        public override Type CameraEnityType => typeof(Do3ThinkCameraPart);
     }
 }

@@ -85,6 +85,6 @@ namespace AI.Cameras.Entitys
         /// Marked XmlIgnore here, unlike the same override in the other settings classes.
         /// </summary>
         [XmlIgnore]
-        public override Type CameraEnityType => typeof(CamerasPart.HikvisionCameraPart);
+        public override Type CameraEnityType => typeof(HikvisionCameraPart);
     }
 }

@@ -12,6 +12,6 @@ namespace AI.Cameras.Entitys
         public override Type Type => this.GetType();
 
         [XmlIgnore]
-        public override Type CameraEnityType => typeof(CamerasPart.VisionKitCameraPart);
+        public override Type CameraEnityType => typeof(VisionKitCameraPart);
     }
 }

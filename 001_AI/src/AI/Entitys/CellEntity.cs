@@ -1,0 +1,31 @@
+using System.Collections.Generic;
+
+namespace AI.Entitys
+{
+    /// <summary>
+    /// One inspected solar cell: its image, the image drawn for the result, and the results of the
+    /// classification and segmentation steps.
+    /// </summary>
+    public class CellEntity
+    {
+        public string ID { get; set; }
+
+        /// <summary>
+        /// Length units per pixel; zero or less lets the inspector use its own.
+        /// </summary>
+        public double Scale { get; set; }
+
+        public ImageEntity Image { get; set; } = new ImageEntity();
+
+        public ImageEntity ResultImage { get; set; } = new ImageEntity();
+
+        /// <summary>
+        /// Name of the class the cell was judged to be.
+        /// </summary>
+        public string CLSResultValue { get; set; }
+
+        public List<DeepLearningCLSResultEntity> DeepLearningCLSResult { get; set; } = new List<DeepLearningCLSResultEntity>();
+
+        public List<DeepLearningResultEntity> DeepLearningSEGResult { get; set; } = new List<DeepLearningResultEntity>();
+    }
+}
