@@ -1,7 +1,7 @@
 // Plain stand-in for DVPCamera of the Do3Think DVP camera SDK (DVPCameraType), which drives a
 // device and cannot be had. It offers one camera, "DVP-StandIn" with serial "DVP00001", and keeps
 // the register values written to it. Once started with triggering on and a software source, each
-// dvpTriggerFire makes the set number of frames (after a 20 ms exposure the exposure-end event
+// dvpTriggerFire makes the set number of frames (after a 50 ms exposure the exposure-end event
 // comes, then the frame); with triggering off it sends 20 frames a second. Frames are 640 x 480
 // Mono8, pixel (x, y) of frame n being (x + y + n) mod 256, and reach the registered callbacks.
 using System;
@@ -211,7 +211,7 @@ namespace DVPCameraType
                 {
                     for (uint i = 0; i < frames; i++)
                     {
-                        Thread.Sleep(20);
+                        Thread.Sleep(50);
                         Expose();
                     }
                 });

@@ -78,7 +78,8 @@ namespace HalconDotNet
             return Convert.ToDouble(value, CultureInfo.InvariantCulture);
         }
 
-        private static HTuple Arithmetic(HTuple a, HTuple b, Func<double, double, double> op, bool integral)
+        /// <summary>Element by element (a single value applies to all); two integers give an integer.</summary>
+        private static HTuple Arithmetic(HTuple a, HTuple b, Func<double, double, double> op)
         {
             int n = Math.Max(a.Length, b.Length);
             var result = new object[n];
@@ -86,7 +87,7 @@ namespace HalconDotNet
             {
                 object x = a.Values[a.Length == 1 ? 0 : i], y = b.Values[b.Length == 1 ? 0 : i];
                 double value = op(ToDouble(x), ToDouble(y));
-                result[i] = integral && x is long && y is long ? (object)(long)Math.Truncate(value) : value;
+                result[i] = x is long && y is long ? (object)(long)Math.Truncate(value) : value;
             }
             return new HTuple(result);
         }
@@ -102,10 +103,8 @@ namespace HalconDotNet
         public static implicit operator IntPtr(HTuple tuple) => new IntPtr(Convert.ToInt64(tuple.First(), CultureInfo.InvariantCulture));
         public static implicit operator double[](HTuple tuple) => tuple.DArr;
 
-        public static HTuple operator +(HTuple a, HTuple b) => Arithmetic(a, b, (x, y) => x + y, true);
-        public static HTuple operator -(HTuple a, HTuple b) => Arithmetic(a, b, (x, y) => x - y, true);
-        public static HTuple operator *(HTuple a, HTuple b) => Arithmetic(a, b, (x, y) => x * y, true);
-        public static HTuple operator /(HTuple a, HTuple b) => Arithmetic(a, b, (x, y) => x / y, true);
+        public static HTuple operator *(HTuple a, HTuple b) => Arithmetic(a, b, (x, y) => x * y);
+        public static HTuple operator /(HTuple a, HTuple b) => Arithmetic(a, b, (x, y) => x / y);
 
         public static bool operator <(HTuple a, HTuple b) => a.D < b.D;
         public static bool operator >(HTuple a, HTuple b) => a.D > b.D;

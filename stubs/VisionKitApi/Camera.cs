@@ -65,7 +65,7 @@ namespace VisionKitApi
             }
             ThreadPool.QueueUserWorkItem(_ =>
             {
-                Thread.Sleep(20);
+                Thread.Sleep(50);
                 lock (sync)
                 {
                     if (!grabbing || imageCallback == null) return;

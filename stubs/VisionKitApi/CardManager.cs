@@ -1,7 +1,7 @@
 // Plain stand-in for the VisionKit USB3 Vision camera SDK (VisionKitApi), which drives a device
 // and cannot be had. It offers one card, "VK-USB3-0", with one camera, "VKCam@VK00001". Functions
 // answer 0 for success. Once grabbing, the camera, set up for software triggering, makes one frame
-// for each "FrameSoftwareTrigger" command and hands it, about 20 ms later, to the image callback.
+// for each "FrameSoftwareTrigger" command and hands it, about 50 ms later, to the image callback.
 // Frames are 640 x 480 Mono8, pixel (x, y) of frame n being (x + y + n) mod 256.
 using System;
 using System.Runtime.InteropServices;
