@@ -6,7 +6,7 @@ using AI.Enterprise.Contracts.Clients;
 using AI.Enterprise.Contracts.Providers;
 using AI.Enterprise.Models.Branch;
 using AI.Enterprise.Models.ProjectWizard.Source;
-using AI.Enterprise.Models.ScanResult;
+using ScanResultModel = AI.Enterprise.Models.PreviousVersion.ScanResult.ScanResultModel;
 using Microsoft.Extensions.Logging;
 
 namespace AI.Enterprise.API.Client;

@@ -3,7 +3,6 @@ using AI.Enterprise.API.Client.Base;
 using AI.Enterprise.Contracts;
 using AI.Enterprise.Contracts.Clients;
 using AI.Enterprise.Contracts.Providers;
-using AI.Enterprise.Models.ChangeHistory;
 using Microsoft.Extensions.Logging;
 
 namespace AI.Enterprise.API.Client;
@@ -20,6 +19,12 @@ public sealed partial class ChangeHistoryClient : BaseApiHttpClient, IChangeHist
 
     public ChangeHistoryClient(ITokenProvider tokenProvider, ILogger logger, IApiUrlProvider apiUrlProvider) : this(tokenProvider, logger, apiUrlProvider.ApiUrl)
     {
+    }
+
+    public ChangeHistoryClient(ITokenProvider tokenProvider, ILogger logger, string apiUrl)
+        : base(new AI.Enterprise.API.Client.Authorization.AuthorizationProviderByJwtToken(tokenProvider, apiUrl), logger)
+    {
+        InitializeHttpClient(AuthProvider);
     }
 
     public Task<IReadOnlyCollection<ChangeHistoryRowModel>> GetHistoryAsync(Guid branchId, string relatedEntityId, CancellationToken cancellationToken = default, InvokeOptions options = InvokeOptions.None)

@@ -10,5 +10,9 @@ public enum DataType : byte
     /// </summary>
     Json,
     MessagePack,
-    FormDataWithoutFile
+    FormDataWithoutFile,
+    /// <summary>
+    /// A body of string pairs sent as form fields.
+    /// </summary>
+    Form
 }

@@ -1,8 +1,10 @@
 namespace AI.Enterprise.API.Client
 {
     using AI.Enterprise.API.Client.Authorization;
+    using AI.Enterprise.API.Client.Base;
     using AI.Enterprise.Contracts;
     using Messages.DataContracts;
+    using Messages.DataContracts.Description.Abstract;
     using System.Collections.Generic;
     using System.Threading;
     using System.Threading.Tasks;

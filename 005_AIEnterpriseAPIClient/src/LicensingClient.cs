@@ -21,6 +21,12 @@ public partial class LicensingClient : BaseApiHttpClient, ILicensingClient
     {
     }
 
+    public LicensingClient(ITokenProvider tokenProvider, ILogger logger, string apiUrl)
+        : base(new AI.Enterprise.API.Client.Authorization.AuthorizationProviderByJwtToken(tokenProvider, apiUrl), logger)
+    {
+        InitializeHttpClient(AuthProvider);
+    }
+
     /// <summary>
     /// The authToken is passed through to the request. Leaving it null falls back to the client's
     /// configured authorization.

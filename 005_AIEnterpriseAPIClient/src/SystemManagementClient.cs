@@ -1,9 +1,11 @@
 using AI.Enterprise.API.Client.Authorization;
+using AI.Common.PathUtils;
 using AI.Enterprise.API.Client.Base;
-using AI.Enterprise.API.Client.Compression;
+using AI.Enterprise.API.Client.Helpers;
+using Utilities.Common.Compression;
 using AI.Enterprise.Contracts;
 using AI.Enterprise.Contracts.Model;
-using Messages.DataContracts;
+using Messages.DataContracts.GlobalSettings;
 using Microsoft.Extensions.Logging;
 using System;
 using System.Collections.Generic;
@@ -49,8 +51,8 @@ namespace AI.Enterprise.API.Client
             };
 
             // No InvokeOptions parameter here, so this upload always uses the defaults.
-            return UploadFileAsync( "api/serverSettings/certificate", certFilePath,
-                queryParameters: queryParameters, method: HttpMethod.Post, cancellationToken: cancellationToken );
+            return UploadFileAsync( QueryHelper.AddQueryString( "api/serverSettings/certificate", queryParameters ),
+                certFilePath.AsPath(), null, HttpMethod.Post, cancellationToken: cancellationToken );
         }
 
         public Task<CertificateInfoModel> GerServerCertificateAsync( CancellationToken cancellationToken = default,

@@ -38,12 +38,12 @@ namespace AI.Enterprise.API.Client
 			InitializeHttpClient(AuthProvider);
 		}
 
-		public Task<string?> GetCurrentServerVersionAsync(InvokeOptions? options = null, CancellationToken cancellationToken = default(CancellationToken))
+		public Task<string?> GetCurrentServerVersionAsync(InvokeOptions options = InvokeOptions.None, CancellationToken cancellationToken = default(CancellationToken))
 		{
 			return GetDataAsync<string?>("api/versions/server/current", null, DataType.Json, null, cancellationToken, options);
 		}
 
-		public Task<bool> IsVersionAllowedAsync(string product, string version, InvokeOptions? options = null, CancellationToken cancellationToken = default(CancellationToken))
+		public Task<bool> IsVersionAllowedAsync(string product, string version, InvokeOptions options = InvokeOptions.None, CancellationToken cancellationToken = default(CancellationToken))
 		{
 			// The product name is put into the path unescaped, so it must be a valid path segment;
 			// the version travels as a query parameter.

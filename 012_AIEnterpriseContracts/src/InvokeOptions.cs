@@ -30,4 +30,12 @@ public enum InvokeOptions : byte
     /// Suppreses ALL retry logic for http request.
     /// </summary>
     DisableAllRetry = 1 << 3,
+
+    /// <summary>
+    /// The names the REST client's base (005) reads for the same four flags.
+    /// </summary>
+    NoTriggerDisconnectedEvent = SuppressInternalErrorHandler,
+    SkipRetryRequiredProxy = SuppressInternalProxyRequiredErrorHandler,
+    SkipConnectionRetry = DisableRetry,
+    SkipRetries = DisableAllRetry,
 }

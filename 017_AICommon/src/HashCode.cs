@@ -45,6 +45,20 @@ namespace AI.Common
             return count > 0 ? addItems(this, count) : this;
         }
 
+        /// <summary>
+        /// Adds each item in order; a null sequence adds 0.
+        /// </summary>
+        public HashCode AddEnumerable<T>(IEnumerable<T> values)
+        {
+            if (values == null)
+                return Add(0);
+
+            foreach (var value in values)
+                Add(value);
+
+            return this;
+        }
+
         public static implicit operator int(HashCode hashCode) => hashCode._value;
     }
 }

@@ -9,7 +9,7 @@ using AI.Enterprise.Configuration.Providers;
 using AI.Enterprise.Contracts;
 using AI.Enterprise.Contracts.Clients;
 using AI.Enterprise.Models.AccessToken;
-using AI.Enterprise.Models.Auth;
+using AI.Enterprise.Contracts.Model;
 using AI.Enterprise.Security.Extensions;
 using Microsoft.Extensions.Logging;
 using Utilities.Common.Reliable;
@@ -42,6 +42,19 @@ public sealed partial class AuthorizationClient: BaseApiHttpClient, IAuthorizati
                                bool useAuthorizationRefreshRetry = false)
         : this(new AuthorizationProviderByJwtToken(tokenProvider, apiUrl), logger, retrySettings, useRetry, useAuthorizationRefreshRetry)
     {
+    }
+
+    /// <summary>
+    /// Retry settings come from the arguments; the HTTP client is made here for every constructor.
+    /// </summary>
+    internal AuthorizationClient(IAuthorizationProvider authorizationProvider,
+                                 ILogger logger,
+                                 RetrySettings? retrySettings,
+                                 bool useRetry,
+                                 bool useAuthorizationRefreshRetry)
+        : base(authorizationProvider, logger, default, new RetryHttpRequestSettings(retrySettings, useRetry, useAuthorizationRefreshRetry))
+    {
+        InitializeHttpClient(AuthProvider);
     }
 
     public Task<AuthResultModel> LoginByAccessTokenAsync(AuthScope authScope,

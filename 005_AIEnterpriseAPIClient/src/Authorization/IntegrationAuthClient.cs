@@ -5,7 +5,7 @@ using AI.Enterprise.API.Client.Base;
 using AI.Enterprise.Configuration.Providers;
 using AI.Enterprise.Contracts;
 using AI.Enterprise.Contracts.Clients;
-using AI.Enterprise.Models.Auth;
+using AI.Enterprise.Contracts.Model;
 using Microsoft.Extensions.Logging;
 
 namespace AI.Enterprise.API.Client.Authorization;

@@ -6,7 +6,7 @@ using AI.Domain.Auth;
 using AI.Enterprise.API.Client.Authorization.Abstract;
 using AI.Enterprise.Configuration.Providers;
 using AI.Enterprise.Contracts;
-using AI.Enterprise.Models.Auth;
+using AI.Enterprise.Contracts.Model;
 using AI.Enterprise.Security.Jwt;
 using Messages.Exceptions;
 using Microsoft.Extensions.Logging;

@@ -13,7 +13,6 @@ using Microsoft.Extensions.Logging;
 using Polly.Timeout;
 using Utilities.Common;
 using Utilities.Common.Compression;
-using Utilities.Common.OperationSystem;
 using Utilities.Common.Reliable;
 
 namespace AI.Enterprise.API.Client.Base
@@ -31,7 +30,7 @@ namespace AI.Enterprise.API.Client.Base
             IAuthorizationProvider authProvider,
             ICompressor compressor,
             ILogger logger,
-            HttpClientSettings settings = null,
+            HttpClientSettings settings = default,
             RetryHttpRequestSettings retrySettings = null
             ) : base(authProvider, logger, settings, retrySettings)
         {
@@ -116,8 +115,8 @@ namespace AI.Enterprise.API.Client.Base
             return response;
         }
 
-        protected async Task UploadAsync(string requestUrl, SystemPath targetPath, bool includeRootDirectory,
-            Action<int> onProgress, InvokeOptions options = default, CancellationToken cancellationToken = default)
+        protected async Task UploadAsync(string requestUrl, SystemPath targetPath, bool includeRootDirectory = false,
+            Action<int> progress = null, InvokeOptions options = default, CancellationToken cancellationToken = default)
         {
             // Each call gets its own temporary folder, so parallel uploads of items with the same
             // name do not overwrite each other's archive.
@@ -147,7 +146,7 @@ namespace AI.Enterprise.API.Client.Base
                         _compressor.CompressFile(targetPath, tempZipFilePath);
                     }
 
-                    await UploadFileAsync(requestUrl, tempZipFilePath, onProgress, HttpMethod.Post,
+                    await UploadFileAsync(requestUrl, tempZipFilePath, progress, HttpMethod.Post,
                         default, options, cancellationToken);
                 });
             }
@@ -160,14 +159,14 @@ namespace AI.Enterprise.API.Client.Base
         }
 
         protected async Task UploadAsync(string requestUrl, SystemPath targetPath,
-            IReadOnlyCollection<SystemPath> excludedPaths, bool includeRootDirectory, Action<int> onProgress,
+            IReadOnlyCollection<SystemPath> excludedPaths, bool includeRootDirectory = false, Action<int> progress = null,
             InvokeOptions options = default, CancellationToken cancellationToken = default)
         {
             // Wraps the upload so the generic internal method can be used; the true result is a
             // placeholder.
             Func<SystemPath, Task<bool>> uploader = async path =>
             {
-                await UploadFileAsync(requestUrl, path, onProgress, HttpMethod.Post, default, options, cancellationToken);
+                await UploadFileAsync(requestUrl, path, progress, HttpMethod.Post, default, options, cancellationToken);
 
                 // There is no server response to return here.
                 return await Task.FromResult(true);
@@ -178,17 +177,21 @@ namespace AI.Enterprise.API.Client.Base
         }
 
         protected async Task<T> UploadAsyncAndGetResultAsync<T>(string requestUrl, SystemPath targetPath,
-            IReadOnlyCollection<SystemPath> excludedPaths, bool includeRootDirectory, Action<int> onProgress,
-            string customArchiveName = default, InvokeOptions options = default,
-            CancellationToken cancellationToken = default)
+            IReadOnlyCollection<SystemPath> excludedPaths, bool includeRootDirectory = false, Action<int> progress = null,
+            string customSourcesName = default, InvokeOptions options = default,
+            CancellationToken cancellationToken = default, IDictionary<string, string> customUri = null)
         {
+            // customUri holds query parameters added to the request URL.
+            if (customUri != null)
+                requestUrl = QueryHelper.AddQueryString(requestUrl, customUri);
+
             Func<SystemPath, Task<T>> uploader = async path =>
-                await UploadFileAndGetResponseAsync<T>(requestUrl, path, onProgress, HttpMethod.Post,
+                await UploadFileAndGetResponseAsync<T>(requestUrl, path, progress, HttpMethod.Post,
                     default, options, cancellationToken
                     );
 
             return await UploadInternalAsync(targetPath, excludedPaths, includeRootDirectory, uploader,
-                customArchiveName, cancellationToken);
+                customSourcesName, cancellationToken);
         }
 
         private async Task<T> UploadInternalAsync<T>(SystemPath targetPath,
@@ -237,20 +240,20 @@ namespace AI.Enterprise.API.Client.Base
             }
         }
 
-        protected Task<SystemPath> DownloadFileAsync(string requestUrl, SystemPath downloadTo, Action<int> onProgress = default,
+        protected Task<SystemPath> DownloadFileAsync(string requestUrl, SystemPath downloadTo, Action<int> progress = default,
             Action<int> unpackProgress = default, bool readFileNameFromResponse = false, InvokeOptions options = default,
             CancellationToken cancellationToken = default
             )
         {
-            return BaseDownloadFileAsync(requestUrl, downloadTo, onProgress, unpackProgress, readFileNameFromResponse, options, cancellationToken);
+            return BaseDownloadFileAsync(requestUrl, downloadTo, progress, unpackProgress, readFileNameFromResponse, options, cancellationToken);
         }
 
-        protected Task<SystemPath> DownloadFileAsync(string requestUrl, Action<int> onProgress = default,
+        protected Task<SystemPath> DownloadFileAsync(string requestUrl, Action<int> progress = default,
             Action<int> unpackProgress = default, bool readFileNameFromResponse = false, InvokeOptions options = default,
             CancellationToken cancellationToken = default
             )
         {
-            return BaseDownloadFileAsync(requestUrl, SystemPath.Empty, onProgress, unpackProgress, readFileNameFromResponse, options, cancellationToken);
+            return BaseDownloadFileAsync(requestUrl, SystemPath.Empty, progress, unpackProgress, readFileNameFromResponse, options, cancellationToken);
         }
 
         private async Task<SystemPath> BaseDownloadFileAsync(string requestUrl, SystemPath pathToDownload, Action<int> onProgress,

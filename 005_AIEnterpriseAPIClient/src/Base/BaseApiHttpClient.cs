@@ -1,4 +1,3 @@
-using AI.Common.Interfaces.Web.Services;
 using AI.Enterprise.API.Client.Authorization.Abstract;
 using AI.Enterprise.API.Client.Exceptions;
 using AI.Enterprise.API.Client.Helpers;

@@ -14,9 +14,15 @@ namespace AI.Enterprise.API.Client.Base
         public readonly ProxySettings ProxySettings;
         public readonly TimeSpan? Timeout;
 
-        public HttpClientSettings(bool useDecompression = default, bool useInfinityTimeout = default, ProxySettings proxySettings = null, TimeSpan? timeout = null)
+        /// <summary>
+        /// useResultCompression asks for compressed answers and unpacks them. The transport reads
+        /// none of useRequestCompression, hasBearerAuth and isRetryOnTimeoutEnabled: bodies go out
+        /// plain, the authorization provider sets the headers and the retry policies decide.
+        /// </summary>
+        public HttpClientSettings(bool useResultCompression = default, bool useRequestCompression = default, ProxySettings proxySettings = null, TimeSpan? timeout = null,
+            bool useInfinityTimeout = default, bool hasBearerAuth = default, bool isRetryOnTimeoutEnabled = default)
         {
-            UseDecompression = useDecompression;
+            UseDecompression = useResultCompression;
             UseInfinityTimeout = useInfinityTimeout;
             ProxySettings = proxySettings;
             Timeout = timeout;

@@ -1,7 +1,6 @@
 using System.IO;
 using System.Net;
 using AI.Common.PathUtils;
-using AI.Domain.API.Error;
 using AI.Enterprise.API.Client.Authorization;
 using AI.Enterprise.API.Client.Base;
 using AI.Enterprise.Contracts;

@@ -5,7 +5,6 @@ using AI.Enterprise.Contracts;
 using AI.Enterprise.Contracts.Clients;
 using AI.Enterprise.Contracts.Providers;
 using AI.Enterprise.Models.Branch;
-using Messages.Common.ScanStatues;
 using Microsoft.Extensions.Logging;
 using Utilities.Common.Compression;
 

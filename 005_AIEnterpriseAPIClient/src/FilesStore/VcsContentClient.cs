@@ -3,7 +3,6 @@ using AI.Enterprise.API.Client.Base;
 using AI.Enterprise.Contracts;
 using AI.Enterprise.Contracts.Clients;
 using AI.Enterprise.Contracts.Providers;
-using AI.Enterprise.Contracts.VersionControlSystem;
 using Microsoft.Extensions.Logging;
 
 namespace AI.Enterprise.API.Client.FilesStore;
@@ -50,7 +49,7 @@ public sealed class VcsContentClient : BaseApiHttpClient, IVcsContentClient
         // POST with no body. This overload takes no InvokeOptions, and the server's reply is read
         // as a bool.
         return PostDataAsync<object>(
-            $"{SourceControl}/{projectId}/{AIBranches}/{branchId}/{UpdateRepo}",
+            $"{SourceControl}/{projectId}/{AIBranches}/{branchId}/{UpdateRepo}", null,
             cancellationToken: cancellationToken);
     }
     
@@ -62,7 +61,7 @@ public sealed class VcsContentClient : BaseApiHttpClient, IVcsContentClient
         // Read operations here also use POST with an empty body. Each returns the names the server
         // lists.
         return PostDataAsync<object, IReadOnlyCollection<string>>(
-            $"{SourceControl}/{projectId}/{GetBranches}",
+            $"{SourceControl}/{projectId}/{GetBranches}", null,
             cancellationToken: cancellationToken,
             options: options);
     }
@@ -73,7 +72,7 @@ public sealed class VcsContentClient : BaseApiHttpClient, IVcsContentClient
         InvokeOptions options = default)
     {
         return PostDataAsync<object, IReadOnlyCollection<string>>(
-            $"{SourceControl}/{projectId}/{SourceControlProjects}",
+            $"{SourceControl}/{projectId}/{SourceControlProjects}", null,
             cancellationToken: cancellationToken,
             options: options);
     }

@@ -38,6 +38,12 @@ public static class HttpExceptionExtensions
     /// </summary>
     private static bool CheckWebExceptionStatusCode(Exception exception, Func<HttpStatusCode, bool> statusCodePredicate)
     {
+        // HttpClient reports the status on HttpRequestException (HttpClientHelper puts it there).
+        if (ExtractExceptionOf<System.Net.Http.HttpRequestException>(exception)?.StatusCode is { } statusCode)
+        {
+            return statusCodePredicate(statusCode);
+        }
+
         var webException = ExtractExceptionOf<WebException>(exception);
 
         if (webException?.Response is HttpWebResponse response)

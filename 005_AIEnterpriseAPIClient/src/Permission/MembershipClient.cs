@@ -1,11 +1,11 @@
 using AI.Enterprise.API.Client.Authorization;
 using AI.Enterprise.API.Client.Authorization.Abstract;
 using AI.Enterprise.API.Client.Base;
-using AI.Enterprise.API.Client.Extensions;
 using AI.Enterprise.Configuration.Providers;
 using AI.Enterprise.Contracts;
 using AI.Enterprise.Contracts.Clients;
 using AI.Enterprise.Models.Initiator;
+using AI.Enterprise.Contracts.Model.Initiator;
 using AI.Enterprise.Models.User;
 using System;
 using System.Collections.Generic;
@@ -88,7 +88,7 @@ public sealed class MembershipClient : BaseApiHttpClient, IMembershipClient
         return GetDataAsync<InitiatorModel>("api/auth/initiators/current", null, DataType.Json, accessToken, cancellationToken, options);
     }
 
-    public Task<InitiatorModel> GetInitiatorAsync(Guid id, Domain.Initiator.InitiatorType type, CancellationToken cancellationToken = default, InvokeOptions options = InvokeOptions.None)
+    public Task<InitiatorModel> GetInitiatorAsync(Guid id, InitiatorType type, CancellationToken cancellationToken = default, InvokeOptions options = InvokeOptions.None)
     {
         return GetDataAsync<InitiatorModel>($"api/auth/initiators/{type}/{id}", null, DataType.Json, null, cancellationToken, options);
     }

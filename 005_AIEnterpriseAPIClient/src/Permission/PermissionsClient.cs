@@ -2,7 +2,6 @@ using AI.Domain.Permission;
 using AI.Enterprise.API.Client.Authorization;
 using AI.Enterprise.API.Client.Authorization.Abstract;
 using AI.Enterprise.API.Client.Base;
-using AI.Enterprise.API.Client.Extensions;
 using AI.Enterprise.API.Client.Helpers;
 using AI.Enterprise.Configuration.Providers;
 using AI.Enterprise.Contracts;

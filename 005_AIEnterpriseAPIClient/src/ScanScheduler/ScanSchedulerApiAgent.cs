@@ -42,7 +42,7 @@ namespace AI.Enterprise.API.Client.ScanScheduler
 			InitializeHttpClient(AuthProvider);
 		}
 
-		public async Task<Guid> RegisterAsync(RegisterAgentModel agentModel, CancellationToken cancellationToken, InvokeOptions? options = null)
+		public async Task<Guid> RegisterAsync(RegisterAgentModel agentModel, CancellationToken cancellationToken, InvokeOptions options = InvokeOptions.None)
 		{
 			// The id returned by the server replaces any earlier id, so registering again switches
 			// the agent's identity for every later call.
@@ -50,18 +50,18 @@ namespace AI.Enterprise.API.Client.ScanScheduler
 			return CurrentAgentId;
 		}
 
-		public Task UnregisterAsync(CancellationToken cancellationToken, InvokeOptions? options = null)
+		public Task UnregisterAsync(CancellationToken cancellationToken, InvokeOptions options = InvokeOptions.None)
 		{
 			// The agent id is sent both in the path and as a query parameter.
 			return DeleteAsync($"api/scanAgents/registration/{CurrentAgentId}", new Dictionary<string, string> { ["scanAgentId"] = CurrentAgentId.ToString() }, null, cancellationToken, options);
 		}
 
-		public Task SetAliveAsync(CancellationToken cancellationToken, InvokeOptions? options = null)
+		public Task SetAliveAsync(CancellationToken cancellationToken, InvokeOptions options = InvokeOptions.None)
 		{
 			return PostAsync($"api/scanAgents/{CurrentAgentId}/alive", null, null, cancellationToken, options);
 		}
 
-		public Task UpdateAgentStatusAsync(ScanAgentStatusType status, Guid projectId, Guid scanResultId, CancellationToken cancellationToken = default(CancellationToken), InvokeOptions? options = null)
+		public Task UpdateAgentStatusAsync(ScanAgentStatusType status, Guid projectId, Guid scanResultId, CancellationToken cancellationToken = default(CancellationToken), InvokeOptions options = InvokeOptions.None)
 		{
 			UpdateAgentStatusModel model = new UpdateAgentStatusModel
 			{
@@ -74,7 +74,7 @@ namespace AI.Enterprise.API.Client.ScanScheduler
 			return UpdateAgentStatusInternalAsync(CurrentAgentId, model, cancellationToken, options);
 		}
 
-		public Task UpdateAgentStatusAsync(ScanAgentStatusType status, CancellationToken cancellationToken = default(CancellationToken), InvokeOptions? options = null)
+		public Task UpdateAgentStatusAsync(ScanAgentStatusType status, CancellationToken cancellationToken = default(CancellationToken), InvokeOptions options = InvokeOptions.None)
 		{
 			UpdateAgentStatusModel model = new UpdateAgentStatusModel
 			{
@@ -85,19 +85,19 @@ namespace AI.Enterprise.API.Client.ScanScheduler
 			return UpdateAgentStatusInternalAsync(CurrentAgentId, model, cancellationToken, options);
 		}
 
-		private Task UpdateAgentStatusInternalAsync(Guid scanAgentId, UpdateAgentStatusModel? model, CancellationToken cancellationToken, InvokeOptions? options = null)
+		private Task UpdateAgentStatusInternalAsync(Guid scanAgentId, UpdateAgentStatusModel? model, CancellationToken cancellationToken, InvokeOptions options = InvokeOptions.None)
 		{
 			return PostDataAsync<object>($"api/scanAgents/{scanAgentId}/status", model, null, DataType.Json, null, cancellationToken, options);
 		}
 
-		public Task<ScanTaskModel?> GetScanTaskAsync(CancellationToken cancellationToken = default(CancellationToken), InvokeOptions? options = null)
+		public Task<ScanTaskModel?> GetScanTaskAsync(CancellationToken cancellationToken = default(CancellationToken), InvokeOptions options = InvokeOptions.None)
 		{
 			// The server decides which task to hand out from the agent id in the path; the result
 			// is null when there is none.
 			return GetDataAsync<ScanTaskModel>($"api/scans/{CurrentAgentId}", null, DataType.Json, null, cancellationToken, options);
 		}
 
-		public Task SetScanTaskNotStartedAsync(Guid scanResultId, CancellationToken cancellationToken = default(CancellationToken), InvokeOptions? options = null)
+		public Task SetScanTaskNotStartedAsync(Guid scanResultId, CancellationToken cancellationToken = default(CancellationToken), InvokeOptions options = InvokeOptions.None)
 		{
 			// Posts to the fail endpoint with no body, so the server gets no reason why the task
 			// was not started.

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using AI.Domain.Scan.Enums;
+using Messages.DataContracts.Enums;
 using AI.Enterprise.API.Client.Base;
 using AI.Enterprise.Configuration.Providers;
 using AI.Enterprise.Contracts;
@@ -17,7 +18,7 @@ namespace AI.Enterprise.API.Client.ScanScheduler;
 /// Typed HTTP client for scan agents, the scan queue and starting or stopping scans; one instance
 /// serves several client interfaces.
 /// </summary>
-public class ScanSchedulerApiClient : BaseApiHttpClient, IScanSchedulerApiClient, IScanAgentServiceApiClient, IScanQueueServiceApiClient, IScanServiceApiClient, IScanStopperApiClient
+public class ScanSchedulerApiClient : BaseApiHttpClient, IScanAgentServiceApiClient, IScanQueueServiceApiClient, IScanServiceApiClient, IScanStopperApiClient
 {
     public ScanSchedulerApiClient(
         ITokenProvider tokenProvider,

@@ -845,6 +845,11 @@ namespace AI.Enterprise.Contracts.ApiException
 		/// <summary>
 		/// Неверный id пользователя
 		/// </summary>
-		USER_ID_IS_INCORRECT
+		USER_ID_IS_INCORRECT,
+
+		/// <summary>
+		/// A path that is empty, rooted or holds a command (the REST client's file-system client)
+		/// </summary>
+		Undefined_InvalidPath
 	}
 }

@@ -23,6 +23,10 @@ namespace Messages.DataContracts
         KotlinGradle,
         SourceCode,
         Dockerfile,
-        Yaml
+        Yaml,
+        /// <summary>
+        /// The only language of a missing or expired licence (021).
+        /// </summary>
+        Frozen
     }
 }

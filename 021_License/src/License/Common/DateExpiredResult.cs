@@ -1,4 +1,5 @@
 using AI.Common;
+using HashCode = AI.Common.HashCode;
 using Messages.DataContracts;
 using System;
 using System.Collections.Generic;

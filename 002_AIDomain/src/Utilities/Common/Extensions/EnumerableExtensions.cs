@@ -1,5 +1,8 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace Utilities.Common.Extensions
 {
@@ -8,5 +11,18 @@ namespace Utilities.Common.Extensions
         public static bool IsNullOrEmpty<T>(this IEnumerable<T> source) => source == null || !source.Any();
 
         public static IEnumerable<T> OrEmpty<T>(this IEnumerable<T> source) => source ?? Enumerable.Empty<T>();
+
+        /// <summary>
+        /// SequenceEqual that accepts a null on either side: two nulls are equal, one null is not.
+        /// </summary>
+        public static bool SafeSequenceEqual<T>(this IEnumerable<T> source, IEnumerable<T> other)
+            => source == null ? other == null : other != null && source.SequenceEqual(other);
+
+        /// <summary>
+        /// Runs the selector for every item at once and gives the results in the items' order.
+        /// </summary>
+        public static async Task<IReadOnlyCollection<TResult>> SelectWhenAll<T, TResult>(this IEnumerable<T> source,
+            Func<T, CancellationToken, Task<TResult>> selector, CancellationToken cancellationToken = default)
+            => await Task.WhenAll(source.Select(x => selector(x, cancellationToken)));
     }
 }

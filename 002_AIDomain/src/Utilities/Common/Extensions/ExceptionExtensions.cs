@@ -15,6 +15,18 @@ namespace Utilities.Common.Extensions
         }
 
         /// <summary>
+        /// True when the exception or one it wraps is a T1 or a T2.
+        /// </summary>
+        public static bool IsExceptionOfType<T1, T2>(this Exception exception)
+            where T1 : Exception
+            where T2 : Exception
+        {
+            T1 first = null;
+            T2 second = null;
+            return exception.TryGetExceptionOfType(ref first) || exception.TryGetExceptionOfType(ref second);
+        }
+
+        /// <summary>
         /// Looks for an exception of type T in the exception, its inner exceptions and the
         /// exceptions an AggregateException holds; the first one found is put in found.
         /// </summary>

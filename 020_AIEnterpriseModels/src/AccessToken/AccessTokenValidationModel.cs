@@ -1,0 +1,7 @@
+namespace AI.Enterprise.Models.AccessToken
+{
+    public class AccessTokenValidationModel
+    {
+        public string Value { get; set; }
+    }
+}

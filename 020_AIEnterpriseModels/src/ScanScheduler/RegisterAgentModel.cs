@@ -1,0 +1,6 @@
+namespace AI.Enterprise.Models.ScanScheduler
+{
+    public class RegisterAgentModel
+    {
+    }
+}
