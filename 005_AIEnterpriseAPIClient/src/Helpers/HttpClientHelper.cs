@@ -44,7 +44,10 @@ internal static class HttpClientHelper
         };
         authProvider.SetHttpHandlerOptions(handler);
 
-        var httpClient = new HttpClient(handler) { BaseAddress = authProvider.ApiUri };
+        // Routes are relative to the whole API URL, also when it has a path of its own; a provider
+        // without one (FUS with no host) leaves the address to the requests.
+        var baseAddress = authProvider.ApiUri == null ? null : new Uri(authProvider.ApiUri.AbsoluteUri.TrimEnd('/') + "/");
+        var httpClient = new HttpClient(handler) { BaseAddress = baseAddress };
         if (useInfinityTimeout)
             httpClient.Timeout = Timeout.InfiniteTimeSpan;
         else if (timeout != null)
