@@ -32,8 +32,7 @@ PG_PORT=55432
 PG_DATA=/tmp/security-pg
 PG_DB=security
 # Schema files loaded into $PG_DB in this order, each written to run again harmlessly.
-# Part 2 of issue 12 adds 004's settings-store schema (its four JSON-column tables) here.
-PG_SCHEMA_FILES=()
+PG_SCHEMA_FILES=(004_AIEnterpriseConfiguration/Schema/settings.sql)
 export SECURITY_TEST_POSTGRES="Host=127.0.0.1;Port=$PG_PORT;Database=$PG_DB;Username=security;Password=security"
 
 as_pg() { if [ "$(id -u)" = 0 ]; then runuser -u postgres -- "$@"; else "$@"; fi; }

@@ -1,7 +1,7 @@
 using AI.Enterprise.Configuration.Extensions;
 using AI.Enterprise.Configuration.Helpers;
 using AI.Enterprise.Configuration.Interfaces;
-using AI.Enterprise.Contracts.SettingsProvider;
+using AI.Enterprise.Contracts.ServicesSettings;
 using Consul;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Logging;
@@ -46,5 +46,7 @@ namespace AI.Enterprise.Configuration
                 return settings.ToObject<DockerSettings>();
             }
         }
+
+        public DockerSettings GetSettings() => GetSettingsAsync().GetAwaiter().GetResult();
     }
 }

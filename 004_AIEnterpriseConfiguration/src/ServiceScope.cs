@@ -11,13 +11,17 @@ public class ServiceScope
         bool canWrite = false,
         string scopeName = null,
         bool isOwn = false,
-        bool noCache = false)
+        bool noCache = false,
+        bool needRuntimeReload = false,
+        bool isPublic = false)
     {
         ScopeType = scopeType;
         CanWrite = canWrite;
         _scopeName = scopeName;
         IsOwn = isOwn;
         NoCache = noCache;
+        NeedRuntimeReload = needRuntimeReload;
+        IsPublic = isPublic;
     }
 
     public ScopeType ScopeType { get; }
@@ -27,6 +31,10 @@ public class ServiceScope
     public bool IsOwn { get; }
 
     public bool NoCache { get; }
+
+    public bool NeedRuntimeReload { get; }
+
+    public bool IsPublic { get; }
     
     /// <summary>
     /// Falls back to the enum name when no scope name was given, so null and empty names behave the

@@ -17,5 +17,9 @@ namespace AI.Enterprise.Configuration
         {
             return CertificateCryptoHelper.EncryptString(CertificateHelper.LoadEncryptionCertificate(), value);
         }
+
+        public string Decrypt(string encryptedValue) => Decrypt(encryptedValue, null);
+
+        public string Encrypt(string value) => Encrypt(value, null);
     }
 }

@@ -33,9 +33,11 @@ public class ConfigurationCacheService : IConfigurationCacheService
         }
         else
         {
+            // A section listed twice (authService reads AuthProviders twice) is saved once.
             allSettings = ScopeContainer.GetServiceScopes(serviceType)
                 .Where(x => !x.NoCache)
                 .Select(x => x.ScopeName.Replace("/", ":"))
+                .Distinct()
                 .ToArray();
         }
 
@@ -99,8 +101,6 @@ public class ConfigurationCacheService : IConfigurationCacheService
             property.Value = childObject;
         }
         
-        // Adding a duplicate key to the JObject throws, so a section name saved twice fails the
-        // whole save.
         parentObject.Add(property);
     }
 }

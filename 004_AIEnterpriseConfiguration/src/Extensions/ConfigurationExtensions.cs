@@ -32,6 +32,23 @@ namespace AI.Enterprise.Configuration.Extensions
             return configuration["ApiName"];
         }
 
+        /// <summary>
+        /// Consul's address from the ConsulSettings section; null when Consul is not configured.
+        /// </summary>
+        public static string? GetConsulUri(this IConfiguration configuration)
+        {
+            return configuration.GetSection(nameof(ConsulSettings)).Get<ConsulSettings>()?.Uri;
+        }
+
+        /// <summary>
+        /// Consul's access token; a missing or malformed token gives Guid.Empty.
+        /// </summary>
+        public static Guid GetConsulToken(this IConfiguration configuration)
+        {
+            Guid.TryParse(configuration.GetSection(nameof(ConsulSettings)).Get<ConsulSettings>()?.Token, out var token);
+            return token;
+        }
+
         public static string? GetApplicationName(this IConfiguration configuration)
         {
             return configuration["ApplicationName"];

@@ -1,6 +1,7 @@
 using LinqToDB;
 using LinqToDB.Common;
 using LinqToDB.Data;
+using LinqToDB.Mapping;
 
 namespace AI.Enterprise.Configuration.Settings;
 

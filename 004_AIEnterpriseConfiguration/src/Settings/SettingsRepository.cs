@@ -1,4 +1,5 @@
 using LinqToDB;
+using LinqToDB.Async;
 using Microsoft.Extensions.Logging;
 using Repository.Sql.Common;
 using AI.Domain.Logging;

@@ -10,6 +10,7 @@ namespace Security.Tests.Utilities;
 /// <summary>
 /// Certificates are made here; the store tests use the current user's stores and remove what they add.
 /// </summary>
+[Collection("ENC_CERT_PATH")]
 public class CertificateTests
 {
     private const string ClientAuthenticationOid = "1.3.6.1.5.5.7.3.2";

@@ -50,10 +50,10 @@ public class ConfigureSwaggerOptions : IConfigureNamedOptions<SwaggerGenOptions>
             // The private and current documents list version 12 actions only on routes without an
             // api/vN/ prefix.
             bool isPrivate = version == PrivateGroupName && IsCurrentVersionApiRoute(apiDescription) && !IsVersionApiRoute(apiDescription);
-            bool isCurrent = version == GetDocumentName("12") && IsCurrentVersionApiRoute(apiDescription) && !IsVersionApiRoute(apiDescription);
+            bool isCurrent = version == DocumentationConstants.GetDocumentName("12") && IsCurrentVersionApiRoute(apiDescription) && !IsVersionApiRoute(apiDescription);
             // The previous document lists only routes whose api/vN/ prefix equals the document
             // name, for example api/v11/auth for v11.
-            bool isPrevious = version == GetDocumentName("11") && IsVersionApiRoute(apiDescription, version);
+            bool isPrevious = version == DocumentationConstants.GetDocumentName("11") && IsVersionApiRoute(apiDescription, version);
             return isPrivate || isCurrent || isPrevious;
         });
 

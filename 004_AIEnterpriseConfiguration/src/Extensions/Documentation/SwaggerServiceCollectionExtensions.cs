@@ -47,14 +47,14 @@ public static class SwaggerServiceCollectionExtensions
 
             c.EnableFilter();
 
-            // UI lists the course and test documents plus notifications; endpoint paths are
-            // relative to the "swagger" prefix.
-            var courseName = DocumentationConstants.GetDocumentName(ServiceType.courseContentService);
-            var testName = DocumentationConstants.GetDocumentName(ServiceType.testService);
+            // UI lists the current and previous API documents plus notifications; endpoint paths
+            // are relative to the "swagger" prefix.
+            var currentName = DocumentationConstants.GetDocumentName(ApiVersions.CurrentVersionNumber);
+            var previousName = DocumentationConstants.GetDocumentName(ApiVersions.PreviousVersionNumber);
 
-            c.SwaggerEndpoint(courseName + "/" + SwaggerYamlFileName, DocumentationConstants.GetTitle(courseName));
+            c.SwaggerEndpoint(currentName + "/" + SwaggerYamlFileName, DocumentationConstants.GetTitle(currentName));
 
-            c.SwaggerEndpoint(testName + "/" + SwaggerYamlFileName, DocumentationConstants.GetTitle(testName));
+            c.SwaggerEndpoint(previousName + "/" + SwaggerYamlFileName, DocumentationConstants.GetTitle(previousName));
 
             c.SwaggerEndpoint("notifications/" + SwaggerNotificationsYamlFileName, "Notifications");
         });
