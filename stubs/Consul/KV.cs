@@ -5,9 +5,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
-using System.Net.Http.Json;
+using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using Newtonsoft.Json;
 
 namespace Consul
 {
@@ -55,7 +56,7 @@ namespace Consul
                 return result;
             }
             response.EnsureSuccessStatusCode();
-            result.Response = await response.Content.ReadFromJsonAsync<KVPair[]>(cancellationToken);
+            result.Response = JsonConvert.DeserializeObject<KVPair[]>(await response.Content.ReadAsStringAsync(cancellationToken));
             return result;
         }
 
@@ -66,7 +67,8 @@ namespace Consul
         public async Task<WriteResult<KVTxnResponse>> Txn(List<KVTxnOp> operations, CancellationToken cancellationToken = default)
         {
             var body = operations.Select(x => new { KV = new { x.Verb, x.Key, x.Value } });
-            using var response = await _http.PutAsJsonAsync("v1/txn", body, cancellationToken);
+            using var content = new StringContent(JsonConvert.SerializeObject(body), Encoding.UTF8, "application/json");
+            using var response = await _http.PutAsync("v1/txn", content, cancellationToken);
             if (response.StatusCode != HttpStatusCode.Conflict)
             {
                 response.EnsureSuccessStatusCode();
@@ -74,7 +76,7 @@ namespace Consul
             return new WriteResult<KVTxnResponse>
             {
                 StatusCode = response.StatusCode,
-                Response = await response.Content.ReadFromJsonAsync<KVTxnResponse>(cancellationToken)
+                Response = JsonConvert.DeserializeObject<KVTxnResponse>(await response.Content.ReadAsStringAsync(cancellationToken))
             };
         }
     }
