@@ -1,6 +1,5 @@
 using System.Threading;
 using System.Threading.Tasks;
-using AI.Enterprise.API.Client.Secrets;
 using AI.Enterprise.Contracts;
 using AI.Enterprise.Models.Logging;
 using AI.Enterprise.Models.ScanScheduler;

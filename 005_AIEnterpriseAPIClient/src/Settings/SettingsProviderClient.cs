@@ -2,10 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
-using AI.Domain.Credential;
+using AI.CredentialsContracts;
 using AI.Enterprise.API.Client.Authorization;
 using AI.Enterprise.API.Client.Authorization.Abstract;
-using AI.Enterprise.API.Client.Credentials;
 using AI.Enterprise.API.Client.Base;
 using AI.Enterprise.Contracts;
 using AI.Enterprise.Models.Credentials;
@@ -162,6 +161,12 @@ namespace AI.Enterprise.API.Client.Settings
 		public SettingsProviderClient(ITokenProvider tokenProvider, ILogger logger, AI.Enterprise.Configuration.Providers.IApiUrlProvider apiUrlProvider)
 			: this(tokenProvider, logger, apiUrlProvider.ApiUrl)
 		{
+		}
+
+		public SettingsProviderClient(ITokenProvider tokenProvider, ILogger logger, string apiUrl)
+			: base(new AuthorizationProviderByJwtToken(tokenProvider, apiUrl), logger)
+		{
+			InitializeHttpClient(AuthProvider);
 		}
 
 		public Task<SettingsScopeModel?> GetSettingsAsync(CancellationToken cancellationToken = default(CancellationToken), InvokeOptions options = InvokeOptions.None)
