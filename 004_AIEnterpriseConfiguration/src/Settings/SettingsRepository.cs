@@ -20,28 +20,27 @@ public sealed class SettingsRepository : RepositoryImpl<SettingsDbContext>, ISet
     }
 
     /// <summary>
-    /// Called as an extension on a possibly null entity, so a missing row depends on
-    /// FromDbConverter tolerating a null argument.
+    /// A missing row reads as null.
     /// </summary>
     public Task<BuiltinTarget?> GetFileLoggingLevelAsync(CancellationToken cancellationToken) => UsingContextAsync(async context =>
     {
         var entity = await context.LoggingSettings
             .FirstOrDefaultAsync(x => x.Target == BuiltinLoggerSettingsName, cancellationToken);
-        return entity.FromDbConverter<BuiltinTarget>();
+        return entity?.FromDbConverter<BuiltinTarget>();
     });
 
     public Task<ElasticSearchTarget?> GetElasticSearchSettingsAsync(CancellationToken cancellationToken) => UsingContextAsync(async context =>
     {
         var entity = await context.LoggingSettings
             .FirstOrDefaultAsync(x => x.Target == ElasticSearchLoggerSettingsName, cancellationToken);
-        return entity.FromDbConverter<ElasticSearchTarget>();
+        return entity?.FromDbConverter<ElasticSearchTarget>();
     });
 
     public Task<SyslogTarget?> GetSyslogSettingsAsync(CancellationToken cancellationToken) => UsingContextAsync(async context =>
     {
         var entity = await context.LoggingSettings
             .FirstOrDefaultAsync(x => x.Target == SyslogLoggerSettingsName, cancellationToken);
-        return entity.FromDbConverter<SyslogTarget>();
+        return entity?.FromDbConverter<SyslogTarget>();
     });
 
     /// <summary>
@@ -94,7 +93,7 @@ public sealed class SettingsRepository : RepositoryImpl<SettingsDbContext>, ISet
     public Task<ProxySettings?> GetProxySettingsAsync(CancellationToken cancellationToken) => UsingContextAsync(async context =>
     {
         var entity = await context.ProxySettings.FirstOrDefaultAsync(cancellationToken);
-        return entity.FromDbConverter<ProxySettings>();
+        return entity?.FromDbConverter<ProxySettings>();
     });
 
     /// <summary>
@@ -105,7 +104,7 @@ public sealed class SettingsRepository : RepositoryImpl<SettingsDbContext>, ISet
     public Task<SSOSettings?> GetSSOSettingsAsync(CancellationToken cancellationToken) => UsingContextAsync(async context =>
     {
         var entity = await context.ExternalAuthIntervals.FirstOrDefaultAsync(cancellationToken);
-        return entity.FromDbConverter<SSOSettings>();
+        return entity?.FromDbConverter<SSOSettings>();
     });
 
     /// <summary>
