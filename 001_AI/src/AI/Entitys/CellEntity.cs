@@ -27,5 +27,30 @@ namespace AI.Entitys
         public List<DeepLearningCLSResultEntity> DeepLearningCLSResult { get; set; } = new List<DeepLearningCLSResultEntity>();
 
         public List<DeepLearningResultEntity> DeepLearningSEGResult { get; set; } = new List<DeepLearningResultEntity>();
+
+        /// <summary>
+        /// Label of the segmentation defect that decided the cell, if any.
+        /// </summary>
+        public string TypeLabel { get; set; }
+
+        /// <summary>
+        /// Quality grade: the Value of one of the configured grades (CellConfigs.Qualitys).
+        /// </summary>
+        public int? Level { get; set; }
+
+        /// <summary>
+        /// Size of the deciding defect, in the cell's length units.
+        /// </summary>
+        public double Size { get; set; }
+
+        /// <summary>
+        /// No cell was in the image.
+        /// </summary>
+        public bool IsNull { get; set; }
+
+        /// <summary>
+        /// The cell could not be inspected.
+        /// </summary>
+        public bool IsException { get; set; }
     }
 }
