@@ -108,7 +108,7 @@ namespace AI.DeepLearning
         }
         private void Button_Click(object sender, RoutedEventArgs e)
         {
-
+            Config.SaveConfig();
         }
 
 

@@ -43,7 +43,7 @@ namespace AI.Cameras
         private void DispUI(object obj)
         {
             var tp = new TabItem();
-            tp.SetResourceReference(Control.StyleProperty, "TabItemStyle");
+            tp.SetResourceReference(FrameworkElement.StyleProperty, "TabItemStyle");
             var cs = new UC.CameraSetting() { DataContext = obj };
             tp.Content = cs;
             tp.Header = (obj as Entitys.CameraParamEntity).CameraName;

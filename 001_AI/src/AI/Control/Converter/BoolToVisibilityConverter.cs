@@ -1,5 +1,4 @@
 using AI.Core.Global;
-using AI.Entitys.Const;
 using System;
 using System.Windows;
 using System.Windows.Data;

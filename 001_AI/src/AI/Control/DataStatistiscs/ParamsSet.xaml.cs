@@ -1,8 +1,3 @@
-using AI.Control.CommandLine;
-using AI.Control.Controls;
-using AI.Control.Gadgets;
-using AI.Control.Infrastructure;
-using AI.Entitys.HeXinsheji.Algorithm;
 using AI.Tools;
 using System.Windows;
 using System.Windows.Controls;

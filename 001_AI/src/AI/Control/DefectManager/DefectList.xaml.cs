@@ -1,11 +1,8 @@
 using AI.Control.InnerForms;
 using AI.Control.ScreenSet;
 using AI.Core;
-using AI.Core.ImgTools;
 using AI.Entitys;
 using AI.Entitys.Configs;
-using AI.Entitys.Inspection;
-using AI.Tools.Convert;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -164,6 +161,11 @@ namespace AI.Control.DefectManager
                     }
 
 
+                    if (!Groups.ContainsKey(defect.Group))
+                    {
+                        Groups.Add(defect.Group, new ScreenTypeGroup { Header = defect.Group });
+                        spBodyShad.Children.Add(Groups[defect.Group]);
+                    }
                     if ((object)defect != (object)new ConfigSEGDefectEntity())
                         CrtItem(defect, Groups[defect.Group]);
                 }

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using AI.Core.Global.Config;
-using AI.Entitys.Property;
+using static AI.Core.Global.Config;
 
 namespace AI.Control.DefectManager
 {

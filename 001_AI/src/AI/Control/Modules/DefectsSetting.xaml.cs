@@ -30,7 +30,7 @@ namespace AI.Control.Modules
 
         private void btSave_Click(object sender, RoutedEventArgs e)
         {
-
+            Tools.XMLOperate.SaveToXml(Core.Global.Config.CellConfigPath, Core.Global.Config.XMLConfig.CellConfig);
         }
     }
 }

@@ -1,8 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using AI.Control.Charts;
 using AI.Entitys;
-using AI.Tools.MathArithmetic;
 using AI.Control.DataStatistiscs;
 
 namespace AI.Control.Modules

@@ -10,7 +10,7 @@ namespace AI.Control.Recipe
         public ChengeRecipe()
         {
             this.InitializeComponent();
-            this.DataContext = Global.Config;
+            this.DataContext = Global.Config.XMLConfig;
         }
 
         /// <summary>

@@ -1,9 +1,7 @@
-using AI.Control.Panels;
 using AI.Core.Global;
 using AI.Entitys;
 using AI.Entitys.Configs;
 using AI.Languages;
-using AI.Logs;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,3 @@
-using AI.Control.Panels;
 using AI.Entitys;
 using AI.Entitys.Configs;
 using System.Collections.Generic;

@@ -6,7 +6,7 @@ using AI.Entitys.Configs;
 using AI.Languages.Properties;
 using System.Windows;
 using System.Windows.Controls;
-using AI.Core.Global.Config;
+using static AI.Core.Global.Config;
 
 namespace AI.Control.SystemSet
 {
@@ -24,10 +24,11 @@ namespace AI.Control.SystemSet
         }
 
         /// <summary>
-        /// Auto trigger is made to follow NoCpp. The stored config value is read, not the argument.
+        /// The box sets NoCpp, and auto trigger is made to follow it.
         /// </summary>
         private void icNoCpp_ValueChange(bool obj)
         {
+            TestEntity.NoCpp.Value = obj.ToString();
             TestEntity.AutoTrg.Value = TestEntity.NoCpp.Value;
         }
 

@@ -2,7 +2,6 @@ using AI.Control.Items;
 using AI.Core.Config;
 using AI.Core.Entitys;
 using AI.Core.Global;
-using AI.Core.Services;
 using AI.Entitys;
 using AI.Entitys.Configs;
 using AI.Languages.Properties;
@@ -14,7 +13,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using AI.Core.Global.Config;
+using static AI.Core.Global.Config;
 
 namespace AI.Control.SystemSet
 {

@@ -1,6 +1,5 @@
 using AI.Core.Entitys;
 using AI.Languages;
-using AI.Logs;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;

@@ -1,7 +1,6 @@
 using AI.Control.Items;
 using AI.Core.Entitys;
 using AI.Core.Global;
-using AI.Core.Services;
 using AI.Entitys;
 using AI.Entitys.Configs;
 using AI.Languages.Properties;
@@ -12,7 +11,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Media;
-using AI.Core.Global.Config;
+using static AI.Core.Global.Config;
 
 namespace AI.Control.SystemSet
 {

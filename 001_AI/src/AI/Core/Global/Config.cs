@@ -12,7 +12,7 @@ namespace AI.Core.Global
     /// The station's settings, loaded once from the files below (a missing file gives empty
     /// settings): the operator settings and the shifts, and the defect and grade settings of the
     /// current recipe, which lives in its own folder under Config/Recipes. The statistics start
-    /// empty.
+    /// empty but for a zero count of each grade.
     /// </summary>
     public static class Config
     {
@@ -58,6 +58,13 @@ namespace AI.Core.Global
             XMLOperate.LoadXMLConfig(CellConfigPath, out CellConfigs cell);
             cell.ResetItems();
             XMLConfig.CellConfig = cell;
+            // The grade statistics start at zero, one entry per grade, as the grade views read them
+            // by the grade's index.
+            foreach (var quality in cell.Qualitys)
+            {
+                XMLConfig.DataSetEntity.Qualitys.Add(new ConfigItemEntity { Label = quality.Label, Value = "0" });
+                XMLConfig.DataSetEntity.QualitysPercent.Add(new ConfigItemEntity { Label = quality.Label, Value = "0" });
+            }
         }
     }
 }
