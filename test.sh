@@ -82,6 +82,68 @@ if ! ( flock 9 && start_postgres ) 9>/tmp/security-pg.lock; then
     echo "PostgreSQL could not be started on 127.0.0.1:$PG_PORT: the storage tests will fail" >&2
 fi
 
+# OpenLDAP for the LDAP sign-in tests (023): a private slapd under /tmp that listens on 127.0.0.1
+# only, plain on $LDAP_PORT and over SSL (a self-signed certificate) on $LDAPS_PORT, holding the
+# directory of $LDAP_LDIF (users, and groups that the memberof overlay lists on their members).
+# Debian's slapd, ldap-utils and libldap (which System.DirectoryServices.Protocols loads) are
+# installed when missing; a server already running there is reused, and made anew when the LDIF
+# has changed.
+LDAP_PORT=55389
+LDAPS_PORT=55636
+LDAP_DIR=/tmp/security-ldap
+LDAP_LDIF=tests/Security.Tests/Security/directory.ldif
+LDAP_SUFFIX=dc=security,dc=test
+export SECURITY_TEST_LDAP="127.0.0.1:$LDAP_PORT:$LDAPS_PORT"
+
+start_slapd() {
+    local pkg missing=() sum
+    for pkg in slapd ldap-utils libldap-2.5-0; do
+        dpkg -s "$pkg" >/dev/null 2>&1 || missing+=("$pkg")
+    done
+    if [ ${#missing[@]} -gt 0 ]; then
+        # no system-wide directory: only the private one below is configured and started
+        echo "slapd slapd/no_configuration boolean true" | debconf-set-selections
+        { apt-get update -qq && DEBIAN_FRONTEND=noninteractive apt-get install -y -qq "${missing[@]}"; } >/dev/null || return 1
+    fi
+    sum=$(sha1sum <"$LDAP_LDIF")
+    if [ "$(cat "$LDAP_DIR/loaded" 2>/dev/null)" != "$sum" ]; then
+        [ -s "$LDAP_DIR/slapd.pid" ] && kill "$(cat "$LDAP_DIR/slapd.pid")" 2>/dev/null && sleep 1
+        rm -rf "$LDAP_DIR" && mkdir -p "$LDAP_DIR/data" || return 1
+        openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj /CN=localhost \
+            -keyout "$LDAP_DIR/key.pem" -out "$LDAP_DIR/cert.pem" 2>/dev/null || return 1
+        cat >"$LDAP_DIR/slapd.conf" <<CONF
+include /etc/ldap/schema/core.schema
+include /etc/ldap/schema/cosine.schema
+include /etc/ldap/schema/inetorgperson.schema
+pidfile $LDAP_DIR/slapd.pid
+modulepath /usr/lib/ldap
+moduleload back_mdb
+moduleload memberof
+TLSCertificateFile $LDAP_DIR/cert.pem
+TLSCertificateKeyFile $LDAP_DIR/key.pem
+database mdb
+suffix "$LDAP_SUFFIX"
+rootdn "cn=admin,$LDAP_SUFFIX"
+rootpw admin
+directory $LDAP_DIR/data
+overlay memberof
+access to attrs=userPassword by anonymous auth by * none
+access to * by users read by * none
+CONF
+    fi
+    if ! { [ -s "$LDAP_DIR/slapd.pid" ] && kill -0 "$(cat "$LDAP_DIR/slapd.pid")" 2>/dev/null; }; then
+        /usr/sbin/slapd -f "$LDAP_DIR/slapd.conf" -h "ldap://127.0.0.1:$LDAP_PORT/ ldaps://127.0.0.1:$LDAPS_PORT/" 9>&- || return 1
+    fi
+    if [ "$(cat "$LDAP_DIR/loaded" 2>/dev/null)" != "$sum" ]; then
+        ldapadd -x -H "ldap://127.0.0.1:$LDAP_PORT" -D "cn=admin,$LDAP_SUFFIX" -w admin -f "$LDAP_LDIF" >/dev/null || return 1
+        echo "$sum" >"$LDAP_DIR/loaded"
+    fi
+}
+
+if ! ( flock 9 && start_slapd ) 9>/tmp/security-ldap.lock; then
+    echo "slapd could not be started on 127.0.0.1:$LDAP_PORT: the LDAP tests will fail" >&2
+fi
+
 if ! dotnet build Security.sln -nologo -v q; then
     echo "0 passed, 1 failed"
     exit 1

@@ -1,4 +1,3 @@
-using AI.Enterprise.Models.User;
 using AI.Domain.Report.Enums;
 using AI.Domain.Report;
 using AI.Enterprise.Contracts.Model;

@@ -5,6 +5,7 @@ using Messages.DataContracts.Enums;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using System.Collections.Generic;
+using AI.Domain.Permission;
 
 namespace AI.Enterprise.Security
 {

@@ -850,6 +850,11 @@ namespace AI.Enterprise.Contracts.ApiException
 		/// <summary>
 		/// A path that is empty, rooted or holds a command (the REST client's file-system client)
 		/// </summary>
-		Undefined_InvalidPath
+		Undefined_InvalidPath,
+
+		/// <summary>
+		/// The LDAP server asks for a secure connection (the security services' LDAP sign-in)
+		/// </summary>
+		SslRequired
 	}
 }

@@ -4,6 +4,8 @@ using Messages.DataContracts.Enums;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using System;
+using AI.Domain.Auth;
+using AI.Enterprise.Configuration;
 
 #pragma warning disable CS1591
 namespace AI.Enterprise.Security.Contracts

@@ -1,5 +1,6 @@
 using System;
 using AI.Enterprise.Contracts.Entities;
+using AI.Domain.AccessToken.Enums;
 
 namespace AI.Enterprise.Security.Entities
 {

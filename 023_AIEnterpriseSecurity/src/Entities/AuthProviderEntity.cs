@@ -1,6 +1,7 @@
 using AI.Enterprise.Contracts.Entities;
 using Messages.DataContracts.Enums;
 using System;
+using AI.Enterprise.Configuration;
 
 #pragma warning disable CS1591
 

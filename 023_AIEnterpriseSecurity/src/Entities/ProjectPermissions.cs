@@ -1,6 +1,8 @@
 using System;
 using AI.Enterprise.Contracts.Entities;
 using Utilities.Common;
+using HashCode = AI.Common.HashCode;
+using AI.Domain.Permission;
 
 namespace AI.Enterprise.Security.Entities
 {

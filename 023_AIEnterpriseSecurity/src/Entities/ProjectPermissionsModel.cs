@@ -1,5 +1,6 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
+using AI.Domain.Permission;
 
 #pragma warning disable CS1591
 namespace AI.Enterprise.Security.Entities

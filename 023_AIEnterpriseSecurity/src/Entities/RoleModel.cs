@@ -1,5 +1,6 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
+using AI.Domain.Permission;
 
 namespace AI.Enterprise.Security.Entities
 {

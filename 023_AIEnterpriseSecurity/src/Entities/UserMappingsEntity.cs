@@ -1,5 +1,5 @@
 using AI.Enterprise.Contracts.Entities;
-using Messages.DataContracts.Enums;
+using AI.Domain.ExternalAuth.Enums;
 
 namespace AI.Enterprise.Security.Entities
 {
@@ -15,7 +15,7 @@ namespace AI.Enterprise.Security.Entities
         /// <summary>
         /// Each row holds one field and its raw value, possibly comma-separated.
         /// </summary>
-        public UserMappingField Field { get; set; }
+        public UserMappingFieldType Field { get; set; }
         public string Value { get; set; }
     }
 }

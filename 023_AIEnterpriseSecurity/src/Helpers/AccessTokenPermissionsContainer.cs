@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using AI.Enterprise.Security.Entities;
+using AI.Domain.AccessToken.Enums;
+using AI.Domain.Permission;
 
 namespace AI.Enterprise.Security.Helpers
 {

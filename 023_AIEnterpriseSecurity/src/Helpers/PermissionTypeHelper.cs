@@ -2,6 +2,7 @@ using AI.Enterprise.Security.Entities;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using AI.Domain.Permission;
 
 namespace AI.Enterprise.Security.Helpers
 {

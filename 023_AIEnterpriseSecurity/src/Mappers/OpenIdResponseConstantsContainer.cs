@@ -1,5 +1,6 @@
 using AI.Enterprise.Security.Settings;
 using System.Collections.Generic;
+using AI.Domain.ExternalAuth.Enums;
 
 #pragma warning disable CS1591
 

@@ -1,4 +1,5 @@
 using AI.Enterprise.Security.Settings;
+using AI.Domain.ExternalAuth.Enums;
 
 namespace AI.Enterprise.Security.Mappers
 {

@@ -1,5 +1,6 @@
 using System;
 using AI.Enterprise.Security.Entities;
+using AI.Domain.AccessToken.Enums;
 
 namespace AI.Enterprise.Security.Model
 {

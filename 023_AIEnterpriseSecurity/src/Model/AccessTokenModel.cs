@@ -1,6 +1,7 @@
 using System;
 using AI.Enterprise.Contracts.Model;
 using AI.Enterprise.Security.Entities;
+using AI.Domain.AccessToken.Enums;
 
 namespace AI.Enterprise.Security.Model
 {

@@ -5,6 +5,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using Newtonsoft.Json.Linq;
 using System;
+using AI.Enterprise.Configuration;
 
 namespace AI.Enterprise.Security.Model
 {
@@ -130,13 +131,13 @@ namespace AI.Enterprise.Security.Model
                     // A scheme with no case here leaves Settings null rather than failing.
                     switch (authProviderScheme.Value)
                     {
-                        case AuthProviderScheme.OpenId:
+                        case AuthProviderScheme.OpenIdConnect:
                             provider = JsonConvert.DeserializeObject<OpenIdSettings>(providerSettingsContent);
                             break;
                         case AuthProviderScheme.Saml2:
                             provider = JsonConvert.DeserializeObject<Saml2Settings>(providerSettingsContent);
                             break;
-                        case AuthProviderScheme.ActiveDirectory:
+                        case AuthProviderScheme.Ldap:
                             provider = JsonConvert.DeserializeObject<LdapSettings>(providerSettingsContent);
                             break;
                     }

@@ -1,5 +1,6 @@
 using AI.Enterprise.Contracts;
 using System;
+using AI.Domain.Auth;
 
 namespace AI.Enterprise.Security.Model
 {

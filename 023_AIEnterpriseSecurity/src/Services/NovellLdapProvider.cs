@@ -1,10 +1,9 @@
 using System.Net;
 using System.Text;
-using AI.Domain.API.Error;
 using AI.Domain.Constants;
-using AI.Domain.ExternalAuth;
+using AI.Enterprise.Security.Settings;
 using AI.Domain.ExternalAuth.Enums;
-using AI.Domain.User;
+using AI.Enterprise.Contracts.Model;
 using AI.Enterprise.Audit;
 using AI.Enterprise.Audit.Subjects;
 using AI.Enterprise.Contracts.ApiException;

@@ -1,4 +1,4 @@
-using Messages.DataContracts.Enums;
+using AI.Domain.ExternalAuth.Enums;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 namespace AI.Enterprise.Security.Settings
@@ -16,7 +16,7 @@ namespace AI.Enterprise.Security.Settings
         /// </value>
         [JsonProperty("field")]
         [JsonConverter(typeof(StringEnumConverter))]
-        public UserMappingField Field { get; set; }
+        public UserMappingFieldType Field { get; set; }
 
         /// <summary>
         /// Gets or sets the values.

@@ -2,5 +2,8 @@ namespace AI.Domain.ExternalAuth.Enums
 {
     public enum UserMappingFieldType
     {
+        LoginField,
+        Name,
+        Email
     }
 }
