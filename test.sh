@@ -97,7 +97,7 @@ export SECURITY_TEST_LDAP="127.0.0.1:$LDAP_PORT:$LDAPS_PORT"
 
 start_slapd() {
     local pkg missing=() sum
-    for pkg in slapd ldap-utils libldap-2.5-0; do
+    for pkg in slapd ldap-utils libldap-2.5-0 openssl; do
         dpkg -s "$pkg" >/dev/null 2>&1 || missing+=("$pkg")
     done
     if [ ${#missing[@]} -gt 0 ]; then
@@ -107,7 +107,9 @@ start_slapd() {
     fi
     sum=$(sha1sum <"$LDAP_LDIF")
     if [ "$(cat "$LDAP_DIR/loaded" 2>/dev/null)" != "$sum" ]; then
-        [ -s "$LDAP_DIR/slapd.pid" ] && kill "$(cat "$LDAP_DIR/slapd.pid")" 2>/dev/null && sleep 1
+        if [ -s "$LDAP_DIR/slapd.pid" ] && kill "$(cat "$LDAP_DIR/slapd.pid")" 2>/dev/null; then
+            for _ in $(seq 50); do [ -e "$LDAP_DIR/slapd.pid" ] || break; sleep 0.2; done  # slapd removes it on exit
+        fi
         rm -rf "$LDAP_DIR" && mkdir -p "$LDAP_DIR/data" || return 1
         openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj /CN=localhost \
             -keyout "$LDAP_DIR/key.pem" -out "$LDAP_DIR/cert.pem" 2>/dev/null || return 1
