@@ -7,13 +7,10 @@ namespace Novell.Directory.Ldap;
 /// </summary>
 public class LdapAttribute
 {
-    public LdapAttribute(string name, string[] values)
+    public LdapAttribute(string[] values)
     {
-        Name = name;
         StringValueArray = values;
     }
-
-    public string Name { get; }
 
     /// <summary>
     /// The first value; null when the attribute has none.

@@ -16,8 +16,6 @@ namespace Novell.Directory.Ldap;
 /// </summary>
 public class LdapConnection : ILdapConnection
 {
-    public const int ScopeBase = 0;
-    public const int ScopeOne = 1;
     public const int ScopeSub = 2;
 
     // libldap's option for checking the server certificate, and its value "never" (ldap.h)

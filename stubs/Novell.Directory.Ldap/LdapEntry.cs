@@ -26,6 +26,6 @@ public class LdapEntry
         var attribute = _entry.Attributes[attrName];
         return attribute == null
             ? null
-            : new LdapAttribute(attribute.Name, (string[])attribute.GetValues(typeof(string)));
+            : new LdapAttribute((string[])attribute.GetValues(typeof(string)));
     }
 }

@@ -9,11 +9,8 @@ public class LdapReferralException : LdapException
 {
     public const int Referral = 10;
 
-    public LdapReferralException(string message, string[] referrals)
+    public LdapReferralException(string message)
         : base(message, Referral)
     {
-        Referrals = referrals;
     }
-
-    public string[] Referrals { get; }
 }

@@ -34,7 +34,6 @@ internal sealed class LdapSearchResults : ILdapSearchResults
         }
 
         var reference = _response.References[index - _response.Entries.Count];
-        throw new LdapReferralException("Search result reference not followed",
-            reference.Reference.Select(uri => uri.ToString()).ToArray());
+        throw new LdapReferralException($"Search result reference not followed: {string.Join(" ", reference.Reference.Select(uri => uri.ToString()))}");
     }
 }
