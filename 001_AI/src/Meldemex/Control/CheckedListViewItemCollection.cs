@@ -1,42 +1,18 @@
 using System;
-using System.Collections;
 
 namespace Meldemex.Control
 {
     /// <summary>
-    /// The checked items of a ListView or of a group. An item is held once; removing an item
-    /// that is not held does nothing.
+    /// The checked items of a ListView or of a group.
     /// </summary>
-    public class CheckedListViewItemCollection : CollectionBase
+    public class CheckedListViewItemCollection : ListViewItemSetCollection
     {
-        internal ListView _owner;
-
         public event EventHandler<CollectionEventArgs> AfterClear;
         public event EventHandler<CollectionEventArgs> AfterRemove;
 
         public CheckedListViewItemCollection(ListView owner)
+            : base(owner)
         {
-            _owner = owner;
-        }
-
-        public ListViewItem this[int index]
-        {
-            get { return (ListViewItem)List[index]; }
-        }
-
-        public void Add(ListViewItem item)
-        {
-            if (!List.Contains(item)) List.Add(item);
-        }
-
-        public void Remove(ListViewItem item)
-        {
-            if (List.Contains(item)) List.Remove(item);
-        }
-
-        public bool Contains(ListViewItem item)
-        {
-            return List.Contains(item);
         }
 
         protected override void OnClearComplete()

@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 
 namespace Meldemex.Control
 {
@@ -7,10 +6,8 @@ namespace Meldemex.Control
     /// The items of a ListView shown as frozen rows in the Details view, docked at the top or the
     /// bottom while the other rows scroll.
     /// </summary>
-    public class FrozenListViewItemCollection : CollectionBase
+    public class FrozenListViewItemCollection : ListViewItemSetCollection
     {
-        internal ListView _owner;
-
         public event EventHandler<CollectionEventArgs> Clearing;
         public event EventHandler<CollectionEventArgs> AfterClear;
         public event EventHandler<CollectionEventArgs> Inserting;
@@ -19,28 +16,8 @@ namespace Meldemex.Control
         public event EventHandler<CollectionEventArgs> AfterRemove;
 
         public FrozenListViewItemCollection(ListView owner)
+            : base(owner)
         {
-            _owner = owner;
-        }
-
-        public ListViewItem this[int index]
-        {
-            get { return (ListViewItem)List[index]; }
-        }
-
-        public void Add(ListViewItem item)
-        {
-            if (!List.Contains(item)) List.Add(item);
-        }
-
-        public void Remove(ListViewItem item)
-        {
-            if (List.Contains(item)) List.Remove(item);
-        }
-
-        public bool Contains(ListViewItem item)
-        {
-            return List.Contains(item);
         }
 
         protected override void OnClear()

@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 
 namespace Meldemex.Control
 {
@@ -7,37 +6,15 @@ namespace Meldemex.Control
     /// The selected items of a ListView; the ListView marks and unmarks their hosts as the
     /// collection changes.
     /// </summary>
-    public class SelectedListViewItemCollection : CollectionBase
+    public class SelectedListViewItemCollection : ListViewItemSetCollection
     {
-        internal ListView _owner;
-
         public event EventHandler<CollectionEventArgs> AfterInsert;
         public event EventHandler<CollectionEventArgs> AfterRemove;
         public event EventHandler<CollectionEventArgs> AfterClear;
 
         public SelectedListViewItemCollection(ListView owner)
+            : base(owner)
         {
-            _owner = owner;
-        }
-
-        public ListViewItem this[int index]
-        {
-            get { return (ListViewItem)List[index]; }
-        }
-
-        public void Add(ListViewItem item)
-        {
-            if (!List.Contains(item)) List.Add(item);
-        }
-
-        public void Remove(ListViewItem item)
-        {
-            if (List.Contains(item)) List.Remove(item);
-        }
-
-        public bool Contains(ListViewItem item)
-        {
-            return List.Contains(item);
         }
 
         protected override void OnInsertComplete(int index, object value)
