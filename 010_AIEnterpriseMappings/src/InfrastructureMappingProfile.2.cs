@@ -66,14 +66,18 @@ public class InfrastructureMappingProfile : Profile
             .ForMember(dest => dest.StaticCodeAnalysisEnabled,
                 opt => opt.MapFrom(src => src.SearchForStaticCodeAnalysisEnabled));
 
-        // The flat descriptor is mapped whole into WhiteBox; black-box fields have no source in
-        // the descriptor and keep their defaults.
+        // The flat descriptor is mapped whole into WhiteBox; black-box fields, the repository and
+        // the report recipients have no source in the descriptor and keep their defaults.
         CreateMap<CreatedProjectDescriptor, CreateProjectSettingsModel>()
             .ForMember(dest => dest.WhiteBox,
                 opt => opt.MapFrom(src => src))
             .ForMember(dest => dest.BlackBox,
                 opt => opt.Ignore())
             .ForMember(dest => dest.BlackBoxEnabled,
+                opt => opt.Ignore())
+            .ForMember(dest => dest.SourceControlSettings,
+                opt => opt.Ignore())
+            .ForMember(dest => dest.ReportEmailRecipients,
                 opt => opt.Ignore())
             .ForMember(dest => dest.Languages,
                 opt => opt.MapFrom(src => src.ProgrammingLanguages));

@@ -24,8 +24,8 @@ namespace AI.Enterprise.Mappings
                 .ForMember(p => p.IncludeSubmodules, opt => opt.Ignore())
                 .ForMember(p => p.Project, opt => opt.Ignore())
                 .ForMember(p => p.UpdateSourcesBeforeScan, opt => opt.Ignore())
-                .ForMember(p => p.User, opt => opt.MapFrom(p => p.SourceControlCredentialsType == SourceControlCredentialsType.UsernameAndPassword ? p.Login : string.Empty))
-                .ForMember(p => p.Password, opt => opt.MapFrom(p => p.SourceControlCredentialsType == SourceControlCredentialsType.UsernameAndPassword ? p.Password : p.Password ?? p.AuthenticationToken))
+                .ForMember(p => p.User, opt => opt.MapFrom(p => p.SourceControlCredentialsType == SourceControlCredentalsType.UserNamePassword ? p.Login : string.Empty))
+                .ForMember(p => p.Password, opt => opt.MapFrom(p => p.SourceControlCredentialsType == SourceControlCredentalsType.UserNamePassword ? p.Password : p.Password ?? p.AuthenticationToken))
                 .ForMember(p => p.SourceControlCredentalsType, opt => opt.MapFrom(p => p.SourceControlCredentialsType))
                 .AfterMap((_, dest) =>
                 {
@@ -89,7 +89,7 @@ namespace AI.Enterprise.Mappings
                 .ForMember(dest => dest.LastDateTimeUpdate, opt => opt.Ignore())
                 .ForMember(dest => dest.UpdaterInfo, opt => opt.Ignore())
                 .ForMember(p => p.CredentialsId, opt => opt.Ignore())
-                .ForMember(dest => dest.HidePathAndUser, opt => opt.Ignore())
+                .ForMember(dest => dest.IsHidePathAndUser, opt => opt.Ignore())
                 .AfterMap((_, dest) =>
                 {
                     dest.ProjectCollection = dest.ProjectCollection?.Trim();

@@ -1,7 +1,6 @@
-using AI.Domain.Common.ProjectAssessment;
-using AI.Enterprise.Models.Projects.Requests;
-using AI.Enterprise.Models.Projects.Responses;
+using AI.Enterprise.Models.Scan.Settings;
 using AutoMapper;
+using Messages.DataContracts.Enums;
 
 namespace AI.Enterprise.Mappings.Projects;
 
@@ -15,5 +14,17 @@ public partial class ScanSettingsMappingProfile : Profile
     {
         // MapScanSettings is defined in another part of this partial class.
         MapScanSettings();
+    }
+
+    /// <summary>
+    /// The JSA scripting folder belongs to the JavaScript analysis engine (AIOne): a scan without it
+    /// shows none.
+    /// </summary>
+    private static void HideJSASpecificOptions(ScanSettingsModel scanSettingsModel, ScanAppType scanAppType)
+    {
+        if (!scanAppType.HasFlag(ScanAppType.AIOne))
+        {
+            scanSettingsModel.JsaScriptingFolder = null;
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using AI.Common.Utils;
 using AI.Common.Utils.Mapping.AutoMapper.AutomapperExtensions;
 using AI.Domain.ScanSettings;
@@ -13,6 +14,7 @@ using AI.Enterprise.Models.Scan.Settings.BlackBox;
 using AI.Enterprise.Models.Scan.Settings.BlackBox.Authentication;
 using AutoMapper;
 using Messages.DataContracts.Enums;
+using Messages.DataContracts.Enums.Extensions;
 using Messages.DataContracts.PmTaint;
 using Messages.DataContracts.ScanSettings;
 using Messages.DataContracts.ScanSettings.Settings;
@@ -40,12 +42,16 @@ public partial class ScanSettingsMappingProfile : Profile
             .ForMember(
                 dest => dest.VersionControlSource,
                 opt => opt.MapFrom(x => x.CommonSettings.SourceSettings.VcsSettings))
-            .ForMember(
-                dest => dest.ReportAfterScan,
+            .ForPath(
+                dest => dest.ReportAfterScan.Enabled,
                 opt => opt.MapFrom(x => x.CommonSettings.SendEmailWithReportsAfterScan))
             .ForMember(
                 dest => dest.SourceType,
-                opt => opt.Condition(_ => _.CommonSettings.SourceSettings.LocalFilesSettings != null))
+                opt =>
+                {
+                    opt.Condition(_ => _.CommonSettings.SourceSettings.LocalFilesSettings != null);
+                    opt.MapFrom(x => x.CommonSettings.SourceSettings.SourceType);
+                })
             .ForMember(
                 dest => dest.LocalFilesSource,
                 opt => opt.MapFrom(x => x.CommonSettings.SourceSettings.LocalFilesSettings))
@@ -54,13 +60,18 @@ public partial class ScanSettingsMappingProfile : Profile
                 opt => opt.MapFrom(x => x.CommonSettings.SourceSettings.LocalFilesSettings.HidePathAndUser))
             .ForMember(
                 dest => dest.ProjectName,
-                opt => opt.MapFrom(x => x.CommonSettings.ProjectName))
+                opt => opt.MapFrom(x => x.Name))
             .ForMember(
                 dest => dest.WhiteBoxSettings,
                 opt => opt.MapFrom(x => x))
             .ForMember(
                 dest => dest.PygrepSettings,
                 opt => opt.MapFrom(x => x.PygrepSettings))
+            .ForPath(dest => dest.CustomPmRules.IsEnabled, opt => opt.MapFrom(x => x.PmTaintSettings.UseCustomPmRules))
+            .ForPath(dest => dest.PmAnalysisSettings.IsPublicAnalysisOnly, opt => opt.MapFrom(x => x.PmTaintSettings.UsePublicAnalysisMethod))
+            .ForPath(dest => dest.PmAnalysisSettings.CustomParameters, opt => opt.MapFrom(x => x.PmTaintSettings.CustomParameters))
+            .ForPath(dest => dest.RulesFilterSettings.IsTaintAnalysisEnabled, opt => opt.MapFrom(x => x.PmTaintSettings.UseTaintAnalysis))
+            .ForPath(dest => dest.RulesFilterSettings.IsPathManipulationAnalysisEnabled, opt => opt.MapFrom(x => x.PmTaintSettings.UsePmAnalysis))
             .ForMember(
                 dest => dest.Languages,
                 opt => opt.MapFrom((x, _, _, context) =>
@@ -90,6 +101,10 @@ public partial class ScanSettingsMappingProfile : Profile
                 dest => dest.UsePmAnalysis,
                 opt => opt.MapFrom(x => x.RulesFilterSettings.IsPathManipulationAnalysisEnabled));
 
+        CreateMap<SourceSettings, ProjectSourceUpdateInfoModel>();
+
+        CreateMap<LocalFilesSettings, ProjectLocalFilesSourceModel>();
+
         // Reuses the ProjectSettingsUpdatedModel members and adds the source update info. Language
         // shares are rescaled by ScaleLegacyProgrammingLanguagesInPercentagePortions rather than
         // copied.
@@ -101,13 +116,13 @@ public partial class ScanSettingsMappingProfile : Profile
             .ForMember(
                 dest => dest.LangPercentDistribution,
                 opt => opt.MapFrom(
-                    (x, _) => SourceSettingsMappingProfile.ScaleLegacyProgrammingLanguagesInPercentagePortions(
+                    (x, _) => SourcesSettingsMappingProfile.ScaleLegacyProgrammingLanguagesInPercentagePortions(
                         x.CommonSettings.SourceSettings.LangPercentDistribution)));
 
-        // The forward map clears Id, Name and ProjectUrl, and it builds BlackBox from the
-        // timestamp provider in the resolution context rather than from the source. Languages are
-        // resolved through ILegacyProgLanguageProvider, so that service must be available from the
-        // context.
+        // The forward map clears Id, Name and ProjectUrl, and it builds BlackBox as new defaults
+        // rather than from the source; the repository and the report recipients are the new
+        // project's own. Languages are resolved through ILegacyProgLanguageProvider, so that
+        // service must be available from the context.
         CreateMap<ScanSettings, CreateProjectSettingsModel>()
             .ForMember(dest => dest.Id, opt => opt.MapFrom(_ => Guid.Empty))
             .ForMember(dest => dest.Name, opt => opt.MapFrom(_ => null as string))
@@ -121,17 +136,19 @@ public partial class ScanSettingsMappingProfile : Profile
                         t => context.GetService<ILegacyProgLanguageProvider>().GetLegacyProgrammingLanguageGroup(t))))
             .ForMember(
                 dest => dest.BlackBox,
-                opt => opt.MapFrom((_, _, _, context) => new BlackBoxSettingsBaseModel(context.GetTimestampProvider())))
+                opt => opt.MapFrom(_ => new BlackBoxSettingsBaseModel()))
+            .ForMember(dest => dest.SourceControlSettings, opt => opt.Ignore())
+            .ForMember(dest => dest.ReportEmailRecipients, opt => opt.Ignore())
             .ReverseMap()
             .ForPath(
                 dest => dest.CommonSettings.Scope,
-                opt => opt.MapFrom((x, _) => x.SourceControlSettings.GetScope()))
-            .ForPath(
-                dest => dest.CommonSettings.ProgrammingLanguages,
-                opt => opt.MapFrom((_, _, _, context) =>
-                    context.GetService<ILegacyProgLanguageProvider>().GetSupportedCodebaseLanguages()))
-            .AfterMap((currentProject, projectSettings) =>
-                projectSettings.SendEmailWithReportsAfterScan = currentProject.ReportEmailRecipients.IsNotNullAndNotEmpty());
+                opt => opt.MapFrom(x => x.SourceControlSettings.GetScope()))
+            .AfterMap((currentProject, projectSettings, context) =>
+            {
+                projectSettings.CommonSettings.ProgrammingLanguages =
+                    context.GetService<ILegacyProgLanguageProvider>().GetSupportedCodebaseLanguages();
+                projectSettings.CommonSettings.SendEmailWithReportsAfterScan = currentProject.ReportEmailRecipients.IsNotNullAndNotEmpty();
+            });
 
         // Inherits the CreateProjectSettingsModel members, so Id, Name and ProjectUrl are cleared
         // here too.
@@ -143,7 +160,7 @@ public partial class ScanSettingsMappingProfile : Profile
             .ForMember(
                 dest => dest.LangPercentDistribution,
                 opt => opt.MapFrom((x, _) =>
-                    SourceSettingsMappingProfile.ScaleLegacyProgrammingLanguagesInPercentagePortions(
+                    SourcesSettingsMappingProfile.ScaleLegacyProgrammingLanguagesInPercentagePortions(
                         x.CommonSettings.SourceSettings.LangPercentDistribution)));
 
         CreateMap<ScanSettings, WhiteBoxSettingsModel>()
@@ -164,38 +181,25 @@ public partial class ScanSettingsMappingProfile : Profile
                 opt => opt.MapFrom(x => x.CommonSettings.SearchWithScaEnabled))
             .ReverseMap();
 
-        // IsActive is derived from Login: a proxy counts as active only when Login is not null or
-        // empty, so a password without a login maps to an inactive proxy.
+        // IsActive is derived from the user name: a proxy counts as active only when Username is
+        // not null or empty, so a password without a user name maps to an inactive proxy.
         CreateMap<BlackBoxProxySettings, BlackBoxProxySettingsModel>()
-            .ForMember(x => x.IsActive, opt => opt.MapFrom(x => !string.IsNullOrEmpty(x.Login)))
-            .ForMember(x => x.Login, opt => opt.MapFrom(x => x.Login))
+            .ForMember(x => x.IsActive, opt => opt.MapFrom(x => !string.IsNullOrEmpty(x.Username)))
+            .ForMember(x => x.Login, opt => opt.MapFrom(x => x.Username))
             .ForMember(x => x.Password, opt => opt.MapFrom(x => x.Password))
             .ForMember(x => x.Port, opt => opt.MapFrom(x => x.Port))
             .ReverseMap();
 
-        // The concrete model type is chosen from AuthItem, and Basic and Ntlm both build
-        // BlackBoxBasicAuthenticationModel. Any other value throws, so a new AuthenticationItem
-        // member needs a case here before it can be mapped. ExplicitExpansion on every member
-        // stops ProjectTo from expanding these members unless they are requested.
+        // The model has one section a credential type (form, HTTP, cookie), like the settings
+        // file, so both directions go through the settings-file form and its converters, which
+        // fill only the section of the credential type.
         CreateMap<BlackBoxAuthentication, BlackBoxAuthenticationFullModel>()
-            .ConstructUsing((source, context) => source.AuthItem switch
-            {
-                AuthenticationItem.Form => context.Mapper.Map<BlackBoxFormAuthenticationModel>(source),
-                AuthenticationItem.Fba => context.Mapper.Map<BlackBoxFbaAuthenticationModel>(source),
-                AuthenticationItem.Basic => context.Mapper.Map<BlackBoxBasicAuthenticationModel>(source),
-                AuthenticationItem.Ntlm => context.Mapper.Map<BlackBoxBasicAuthenticationModel>(source),
-                AuthenticationItem.Tfs => context.Mapper.Map<BlackBoxTfsAuthenticationModel>(source),
-                _ => throw new Exception($"Unable to initialize BlackBoxAuthenticationModel by {source.AuthItem} authentication type"),
-            })
-            .ForAllMembers(opts => opts.ExplicitExpansion());
+            .ConvertUsing((source, _, context) =>
+                context.Mapper.Map<BlackBoxAuthenticationFullModel>(context.Mapper.Map<BlackBoxAuthenticationSettingsFile>(source)));
 
-        // AuthItem is derived from the concrete model through GetAuthenticationType, so a value
-        // mapped from Ntlm comes back as whatever that method returns for
-        // BlackBoxBasicAuthenticationModel.
         CreateMap<BlackBoxAuthenticationFullModel, BlackBoxAuthentication>()
-            .ForMember(
-                dest => dest.AuthItem,
-                opt => opt.MapFrom(x => x.GetAuthenticationType()));
+            .ConvertUsing((source, _, context) =>
+                context.Mapper.Map<BlackBoxAuthentication>(context.Mapper.Map<BlackBoxAuthenticationSettingsFile>(source)));
 
         CreateMap<BlackBoxAddress, BlackBoxAddressModel>()
             .ReverseMap();
@@ -221,7 +225,7 @@ public partial class ScanSettingsMappingProfile : Profile
                 opts => opts.MapFrom(_ => _.BlackBoxSettings.ScanScope))
             .ForMember(
                 dest => dest.AdditionalHttpHeaders,
-                opts => opts.MapFrom(_ => _.BlackBoxSettings.CustomHeaders))
+                opts => opts.MapFrom(_ => _.BlackBoxSettings.CustomHeaders.Select(x => new HttpHeaderModel { Key = x[0], Value = x[1] })))
             .ForMember(
                 dest => dest.BlackListedAddresses,
                 opts => opts.MapFrom(_ => _.BlackBoxSettings.BlackListedAddresses))
@@ -256,7 +260,7 @@ public partial class ScanSettingsMappingProfile : Profile
                 opts => opts.MapFrom(_ => _.ScanScope))
             .ForPath(
                 dest => dest.BlackBoxSettings.CustomHeaders,
-                opts => opts.MapFrom(_ => _.AdditionalHttpHeaders))
+                opts => opts.MapFrom(_ => _.AdditionalHttpHeaders.Select(x => new[] { x.Key, x.Value }).ToList()))
             .ForPath(
                 dest => dest.BlackBoxSettings.BlackListedAddresses,
                 opts => opts.MapFrom(_ => _.BlackListedAddresses))
@@ -281,71 +285,63 @@ public partial class ScanSettingsMappingProfile : Profile
             .AfterMap((source, destination) =>
                 destination.BlackBoxSettings.ChangeAuthenticationType(source.Authentication));
 
-        // The reverse map points BlackBoxSettings at the whole BlackBoxSettings source, which maps
-        // each member back into the nested object.
+        // The members come from the model's nested BlackBoxSettings, and the reverse map writes
+        // each one back into that nested object.
         CreateMap<ScanSettingsModel, BlackBoxSettings>()
             .ForMember(
-                dest => dest.ConfigurationPath,
-                opts => opts.MapFrom(_ => _.ConfigurationPath))
-            .ForMember(
-                dest => dest.BindAddress,
-                opts => opts.MapFrom(_ => _.BindAddress))
-            .ForMember(
                 dest => dest.Level,
-                opts => opts.MapFrom(_ => _.Level))
+                opts => opts.MapFrom(_ => _.BlackBoxSettings.Level))
             .ForMember(
                 dest => dest.SslCheck,
-                opts => opts.MapFrom(_ => _.SslCheck))
+                opts => opts.MapFrom(_ => _.BlackBoxSettings.SslCheck))
             .ForMember(
                 dest => dest.ScanScope,
-                opts => opts.MapFrom(_ => _.ScanScope))
+                opts => opts.MapFrom(_ => _.BlackBoxSettings.ScanScope))
             .ForMember(
                 dest => dest.CustomHeaders,
-                opts => opts.MapFrom(_ => _.CustomHeaders))
+                opts => opts.MapFrom(_ => _.BlackBoxSettings.AdditionalHttpHeaders.Select(x => new[] { x.Key, x.Value }).ToList()))
             .ForMember(
                 dest => dest.BlackListedAddresses,
-                opts => opts.MapFrom(_ => _.BlackListedAddresses))
+                opts => opts.MapFrom(_ => _.BlackBoxSettings.BlackListedAddresses))
             .ForMember(
                 dest => dest.WhiteListedAddresses,
-                opts => opts.MapFrom(_ => _.WhiteListedAddresses))
+                opts => opts.MapFrom(_ => _.BlackBoxSettings.WhiteListedAddresses))
             .ForMember(
                 dest => dest.Authentication,
-                opts => opts.MapFrom(_ => _.Authentication))
+                opts => opts.MapFrom(_ => _.BlackBoxSettings.Authentication))
             .ForMember(
                 dest => dest.ProxySettings,
-                opts => opts.MapFrom(_ => _.ProxySettings))
-            .ReverseMap()
-            .ForMember(
-                dest => dest.BlackBoxSettings,
-                opts => opts.MapFrom(p => p));
+                opts => opts.MapFrom(_ => _.BlackBoxSettings.ProxySettings))
+            .ReverseMap();
 
-        CreateMap<SourceControlSettings, SourceControlScanSettingsModel>();
+        CreateMap<SourceControlSettings, SourceControlScanSettingsModel>()
+            .ReverseMap();
 
         CreateMap<SourceControlSettings, ProjectVersionControlSourceModel>()
             .ForMember(
                 dest => dest.ScanTargetPath,
-                opt => opt.MapFrom(x => x.ScanTargetPath))
+                opt => opt.MapFrom(x => x.RepositoryUrl))
             .ForMember(
                 dest => dest.User,
-                opt => opt.MapFrom(x => x.SourceControlUserLogin))
+                opt => opt.MapFrom(x => x.User))
             .ForMember(
                 dest => dest.Password,
-                opt => opt.MapFrom(x => x.SourceControlUserPassword))
+                opt => opt.MapFrom(x => x.Password))
             .ForMember(
                 dest => dest.AuthenticationToken,
-                opt => opt.MapFrom(x => x.SourceControlAuthenticationToken))
+                opt => opt.MapFrom(x => x.SourceControlCredentialsType == SourceControlCredentialsType.PersonalAccessToken ? x.Password : null))
             .ForMember(
                 dest => dest.SshKey,
-                opt => opt.MapFrom(x => x.SourceControlSshKey))
+                opt => opt.MapFrom(x => x.SshKey))
             .ForMember(
                 dest => dest.BranchName,
-                opt => opt.MapFrom(x => x.BranchName))
+                opt => opt.MapFrom(x => x.Branch))
             .ForMember(
                 dest => dest.ProjectCollection,
                 opt => opt.MapFrom(x => x.ProjectCollection));
 
-        // With no SourceControlType, VcsSettings becomes an empty model, and credentials are not
-        // copied, even if they are present.
+        // With no SourceControlType, VcsSettings becomes an empty model; otherwise it takes the
+        // address and branch of the repository. Credentials are not copied.
         CreateMap<SourceSettings, SourceScanSettingsModel>()
             .ForMember(
                 p => p.VcsSettings,
@@ -354,73 +350,71 @@ public partial class ScanSettingsMappingProfile : Profile
                         ? new SourceControlScanSettingsModel()
                         : new SourceControlScanSettingsModel
                         {
-                            ScanTargetPath = x.ScanTargetPath,
-                            SourceControlUserLogin = x.SourceControlUserLogin,
-                            SourceControlUserPassword = x.SourceControlUserPassword,
-                            BranchName = x.BranchName,
-                            ProjectCollection = x.ProjectCollection,
-                            SourceControlAuthenticationToken = x.SourceControlAuthenticationToken,
-                            SourceControlSshKey = x.SourceControlSshKey,
+                            RepositoryUrl = x.VcsSettings.RepositoryUrl,
+                            Branch = x.VcsSettings.Branch,
                         }))
             .ReverseMap();
 
-        // EntryPointAnalysisMethod is exposed as UseAvailablePublicAndProtectedMethods. The same
+        // UseEntryPointAnalysisMethod is exposed as UseAvailablePublicAndProtectedMethods. The same
         // renaming is repeated for every language map below.
         CreateMap<DotNetSettings, DotNetSettingsModel>()
-            .ForMember(dest => dest.LaunchParameters, opt => opt.MapFrom(x => x.NetLaunchParameters))
-            .ForMember(dest => dest.UseAvailablePublicAndProtectedMethods, opt => opt.MapFrom(x => x.EntryPointAnalysisMethod))
+            .ForMember(dest => dest.LaunchParameters, opt => opt.MapFrom(x => x.CustomParameters))
+            .ForMember(dest => dest.UseAvailablePublicAndProtectedMethods, opt => opt.MapFrom(x => x.UseEntryPointAnalysisMethod))
             .ReverseMap();
 
         CreateMap<GoSettings, GoSettingsModel>()
-            .ForMember(dest => dest.LaunchParameters, opt => opt.MapFrom(x => x.GoLaunchParameters))
-            .ForMember(dest => dest.UseAvailablePublicAndProtectedMethods, opt => opt.MapFrom(x => x.EntryPointAnalysisMethod))
+            .ForMember(dest => dest.LaunchParameters, opt => opt.MapFrom(x => x.CustomParameters))
+            .ForMember(dest => dest.UseAvailablePublicAndProtectedMethods, opt => opt.MapFrom(x => x.UseEntryPointAnalysisMethod))
             .ReverseMap();
 
         CreateMap<JsaDotNetSettings, JsaDotNetSettingsModel>()
-            .ForMember(dest => dest.LaunchParameters, opt => opt.MapFrom(x => x.JsaDotNetLaunchParameters))
-            .ForMember(dest => dest.UseAvailablePublicAndProtectedMethods, opt => opt.MapFrom(x => x.EntryPointAnalysisMethod))
+            .ForMember(dest => dest.LaunchParameters, opt => opt.MapFrom(x => x.CustomParameters))
+            .ForMember(dest => dest.UseAvailablePublicAndProtectedMethods, opt => opt.MapFrom(x => x.UseEntryPointAnalysisMethod))
             .ReverseMap();
 
         CreateMap<JavaScriptSettings, JavaScriptSettingsModel>()
-            .ForMember(dest => dest.LaunchParameters, opt => opt.MapFrom(x => x.JavaScriptLaunchParameters))
-            .ForMember(dest => dest.UseAvailablePublicAndProtectedMethods, opt => opt.MapFrom(x => x.EntryPointAnalysisMethod))
+            .ForMember(dest => dest.LaunchParameters, opt => opt.MapFrom(x => x.CustomParameters))
+            .ForMember(dest => dest.UseAvailablePublicAndProtectedMethods, opt => opt.MapFrom(x => x.UseEntryPointAnalysisMethod))
             .ReverseMap();
 
         CreateMap<JavaSettings, JavaSettingsModel>()
-            .ForMember(dest => dest.LaunchParameters, opt => opt.MapFrom(x => x.JLaunchParameters))
-            .ForMember(dest => dest.UseAvailablePublicAndProtectedMethods, opt => opt.MapFrom(x => x.EntryPointAnalysisMethod))
-            .ForMember(dest => dest.Parameters, opt => opt.MapFrom(x => x.JParameters))
-            .ForMember(dest => dest.Version, opt => opt.MapFrom(x => x.JVersion))
+            .ForMember(dest => dest.LaunchParameters, opt => opt.MapFrom(x => x.CustomParameters))
+            .ForMember(dest => dest.UseAvailablePublicAndProtectedMethods, opt => opt.MapFrom(x => x.UseEntryPointAnalysisMethod))
+            .ForMember(dest => dest.Parameters, opt => opt.MapFrom(x => x.JavaParameters))
+            .ForMember(dest => dest.Version, opt => opt.MapFrom(x => x.JavaVersion))
             .ReverseMap();
 
         CreateMap<PhpSettings, PhpSettingsModel>()
-            .ForMember(dest => dest.LaunchParameters, opt => opt.MapFrom(x => x.PhpLaunchParameters))
-            .ForMember(dest => dest.UseAvailablePublicAndProtectedMethods, opt => opt.MapFrom(x => x.EntryPointAnalysisMethod))
+            .ForMember(dest => dest.LaunchParameters, opt => opt.MapFrom(x => x.CustomParameters))
+            .ForMember(dest => dest.UseAvailablePublicAndProtectedMethods, opt => opt.MapFrom(x => x.UseEntryPointAnalysisMethod))
             .ReverseMap();
 
         // This map has no ReverseMap, so PmTaintSettings is filled back through the explicit
         // ForPath entries in the ScanSettingsModel reverse map.
         CreateMap<PmTaintSettings, PmTaintBaseSettingsModel>()
-            .ForMember(dest => dest.LaunchParameters, opt => opt.MapFrom(x => x.PmLaunchParameters))
-            .ForMember(dest => dest.UseAvailablePublicAndProtectedMethods, opt => opt.MapFrom(x => x.EntryPointAnalysisMethod));
+            .ForMember(dest => dest.LaunchParameters, opt => opt.MapFrom(x => x.CustomParameters))
+            .ForMember(dest => dest.UseAvailablePublicAndProtectedMethods, opt => opt.MapFrom(x => x.UseEntryPointAnalysisMethod));
+
+        CreateMap<PmTaintSettings, PmTaintSettingsModel>()
+            .IncludeBase<PmTaintSettings, PmTaintBaseSettingsModel>();
 
         CreateMap<PythonSettings, PythonSettingsModel>()
-            .ForMember(dest => dest.LaunchParameters, opt => opt.MapFrom(x => x.PythonLaunchParameters))
-            .ForMember(dest => dest.UseAvailablePublicAndProtectedMethods, opt => opt.MapFrom(x => x.EntryPointAnalysisMethod))
+            .ForMember(dest => dest.LaunchParameters, opt => opt.MapFrom(x => x.CustomParameters))
+            .ForMember(dest => dest.UseAvailablePublicAndProtectedMethods, opt => opt.MapFrom(x => x.UseEntryPointAnalysisMethod))
             .ReverseMap();
 
         CreateMap<RubySettings, RubySettingsModel>()
-            .ForMember(dest => dest.LaunchParameters, opt => opt.MapFrom(x => x.RubyLaunchParameters))
-            .ForMember(dest => dest.UseAvailablePublicAndProtectedMethods, opt => opt.MapFrom(x => x.EntryPointAnalysisMethod))
+            .ForMember(dest => dest.LaunchParameters, opt => opt.MapFrom(x => x.CustomParameters))
+            .ForMember(dest => dest.UseAvailablePublicAndProtectedMethods, opt => opt.MapFrom(x => x.UseEntryPointAnalysisMethod))
             .ReverseMap();
 
         CreateMap<PygrepSettings, PygrepSettingsModel>()
-            .ForMember(dest => dest.LaunchParameters, opt => opt.MapFrom(x => x.PygrepLaunchParameters))
+            .ForMember(dest => dest.LaunchParameters, opt => opt.MapFrom(x => x.CustomParameters))
             .ReverseMap();
 
         CreateMap<ScaSettings, ScaSettingsModel>()
-            .ForMember(dest => dest.LaunchParameters, opt => opt.MapFrom(x => x.ScaLaunchParameters))
-            .ForMember(dest => dest.BuildDependenciesGraph, opt => opt.MapFrom(x => x.ScaBuildDependenciesGraph))
+            .ForMember(dest => dest.LaunchParameters, opt => opt.MapFrom(x => x.CustomParameters))
+            .ForMember(dest => dest.BuildDependenciesGraph, opt => opt.MapFrom(x => x.BuildDependenciesGraph))
             .ReverseMap();
 
         CreateMap<ScanSettings, ScanSettingsModel>()
@@ -430,8 +424,8 @@ public partial class ScanSettingsMappingProfile : Profile
             .ForMember(dest => dest.FileFolderExclusions, opt => opt.MapFrom(x => x.CommonSettings.FileFolderExclusions))
             .ForMember(dest => dest.SendEmailWithReportsAfterScan, opt => opt.MapFrom(x => x.CommonSettings.SendEmailWithReportsAfterScan))
             .ForMember(dest => dest.UseIssueTrackerIntegration, opt => opt.MapFrom(x => x.CommonSettings.UseIssueTrackerIntegration))
-            .ForMember(dest => dest.ProgrammingLanguages, opt => opt.MapFrom(x => x.CommonSettings.ProgrammingLanguages))
-            .ForMember(dest => dest.ProjectName, opt => opt.MapFrom(x => x.CommonSettings.ProjectName))
+            .ForMember(dest => dest.ProgrammingLanguages, opt => opt.MapFrom(x => x.CommonSettings.ProgrammingLanguages.ToLegacyProgrammingLanguageGroups()))
+            .ForMember(dest => dest.ProjectName, opt => opt.MapFrom(x => x.Name))
             .ForMember(dest => dest.ReportEmailRecipients, opt => opt.MapFrom(x => x.CommonSettings.ReportEmailRecipients))
             .ForMember(dest => dest.ScanModules, opt => opt.MapFrom(x => x.CommonSettings.ScanModules))
             .ForMember(dest => dest.JsaScriptingFolder, opt => opt.MapFrom(x => x.CommonSettings.JsaScriptingFolder))
@@ -451,9 +445,9 @@ public partial class ScanSettingsMappingProfile : Profile
             .ForMember(
                 dest => dest.LangPercentDistribution,
                 opt => opt.MapFrom((x, _) =>
-                    SourceSettingsMappingProfile.ScaleLegacyProgrammingLanguagesInPercentagePortions(
+                    SourcesSettingsMappingProfile.ScaleLegacyProgrammingLanguagesInPercentagePortions(
                         x.CommonSettings.SourceSettings.LangPercentDistribution)))
-            .AfterMap((scanSettings, scanSettingsModel, _) => { HideJSASpecificOptions(scanSettingsModel, scanSettings.ScanAppType); })
+            .AfterMap((scanSettings, scanSettingsModel, _) => { HideJSASpecificOptions(scanSettingsModel, scanSettings.CommonSettings.ScanAppType); })
             .ReverseMap()
             .ForPath(
                 dest => dest.CommonSettings.UseSastRules,
@@ -475,7 +469,7 @@ public partial class ScanSettingsMappingProfile : Profile
                 opt => opt.MapFrom(x => x.UseIssueTrackerIntegration))
             .ForPath(
                 dest => dest.CommonSettings.ProgrammingLanguages,
-                opt => opt.MapFrom(x => x.ProgrammingLanguages))
+                opt => opt.MapFrom(x => x.ProgrammingLanguages.ToProgrammingLanguages()))
             .ForPath(
                 dest => dest.CommonSettings.SourceSettings.LangPercentDistribution,
                 opt => opt.MapFrom(x => x.LangPercentDistribution))
@@ -515,21 +509,22 @@ public partial class ScanSettingsMappingProfile : Profile
             .ForMember(
                 dest => dest.ScaSettings,
                 opts => opts.MapFrom(_ => _.ScaSettings))
+            .ForMember(dest => dest.PmTaintSettings, opts => opts.Ignore())
             .ForPath(
                 dest => dest.PmTaintSettings.UsePmAnalysis,
-                opts => opts.MapFrom(_ => _.UsePmAnalysis))
+                opts => opts.MapFrom(_ => _.ScanModules.Contains(ScanModuleType.PublicMethod)))
             .ForPath(
                 dest => dest.PmTaintSettings.UseTaintAnalysis,
-                opts => opts.MapFrom(_ => _.UseTaintAnalysis))
+                opts => opts.MapFrom(_ => _.ScanModules.Contains(ScanModuleType.TaintAnalysis)))
             .ForPath(
                 dest => dest.PmTaintSettings.CustomParameters,
-                opts => opts.MapFrom(_ => _.PmTaintLaunchParameters))
+                opts => opts.MapFrom(_ => _.PmTaintSettings.LaunchParameters))
             .ForPath(
                 dest => dest.PmTaintSettings.UsePublicAnalysisMethod,
-                opts => opts.MapFrom(_ => _.UsePmTaintPublicAnalysisMethod))
+                opts => opts.MapFrom(_ => _.PmTaintSettings.UseAvailablePublicAndProtectedMethods))
             .ForPath(
                 dest => dest.PmTaintSettings.UseCustomPmRules,
-                opts => opts.MapFrom(_ => _.UsePmTaintCustomPmRules))
+                opts => opts.MapFrom(_ => _.PmTaintSettings.UseCustomPmRules))
             .AfterMap((_, destination) =>
             {
                 // setting-up the custom default location

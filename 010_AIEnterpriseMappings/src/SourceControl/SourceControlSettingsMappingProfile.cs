@@ -57,8 +57,11 @@ public class SourceControlSettingsMappingProfile : Profile
             .ForMember(p => p.SourceControlCredentialsType, opt => opt.Ignore())
             .ForMember(p => p.User, opt => opt.Ignore())
             .ForMember(p => p.SshKey, opt => opt.Ignore())
-            .ForMember(p => p.IncludeSubmodules, opt => opt.PreCondition(src => src.TargetEnvironment is not null)
-                .MapFrom(p => p.TargetEnvironment.IncludesSubmodules))
+            .ForMember(p => p.IncludeSubmodules, opt =>
+            {
+                opt.PreCondition(src => src.TargetEnvironment is not null);
+                opt.MapFrom(p => p.TargetEnvironment.IncludesSubmodules);
+            })
             .ForMember(p => p.AzurePersonalAccessToken, opt => opt.Ignore());
 
         // A null Password becomes an empty string. The other members map by matching names.
@@ -80,8 +83,11 @@ public class SourceControlSettingsMappingProfile : Profile
             .ForMember(dest => dest.SourceControlCredentialsType, opt => opt.Ignore())
             .ForMember(dest => dest.User, opt => opt.Ignore())
             .ForMember(dest => dest.SshKey, opt => opt.Ignore())
-            .ForMember(dest => dest.IncludeSubmodules, opt => opt.PreCondition(src => src.TargetEnvironment is not null)
-                .MapFrom(src => src.TargetEnvironment.IncludesSubmodules))
+            .ForMember(dest => dest.IncludeSubmodules, opt =>
+            {
+                opt.PreCondition(src => src.TargetEnvironment is not null);
+                opt.MapFrom(src => src.TargetEnvironment.IncludesSubmodules);
+            })
             .ForMember(dest => dest.AzurePersonalAccessToken, opt => opt.Ignore());
 
         CreateMap<VcsBranchCheckoutResult, VcsBranchCheckoutResultModel>();

@@ -49,6 +49,16 @@ public class CreateProjectSettingsModel
     public BlackBoxSettingsBaseModel BlackBox { get; set; }
 
     /// <summary>
+    /// The repository of the project's sources, when they come from version control.
+    /// </summary>
+    public SourceControlConnectionSettingsModel SourceControlSettings { get; set; }
+
+    /// <summary>
+    /// Who gets the reports after each scan; none sends no mail.
+    /// </summary>
+    public string[] ReportEmailRecipients { get; set; }
+
+    /// <summary>
     /// Trims the free-text fields in place; call it before validating or storing so that names
     /// differing only by surrounding spaces match.
     /// </summary>

@@ -7,26 +7,15 @@ using Newtonsoft.Json.Converters;
 namespace AI.Enterprise.Models.ProjectWizard;
 
 /// <summary>
-/// Source control connection settings where secret fields are marked to be left out of JSON traces.
+/// Source control connection settings: the repository and its credentials, whose secret fields are
+/// marked to be left out of JSON traces.
 /// </summary>
-public class SourceControlConnectionSettingsModel
+public class SourceControlConnectionSettingsModel : SourceControlCredentialsModel
 {
   [JsonConverter(typeof(StringEnumConverter))]
   public RepositoryType RepositoryType { get; set; }
 
   public string? RepositoryUrl { get; set; }
-
-  [JsonConverter(typeof(StringEnumConverter))]
-  public SourceControlCredentialsType SourceControlCredentialsType { get; set; }
-
-  [JsonTraceIgnore]
-  public string? Login { get; set; }
-
-  [JsonTraceIgnore]
-  public string? Password { get; set; }
-
-  [JsonTraceIgnore]
-  public string? SshKey { get; set; }
 
   [JsonTraceIgnore]
   public string? AuthenticationToken { get; set; }

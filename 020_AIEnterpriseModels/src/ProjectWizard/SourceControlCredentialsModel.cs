@@ -12,17 +12,17 @@ namespace AI.Enterprise.Models.ProjectWizard;
 public class SourceControlCredentialsModel
 {
     [JsonConverter(typeof(StringEnumConverter))]
-    public SourceControlCredentialsType SourceControlCredentialsType { get; init; }
+    public SourceControlCredentialsType SourceControlCredentialsType { get; set; }
     
     [JsonTraceIgnore]
-    public string? Login { get; init; }
+    public string? Login { get; set; }
     
     [JsonTraceIgnore]
-    public string? Password { get; init; }
+    public string? Password { get; set; }
     
     [JsonTraceIgnore]
-    public string? SshKey { get; init; }
+    public string? SshKey { get; set; }
     
     [JsonTraceIgnore]
-    public string? AzurePersonalAccessToken { get; init; }
+    public string? AzurePersonalAccessToken { get; set; }
 }

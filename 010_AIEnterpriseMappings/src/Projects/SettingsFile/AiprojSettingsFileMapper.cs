@@ -1,16 +1,50 @@
+using System;
+using System.Collections.Generic;
+using AI.Domain.ScanSettings;
 using AutoMapper;
 
 namespace AI.Enterprise.Mappings.Projects.SettingsFile
 {
     /// <summary>
-    /// The mapper that the settings-file services take: an AutoMapper configuration with
-    /// <see cref="AiprojSettingsFileMapperProfile"/>, made once where the program makes its services.
+    /// The program's mapper: one AutoMapper configuration with <see cref="AiprojSettingsFileMapperProfile"/>
+    /// and the other mapping profiles of this library, made once where the program makes its
+    /// services. The mapper hands the profiles' resolvers the services they ask the context for.
     /// </summary>
     public static class AiprojSettingsFileMapper
     {
-        public static MapperConfiguration CreateConfiguration() =>
-            new MapperConfiguration(cfg => cfg.AddProfile<AiprojSettingsFileMapperProfile>());
+        /// <summary>
+        /// The profiles AutoMapper builds from their types; a profile that takes arguments is added
+        /// by instance in <see cref="CreateConfiguration"/>.
+        /// </summary>
+        public static readonly IReadOnlyCollection<Type> ProfileTypes = new[]
+        {
+            typeof(AiprojSettingsFileMapperProfile),
+            typeof(ScanSettingsMappingProfile),
+            typeof(ScanSettingsTelemetryProfile),
+            typeof(SourcesSettingsMappingProfile),
+            typeof(GlobalSettingsMappingProfile),
+            typeof(ProxySettingsMappingProfile),
+            typeof(SourceControlSettingsMappingProfile),
+            typeof(SourceControl.SourceControlSettingsMappingProfile),
+        };
 
-        public static IMapper Create() => CreateConfiguration().CreateMapper();
+        public static MapperConfiguration CreateConfiguration(IEnumerable<string> excludedPaths = null) =>
+            new MapperConfiguration(cfg =>
+            {
+                foreach (var profileType in ProfileTypes)
+                {
+                    cfg.AddProfile(profileType);
+                }
+
+                cfg.AddProfile(new InfrastructureMappingProfile(excludedPaths ?? Array.Empty<string>()));
+            });
+
+        public static IMapper Create(IEnumerable<string> excludedPaths = null) =>
+            CreateConfiguration(excludedPaths).CreateMapper(GetService);
+
+        private static object GetService(Type type) =>
+            type == typeof(ILegacyProgLanguageProvider)
+                ? new LegacyProgLanguageProvider()
+                : Activator.CreateInstance(type, nonPublic: true);
     }
 }

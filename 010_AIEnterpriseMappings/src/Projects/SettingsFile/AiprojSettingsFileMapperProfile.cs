@@ -22,8 +22,9 @@ namespace AI.Enterprise.Mappings.Projects.SettingsFile
         public AiprojSettingsFileMapperProfile()
         {
             // Members that describe where sources come from, or whether path and user are hidden,
-            // are not part of the settings file. They are ignored and left for the caller to fill.
-            // White-box and pm-taint settings are built from the whole file object.
+            // are not part of the settings file. They are ignored and left for the caller to fill, as
+            // are the pm-taint switches of the project page. White-box and pm-taint settings are
+            // built from the whole file object.
             CreateMap<AiprojSettingsFile, ProjectSettingsUpdatedModel>()
                 .ForMember(dest => dest.Languages, opt => opt.MapFrom(s => s.ProgrammingLanguages))
                 .ForMember(dest => dest.WhiteBoxSettings, opt => opt.MapFrom(s => s))
@@ -32,6 +33,9 @@ namespace AI.Enterprise.Mappings.Projects.SettingsFile
                 .ForMember(dest => dest.VersionControlSource, opt => opt.Ignore())
                 .ForMember(dest => dest.LocalFilesSource, opt => opt.Ignore())
                 .ForMember(dest => dest.HidePathAndUser, opt => opt.Ignore())
+                .ForMember(dest => dest.CustomPmRules, opt => opt.Ignore())
+                .ForMember(dest => dest.PmAnalysisSettings, opt => opt.Ignore())
+                .ForMember(dest => dest.RulesFilterSettings, opt => opt.Ignore())
                 .ForMember(dest => dest.PmTaintSettings, opt => opt.MapFrom(s => s))
                 .ForMember(dest => dest.PygrepSettings, opt => opt.MapFrom(s => s.PygrepSettings))
                 .ForMember(dest => dest.ReportAfterScan, opt => opt.MapFrom(l => new MailingProjectSettingsModel()))

@@ -1,3 +1,4 @@
+using System;
 using Messages.DataContracts.Enums;
 using Messages.DataContracts.VFS.Enums;
 
@@ -49,5 +50,8 @@ namespace AI.Enterprise.Contracts.Model.ProjectWizard
         /// </summary>
         [JsonProperty("authenticationToken")]
         public string? AuthenticationToken { get; set; }
+
+        [JsonProperty("credentialsId")]
+        public Guid? CredentialsId { get; set; }
     }
 }

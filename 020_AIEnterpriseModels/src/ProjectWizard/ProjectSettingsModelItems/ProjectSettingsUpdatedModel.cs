@@ -53,6 +53,15 @@ public class ProjectSettingsUpdatedModel
   [JsonProperty("pmTaintSettings")]
   public PmTaintBaseSettingsModel? PmTaintSettings { get; set; }
 
+  [JsonProperty("customPmRules")]
+  public CustomPmRulesModel? CustomPmRules { get; set; }
+
+  [JsonProperty("pmAnalysisSettings")]
+  public PmAnalysisSettingsModel? PmAnalysisSettings { get; set; }
+
+  [JsonProperty("rulesFilterSettings")]
+  public RulesFilterSettingsModel? RulesFilterSettings { get; set; }
+
   [JsonProperty("pythonSettings")]
   public PythonSettingsModel? PythonSettings { get; set; }
 

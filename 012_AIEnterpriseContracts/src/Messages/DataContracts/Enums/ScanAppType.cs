@@ -19,6 +19,7 @@ namespace Messages.DataContracts.Enums
         OverflowCheckJS = 1 << 7,
         BlackBox = 1 << 8,
         Enterprise = 1 << 9,
+        Cxaudit = 1 << 10,
 
         // Names the settings-file converters use for the engines above.
         D = TaintPM,

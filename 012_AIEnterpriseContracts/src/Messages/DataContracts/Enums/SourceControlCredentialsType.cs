@@ -5,6 +5,11 @@ namespace Messages.DataContracts.Enums
         PersonalUsernameAndPassword,
         UsernameAndPasswordAuthType,
         PersonalAccessToken,
-        SshKeyType
+        SshKeyType,
+        Basic,
+        AzurePersonalAccessToken,
+
+        // The name the source control mapping profile uses for the SSH key sign-in.
+        Ssh = SshKeyType
     }
 }

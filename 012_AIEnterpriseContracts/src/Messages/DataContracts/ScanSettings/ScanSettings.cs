@@ -1,3 +1,4 @@
+using System;
 using Messages.DataContracts.ScanSettings.Settings;
 
 namespace Messages.DataContracts.ScanSettings
@@ -7,6 +8,7 @@ namespace Messages.DataContracts.ScanSettings
     /// </summary>
     public class ScanSettings
     {
+        public Guid Id { get; set; }
         public string Name { get; set; }
         public CommonSettings CommonSettings { get; set; }
         public PmTaintSettings PmTaintSettings { get; set; }

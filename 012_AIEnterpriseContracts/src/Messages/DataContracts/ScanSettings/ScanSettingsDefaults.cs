@@ -13,6 +13,7 @@ namespace Messages.DataContracts.ScanSettings
         public static ScanSettings SetDefaults(ScanSettings settings)
         {
             settings.CommonSettings ??= new CommonSettings();
+            settings.CommonSettings.SourceSettings ??= new SourceSettings();
             settings.PmTaintSettings ??= new PmTaintSettings { UsePublicAnalysisMethod = true };
             settings.DotNetSettings ??= new DotNetSettings { UsePublicAnalysisMethod = true, DownloadDependencies = true };
             settings.JsaDotNetSettings ??= new JsaDotNetSettings { UsePublicAnalysisMethod = true, DownloadDependencies = true };

@@ -1,3 +1,4 @@
+using System;
 using Messages.DataContracts.Enums;
 
 namespace Messages.DataContracts.ScanSettings
@@ -18,5 +19,15 @@ namespace Messages.DataContracts.ScanSettings
         public string Password { get; set; }
 
         public string SshKey { get; set; }
+
+        public string Branch { get; set; }
+
+        public string ProjectCollection { get; set; }
+
+        public string Project { get; set; }
+
+        public bool IncludeSubmodules { get; set; }
+
+        public Guid? CredentialsId { get; set; }
     }
 }

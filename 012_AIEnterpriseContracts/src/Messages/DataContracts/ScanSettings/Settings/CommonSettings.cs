@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using AI.Domain.ScanSettings.Enums;
 using Messages.AI2;
 using Messages.DataContracts.Enums;
 using Messages.DataContracts.PmTaint;
@@ -30,5 +32,32 @@ namespace Messages.DataContracts.ScanSettings.Settings
         public bool SendEmailWithReportsAfterScan { get; set; }
 
         public ReportMailSenderParameters ReportMailSenderParameters { get; set; }
+
+        public string ReportEmailRecipients { get; set; }
+
+        public bool UseIssueTrackerIntegration { get; set; }
+
+        public string FileFolderExclusions { get; set; }
+
+        public IReadOnlyCollection<ScanModuleType> ScanModules { get; set; }
+
+        public bool IsBlackBoxScanEnabled { get; set; }
+
+        public bool StaticCodeAnalysisEnabled { get; set; }
+
+        public bool PatternMatchingEnabled { get; set; }
+
+        public bool SearchForVulnerableComponentsEnabled { get; set; }
+
+        public bool SearchForConfigurationFlawsEnabled { get; set; }
+
+        public bool SearchWithScaEnabled { get; set; }
+
+        /// <summary>
+        /// Whose sources the project scans: the login of its version control connection.
+        /// </summary>
+        public string Scope { get; set; }
+
+        public SourceSettings SourceSettings { get; set; }
     }
 }

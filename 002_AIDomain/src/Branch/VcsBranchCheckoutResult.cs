@@ -1,0 +1,6 @@
+namespace AI.Domain.Branch
+{
+    public class VcsBranchCheckoutResult
+    {
+    }
+}

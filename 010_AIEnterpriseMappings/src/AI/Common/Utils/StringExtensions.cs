@@ -1,0 +1,6 @@
+namespace AI.Common.Utils;
+
+public static class StringExtensions
+{
+    public static bool IsNullOrEmptyOrWhiteSpace(this string value) => string.IsNullOrWhiteSpace(value);
+}

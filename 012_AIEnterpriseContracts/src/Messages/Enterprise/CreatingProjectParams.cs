@@ -1,0 +1,6 @@
+namespace Messages.Enterprise
+{
+    public class CreatingProjectParams
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Messages.Enterprise
+{
+    public class RemoteProjectName
+    {
+        public string Name { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace AI.Enterprise.Models.Branch
+{
+    public class VcsBranchCheckoutResultModel
+    {
+    }
+}
