@@ -7,9 +7,7 @@ namespace Messages.DataContracts.Enums
         PersonalAccessToken,
         SshKeyType,
         Basic,
-        AzurePersonalAccessToken,
-
-        // The name the source control mapping profile uses for the SSH key sign-in.
-        Ssh = SshKeyType
+        Ssh,
+        AzurePersonalAccessToken
     }
 }
