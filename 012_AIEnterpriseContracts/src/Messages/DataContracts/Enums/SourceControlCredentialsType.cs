@@ -5,6 +5,9 @@ namespace Messages.DataContracts.Enums
         PersonalUsernameAndPassword,
         UsernameAndPasswordAuthType,
         PersonalAccessToken,
-        SshKeyType
+        SshKeyType,
+        Basic,
+        Ssh,
+        AzurePersonalAccessToken
     }
 }
