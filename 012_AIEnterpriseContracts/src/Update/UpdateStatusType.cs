@@ -11,6 +11,8 @@ namespace AI.Enterprise.Contracts.Update
         Finished,
         Aborted,
         UploadPackage,  
-        UploadPackageFinished
+        UploadPackageFinished,
+        DataBaseUpdate,
+        UpdateServerAndAgents
     }
 }

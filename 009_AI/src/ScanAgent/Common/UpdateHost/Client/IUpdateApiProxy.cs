@@ -1,7 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using AI.Common.PathUtils;
-using AI.Domain.Update;
+using AI.Enterprise.Contracts.Update;
 
 namespace AI.ScanAgent.Common.UpdateHost.Client
 {

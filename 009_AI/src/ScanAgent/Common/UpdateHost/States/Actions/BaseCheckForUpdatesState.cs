@@ -1,5 +1,5 @@
 using AI.ScanAgent.Common.UpdateHost.Client;
-using AI.Domain.Update;
+using AI.Enterprise.Contracts.Update;
 using System;
 using System.Threading.Tasks;
 

@@ -1,3 +1,4 @@
+using AI.Common.PathUtils;
 using AI.ScanAgent.Common.UpdateHost.Client;
 using System;
 using System.Threading.Tasks;
