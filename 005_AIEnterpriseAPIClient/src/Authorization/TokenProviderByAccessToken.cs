@@ -67,7 +67,7 @@ public sealed class TokenProviderByAccessToken : ITokenProvider, IAsyncDisposabl
         // RelativeOrAbsolute parses, but the scheme check then requires absolute http or https.
         if (authServiceUri.IsNullOrWhiteSpace()
             || !Uri.TryCreate(authServiceUri, UriKind.RelativeOrAbsolute, out var uri)
-            || (uri.Scheme != Uri.UriSchemeHttp && uri.Scheme != Uri.UriSchemeHttps))
+            || !uri.IsAbsoluteUri || (uri.Scheme != Uri.UriSchemeHttp && uri.Scheme != Uri.UriSchemeHttps))
         {
             throw new InvalidServerUriException("Authorization service Uri is invalid");
         }
