@@ -21,7 +21,19 @@ namespace AI.ScanAgent.Common.BaseScanAgent
         {
             // A nonzero result from option parsing is passed back unchanged, and the remaining
             // setup is skipped.
-            var prepareCommandLineResult = CommandParameters.LoadAgent(args);
+            return PrepareCommon(CommandParameters.LoadAgent(args));
+        }
+
+        /// <summary>
+        /// The console client's command line (AisaCommands), prepared as the agent's.
+        /// </summary>
+        public static int PrepareAisa(string[] args)
+        {
+            return PrepareCommon(CommandParameters.LoadAisa(args));
+        }
+
+        private static int PrepareCommon(int prepareCommandLineResult)
+        {
             if (prepareCommandLineResult != 0 )
             {
                 return prepareCommandLineResult;
