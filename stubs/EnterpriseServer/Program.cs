@@ -115,7 +115,7 @@ public static class Program
             var model = await ReadAsync<CreateProjectModel>(request);
             if (string.IsNullOrWhiteSpace(model?.Settings?.ProjectName))
             {
-                return Error(HttpStatusCode.BadRequest, ApiErrorType.PROJECT_NOT_FOUND);
+                return Results.Text("A project needs a name", statusCode: StatusCodes.Status400BadRequest);
             }
             return state.FindProject(model.Settings.ProjectName) != null
                 ? Error(HttpStatusCode.BadRequest, ApiErrorType.PROJECT_WITH_SAME_NAME_ALREADY_EXISTS)
