@@ -130,11 +130,12 @@ public sealed class ScanFlowTests : IAsyncLifetime
     [Fact]
     public void ExistingScanResultGetsItsReports()
     {
-        Assert.Equal(ExitCodes.Ok, RunAgent("--project-name", "demo", "--scan-target", Sources(("a.js", "x = 1\n")).ToString()));
+        var target = Sources(("a.js", "x = 1\n")).ToString();
+        Assert.Equal(ExitCodes.Ok, RunAgent("--project-name", "demo", "--scan-target", target));
         var project = State.FindProject("demo");
         var reports = _work.Append("reports");
 
-        Assert.Equal(ExitCodes.Ok, RunAgent("--project-id", project.Id.ToString(), "--scan-result-id", project.Scans[0].Id.ToString(), "--reports-folder", reports.ToString()));
+        Assert.Equal(ExitCodes.Ok, RunAgent("--project-id", project.Id.ToString(), "--scan-result-id", project.Scans[0].Id.ToString(), "--scan-target", target, "--reports-folder", reports.ToString()));
 
         Assert.Contains("1 of 1 files scanned", reports.Append("report.html").ReadAllText());
     }
@@ -162,10 +163,10 @@ public sealed class ScanFlowTests : IAsyncLifetime
     [Theory]
     [InlineData(ExitCodes.ServerUriIsInvalid, "-u", "127.0.0.1:1", "--project-name", "demo")]
     [InlineData(ExitCodes.AccessTokenIsInvalid, "-t", "other-token", "--project-name", "demo")]
-    [InlineData(ExitCodes.DirectoryNotFound, "--project-name", "demo", "--scan-target", "no-such-folder")]
-    [InlineData(ExitCodes.ProjectFileNotExists, "--project-settings-file", "no-such.aiproj")]
+    [InlineData(ExitCodes.DirectoryNotFound, "--project-name", "demo", "--scan-target", "@no-such-folder")]
+    [InlineData(ExitCodes.ProjectFileNotExists, "--project-settings-file", "@no-such.aiproj")]
     [InlineData(ExitCodes.InvalidReportsFolder, "--project-name", "demo", "--reports", "json")]
-    [InlineData(ExitCodes.InvalidReportSettings, "--project-name", "demo", "--reports-folder", "out", "--report-type", "Owasp")]
+    [InlineData(ExitCodes.InvalidReportSettings, "--project-name", "demo", "--reports-folder", "@out", "--report-type", "Owasp")]
     [InlineData(ExitCodes.ProjectNotFound, "--project-name", "no-such-project")]
     public void ErrorsEndWithTheirExitCodes(int exitCode, params string[] args)
     {
@@ -179,7 +180,8 @@ public sealed class ScanFlowTests : IAsyncLifetime
     private int RunConsoleClient(params string[] args) => Run(ConsoleClient.Main, args);
 
     /// <summary>
-    /// One process runs one command line: the options an earlier run set are cleared first.
+    /// One process runs one command line: the options an earlier run set are cleared first. An
+    /// argument "@name" is that name in the test's folder.
     /// </summary>
     private int Run(Func<string[], int> main, string[] args)
     {
@@ -192,16 +194,7 @@ public sealed class ScanFlowTests : IAsyncLifetime
 
         var server = args.Contains("-u") ? Array.Empty<string>() : new[] { "-u", _url };
         var token = args.Contains("-t") ? Array.Empty<string>() : new[] { "-t", Token };
-        var current = Environment.CurrentDirectory;
-        Environment.CurrentDirectory = _work.ToString();
-        try
-        {
-            return main(server.Concat(token).Concat(args).ToArray());
-        }
-        finally
-        {
-            Environment.CurrentDirectory = current;
-        }
+        return main(server.Concat(token).Concat(args.Select(x => x.StartsWith('@') ? _work.Append(x[1..]).ToString() : x)).ToArray());
     }
 
     private SystemPath Sources(params (string Path, string Text)[] files)
