@@ -1,5 +1,6 @@
 using AI.Domain.Scan;
 using AI.Enterprise.Models.ScanScheduler;
+using AI.Enterprise.Contracts;
 using AutoMapper;
 
 namespace AI.Enterprise.Mappings

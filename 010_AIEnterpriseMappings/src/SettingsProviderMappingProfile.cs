@@ -4,7 +4,7 @@ using AI.Enterprise.Models.ExternalAuth;
 using AI.Enterprise.Models.FileStorage;
 using AI.Enterprise.Models.ScanScheduler;
 using AI.Enterprise.Models.SettingsProvider;
-using AI.Domain.SettingsProvider;
+using AI.Enterprise.Contracts.SettingsProvider;
 using AutoMapper;
 
 namespace AI.Enterprise.Mappings

@@ -1,9 +1,8 @@
 namespace AI.Enterprise.Mappings.Projects {
-    using AI.Common.Extensions;
     using AI.Domain.Tags;
     using AI.Enterprise.Models.Tags;
     using global::AutoMapper;
-    using Utilities.Common;
+    using global::Utilities.Common;
     
     
     public class TagMappingProfile : Profile {

@@ -1,15 +1,40 @@
+using System;
+using System.Collections.Generic;
 using AutoMapper;
+using AI.Enterprise.Mappings.PreviousVersion;
+using AI.Enterprise.Mappings.Projects;
 
 namespace AI.Enterprise.Mappings.Projects.SettingsFile
 {
     /// <summary>
-    /// The mapper that the settings-file services take: an AutoMapper configuration with
-    /// <see cref="AiprojSettingsFileMapperProfile"/>, made once where the program makes its services.
+    /// The mapper that the program's services take: one AutoMapper configuration with
+    /// <see cref="AiprojSettingsFileMapperProfile"/> and the other profiles of 010 in
+    /// <see cref="ProfileTypes"/>, made once where the program makes its services.
     /// </summary>
     public static class AiprojSettingsFileMapper
     {
+        /// <summary>
+        /// Where two profiles map the same pair of types, the one listed later is used.
+        /// </summary>
+        public static readonly IReadOnlyList<Type> ProfileTypes = new[]
+        {
+            typeof(AiprojSettingsFileMapperProfile),
+            typeof(EnterpriseLicenseModelProfile),
+            typeof(LogSettingsMappingProfile),
+            typeof(LogSettingsPreviousMappingProfile),
+            typeof(ScanProgressMappingProfile),
+            typeof(SettingsProviderMappingProfile),
+            typeof(TagMappingProfile),
+        };
+
         public static MapperConfiguration CreateConfiguration() =>
-            new MapperConfiguration(cfg => cfg.AddProfile<AiprojSettingsFileMapperProfile>());
+            new MapperConfiguration(cfg =>
+            {
+                foreach (var profileType in ProfileTypes)
+                {
+                    cfg.AddProfile(profileType);
+                }
+            });
 
         public static IMapper Create() => CreateConfiguration().CreateMapper();
     }

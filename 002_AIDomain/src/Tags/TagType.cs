@@ -1,0 +1,7 @@
+namespace AI.Domain.Tags
+{
+    public enum TagType
+    {
+        Environment
+    }
+}

@@ -1,0 +1,39 @@
+using AI.Enterprise.Mappings.Projects.SettingsFile;
+using AutoMapper;
+using AutoMapper.Internal;
+using Xunit;
+
+namespace Security.Tests.Mappings;
+
+public class MappingConfigurationTests
+{
+    // Members that a profile leaves unset by its own choice: convention maps onto a target with
+    // members the source lacks, as the profile's comments say.
+    private static readonly Dictionary<string, string[]> LeftUnset = new()
+    {
+        ["EnterpriseLicenseModel -> EnterpriseLicensePreviousModel"] = new[] { "Key" },
+    };
+
+    [Fact]
+    public void EachProfileOfTheProgramsMapperIsValid()
+    {
+        var configuration = AiprojSettingsFileMapper.CreateConfiguration();
+
+        foreach (var profileType in AiprojSettingsFileMapper.ProfileTypes)
+        {
+            try
+            {
+                configuration.Internal().AssertConfigurationIsValid(profileType.FullName);
+            }
+            catch (AutoMapperConfigurationException e) when (e.Errors != null)
+            {
+                foreach (var error in e.Errors)
+                {
+                    var map = $"{error.TypeMap.SourceType.Name} -> {error.TypeMap.DestinationType.Name}";
+                    Assert.True(LeftUnset.TryGetValue(map, out var unset), $"{profileType.Name}: {map}: {string.Join(", ", error.UnmappedPropertyNames)}");
+                    Assert.Equal(unset, error.UnmappedPropertyNames);
+                }
+            }
+        }
+    }
+}
