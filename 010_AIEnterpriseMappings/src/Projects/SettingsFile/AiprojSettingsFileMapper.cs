@@ -23,6 +23,7 @@ namespace AI.Enterprise.Mappings.Projects.SettingsFile
             typeof(LogSettingsMappingProfile),
             typeof(LogSettingsPreviousMappingProfile),
             typeof(ScanProgressMappingProfile),
+            typeof(ScanErrorMappingProfile),
             typeof(SettingsProviderMappingProfile),
             typeof(TagMappingProfile),
         };

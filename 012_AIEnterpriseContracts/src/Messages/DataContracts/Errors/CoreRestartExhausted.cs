@@ -1,0 +1,10 @@
+using Messages.DataContracts.Enums;
+using Messages.DataContracts.Errors.Abstract;
+
+namespace Messages.DataContracts.Errors
+{
+    public class CoreRestartExhausted : ErrorBase
+    {
+        public ScanAppType AppType { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+using Messages.DataContracts.Errors.Abstract;
+
+namespace Messages.DataContracts.Errors
+{
+    public class JavaArgumentsValidationError : ErrorBase
+    {
+    }
+}

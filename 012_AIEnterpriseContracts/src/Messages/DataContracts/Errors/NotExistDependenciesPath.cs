@@ -1,0 +1,12 @@
+using Messages.DataContracts.Enums;
+using Messages.DataContracts.Errors.Abstract;
+
+namespace Messages.DataContracts.Errors
+{
+    public class NotExistDependenciesPath : ErrorBase
+    {
+        public ScanAppType AppType { get; set; }
+
+        public string Path { get; set; }
+    }
+}
