@@ -1,11 +1,18 @@
+using System.Collections.Generic;
 using AI.Enterprise.Configuration;
-using AI.Enterprise.Security.Settings;
+using UserMapping = AI.Enterprise.Security.Settings.UserMapping;
 
 namespace AI.Domain.ExternalAuth
 {
+    /// <summary>
+    /// An external auth provider with its settings; only the settings of its <see cref="Scheme"/>
+    /// are used.
+    /// </summary>
     public class AuthProvider
     {
         public string Id { get; set; }
+
+        public string Name { get; set; }
 
         public AuthProviderScheme Scheme { get; set; }
 
@@ -14,5 +21,9 @@ namespace AI.Domain.ExternalAuth
         public OpenIdSettings OpenIdSettings { get; set; }
 
         public Saml2Settings Saml2Settings { get; set; }
+
+        public IReadOnlyCollection<UserMapping> UserMappings { get; set; }
+
+        public IReadOnlyCollection<RoleMapping> RoleMappings { get; set; }
     }
 }

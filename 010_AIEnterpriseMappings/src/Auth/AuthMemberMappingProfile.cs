@@ -4,6 +4,7 @@ using AI.Domain.Permission;
 using AI.Domain.Project;
 using AI.Domain.User;
 using AI.Enterprise.Models.Initiator;
+using AI.Enterprise.Contracts.Model.Initiator;
 using AI.Enterprise.Models.Permission;
 using AI.Enterprise.Models.Project;
 using AI.Enterprise.Models.User;

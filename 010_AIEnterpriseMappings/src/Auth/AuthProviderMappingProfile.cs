@@ -1,5 +1,6 @@
 using System.Linq.Expressions;
 using AI.Domain.ExternalAuth;
+using UserMapping = AI.Enterprise.Security.Settings.UserMapping;
 using AI.Enterprise.Models.ExternalAuth;
 using AI.Enterprise.Models.User;
 using AI.Domain.User;

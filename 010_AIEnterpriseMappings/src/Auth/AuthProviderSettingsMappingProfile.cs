@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using AI.Domain.ExternalAuth;
 using AI.Domain.ExternalAuth.Enums;
+using AI.Enterprise.Configuration;
+using UserMapping = AI.Enterprise.Security.Settings.UserMapping;
 using AI.Enterprise.Models.ExternalAuth;
 using AutoMapper;
 

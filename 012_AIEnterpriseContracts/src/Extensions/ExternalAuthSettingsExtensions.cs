@@ -1,5 +1,4 @@
 using AI.Enterprise.Security.Settings;
-using AI.Domain.ExternalAuth;
 using AI.Enterprise.Contracts.ServicesSettings.ExternalAuth;
 
 namespace AI.Enterprise.Contracts.Extensions

@@ -11,6 +11,10 @@ namespace AI.Enterprise.Models.User
 
         public string Name { get; set; }
 
+        public string Email { get; set; }
+
+        public string Login { get; set; }
+
         public int CompareTo(UserModel other) => string.Compare(Name, other?.Name, StringComparison.OrdinalIgnoreCase);
     }
 }

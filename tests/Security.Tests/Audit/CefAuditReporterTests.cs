@@ -3,7 +3,6 @@ using AI.Enterprise.Audit;
 using AI.Enterprise.Audit.Cef;
 using AI.Enterprise.Audit.Subjects;
 using AI.Enterprise.Configuration;
-using AI.Enterprise.Security.Settings;
 using NLog.Extensions.Logging;
 using Security.Tests.Logging;
 using Xunit;

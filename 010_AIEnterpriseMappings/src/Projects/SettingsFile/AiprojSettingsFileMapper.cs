@@ -26,6 +26,11 @@ namespace AI.Enterprise.Mappings.Projects.SettingsFile
             typeof(ScanErrorMappingProfile),
             typeof(SettingsProviderMappingProfile),
             typeof(TagMappingProfile),
+            typeof(Auth.AccessTokenMappingProfile),
+            typeof(Auth.AuthMemberMappingProfile),
+            typeof(Auth.AuthPermissionMappingProfile),
+            typeof(Auth.AuthProviderMappingProfile),
+            typeof(Auth.AuthProviderSettingsMappingProfile),
         };
 
         public static MapperConfiguration CreateConfiguration() =>

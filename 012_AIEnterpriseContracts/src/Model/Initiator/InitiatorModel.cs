@@ -19,6 +19,8 @@ namespace AI.Enterprise.Contracts.Model.Initiator
 
         public string? Email { get; set; }
 
+        public string? Login { get; set; }
+
         /// <summary>
         /// Shared mutable instance with only Type set; changing its properties affects every user
         /// of it.

@@ -1,0 +1,7 @@
+namespace AI.Enterprise.Models.Auth;
+
+public class LdapSyncStateModel
+{
+    public string ProviderId { get; set; }
+    public bool IsInProgress { get; set; }
+}
