@@ -11,6 +11,7 @@ using AI.Enterprise.Contracts.Clients;
 using AI.Enterprise.API.Client.Authorization;
 using AI.Enterprise.Models.ScanScheduler;
 using Microsoft.Extensions.Logging;
+using ScanAgentModel = AI.Enterprise.Contracts.ScanAgentModel;
 
 namespace AI.Enterprise.API.Client.ScanScheduler;
 

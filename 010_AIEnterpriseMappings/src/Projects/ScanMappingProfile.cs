@@ -11,6 +11,11 @@ using AI.Enterprise.Models.ScanResult;
 using AI.Enterprise.Models.ScanScheduler;
 using AI.Enterprise.Notifications.Messages.Issue;
 using AutoMapper;
+using Messages.DataContracts.Enums;
+using ScanStage = AI.Domain.Scan.Enums.Stage;
+using ScanProgressModel = AI.Enterprise.Contracts.ScanProgressModel;
+using AI.Enterprise.Contracts.Model;
+using AI.Enterprise.Contracts.Model.Initiator;
 
 namespace AI.Enterprise.Mappings.Projects
 {
@@ -48,7 +53,7 @@ namespace AI.Enterprise.Mappings.Projects
 
             // Two-way map for a present progress value; the nullable form is handled separately
             // below.
-            CreateMap<AI.Domain.Scan.ScanProgress, AI.Enterprise.Models.ScanResult.ScanProgressModel>()
+            CreateMap<AI.Domain.Scan.ScanProgress, ScanProgressModel>()
             .ReverseMap();
 
             // ScanProgress is a value type, so its nullable form needs its own converter. Without
@@ -147,7 +152,7 @@ namespace AI.Enterprise.Mappings.Projects
             // IncludeAllDerived lets maps for derived source types inherit this configuration,
             // including the OperatingSystem rule below. If several Environment tags exist, the
             // first in Tags order supplies the value.
-            CreateMap<ScanAgent, ScanAgentModel>()
+            CreateMap<AI.Domain.ScanScheduler.ScanAgent, ScanAgentModel>()
                 .IncludeAllDerived()
                 .ForMember(dest => dest.OperatingSystem, opt => opt.MapFrom(x =>
                     x.Tags.FirstOrDefault(y => y.Type == TagType.Environment)!.Value)

@@ -17,6 +17,8 @@ namespace AI.Domain.Scan.Enums
         Completed,
         CompletedWithError,
         Failed,
-        Aborted
+        Aborted,
+        Fetching,
+        PolicyManagerRuleValidation
     }
 }

@@ -31,6 +31,8 @@ namespace AI.Enterprise.Mappings.Projects.SettingsFile
             typeof(Auth.AuthPermissionMappingProfile),
             typeof(Auth.AuthProviderMappingProfile),
             typeof(Auth.AuthProviderSettingsMappingProfile),
+            typeof(ScanMappingProfile),
+            typeof(PreviousScanResultMappingProfile),
         };
 
         public static MapperConfiguration CreateConfiguration() =>

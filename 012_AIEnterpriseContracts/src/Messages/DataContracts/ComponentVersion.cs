@@ -1,20 +1,20 @@
 namespace Messages.DataContracts
 {
     /// <summary>
-    /// Version of one installed component, as listed in versions.json.
+    /// Version of one installed component (its type is the component's name), as listed in versions.json.
     /// </summary>
     public class ComponentVersion
     {
-        public ComponentVersion(string name, string version)
+        public ComponentVersion(string type, string version)
         {
-            Name = name;
+            Type = type;
             Version = version;
         }
 
-        public string Name { get; }
+        public string Type { get; }
 
         public string Version { get; }
 
-        public override string ToString() => $"{Name} {Version}";
+        public override string ToString() => $"{Type} {Version}";
     }
 }

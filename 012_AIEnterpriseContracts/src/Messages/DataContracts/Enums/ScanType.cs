@@ -2,5 +2,7 @@ namespace Messages.DataContracts.Enums
 {
     public enum ScanType
     {
+        ChangeScan,
+        PolicyManagerRuleValidation
     }
 }
