@@ -33,6 +33,8 @@ namespace AI.Enterprise.Mappings.Projects.SettingsFile
             typeof(Auth.AuthProviderSettingsMappingProfile),
             typeof(ScanMappingProfile),
             typeof(PreviousScanResultMappingProfile),
+            typeof(ProjectMappingProfile),
+            typeof(BranchMappingProfile),
         };
 
         public static MapperConfiguration CreateConfiguration() =>
