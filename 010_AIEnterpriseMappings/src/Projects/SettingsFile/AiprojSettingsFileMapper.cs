@@ -35,6 +35,8 @@ namespace AI.Enterprise.Mappings.Projects.SettingsFile
             typeof(PreviousScanResultMappingProfile),
             typeof(ProjectMappingProfile),
             typeof(BranchMappingProfile),
+            typeof(PmRuleVulnTypesMappingProfile),
+            typeof(PmRulesMappingProfile),
         };
 
         public static MapperConfiguration CreateConfiguration() =>

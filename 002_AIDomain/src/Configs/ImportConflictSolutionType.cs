@@ -1,0 +1,8 @@
+namespace AI.Domain.Configs
+{
+    public enum ImportConflictSolutionType
+    {
+        Skip,
+        Replace
+    }
+}
