@@ -129,7 +129,7 @@ namespace AI.Enterprise.Mappings.Projects
                         mode |= FilterScanMode.Hotspot;
                     return mode == FilterScanMode.None ? ReportFilter.Default.ScanMode : mode;
                 }))
-                .ForMember(x => x.Types, opt => opt.MapFrom(src => src.Types))
+                .ForMember(x => x.Types, opt => opt.MapFrom(src => src.ByVulnerabilityTypes))
                 .ForMember(x => x.ByBestPlaceToFix, opt => opt.MapFrom(x =>
                     x.WithoutPlaceToFix.HasValue
                         ? !x.WithoutPlaceToFix

@@ -3,13 +3,16 @@ namespace AI.Enterprise.Mappings.Projects {
     using Messages.DataContracts.Enums;
     using Messages.DataContracts.Issue;
     using System.Linq.Expressions;
-    using AI.Common.Extensions;
     using AI.Domain.Issue;
     using AI.Domain.Scan.Enums;
     using AI.Domain.Statistic;
     using AI.Domain.UpdateIssue;
     using AI.Enterprise.Models.IssueStatistic.Results;
     using global::AutoMapper;
+    using VulnerabilityState = AI.Enterprise.Contracts.Entities.VulnerabilityStateEntity;
+    using VulnerabilityTimeDistrib = AI.Enterprise.Contracts.Entities.VulnerabilityTimeDistribEntity;
+    using StatisticVulnStateRow = AI.Enterprise.Contracts.Model.IssueStatistic.StatisticVulnStateRow;
+    using VulnerabilityTimeDistribResultModel = AI.Enterprise.Contracts.Model.IssueStatistic.VulnerabilityTimeDistribResult;
     
     
     public class StatisticMappingProfile : Profile {

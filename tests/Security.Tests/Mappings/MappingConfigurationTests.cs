@@ -12,6 +12,8 @@ public class MappingConfigurationTests
     private static readonly Dictionary<string, string[]> LeftUnset = new()
     {
         ["EnterpriseLicenseModel -> EnterpriseLicensePreviousModel"] = new[] { "Key" },
+        // the agent's report options, which the API's report parameters do not carry
+        ["UserReportParametersModel -> UserReportParameters"] = new[] { "FormatType", "CreatePdfPrintVersion", "IncludeSuppressedVulnerabilities", "IncludeDiscardedVulnerabilities", "IncludeSuspectedVulnerabilities" },
     };
 
     [Fact]

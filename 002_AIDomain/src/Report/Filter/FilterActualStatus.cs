@@ -1,7 +1,13 @@
+using System;
+
 namespace AI.Domain.Report.Filter
 {
+    [Flags]
     public enum FilterActualStatus
     {
-        All
+        None = 0,
+        New = 1,
+        Old = 2,
+        All = New | Old
     }
 }

@@ -37,6 +37,9 @@ namespace AI.Enterprise.Mappings.Projects.SettingsFile
             typeof(BranchMappingProfile),
             typeof(PmRuleVulnTypesMappingProfile),
             typeof(PmRulesMappingProfile),
+            typeof(ReportsMappingProfile),
+            typeof(StatisticMappingProfile),
+            typeof(VfsMappingProfile),
         };
 
         public static MapperConfiguration CreateConfiguration() =>
