@@ -2,5 +2,7 @@ namespace AI.Domain.IssueTracker
 {
     public enum IssueTrackerAuthType
     {
+        Basic,
+        OAuth1A
     }
 }

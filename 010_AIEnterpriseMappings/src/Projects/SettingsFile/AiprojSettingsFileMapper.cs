@@ -40,6 +40,8 @@ namespace AI.Enterprise.Mappings.Projects.SettingsFile
             typeof(ReportsMappingProfile),
             typeof(StatisticMappingProfile),
             typeof(VfsMappingProfile),
+            typeof(IssueTracker.IssueTrackerConnectionMappingProfile),
+            typeof(global::MELDEMEX.Enterprise.Mappings.IssueTrackerIntegrationMappingProfile),
         };
 
         public static MapperConfiguration CreateConfiguration() =>

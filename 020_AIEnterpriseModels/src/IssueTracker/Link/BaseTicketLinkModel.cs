@@ -1,3 +1,4 @@
+using System;
 using AI.Domain.IssueTracker;
 using Messages.DataContracts;
 using Newtonsoft.Json;
@@ -13,5 +14,8 @@ namespace AI.Enterprise.Models.IssueTracker.Link
     {
         [JsonProperty("trackerType")]
         public TrackerType TrackerType { get; set; }
+
+        [JsonProperty("connectionId")]
+        public Guid ConnectionId { get; set; }
     }
 }

@@ -5,6 +5,16 @@ using MELDEMEX.Enterprise.IssueTracker.Entities;
 using AutoMapper;
 using Messages.DataContracts;
 using Utilities.Common.Extensions;
+using IssueTrackerIntegrationSettingsModel = AI.Enterprise.Models.IssueTracker.IssueTrackerIntegrationSettingsModel;
+using BaseTicketLinkModel = AI.Enterprise.Models.IssueTracker.Link.BaseTicketLinkModel;
+using JiraTicketLinkModel = AI.Enterprise.Models.IssueTracker.Link.JiraTicketLinkModel;
+using TfsTicketLinkModel = AI.Enterprise.Models.IssueTracker.Link.TfsTicketLinkModel;
+using YoutrackTicketLinkModel = AI.Enterprise.Models.IssueTracker.Link.YoutrackTicketLinkModel;
+using TicketLink = AI.Domain.IssueTracker.TicketLink;
+using JiraTicketLink = AI.Domain.IssueTracker.JiraTicketLink;
+using TfsTicketLink = AI.Domain.IssueTracker.TfsTicketLink;
+using YoutrackTicketLink = AI.Domain.IssueTracker.YoutrackTicketLink;
+using TrackerType = AI.Domain.IssueTracker.TrackerType;
 
 namespace MELDEMEX.Enterprise.Mappings
 {
