@@ -15,7 +15,7 @@ namespace AI.Enterprise.Mappings
                                 // Only one of AccessTokenId, UserId and InitiatorIsSystem is
                                 // written, picked by the initiator type; when Initiator is null
                                 // all three are skipped and keep their existing values.
-                                opt.PreCondition(s => s.Initiator != null && s.Initiator.Type == InitiatorType.ApiKey);
+                                opt.PreCondition(s => s.Initiator != null && s.Initiator.Type == InitiatorType.AccessToken);
                                 opt.MapFrom(s => s.Initiator.Id);
                             })
                  .ForMember(t => t.UserId,

@@ -3,6 +3,11 @@ using AI.Domain.Initiator;
 using AI.Enterprise.Models.ChangeHistory;
 using AI.Enterprise.Models.Initiator;
 using AutoMapper;
+using ProjectChangeHistoryRow = AI.Enterprise.Contracts.ProjectChangeHistoryRowEntity;
+using ProjectChangeHistoryRowModel = AI.Enterprise.Contracts.Model.ProjectChangeHistoryRowModel;
+using ChangeHistoryDetail = AI.Enterprise.Contracts.ChangeHistoryDetailEntity;
+using ChangeHistoryDetailModel = AI.Enterprise.Contracts.ChangeHistoryDetailModel;
+using InitiatorType = AI.Enterprise.Contracts.Model.Initiator.InitiatorType;
 
 
 
@@ -57,7 +62,7 @@ public class ProjectChangeHistoryRowMappingProfile : Profile
 
             .ForMember(t => t.InitiatorIsSystem, opt =>
             {
-                opt.PreCondition(s => s.Initiator != null && s.Initiator.Type == InitiatorType.SystemServices);
+                opt.PreCondition(s => s.Initiator != null && s.Initiator.Type == InitiatorType.System);
 
                 // Only true is ever written here; other initiator types leave the flag at its
                 // default.

@@ -42,6 +42,8 @@ namespace AI.Enterprise.Mappings.Projects.SettingsFile
             typeof(VfsMappingProfile),
             typeof(IssueTracker.IssueTrackerConnectionMappingProfile),
             typeof(global::MELDEMEX.Enterprise.Mappings.IssueTrackerIntegrationMappingProfile),
+            typeof(ProjectChangeHistoryRowMappingProfile),
+            typeof(ChangeHistory.ProjectChangeHistoryRowMappingProfile),
         };
 
         public static MapperConfiguration CreateConfiguration() =>

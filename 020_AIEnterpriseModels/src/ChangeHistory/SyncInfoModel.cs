@@ -1,0 +1,9 @@
+using System;
+
+namespace AI.Enterprise.Models.ChangeHistory
+{
+    public class SyncInfoModel
+    {
+        public DateTime? LastSyncDateTime { get; set; }
+    }
+}
