@@ -40,5 +40,4 @@ public class ChangeHistoryProfileTests
         Assert.Equal((tokenId, true, "x"), (stored.UserId, stored.InitiatorIsSystem, stored.Comment));
         Assert.Null(mapper.Map<ProjectChangeHistoryRowModel>(stored).Initiator);
     }
-
 }
