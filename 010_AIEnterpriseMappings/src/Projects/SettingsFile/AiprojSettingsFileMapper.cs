@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using AutoMapper;
 using AI.Enterprise.Mappings.PreviousVersion;
-using AI.Enterprise.Mappings.Projects;
 
 namespace AI.Enterprise.Mappings.Projects.SettingsFile
 {
