@@ -67,7 +67,7 @@ public class SettingsMappingTests
             VcsBranch = "main",
             LangPercentDistribution = new Dictionary<ProgrammingLanguages, decimal> { [ProgrammingLanguages.Go] = 100 },
             ChangingDate = new DateTime(2026, 1, 2),
-            Updater = new UpdaterInfoModel { Email = "a@shop.local" }
+            Updater = new Messages.DataContracts.UpdaterInfo { Email = "a@shop.local" }
         };
         var read = _mapper.Map<SourcesSettingsModel>(sources);
         Assert.Equal(("shop", (LocalSourceType)1, "main", new DateTime(2026, 1, 2), "a@shop.local"),

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using AI.Domain.ScanSettings;
 using AutoMapper;
+using AI.Enterprise.Mappings.PreviousVersion;
 
 namespace AI.Enterprise.Mappings.Projects.SettingsFile
 {
@@ -14,7 +15,8 @@ namespace AI.Enterprise.Mappings.Projects.SettingsFile
     {
         /// <summary>
         /// The profiles AutoMapper builds from their types; a profile that takes arguments is added
-        /// by instance in <see cref="CreateConfiguration"/>.
+        /// by instance in <see cref="CreateConfiguration"/>. Where two profiles map the same pair of
+        /// types, the one listed later is used.
         /// </summary>
         public static readonly IReadOnlyCollection<Type> ProfileTypes = new[]
         {
@@ -26,6 +28,31 @@ namespace AI.Enterprise.Mappings.Projects.SettingsFile
             typeof(ProxySettingsMappingProfile),
             typeof(SourceControlSettingsMappingProfile),
             typeof(SourceControl.SourceControlSettingsMappingProfile),
+            typeof(EnterpriseLicenseModelProfile),
+            typeof(LogSettingsMappingProfile),
+            typeof(LogSettingsPreviousMappingProfile),
+            typeof(ScanProgressMappingProfile),
+            typeof(ScanErrorMappingProfile),
+            typeof(SettingsProviderMappingProfile),
+            typeof(TagMappingProfile),
+            typeof(Auth.AccessTokenMappingProfile),
+            typeof(Auth.AuthMemberMappingProfile),
+            typeof(Auth.AuthPermissionMappingProfile),
+            typeof(Auth.AuthProviderMappingProfile),
+            typeof(Auth.AuthProviderSettingsMappingProfile),
+            typeof(ScanMappingProfile),
+            typeof(PreviousScanResultMappingProfile),
+            typeof(ProjectMappingProfile),
+            typeof(BranchMappingProfile),
+            typeof(PmRuleVulnTypesMappingProfile),
+            typeof(PmRulesMappingProfile),
+            typeof(ReportsMappingProfile),
+            typeof(StatisticMappingProfile),
+            typeof(VfsMappingProfile),
+            typeof(IssueTracker.IssueTrackerConnectionMappingProfile),
+            typeof(global::MELDEMEX.Enterprise.Mappings.IssueTrackerIntegrationMappingProfile),
+            typeof(ProjectChangeHistoryRowMappingProfile),
+            typeof(ChangeHistory.ProjectChangeHistoryRowMappingProfile),
         };
 
         public static MapperConfiguration CreateConfiguration(IEnumerable<string> excludedPaths = null) =>

@@ -4,6 +4,8 @@ namespace Messages.DataContracts.Enums
     {
         // The kind of scan the agent asks for (--full-scan, or --incremental by default).
         Full,
-        Incremental
+        Incremental,
+        ChangeScan,
+        PolicyManagerRuleValidation
     }
 }

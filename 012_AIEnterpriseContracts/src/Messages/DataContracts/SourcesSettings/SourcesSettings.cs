@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using AI.Enterprise.Models.ProjectWizard;
 using Messages.DataContracts.PmTaint;
 using Messages.DataContracts.SourcesSettings.Enums;
 
@@ -24,6 +23,6 @@ namespace Messages.DataContracts.SourcesSettings
 
         public DateTime ChangingDate { get; set; }
 
-        public UpdaterInfoModel Updater { get; set; }
+        public UpdaterInfo Updater { get; set; }
     }
 }
