@@ -96,35 +96,48 @@ public sealed class ApiListener : IDisposable
                 return;
             }
 
-            using var body = new MemoryStream();
-            await context.Request.InputStream.CopyToAsync(body);
-            var request = new ApiRequest($"{context.Request.HttpMethod} {context.Request.RawUrl!.TrimStart('/')}",
-                body.ToArray(), context.Request.Headers, context.Request.ContentType);
-            Requests.Enqueue(request);
-
-            var answer = !_routes.TryGetValue(request.Route, out var route)
-                ? ApiAnswer.Status(404)
-                : !route.Anonymous && Token != null && request.Authorization != "Bearer " + Token
-                    ? ApiAnswer.Status(401)
-                    : route.Answer(request);
-
-            if (answer.Drop)
+            try
             {
-                // Promises a body, sends part of it and closes the connection.
-                context.Response.ContentLength64 = 64;
-                await context.Response.OutputStream.WriteAsync(new byte[8]);
-                await context.Response.OutputStream.FlushAsync();
-                context.Response.Abort();
-                continue;
+                await AnswerAsync(context);
             }
-
-            context.Response.StatusCode = answer.StatusCode;
-            context.Response.ContentType = answer.ContentType;
-            if (answer.FileName != null)
-                context.Response.Headers["Content-Disposition"] = $"attachment; filename={answer.FileName}";
-            await context.Response.OutputStream.WriteAsync(answer.Body);
-            context.Response.Close();
+            catch (Exception)
+            {
+                // A client that went away, or a route that threw, ends that one request only.
+                context.Response.Abort();
+            }
         }
+    }
+
+    private async Task AnswerAsync(HttpListenerContext context)
+    {
+        using var body = new MemoryStream();
+        await context.Request.InputStream.CopyToAsync(body);
+        var request = new ApiRequest($"{context.Request.HttpMethod} {context.Request.RawUrl!.TrimStart('/')}",
+            body.ToArray(), context.Request.Headers, context.Request.ContentType);
+        Requests.Enqueue(request);
+
+        var answer = !_routes.TryGetValue(request.Route, out var route)
+            ? ApiAnswer.Status(404)
+            : !route.Anonymous && Token != null && request.Authorization != "Bearer " + Token
+                ? ApiAnswer.Status(401)
+                : route.Answer(request);
+
+        if (answer.Drop)
+        {
+            // Promises a body, sends part of it and closes the connection.
+            context.Response.ContentLength64 = 64;
+            await context.Response.OutputStream.WriteAsync(new byte[8]);
+            await context.Response.OutputStream.FlushAsync();
+            context.Response.Abort();
+            return;
+        }
+
+        context.Response.StatusCode = answer.StatusCode;
+        context.Response.ContentType = answer.ContentType;
+        if (answer.FileName != null)
+            context.Response.Headers["Content-Disposition"] = $"attachment; filename={answer.FileName}";
+        await context.Response.OutputStream.WriteAsync(answer.Body);
+        context.Response.Close();
     }
 
     public void Dispose() => _listener.Close();
