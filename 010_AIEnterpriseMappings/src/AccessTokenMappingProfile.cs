@@ -13,7 +13,7 @@ namespace AI.Enterprise.Mappings
             CreateMap<AccessTokenModel, AccessToken>()
                 .ForMember(x => x.Scopes, opt => opt.ConvertUsing(new AccessTokenScopeTypeConverter()))
                 .ForMember(x => x.Key, opt => opt.Ignore())
-                .ForMember(x => x.UserCreatorId, opt => opt.Ignore());
+                .ForMember(x => x.UserCreator, opt => opt.Ignore());
 
             CreateMap<AccessToken, AccessTokenModel>()
                 .ForMember(x => x.Scopes,
@@ -27,7 +27,7 @@ namespace AI.Enterprise.Mappings
                 .ForMember(x => x.Key, opt => opt.Ignore())
                 .ForMember(x => x.Id, opt => opt.Ignore())
                 .ForMember(x => x.CreatedDateTime, opt => opt.Ignore())
-                .ForMember(x => x.UserCreatorId, opt => opt.Ignore());
+                .ForMember(x => x.UserCreator, opt => opt.Ignore());
         }
     }
 }

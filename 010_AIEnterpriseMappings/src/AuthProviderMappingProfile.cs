@@ -4,6 +4,7 @@ using AI.Enterprise.Contracts.Model;
 using AI.Enterprise.Security.Entities;
 using AI.Enterprise.Security.Model;
 using AI.Enterprise.Security.Settings;
+using AuthProviderModel = AI.Enterprise.Contracts.AuthProvider;
 using AutoMapper;
 
 namespace AI.Enterprise.Mappings

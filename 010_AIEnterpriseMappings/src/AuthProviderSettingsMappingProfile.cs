@@ -100,7 +100,7 @@ namespace AI.Enterprise.Mappings
                     {
                         Id = p.Id,
                         Name = p.Name,
-                        Scheme = AuthConstantsContainer.MapAuthScheme(p.Scheme),
+                        Scheme = p.Scheme,
                         Enabled = p.Enabled
                     };
                     // The LDAP and SAML branches pass the whole provider, so a settings object
@@ -109,7 +109,7 @@ namespace AI.Enterprise.Mappings
                     // Settings the initializer left.
                     s.Settings = p.Scheme switch
                     {
-                        Configuration.AuthProviderScheme.OpenId =>
+                        Configuration.AuthProviderScheme.OpenIdConnect =>
                             context.Mapper.Map<Security.Settings.OpenIdSettings>(p.Settings),
 
                         Configuration.AuthProviderScheme.Ldap =>
@@ -133,18 +133,18 @@ namespace AI.Enterprise.Mappings
                     var s = new AuthProviderWithSettings
                     {
                         Name = p.Name,
-                        Scheme = AuthConstantsContainer.MapAuthScheme(p.Scheme),
+                        Scheme = p.Scheme,
                         Enabled = p.Enabled
                     };
                     s.Settings = p.Scheme switch
                     {
-                        Messages.DataContracts.Enums.AuthProviderScheme.OpenId =>
+                        Configuration.AuthProviderScheme.OpenIdConnect =>
                             context.Mapper.Map<OpenIdSettings>(p.Settings),
 
-                        Messages.DataContracts.Enums.AuthProviderScheme.Ldap =>
+                        Configuration.AuthProviderScheme.Ldap =>
                             context.Mapper.Map<LdapSettings>(p.Settings),
 
-                        Messages.DataContracts.Enums.AuthProviderScheme.Saml2 =>
+                        Configuration.AuthProviderScheme.Saml2 =>
                             context.Mapper.Map<Saml2Settings>(p.Settings),
 
                         _ => s.Settings

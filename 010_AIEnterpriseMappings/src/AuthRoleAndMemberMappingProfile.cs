@@ -30,7 +30,7 @@ namespace AI.Enterprise.Mappings
                .ForMember(p => p.RelatedEntityId, opt => opt.MapFrom(x => x.Id));
 
            CreateMap<AccessTokenModel, InitiatorModel>()
-              .ForMember(p => p.Type, opt => opt.MapFrom(x => InitiatorType.ApiKey))
+              .ForMember(p => p.Type, opt => opt.MapFrom(x => InitiatorType.AccessToken))
               .ForMember(p => p.RelatedEntityId, opt => opt.MapFrom(x => x.Id))
               .ForMember(p => p.Email, opt => opt.Ignore());
         }

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using AI.Domain.ExternalAuth;
 using AI.Domain.ExternalAuth.Enums;
-using AI.Enterprise.Configuration;
+using AuthProviderScheme = AI.Enterprise.Configuration.AuthProviderScheme;
 using UserMapping = AI.Enterprise.Security.Settings.UserMapping;
 using AI.Enterprise.Models.ExternalAuth;
 using AutoMapper;

@@ -9,7 +9,7 @@ namespace AI.Enterprise.Security.Entities
     /// </summary>
     public class AccessToken : Entity
     {
-        public long Id { get; set; }
+        public Guid Id { get; set; }
         public string Name { get; set; }
         public string Key { get; set; }
         public DateTime ExpiresDateTime { get; set; }

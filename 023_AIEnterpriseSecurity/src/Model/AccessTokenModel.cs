@@ -10,7 +10,7 @@ namespace AI.Enterprise.Security.Model
     /// </summary>
     public class AccessTokenModel
 	{
-		public long Id { get; set; }
+		public Guid Id { get; set; }
         public string Name { get; set; }
         public AccessTokenScopeType Scopes { get; set; }
         public DateTime ExpiresDateTime { get; set; }

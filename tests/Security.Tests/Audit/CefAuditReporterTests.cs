@@ -2,7 +2,7 @@ using AI.Domain.ExternalAuth;
 using AI.Enterprise.Audit;
 using AI.Enterprise.Audit.Cef;
 using AI.Enterprise.Audit.Subjects;
-using AI.Enterprise.Configuration;
+using AuthProviderScheme = AI.Enterprise.Configuration.AuthProviderScheme;
 using NLog.Extensions.Logging;
 using Security.Tests.Logging;
 using Xunit;

@@ -4,7 +4,7 @@ using AI.Domain.ExternalAuth;
 using AI.Domain.ExternalAuth.Enums;
 using AI.Domain.Permission;
 using AI.Domain.User;
-using AI.Enterprise.Configuration;
+using AuthProviderScheme = AI.Enterprise.Configuration.AuthProviderScheme;
 using AI.Enterprise.Contracts.Model.Initiator;
 using AI.Enterprise.Mappings.Projects.SettingsFile;
 using AI.Enterprise.Models.AccessToken;

@@ -14,6 +14,8 @@ public class MappingConfigurationTests
     {
         ["EnterpriseLicenseModel -> EnterpriseLicensePreviousModel"] = new[] { "Key" },
         // the agent's report options, which the API's report parameters do not carry
+        // 023's token model has no login; the root profile leaves only the e-mail out by name
+        ["AccessTokenModel -> InitiatorModel"] = new[] { "Login" },
         ["UserReportParametersModel -> UserReportParameters"] = new[] { "FormatType", "CreatePdfPrintVersion", "IncludeSuppressedVulnerabilities", "IncludeDiscardedVulnerabilities", "IncludeSuspectedVulnerabilities" },
     };
 
