@@ -14,6 +14,7 @@ using AI.Enterprise.Models.Issues;
 using Messages.DataContracts.Issue.Sca;
 using AI.Domain.UpdateIssue;
 using AI.Enterprise.Models.UpdateIssue;
+using ChangeIssuesApprovalStateByHashIdModel = AI.Enterprise.Contracts.Model.ChangeIssuesApprovalStateByHashIdModel;
 
 namespace AI.Enterprise.Mappings.Projects
 {
@@ -41,12 +42,12 @@ namespace AI.Enterprise.Mappings.Projects
             // inherit these member rules unless it overrides them, so a change here affects
             // IssueConfiguration, IssueSca and the other derived maps.
             CreateMap<IssueStaticBase, VulnerabilityFullModel>()
-                .ForMember(x => x.Id, opt => opt.MapFrom(src => src.Id))
-                .ForMember(x => x.Hash, opt => opt.MapFrom(src => src.Hash))
+                .ForMember(x => x.Id, opt => opt.MapFrom(src => src.InternalId))
+                .ForMember(x => x.Hash, opt => opt.MapFrom(src => src.Id))
                 .ForMember(x => x.ScanResultId, opt => opt.MapFrom(src => src.ScanResultId))
                 .ForMember(x => x.JiraTicketLink, opt => opt.MapFrom(src => src.JiraTicketLink))
                 .ForMember(x => x.ScanModule, opt => opt.MapFrom(src => src.ScanModule))
-                .ForMember(x => x.BestPlaceToFix, opt => opt.MapFrom(src => src.BestPlaceToFix))
+                .ForMember(x => x.BestPlaceToFix, opt => opt.MapFrom(src => src.BestPlaceToFix.Place))
                 .ForMember(x => x.VulnerableConfiguration, opt => opt.MapFrom(src => src.VulnerableConfiguration))
                 .ForMember(x => x.VulnerableComponent, opt => opt.MapFrom(src => src.VulnerableComponent))
                 .ForMember(x => x.VulnerableScaComponent, opt => opt.MapFrom(src => src.VulnerableScaComponent))
@@ -205,8 +206,8 @@ namespace AI.Enterprise.Mappings.Projects
                 .ForMember(x => x.BestPlaceToFix, opt => opt.MapFrom(src => src.VulnerableCode.Place))
                 .ForMember(x => x.VulnerableComponent, opt => opt.MapFrom(src => src.VulnerableCode.VulnerableComponent))
                 .ForMember(x => x.VulnerableScaComponent, opt => opt.MapFrom(src => src.VulnerableCode.VulnerableScaComponent))
-                .ForMember(x => x.Id, opt => opt.MapFrom(src => src.Id))
-                .ForMember(x => x.Hash, opt => opt.MapFrom(src => src.Hash))
+                .ForMember(x => x.Id, opt => opt.MapFrom(src => src.InternalId))
+                .ForMember(x => x.Hash, opt => opt.MapFrom(src => src.Id))
                 .ForMember(x => x.ScanResultId, opt => opt.MapFrom(src => src.ScanResultId))
                 .ForMember(x => x.VulnerableConfiguration, opt => opt.MapFrom(src => src.VulnerableConfiguration))
                 .ForMember(x => x.VulnerableExpression, opt => opt.MapFrom(src => src.VulnerableExpression))
@@ -220,8 +221,8 @@ namespace AI.Enterprise.Mappings.Projects
             // The reverse direction unpacks the nested Pygrep model into TargetRule, MetaVars,
             // Recommendation and Description.
             CreateMap<IssuePygrep, VulnerabilityFullModel>()
-                .ForMember(x => x.Id, opt => opt.MapFrom(src => src.Id))
-                .ForMember(x => x.Hash, opt => opt.MapFrom(src => src.Hash))
+                .ForMember(x => x.Id, opt => opt.MapFrom(src => src.InternalId))
+                .ForMember(x => x.Hash, opt => opt.MapFrom(src => src.Id))
                 .ForMember(x => x.ScanResultId, opt => opt.MapFrom(src => src.ScanResultId))
                 .ForMember(x => x.JiraTicketLink, opt => opt.MapFrom(src => src.JiraTicketLink))
                 .ForMember(x => x.ScanModule, opt => opt.MapFrom(src => src.VulnerableCode.ScanModule))
@@ -253,9 +254,9 @@ namespace AI.Enterprise.Mappings.Projects
             // Only the listed members are set explicitly; other members of IssueUpdateData still
             // map by name convention.
             CreateMap<IssueBase, IssueUpdateData>()
-                .ForMember(x => x.Id, opt => opt.MapFrom(src => src.Id))
-                .ForMember(x => x.Hash, opt => opt.MapFrom(src => src.Hash))
-                .ForMember(x => x.ExploitUrl, opt => opt.MapFrom(src => src.ExploitUrl))
+                .ForMember(x => x.Id, opt => opt.MapFrom(src => src.InternalId))
+                .ForMember(x => x.Hash, opt => opt.MapFrom(src => src.Id))
+                .ForMember(x => x.ExploitUrl, opt => opt.MapFrom(src => src.Exploit.Url))
                 .ForMember(x => x.Exploit, opt => opt.MapFrom(src => src.Exploit));
             
             // One-way only: approval-state models go from request to domain, with no map back.
@@ -276,14 +277,15 @@ namespace AI.Enterprise.Mappings.Projects
                     return context.Mapper.Map(src, dest);
                 });
             
-            // Reverse dispatch: always produces a plain IssueBase, never a derived issue type,
-            // because the target is created here as IssueBase. Callers that need IssueSca or
+            // Reverse dispatch: always produces a plain IssueStaticBase, never a more derived
+            // issue type, because the target is created here as IssueStaticBase (an IssueBase
+            // target would pick this map again). Callers that need IssueSca or
             // IssueFingerprintSca must map to that type directly so the explicit maps below are
             // used.
             CreateMap<VulnerabilityFullModel, IssueBase>()
                 .ConvertUsing((src, dest, context) =>
                 {
-                    dest = new IssueBase();
+                    dest = new IssueStaticBase();
                     return context.Mapper.Map(src, dest);
                 });
         }

@@ -16,6 +16,12 @@ public class MappingConfigurationTests
         // the agent's report options, which the API's report parameters do not carry
         // 023's token model has no login; the root profile leaves only the e-mail out by name
         ["AccessTokenModel -> InitiatorModel"] = new[] { "Login" },
+        // the issue profile: the component's fingerprints are set after the map; the rating's level
+        // and the advisory's references have no counterpart in the models to be read back from
+        ["VulnerabilityFullModel -> IssueFingerprintSca"] = new[] { "FingerprintIds" },
+        ["VulnerabilityFullModel -> IssueSca"] = new[] { "FingerprintIds" },
+        ["CvssModel -> ScaCvssData"] = new[] { "Level" },
+        ["PtOsvModel -> PtOsvData"] = new[] { "References" },
         ["UserReportParametersModel -> UserReportParameters"] = new[] { "FormatType", "CreatePdfPrintVersion", "IncludeSuppressedVulnerabilities", "IncludeDiscardedVulnerabilities", "IncludeSuspectedVulnerabilities" },
     };
 

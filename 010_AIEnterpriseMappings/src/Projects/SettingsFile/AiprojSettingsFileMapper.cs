@@ -45,6 +45,7 @@ namespace AI.Enterprise.Mappings.Projects.SettingsFile
             typeof(AuthProviderSettingsMappingProfile),
             typeof(AuthRoleAndMemberMappingProfile),
             typeof(ScanMappingProfile),
+            typeof(IssueMappingProfile),
             typeof(PreviousScanResultMappingProfile),
             typeof(ProjectMappingProfile),
             typeof(BranchMappingProfile),

@@ -1,3 +1,5 @@
+using AI.Domain.Issue;
+
 namespace Messages.DataContracts.Description.Common
 {
     public class CvssModel
@@ -5,5 +7,7 @@ namespace Messages.DataContracts.Description.Common
         public string BaseVector { get; set; }
 
         public string BaseScore { get; set; }
+
+        public IssueLevel Severity { get; set; }
     }
 }

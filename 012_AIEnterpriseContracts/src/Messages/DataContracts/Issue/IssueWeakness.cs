@@ -1,0 +1,9 @@
+namespace Messages.DataContracts.Issue
+{
+    /// <summary>
+    /// A weakness of the code.
+    /// </summary>
+    public class IssueWeakness : IssueStaticBase
+    {
+    }
+}
