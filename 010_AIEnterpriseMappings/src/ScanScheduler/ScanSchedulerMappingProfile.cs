@@ -4,6 +4,7 @@ using AI.Domain.Scan;
 using AI.Domain.ScanScheduler;
 using AI.Enterprise.Models.Initiator;
 using AutoMapper;
+using ScanProgressModel = AI.Enterprise.Contracts.ScanProgressModel;
 
 namespace AI.Enterprise.Mappings.ScanScheduler
 {

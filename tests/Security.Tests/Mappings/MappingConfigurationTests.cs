@@ -22,6 +22,8 @@ public class MappingConfigurationTests
         ["VulnerabilityFullModel -> IssueSca"] = new[] { "FingerprintIds" },
         ["CvssModel -> ScaCvssData"] = new[] { "Level" },
         ["PtOsvModel -> PtOsvData"] = new[] { "References" },
+        // the older PM rule profile: its create model has no contact or vulnerability type
+        ["PmRuleCreateUpdateModel -> PmRule"] = new[] { "ContactInfo", "VulnerabilityType" },
         ["UserReportParametersModel -> UserReportParameters"] = new[] { "FormatType", "CreatePdfPrintVersion", "IncludeSuppressedVulnerabilities", "IncludeDiscardedVulnerabilities", "IncludeSuspectedVulnerabilities" },
     };
 

@@ -53,6 +53,18 @@ public class PmRuleProfileTests
     }
 
     [Fact]
+    public void TheOlderRuleModelsSplitAndJoinTheLanguagesToo()
+    {
+        var rule = new PmRule { Id = "r2", ProgrammingLanguages = ProgrammingLanguages.Go | ProgrammingLanguages.Php, ModifiedByUserId = Guid.NewGuid() };
+        var model = _mapper.Map<AI.Enterprise.Models.Configs.PmRuleModel>(rule);
+        Assert.Equal(new[] { ProgrammingLanguages.Go, ProgrammingLanguages.Php }, model.ProgrammingLanguages);
+        Assert.Equal(rule.ModifiedByUserId, model.ModifiedBy.Id);
+
+        _mapper.Map(new AI.Enterprise.Models.Configs.PmRuleCreateUpdateModel { Name = "eval", ProgrammingLanguages = new[] { ProgrammingLanguages.Java } }, rule);
+        Assert.Equal(("r2", "eval", ProgrammingLanguages.Java), (rule.Id, rule.Name, rule.ProgrammingLanguages));
+    }
+
+    [Fact]
     public void VulnerabilityTypesTakeTheirCreatorAndTrimImportedNames()
     {
         var type = new PmRuleVulnType(Guid.NewGuid(), "Injection", PmRuleVulnCreationType.User, "desc");

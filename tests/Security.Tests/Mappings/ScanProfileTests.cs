@@ -68,6 +68,9 @@ public class ScanProfileTests
         Assert.Equal(("agent-1", "Linux", "Shop", "main", 10), (agentModel.Name, agentModel.OperatingSystem, agentModel.ProjectName, agentModel.BranchName, agentModel.Progress.Value));
         var plain = _mapper.Map<ScanAgentModel>(new AI.Domain.ScanScheduler.ScanAgent { Name = "agent-2", ProjectId = Guid.NewGuid(), Tags = new List<Tag> { new() { Type = TagType.Environment, Value = "Mac" } } });
         Assert.Equal(("Mac", null, null), (plain.OperatingSystem, plain.ProjectName, plain.Progress));
+        // the older agent with its project (ScanScheduler's profile) keeps its progress and the agent rules
+        var older = _mapper.Map<ScanAgentModel>(new ScanAgentWithProject { ProjectName = "Shop", Progress = new ScanProgress(Stage.Scanning, 20), Tags = new List<Tag> { new() { Type = TagType.Environment, Value = "Linux" } } });
+        Assert.Equal(("Linux", 20), (older.OperatingSystem, older.Progress.Value));
 
         var light = _mapper.Map<ScanStatisticLightModel>(new ScanStatisticLight { High = 2, Initiator = new InitiatorInfo { Type = InitiatorType.AccessToken, Name = "ci" } });
         Assert.Equal((2, InitiatorType.AccessToken, "ci"), (light.High, light.Initiator.Type, light.Initiator.Name));

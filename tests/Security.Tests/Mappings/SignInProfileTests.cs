@@ -6,6 +6,7 @@ using AI.Enterprise.Contracts.Model;
 using AI.Enterprise.Contracts.Model.Initiator;
 using AI.Enterprise.Mappings.Projects.SettingsFile;
 using AI.Enterprise.Security.Entities;
+using AI.Enterprise.Security.Extensions;
 using AI.Enterprise.Security.Model;
 using AutoMapper;
 using Xunit;
@@ -94,6 +95,9 @@ public class SignInProfileTests
         var tokenId = Guid.NewGuid();
         var token = _mapper.Map<InitiatorModel>(new AccessTokenModel { Id = tokenId, Name = "ci" });
         Assert.Equal((InitiatorType.AccessToken, tokenId, tokenId, "ci", null), (token.Type, token.Id, token.RelatedEntityId, token.Name, token.Email));
+        // 023's own helper names a token the same way
+        var fromHelper = new AccessTokenModel { Id = tokenId, Name = "ci" }.ToInitiatorModel();
+        Assert.Equal((InitiatorType.AccessToken, tokenId, tokenId), (fromHelper.Type, fromHelper.Id, fromHelper.RelatedEntityId));
 
         var role = new Role { Permissions = PermissionType.CreateProject };
         _mapper.Map(new RoleModel { Id = 2, Name = "Auditor", IsGlobal = true, Permissions = new[] { PermissionType.ManageLicense } }, role);
