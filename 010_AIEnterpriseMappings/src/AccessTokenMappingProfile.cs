@@ -13,7 +13,10 @@ namespace AI.Enterprise.Mappings
             CreateMap<AccessTokenModel, AccessToken>()
                 .ForMember(x => x.Scopes, opt => opt.ConvertUsing(new AccessTokenScopeTypeConverter()))
                 .ForMember(x => x.Key, opt => opt.Ignore())
-                .ForMember(x => x.UserCreator, opt => opt.Ignore());
+                .ForMember(x => x.UserCreator, opt => opt.Ignore())
+                .ForMember(x => x.IsExpired, opt => opt.Ignore())
+                .ForMember(x => x.IsRevoked, opt => opt.Ignore())
+                .ForMember(x => x.UserCreatorId, opt => opt.Ignore());
 
             CreateMap<AccessToken, AccessTokenModel>()
                 .ForMember(x => x.Scopes,
@@ -27,7 +30,10 @@ namespace AI.Enterprise.Mappings
                 .ForMember(x => x.Key, opt => opt.Ignore())
                 .ForMember(x => x.Id, opt => opt.Ignore())
                 .ForMember(x => x.CreatedDateTime, opt => opt.Ignore())
-                .ForMember(x => x.UserCreator, opt => opt.Ignore());
+                .ForMember(x => x.UserCreator, opt => opt.Ignore())
+                .ForMember(x => x.IsExpired, opt => opt.Ignore())
+                .ForMember(x => x.IsRevoked, opt => opt.Ignore())
+                .ForMember(x => x.UserCreatorId, opt => opt.Ignore());
         }
     }
 }

@@ -1,6 +1,7 @@
 namespace AI.Enterprise.Mappings.Auth
 {
    using AI.Domain.AccessToken;
+   using AccessToken = AI.Enterprise.Security.Entities.AccessToken;
    using AI.Domain.AccessToken.Enums;
    using AI.Enterprise.Models.AccessToken;
    using AI.Enterprise.Models.User;
@@ -22,6 +23,7 @@ namespace AI.Enterprise.Mappings.Auth
                .ForMember(x => x.Key, opt => opt.Ignore())
                .ForMember(x => x.IsExpired, opt => opt.Ignore())
                .ForMember(x => x.IsRevoked, opt => opt.Ignore())
+               .ForMember(x => x.UserCreator, opt => opt.Ignore())
                .ForMember(x => x.UserCreatorId, opt => opt.Ignore());
 
            // Lists each defined value whose bits are all set; None is excluded since HasFlag(None)
@@ -39,6 +41,7 @@ namespace AI.Enterprise.Mappings.Auth
                .ForMember(x => x.CreatedDateTime, opt => opt.Ignore())
                .ForMember(x => x.IsExpired, opt => opt.Ignore())
                .ForMember(x => x.IsRevoked, opt => opt.Ignore())
+               .ForMember(x => x.UserCreator, opt => opt.Ignore())
                .ForMember(x => x.UserCreatorId, opt => opt.Ignore());
        }
    }

@@ -31,7 +31,7 @@ public class AuthMemberMappingProfile : Profile
             .ForMember(dest => dest.RelatedEntityId, opt => opt.MapFrom(x => x.Id));
 
         // Tokens have no email or login, so those fields stay empty.
-        CreateMap<AI.Domain.AccessToken.AccessToken, InitiatorModel>()
+        CreateMap<AI.Enterprise.Security.Entities.AccessToken, InitiatorModel>()
 
             .ForMember(dest => dest.Type, opt => opt.MapFrom(x => InitiatorType.AccessToken))
 

@@ -16,5 +16,8 @@ namespace AI.Enterprise.Security.Entities
         public DateTime CreatedDateTime { get; set; }
         public string UserCreator { get; set; }
         public AccessTokenScopeType Scopes { get; set; }
+        public bool IsExpired { get; set; }
+        public bool IsRevoked { get; set; }
+        public Guid UserCreatorId { get; set; }
     }
 }

@@ -15,7 +15,7 @@ using AI.Enterprise.Models.Permission;
 using AI.Enterprise.Models.User;
 using AutoMapper;
 using Xunit;
-using AccessToken = AI.Domain.AccessToken.AccessToken;
+using AccessToken = AI.Enterprise.Security.Entities.AccessToken;
 using UserMapping = AI.Enterprise.Security.Settings.UserMapping;
 
 namespace Security.Tests.Mappings;
