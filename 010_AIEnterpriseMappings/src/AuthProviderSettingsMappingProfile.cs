@@ -16,7 +16,7 @@ namespace AI.Enterprise.Mappings
         public AuthProviderSettingsMappingProfile()
         {
             // No custom members, so ReverseMap maps same-named properties in both directions.
-            CreateMap<LdapSettings, Security.Settings.LdapSettings>()
+            CreateMap<LdapSettings, Security.Settings.LdapSettings>(MemberList.Source)
                 .ReverseMap();
 
             // Builds the security-layer LDAP settings only when the provider carries stored LDAP
@@ -32,6 +32,7 @@ namespace AI.Enterprise.Mappings
             // Response mode and type go through the constants container. The reverse map repeats
             // these calls in the other direction.
             CreateMap<OpenIdSettings, Security.Settings.OpenIdSettings>()
+                .ForMember(x => x.CaCertificate, opt => opt.Ignore())
                 .ForMember(x => x.ResponseMode, opt => opt
                     .MapFrom(x => OpenIdResponseConstantsContainer.MapResponseMode(x.ResponseMode)))
                 .ForMember(x => x.ResponseType, opt => opt
@@ -40,6 +41,8 @@ namespace AI.Enterprise.Mappings
             // Stored certificates are Base64 text and the security layer needs raw bytes. Null
             // stays null, and text that is not valid Base64 makes Convert throw FormatException.
             CreateMap<Saml2Settings, Security.Settings.Saml2Settings>()
+                .ForMember(x => x.SigningCertificate, opt => opt.Ignore())
+                .ForMember(x => x.SigningPrivateKey, opt => opt.Ignore())
                 .ForMember(x => x.SigningCertificateFile, opt => opt
                     .MapFrom(x => x.SigningCertificateFile != null
                         ? Convert.FromBase64String(x.SigningCertificateFile)

@@ -1,6 +1,10 @@
 using System.Collections.Generic;
 using AI.Enterprise.Configuration;
 using UserMapping = AI.Enterprise.Security.Settings.UserMapping;
+using LdapSettings = AI.Enterprise.Security.Settings.LdapSettings;
+using OpenIdSettings = AI.Enterprise.Security.Settings.OpenIdSettings;
+using Saml2Settings = AI.Enterprise.Security.Settings.Saml2Settings;
+using RoleMapping = AI.Enterprise.Security.Settings.RoleMapping;
 
 namespace AI.Domain.ExternalAuth
 {

@@ -1,6 +1,7 @@
 using System.Linq.Expressions;
 using AI.Domain.ExternalAuth;
 using UserMapping = AI.Enterprise.Security.Settings.UserMapping;
+using RoleMapping = AI.Enterprise.Security.Settings.RoleMapping;
 using AI.Enterprise.Models.ExternalAuth;
 using AI.Enterprise.Models.User;
 using AI.Domain.User;
@@ -46,7 +47,7 @@ public class AuthProviderMappingProfile : Profile
             .ReverseMap();
 
         CreateMap<UserMappingModel, UserMapping>().ReverseMap();
-        CreateMap<RoleMappingModel, RoleMapping>().ReverseMap();
+        CreateMap<RoleMappingModel, RoleMapping>(MemberList.Source).ReverseMap();
 
         // One-way only: sync status is read out, never written back from a model.
         CreateMap<Domain.Auth.LdapSyncState, Models.Auth.LdapSyncStateModel>();

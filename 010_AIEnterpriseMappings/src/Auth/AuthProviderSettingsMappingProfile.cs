@@ -3,6 +3,10 @@ using AI.Domain.ExternalAuth;
 using AI.Domain.ExternalAuth.Enums;
 using AuthProviderScheme = AI.Enterprise.Configuration.AuthProviderScheme;
 using UserMapping = AI.Enterprise.Security.Settings.UserMapping;
+using LdapSettings = AI.Enterprise.Security.Settings.LdapSettings;
+using OpenIdSettings = AI.Enterprise.Security.Settings.OpenIdSettings;
+using Saml2Settings = AI.Enterprise.Security.Settings.Saml2Settings;
+using RoleMapping = AI.Enterprise.Security.Settings.RoleMapping;
 using AI.Enterprise.Models.ExternalAuth;
 using AutoMapper;
 
@@ -14,7 +18,7 @@ public class AuthProviderSettingsMappingProfile : Profile
     {
         CreateMap<LdapSettings, LdapSettingsModel>().ReverseMap();
         CreateMap<OpenIdSettings, OpenIdSettingsModel>().ReverseMap();
-        CreateMap<Saml2SettingsModel, Saml2Settings>().ReverseMap();
+        CreateMap<Saml2SettingsModel, Saml2Settings>(MemberList.Source).ReverseMap();
 
         // Built by hand, with every member then ignored, so only the fields set here are filled.
         CreateMap<AuthProvider, AuthProviderSettingsModel>()

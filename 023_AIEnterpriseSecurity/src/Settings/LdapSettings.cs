@@ -1,4 +1,5 @@
 using System;
+using AI.Domain.ExternalAuth;
 
 namespace AI.Enterprise.Security.Settings
 {
@@ -18,10 +19,15 @@ namespace AI.Enterprise.Security.Settings
         public string SearchFilter { get; set; }
 
         public TimeSpan SyncUsersInterval { get; set; }
+        public Cert CaCertificate { get; set; }
+        public bool UseCryptographicAuthentication { get; set; }
+        public Cert AuthCertificate { get; set; }
+        public Cert PrivateKey { get; set; }
+        public bool IsAutoSyncUsersEnabled { get; set; }
 
         /// <summary>
-        /// The copy shares nothing mutable that matters, since every field is a string, number,
-        /// bool or TimeSpan, so later edits to either copy do not touch the other.
+        /// The copy shares only the certificates; every other field is a string, number, bool or
+        /// TimeSpan, so later edits to those in either copy do not touch the other.
         /// </summary>
         public LdapSettings ShallowCopy()
         {

@@ -1,3 +1,4 @@
+using AI.Domain.ExternalAuth;
 using AI.Domain.ExternalAuth.Enums;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
@@ -24,6 +25,8 @@ namespace AI.Enterprise.Security.Settings
         /// Client secret defender during OpenId client registration.
         /// </summary>
         public string ClientSecret { get; set; }
+
+        public Cert CaCertificate { get; set; }
 
         /// <summary>
         /// Selects which response mode should be used.

@@ -1,3 +1,4 @@
+using AI.Domain.Permission;
 using Newtonsoft.Json;
 
 
@@ -16,5 +17,8 @@ namespace AI.Enterprise.Security.Settings
 
 		[JsonProperty("globalRoleId")]
 		public long? GlobalRoleId { get; set; }
+
+		[JsonProperty("role")]
+		public MemberRole Role { get; set; }
 	}
 }

@@ -1,3 +1,4 @@
+using AI.Domain.ExternalAuth;
 using AI.Domain.ExternalAuth.Enums;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
@@ -51,6 +52,8 @@ namespace AI.Enterprise.Security.Settings
         /// Signature validation certificate file name (e.g. cert.pfx).
         /// </summary>
         public string SignatureValidationCertificateFileName { get; set; }
+        public Cert SigningCertificate { get; set; }
+        public Cert SigningPrivateKey { get; set; }
         /// <summary>
         /// The flags below are plain booleans and default to false when missing from the input.
         /// </summary>

@@ -17,6 +17,10 @@ using AutoMapper;
 using Xunit;
 using AccessToken = AI.Enterprise.Security.Entities.AccessToken;
 using UserMapping = AI.Enterprise.Security.Settings.UserMapping;
+using LdapSettings = AI.Enterprise.Security.Settings.LdapSettings;
+using OpenIdSettings = AI.Enterprise.Security.Settings.OpenIdSettings;
+using Saml2Settings = AI.Enterprise.Security.Settings.Saml2Settings;
+using RoleMapping = AI.Enterprise.Security.Settings.RoleMapping;
 
 namespace Security.Tests.Mappings;
 
