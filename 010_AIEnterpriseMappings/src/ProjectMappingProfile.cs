@@ -4,6 +4,7 @@ using AI.Enterprise.Models.Project;
 using AutoMapper;
 using Messages.DataContracts.ScanSettings;
 using AI.Enterprise.Models.ProjectWizard;
+using Project = AI.Enterprise.Security.Entities.Project;
 
 namespace AI.Enterprise.Mappings
 {

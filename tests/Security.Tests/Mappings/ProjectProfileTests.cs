@@ -10,7 +10,7 @@ using AutoMapper;
 using Messages.DataContracts;
 using Messages.DataContracts.SourcesSettings;
 using Xunit;
-using Project = Messages.DataContracts.Project;
+using Project = AI.Enterprise.Security.Entities.Project;
 
 namespace Security.Tests.Mappings;
 
