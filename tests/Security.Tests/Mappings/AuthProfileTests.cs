@@ -15,8 +15,12 @@ using AI.Enterprise.Models.Permission;
 using AI.Enterprise.Models.User;
 using AutoMapper;
 using Xunit;
-using AccessToken = AI.Domain.AccessToken.AccessToken;
+using AccessToken = AI.Enterprise.Security.Entities.AccessToken;
 using UserMapping = AI.Enterprise.Security.Settings.UserMapping;
+using LdapSettings = AI.Enterprise.Security.Settings.LdapSettings;
+using OpenIdSettings = AI.Enterprise.Security.Settings.OpenIdSettings;
+using Saml2Settings = AI.Enterprise.Security.Settings.Saml2Settings;
+using RoleMapping = AI.Enterprise.Security.Settings.RoleMapping;
 
 namespace Security.Tests.Mappings;
 
