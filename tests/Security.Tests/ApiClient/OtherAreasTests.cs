@@ -3,6 +3,7 @@ using AI.Enterprise.API.Client;
 using AI.Enterprise.API.Client.FilesStore;
 using AI.Enterprise.API.Client.Permission;
 using AI.Enterprise.Configuration.Providers;
+using AI.Enterprise.Contracts.ApiException;
 using Microsoft.Extensions.Logging.Abstractions;
 using Utilities.Common.Compression;
 using Xunit;
@@ -25,7 +26,7 @@ public class OtherAreasTests
         var log = NullLogger.Instance;
         var (projectId, branchId, userId) = (Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid());
         server.On("GET api/licensing/fingerprint", "FP-1");
-        server.On("PUT api/licensing", r => ApiAnswer.Status(r.Text == "\"LICENCE\"" ? 200 : 400));
+        server.On("PUT api/licensing", _ => ApiAnswer.Status(400));
         server.On("GET api/versions/agent/isAllowed?version=5.1", true);
         server.On("GET api/auth/users/current", new { id = userId });
         server.On($"GET api/history/branches/{branchId}?entityId=e1", Array.Empty<object>());
@@ -36,7 +37,8 @@ public class OtherAreasTests
 
         using var licensing = new LicensingClient(provider, log, server.Url);
         Assert.Equal("FP-1", await licensing.GetFingerprintAsync());
-        await licensing.UpdateLicenseAsync("LICENCE");
+        await Assert.ThrowsAsync<EnterpriseApiException>(() => licensing.UpdateLicenseAsync("LICENCE"));
+        Assert.Contains(server.Requests, x => x.Route == "PUT api/licensing" && x.Text == "\"LICENCE\"");
         using var updates = new UpdateApiClient(provider, new DotNetCompressor(), log, server.Url);
         Assert.True(await updates.IsVersionAllowedAsync("agent", "5.1"));
         using var members = new MembershipClient(provider, log, new UrlProvider(server.Url));

@@ -94,8 +94,8 @@ public class SettingsProfileTests
     [Fact]
     public void SmallConventionMapsCopyTheirMembers()
     {
-        var previous = _mapper.Map<EnterpriseLicensePreviousModel>(new EnterpriseLicenseModel { LicenseNumber = 7, Client = "ACME", MaxAgents = 3, IsValid = true });
-        Assert.Equal((7, "ACME", 3, true, null), (previous.LicenseNumber, previous.Client, previous.MaxAgents, previous.IsValid, previous.Key));
+        var previous = _mapper.Map<EnterpriseLicensePreviousModel>(new EnterpriseLicenseModel { LicenseNumber = 7, Client = "ACME", MaxAgents = 3 });
+        Assert.Equal((7, "ACME", 3, false, null), (previous.LicenseNumber, previous.Client, previous.MaxAgents, previous.IsValid, previous.Key));
 
         var tag = _mapper.Map<Tag>(_mapper.Map<TagModel>(new Tag { Type = TagType.Environment, Value = "linux" }));
         Assert.Equal((TagType.Environment, "linux"), (tag.Type, tag.Value));

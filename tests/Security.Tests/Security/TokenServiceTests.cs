@@ -101,7 +101,7 @@ public class TokenServiceTests
     [Fact]
     public void ExpiredTokenIsRefusedAndRefreshTokensAreKeptForADay()
     {
-        var service = Service(TimeSpan.FromSeconds(1));
+        var service = Service(TimeSpan.FromMinutes(5));
         var subject = Guid.NewGuid();
         var access = service.Create(subject, AuthScope.Application);
         var refresh = service.CreateRefreshToken(subject, AuthScope.RefreshApplication, access);
@@ -110,16 +110,18 @@ public class TokenServiceTests
             ValidIssuer = "auth",
             ValidAudience = "clients",
             IssuerSigningKey = new SymmetricSecurityKey(Encoding.UTF8.GetBytes(Key)),
-            ClockSkew = TimeSpan.Zero,
+            // Lifetimes are checked on the test's clock, so a slow machine moves no token past its end.
+            LifetimeValidator = (notBefore, expires, _, _) => notBefore <= _clock.UtcNow.UtcDateTime && _clock.UtcNow.UtcDateTime < expires,
         };
         var handler = new JwtSecurityTokenHandler();
 
+        _clock.UtcNow = _reader.GetIssueDate(access);
         handler.ValidateToken(access, parameters, out _);
-        Thread.Sleep(2100);
-        Assert.Throws<SecurityTokenExpiredException>(() => handler.ValidateToken(access, parameters, out _));
+        _clock.UtcNow += TimeSpan.FromMinutes(5) + TimeSpan.FromSeconds(1);
+        Assert.Throws<SecurityTokenInvalidLifetimeException>(() => handler.ValidateToken(access, parameters, out _));
 
         service.ValidateRefreshToken(subject, refresh);
-        _clock.UtcNow += TimeSpan.FromDays(1) + TimeSpan.FromMinutes(1);
+        _clock.UtcNow += TimeSpan.FromDays(1);
         Assert.Throws<UnauthorizedAccessException>(() => service.ValidateRefreshToken(subject, refresh));
     }
 
