@@ -139,6 +139,10 @@ namespace Meldemex.Control.Tests
                 check(lv.getItemRect(a).Y == firstRow, "a is shown again inside the range");
                 key(lv, Keys.End);
                 check(lv.SelectedItem == b, "End selects b, since c is outside the range");
+
+                lv.filterItem(0, "B", FilterRangeMode.ContainsAll);
+                paint(lv);
+                check(filtered == 3 && lv.getItemRect(b).Y == firstRow, "only b holds the word");
             }
         }
 

@@ -103,7 +103,15 @@ namespace AI.ScanAgent
                 jSettings = _settingsFileService.ConvertToCurrentVersion(jSettings);
             }
             await _settingsFileService.ValidateSettingsFileAsync(jSettings.ToString());
-            var settings = jSettings.ToObject<AiprojSettingsFile>();
+            AiprojSettingsFile settings;
+            try
+            {
+                settings = jSettings.ToObject<AiprojSettingsFile>();
+            }
+            catch (ArgumentException e)
+            {
+                throw new InvalidProgrammingLanguageException(e.Message, e);
+            }
 
             if (!_settingsFileService.ValidateSettings(settings))
             {

@@ -7,6 +7,7 @@ using AI.Enterprise.Models.IssueTracker.Link;
 using AI.Enterprise.Models.Scan.Error;
 using AI.Enterprise.Models.Scan.Error.ErrorBaseModels;
 using MessagePack;
+using Messages.DataContracts.Description.DescriptionValue;
 using Messages.DataContracts.Enums;
 using Newtonsoft.Json;
 using Xunit;
@@ -67,6 +68,17 @@ public class PolymorphicConvertersTests
             Assert.Equal("sql-injection", model.Identity);
             Assert.Equal("Query built from input", model.DescriptionText);
         }
+
+        IssueDescriptionModelBase fingerprint = new FingerprintIssueDescriptionModel
+        {
+            Identity = "log4j",
+            IssueType = IssueType.SourceFingerprint,
+            DescriptionValue = new FingerprintDescriptionValue("Log4Shell", "Remote code execution", "<p>RCE</p>", "**RCE**", "Upgrade")
+        };
+        var value = Assert.IsType<FingerprintIssueDescriptionModel>(MessagePackSerializer.Deserialize<IssueDescriptionModelBase>(MessagePackSerializer.Serialize(fingerprint))).DescriptionValue;
+        Assert.Equal(("Log4Shell", "<p>RCE</p>", "**RCE**", "Upgrade"), (value.Header, value.Html, value.Markdown, value.Recommendation));
+        fingerprint.DescriptionValue = null;
+        Assert.Null(((FingerprintIssueDescriptionModel)MessagePackSerializer.Deserialize<IssueDescriptionModelBase>(MessagePackSerializer.Serialize(fingerprint))).DescriptionValue);
 
         description.IssueType = IssueType.Sca;
         Assert.ThrowsAny<Exception>(() => JsonConvert.SerializeObject(description));

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using AI.Domain.Scan.Enums;
+using AI.Enterprise.API.Client.Authorization;
 using AI.Enterprise.Contracts;
 using AI.Enterprise.Notifications.Client;
 using AI.Enterprise.Notifications.Messages;
@@ -16,6 +17,7 @@ using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Logging.Abstractions;
 using Xunit;
+using TokenReader = AI.Enterprise.Security.Jwt.TokenReader;
 using NotificationNames = AI.Enterprise.Notifications.Messages.NotificationsConstants;
 
 namespace Security.Tests.Notifications;
@@ -87,6 +89,36 @@ public class NotificationsClientTests
         Assert.True(await tokens.ForcedRefresh.WaitAsync(Wait));
         Assert.True(await tokens.ForcedRefresh.WaitAsync(Wait));
         Assert.Equal(2, tokens.ForcedRefreshes);
+    }
+
+    [Fact]
+    public async Task StandInHubKeepsTheScansLeftSubscribedAndDisposalIsQuiet()
+    {
+        await using var server = EnterpriseServer.Program.Build(new[] { "--Port", "0", "--Tokens", "agent-token" });
+        await server.StartAsync();
+        var url = server.Urls.First() + "/";
+        var tokens = new TokenProviderByAccessToken(new TokenReader(), NullLogger.Instance, url, "agent-token");
+        await tokens.RefreshTokenAsync();
+        var client = new NotificationsClient(tokens, NullLogger.Instance, "agent-1", new ConnectionParams(url), _ => Task.CompletedTask);
+        var completed = new ConcurrentQueue<Guid>();
+        var arrived = new SemaphoreSlim(0);
+        var (first, second) = (Guid.NewGuid(), Guid.NewGuid());
+
+        await client.ConnectAsync();
+        foreach (var id in new[] { first, second })
+        {
+            await client.SubscribeOnMessageAsync<ScanCompletedMessage>(NotificationNames.ScanCompletedNotificationName,
+                message => { completed.Enqueue(message.ScanResultId); arrived.Release(); }, new[] { id });
+        }
+        await client.UnsubscribeOnMessageAsync(NotificationNames.ScanCompletedNotificationName, new[] { first });
+        var notifier = server.Services.GetRequiredService<EnterpriseServer.Notifier>();
+        await notifier.SendAsync(NotificationNames.ScanCompletedNotificationName, NewCompleted(first), first);
+        await notifier.SendAsync(NotificationNames.ScanCompletedNotificationName, NewCompleted(second), second);
+
+        Assert.True(await arrived.WaitAsync(Wait));
+        Assert.Equal(second, completed.First());
+        await client.DisposeAsync();
+        await tokens.DisposeAsync();
     }
 
     private static ScanCompletedMessage NewCompleted(Guid scanResultId) =>

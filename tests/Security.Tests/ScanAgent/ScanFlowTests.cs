@@ -79,6 +79,16 @@ public sealed class ScanFlowTests : IAsyncLifetime
     }
 
     [Fact]
+    public void SettingsFileWithAnUnknownLanguageMakesNoProject()
+    {
+        var settings = _work.Append("cobol.aiproj");
+        settings.WriteAllText("{ \"ProjectName\": \"cobol\", \"ProgrammingLanguages\": [ \"Cobol\" ], \"ScanModules\": [ \"CodePatternsAnalysis\" ] }");
+
+        Assert.Equal(ExitCodes.InvalidProgrammingLanguage, RunAgent("--project-settings-file", settings.ToString(), "--scan-off"));
+        Assert.Null(State.FindProject("cobol"));
+    }
+
+    [Fact]
     public void ExportedSettingsAreASettingsFileOfTheProject()
     {
         var settings = _work.Append("shop.aiproj");

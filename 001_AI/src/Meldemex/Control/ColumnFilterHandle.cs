@@ -103,13 +103,17 @@ namespace Meldemex.Control
                 case FilterRangeMode.Outside:
                     return !isInside(value);
                 case FilterRangeMode.ContainsAny:
+                case FilterRangeMode.ContainsAll:
+                    // Any: the first word found passes the value; all: the first word missing fails it.
+                    bool all = _rangeMode == FilterRangeMode.ContainsAll;
                     string text = Convert.ToString(value, CultureInfo.InvariantCulture);
                     if (text == null) return false;
                     foreach (string word in Convert.ToString(_minValueSelected, CultureInfo.InvariantCulture).Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
                     {
-                        if (text.IndexOf(word, StringComparison.OrdinalIgnoreCase) > -1) return true;
+                        bool found = text.IndexOf(word, StringComparison.OrdinalIgnoreCase) > -1;
+                        if (found != all) return found;
                     }
-                    return false;
+                    return all;
             }
             return true;
         }

@@ -7,6 +7,7 @@ namespace Meldemex.Control
     {
         Inside,
         Outside,
-        ContainsAny
+        ContainsAny,
+        ContainsAll
     }
 }

@@ -18,6 +18,7 @@ namespace SignalR.Client
     {
         private SignalRConnectParams _connectParams;
         private HubConnection _connection;
+        private bool _disposed;
 
         public SignalRClient(SignalRConnectParams connectParams, Func<CancellationToken, Task<string>> tokenFactory)
         {
@@ -77,13 +78,17 @@ namespace SignalR.Client
             _connectParams.AfterSuccessConnectHandler?.Invoke(this);
         }
 
+        /// <summary>
+        /// Stops the connection; a disposed client has none left to stop.
+        /// </summary>
         public Task DisconnectAsync(CancellationToken cancellationToken = default)
         {
-            return _connection.StopAsync(cancellationToken);
+            return _disposed ? Task.CompletedTask : _connection.StopAsync(cancellationToken);
         }
 
         public ValueTask DisposeAsync()
         {
+            _disposed = true;
             return _connection.DisposeAsync();
         }
 

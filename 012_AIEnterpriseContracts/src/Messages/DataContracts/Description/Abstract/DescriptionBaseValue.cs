@@ -1,8 +1,11 @@
+using MessagePack;
+
 namespace Messages.DataContracts.Description.Abstract
 {
     /// <summary>
     /// Localized text of an issue description.
     /// </summary>
+    [MessagePackObject(false)]
     public abstract class DescriptionBaseValue
     {
         protected DescriptionBaseValue(string header, string description)
@@ -11,8 +14,10 @@ namespace Messages.DataContracts.Description.Abstract
             Description = description;
         }
 
+        [Key(0)]
         public string Header { get; set; }
 
+        [Key(1)]
         public string Description { get; set; }
     }
 }

@@ -1,8 +1,11 @@
+using MessagePack;
+
 namespace Messages.DataContracts.Description.DescriptionValue
 {
     /// <summary>
     /// Description of a vulnerable component.
     /// </summary>
+    [MessagePackObject(false)]
     public class FingerprintDescriptionValue : DescriptionValue
     {
         public FingerprintDescriptionValue(string header, string description, string html, string markdown, string recommendation)
@@ -12,6 +15,7 @@ namespace Messages.DataContracts.Description.DescriptionValue
             Recommendation = recommendation;
         }
 
+        [Key(4)]
         public string Recommendation { get; set; }
     }
 }
