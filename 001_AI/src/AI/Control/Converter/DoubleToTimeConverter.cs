@@ -54,7 +54,7 @@ namespace AI.Control.Converter
         {
             int Minute = (int)Math.Truncate(time);
             // Seconds are truncated and not zero-padded, so 2.5 gives "2:30" and 2.05 gives "2:3".
-            int Second = (int)((time - Minute) * 60);
+            int Second = (int)Math.Round((time - Minute) * 60, 6);
             return string.Format("{0}:{1}", Minute, Second);
         }
     }
