@@ -231,9 +231,9 @@ namespace AI.Control.DataStatistiscs
         {
             string values = string.Empty;
             string keys = string.Join(",", XMLConfig.CellConfig.CLSDefects.Select(o => o.TypeLabel).ToArray());
-            // The two joins are appended with no separating comma, so the last CLS label and the
-            // first SEG label run together.
-            keys += string.Join(",", XMLConfig.CellConfig.SEGDefects.Select(o => o.TypeLabel).ToArray());
+            // The two joins are separated by a comma when both contain labels.
+            string segKeys = string.Join(",", XMLConfig.CellConfig.SEGDefects.Select(o => o.TypeLabel).ToArray());
+            keys += (keys.Length > 0 && segKeys.Length > 0 ? "," : "") + segKeys;
             // Unlike the other script calls this one is not wrapped in try/catch.
             chartHour.InvokeScript("InitDatas", keys);
         }
