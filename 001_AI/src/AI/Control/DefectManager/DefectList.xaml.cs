@@ -49,6 +49,8 @@ namespace AI.Control.DefectManager
             if (e.NewValue != null && e.NewValue.GetType() == typeof(CellConfigs))
             {
                 var s = e.NewValue as CellConfigs;
+                Groups.Clear();
+                spBodyShad.Children.Clear();
                  // Keeps the collection from s.SEGDefects so adds and deletes below act on it.
                  list = s.SEGDefects;
                // Null entries are dropped before grouping.
