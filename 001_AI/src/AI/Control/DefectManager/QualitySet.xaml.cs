@@ -67,13 +67,21 @@ namespace AI.Control.DefectManager
         string LabelFlag = "CDEFGHIJKLMNOPQRSTUVWXYZ";
         private void Add_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            // Label letter cycles by item count modulo 24; from 23 items on a number is appended,
+            // Label letter cycles by index modulo 24, the index starting at the item count and
+            // skipping any whose label or value is already in use; from 23 on a number is appended,
             // e.g. 23 gives "Z1" and 24 gives "C2".
-            var Label = LabelFlag.ElementAt(Items.Count % LabelFlag.Length).ToString();
-            if (Items.Count > 22)
-                Label += (Items.Count - 22).ToString();
-            // Value grows by 10 per item, e.g. 4 existing items give "70".
-            var ent = new ConfigItemEntity() { Label = Label, Value = ((Items.Count + 3) * 10).ToString(), Tip = "[自定义档位]通常用于不良类型" };
+            var n = Items.Count;
+            var Label = "";
+            for (; ; n++)
+            {
+                Label = LabelFlag.ElementAt(n % LabelFlag.Length).ToString();
+                if (n > 22)
+                    Label += (n - 22).ToString();
+                if (!Items.Any(s => s.Label == Label || s.Value == ((n + 3) * 10).ToString()))
+                    break;
+            }
+            // Value grows by 10 per index, e.g. 4 existing items give "70".
+            var ent = new ConfigItemEntity() { Label = Label, Value = ((n + 3) * 10).ToString(), Tip = "[自定义档位]通常用于不良类型" };
             ConfigItemEntity item;
             // Group is the 12-hour time plus the new count, e.g. 02:15:09 with 4 items gives
             // "0215095".
