@@ -35,6 +35,7 @@ namespace AI.Control.InnerForms
             {
                 def = this.DataContext as ConfigSEGDefectEntity;
                 this.Add.IsEnabled = true;
+                this.SpItems.Children.Clear();
                 foreach (ConfigItemEntity item in def.Child)
                 {
                     ShowItem(item);
