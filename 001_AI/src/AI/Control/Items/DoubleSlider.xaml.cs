@@ -160,7 +160,7 @@ namespace AI.Control.Items
             if (value>this.EndValue)
                 this.StartValue = this.EndValue;
 
-            Datas.Min =(int) value;
+            Datas.Min =(int) System.Math.Min(value, this.EndValue);
             this.ClipSilder();
         }
 
@@ -175,7 +175,7 @@ namespace AI.Control.Items
                 this.EndValue = StartValue;
             }
 
-            Datas.Max =(int) value;
+            Datas.Max =(int) System.Math.Max(value, this.StartValue);
             this.ClipSilder();
         }
         /// <summary>
