@@ -38,7 +38,7 @@ namespace AI.Control.Items
             add
             {
                 _ok += value;
-                LbOk.Visibility = Visibility.Hidden;
+                LbOk.Visibility = Visibility.Visible;
                 lbUnit.Visibility = Visibility.Hidden;
             }
             remove
