@@ -72,6 +72,7 @@ namespace AI.Control.MainWindow
                 // classifier's result.
                 typeLabel = string.IsNullOrEmpty(cell.TypeLabel) ? cell.CLSResultValue : cell.TypeLabel.ToString();
             }
+            string clsLabel = typeLabel;
             typeLabel = typeLabel + str3;
             // With no grade match the unit falls back to "Green", the same string as the default
             // colour.
@@ -84,10 +85,9 @@ namespace AI.Control.MainWindow
             if (entity2 == null)
             {
                 ConfigCLSDefectEntity entity3 = (from s in Global.Config.XMLConfig.CellConfig.CLSDefects
-                    where s.TypeLabel == typeLabel
+                    where s.TypeLabel == clsLabel
                     select s).FirstOrDefault<ConfigCLSDefectEntity>();
-                // Can be null when no CLS defect matches the label, and the average-gray suffix
-                // added above can prevent a match.
+                // Can be null when no CLS defect matches the label.
                 showColor = entity3?.ShowColor;
             }
             else
