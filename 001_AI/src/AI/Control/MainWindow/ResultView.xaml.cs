@@ -29,11 +29,14 @@ namespace AI.Control.MainWindow
 
         /// <summary>
         /// Clears the panels before rebuilding so that groups are not added twice. The colour grid
-        /// is not cleared here.
+        /// is cleared here as well.
         /// </summary>
         public void RushView()
         {
             Panels.Children.Clear();
+            gdColor.Children.Clear();
+            gdColor.ColumnDefinitions.Clear();
+            gdColor.RowDefinitions.Clear();
             AI.Core.Global.Config.XMLConfig.CellConfig.ResetItems();
             SetBindings();
         }
