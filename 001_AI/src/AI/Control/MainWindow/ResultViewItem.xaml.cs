@@ -29,8 +29,8 @@ namespace AI.Control.MainWindow
 
         /// <summary>
         /// Builds one collapsible box per defect in the group. It handles a group of classification
-        /// defects or, otherwise, a group of segmentation defects. Any other value makes
-        /// configGroup null, so reading Key throws.
+        /// defects or, otherwise, a group of segmentation defects. Any other value, null
+        /// included, builds nothing.
         /// </summary>
         public void Init(object sender, DependencyPropertyChangedEventArgs e)
         {
@@ -84,6 +84,10 @@ namespace AI.Control.MainWindow
             else
             {
                 IGrouping<string, ConfigSEGDefectEntity> configGroup = e.NewValue as IGrouping<string, ConfigSEGDefectEntity>;
+                if (configGroup == null)
+                {
+                    return;
+                }
                 spLabel.Content = configGroup.Key;
                 foreach (var configSEG in configGroup.ToList())
                 {
