@@ -27,12 +27,12 @@ namespace AI.Control.ScreenSet
         private void SelectGroupItemSet_DataContextChanged(object sender, System.Windows.DependencyPropertyChangedEventArgs e)
         {
             // Only an exact ConfigItemEntity is handed to the slider; a derived type is ignored.
-            if(this.DataContext.GetType()==typeof(ConfigItemEntity))
+            if(this.DataContext?.GetType()==typeof(ConfigItemEntity))
             {
                 var sender2 = this.DataContext as ConfigItemEntity;
                 this.doubleSlider.DataContext = sender2;
                 this.doubleSlider.Datas = sender2;
-                if(sender2.Group.ToString()==null)
+                if(sender2.Group==null)
                 {
                     this.typeComboBox.IsEnabled = false;
                 }
