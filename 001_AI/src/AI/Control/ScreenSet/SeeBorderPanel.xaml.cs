@@ -38,6 +38,7 @@ namespace AI.Control.ScreenSet
         public void init(object sender, DependencyPropertyChangedEventArgs e)
         {
             IGrouping<string, ConfigItemEntity> dataContext = (IGrouping<string, ConfigItemEntity>) this.DataContext;
+            this.seePanel.Children.Clear();
             foreach (IGrouping<string, ConfigItemEntity> current in dataContext.GroupBy<ConfigItemEntity, string>(r => r.Group).ToList())
             {
                 this.txtBigGroupTitle.Content = this.sides;
@@ -102,8 +103,8 @@ namespace AI.Control.ScreenSet
                 this.seePanel.Children.Add(label4);
             }
             // Removes the trailing "||". If there were no groups, this removes the last label from
-            // the XAML, or throws when seePanel is empty. Children are never cleared, so a second
-            // DataContext change appends another full set.
+            // the XAML, or throws when seePanel is empty. Children are cleared first, so a second
+            // DataContext change replaces the earlier set.
             this.seePanel.Children.RemoveAt(this.seePanel.Children.Count - 1);
         }
     }
