@@ -33,12 +33,15 @@ namespace AI.Control.ScreenSet
                 }
                 if (current.HasMax)
                 {
+                    if (!current.HasMin)
+                    {
+                        builder.Append(current.Label);
+                    }
                     string str2 = $"<{current.Max}";
                     builder.Append(str2);
                 }
-                // The builder is shared across items, so this test is true only for the first
-                // item. A later item with neither bound adds nothing before its "&".
-                if (builder.Length == 0)
+                // An item with neither bound is shown as the unbounded range.
+                if (!current.HasMin && !current.HasMax)
                 {
                     builder.Append($"-∞<{current.Label}<+∞");
                 }
