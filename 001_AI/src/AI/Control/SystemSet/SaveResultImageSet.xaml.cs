@@ -96,8 +96,9 @@ namespace AI.Control.SystemSet
                 }
                 else return;
                 wc.Index--;
+                int pos = spName.Children.IndexOf(ctrlWC);
                 spName.Children.Remove(ctrlWC);
-                spName.Children.Insert(wc.Index,ctrlWC);
+                spName.Children.Insert(pos - 1, ctrlWC);
             };
             // Mirror of UpMove: swaps with the entry at Index+1, or does nothing if there is none.
             ctrlWC.DownMove += () =>
@@ -110,8 +111,9 @@ namespace AI.Control.SystemSet
                 else return;
 
                 wc.Index++;
+                int pos = spName.Children.IndexOf(ctrlWC);
                 spName.Children.Remove(ctrlWC);
-                spName.Children.Insert(wc.Index, ctrlWC);
+                spName.Children.Insert(pos + 1, ctrlWC);
             };
             spName.Children.Add(ctrlWC);
         }
@@ -146,8 +148,9 @@ namespace AI.Control.SystemSet
                 }
                 else return;
                 wc.Index--;
+                int pos = spPath.Children.IndexOf(ctrlWC);
                 spPath.Children.Remove(ctrlWC);
-                spPath.Children.Insert(wc.Index, ctrlWC);
+                spPath.Children.Insert(pos - 1, ctrlWC);
             };
             ctrlWC.DownMove += () =>
             {
@@ -158,8 +161,9 @@ namespace AI.Control.SystemSet
                 }
                 else return;
                 wc.Index++;
+                int pos = spPath.Children.IndexOf(ctrlWC);
                 spPath.Children.Remove(ctrlWC);
-                spPath.Children.Insert(wc.Index, ctrlWC);
+                spPath.Children.Insert(pos + 1, ctrlWC);
 
             };
             spPath.Children.Add(ctrlWC);
