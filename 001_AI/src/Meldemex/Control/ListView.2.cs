@@ -681,10 +681,10 @@ namespace Meldemex.Control
                     case ColumnFormat.HexaDecimal:
                         try
                         {
-                            // This is an unboxing cast, so it succeeds only when the boxed value
-                            // is exactly a double. An int or decimal throws, and the catch below
-                            // leaves the text empty.
-                            Double dValue = (double)value;
+                            // The value is converted to a double, so any numeric type is accepted.
+                            // A value that cannot be converted throws, and the catch below leaves
+                            // the text empty.
+                            Double dValue = Convert.ToDouble(value, _ci);
                             switch (c.Format)
                             {
                                 case ColumnFormat.Bar:
@@ -706,10 +706,9 @@ namespace Meldemex.Control
                                     val = dValue.ToString("G",_ci);
                                     break;
                                 case ColumnFormat.HexaDecimal:
-                                    // The "X" specifier is for integral types only; applied to a
-                                    // double it throws FormatException, which the catch turns into
-                                    // empty text.
-                                    val = dValue.ToString("X",_ci);
+                                    // The "X" specifier is for integral types only, so the value
+                                    // is truncated to a long before formatting.
+                                    val = ((long)dValue).ToString("X",_ci);
                                     break;
                                 case ColumnFormat.Number:
                                     val = dValue.ToString("N",_ci);
@@ -986,11 +985,11 @@ namespace Meldemex.Control
                 }
                 else
                 {
-                    int Y = 0;
-                    // When scrolled, Y starts at minus the scroll value and does not add
-                    // _clientArea.Y, unlike relocateAll. Frozen rows are not taken into account
-                    // either.
-                    if (this._vScroll.Visible) Y = -this._vScroll.Value; else Y = this._clientArea.Y;
+                    int Y = this._clientArea.Y;
+                    // As in relocateAll, Y starts at the client area top less the scroll value,
+                    // and below the frozen rows when they are docked at top in Details view.
+                    if (this._vScroll.Visible) Y -= this._vScroll.Value;
+                    if (_view == View.Details && _frozenRowsDock == RowsDock.Top) Y += _frozenArea.Height;
                     foreach (ListViewGroupHost iHr in _groupHosts)
                     {
                         ListViewGroupHost groupHost = (ListViewGroupHost)(iHr);
@@ -1043,11 +1042,12 @@ namespace Meldemex.Control
                     host.Item.setChecked(group.Checked);
                     if (group.Checked)
                     {
-                        // Items are added to the lists only when checking. When unchecking, the
-                        // group's list is cleared below, but _checkedItems is not pruned here.
+                        // Items are added to the lists when checking. When unchecking, the
+                        // group's list is cleared below and _checkedItems is pruned here.
                         group.CheckedItems.Add(host.Item);
                         this._checkedItems.Add(host.Item);
                     }
+                    else this._checkedItems.Remove(host.Item);
                 }
             }
             if (!group.Checked) group.CheckedItems.Clear();
