@@ -348,8 +348,10 @@ namespace Meldemex.Control
                     break;
                 }
             }
-            // The host is taken out of the default group before it is added to its new parent.
-            // Otherwise it could appear in both places.
+            // The host is taken out of its old group and the default group before it is added to
+            // its new parent. Otherwise it could appear in both places.
+            if (host.GroupHost != null)
+                host.GroupHost.ItemHosts.Remove(host);
             _defaultGroupHost.ItemHosts.Remove(host);
             host.GroupHost = parent;
             parent.ItemHosts.Add(host);
@@ -748,8 +750,9 @@ namespace Meldemex.Control
                 if (item.Text.StartsWith(text, StringComparison.OrdinalIgnoreCase)) return item;
 
                 // Subitems are read from index 1 up to Count, matching the column index passed to
-                // getValueString for formatting. The includeSubItem flag does not change this
-                // search.
+                // getValueString for formatting. They are searched only when includeSubItem is
+                // true.
+                if (!includeSubItem) continue;
                 for (int k = 1; k <= item.SubItems.Count; k++)
                 {
                     string valuestring = getValueString(item.SubItems[k].Value, k);
