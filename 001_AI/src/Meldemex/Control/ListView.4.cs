@@ -420,6 +420,11 @@ namespace Meldemex.Control
                         }
 
                         setSelectedHostFromProperty(host);
+                        if (_selectedHost == null)
+                        {
+                            Invalidate();
+                            return;
+                        }
 
                         Int32 xOffset = 0, yOffset = 0;
                         if (_selectedHost.X < _clientArea.X || _selectedHost.Bounds.Right > _clientArea.Right)
@@ -526,7 +531,7 @@ namespace Meldemex.Control
 
         private void _selectedItems_AfterClear(object semder, CollectionEventArgs e)
         {
-            Boolean isFound = false;
+            Boolean isFound = _itemHosts.Count > 0;
             // Every host is deselected directly instead of one per item, since the whole selection
             // is gone.
             for (Int32 i = 0; i < _itemHosts.Count; i++)
@@ -547,8 +552,9 @@ namespace Meldemex.Control
             {
                 // Each item moves to the default group, and its Group is reset to null so item and
                 // host agree.
+                if (!object.ReferenceEquals(ii.GroupHost, _defaultGroupHost))
+                    _defaultGroupHost.ItemHosts.Add(ii);
                 ii.GroupHost = _defaultGroupHost;
-                _defaultGroupHost.ItemHosts.Add(ii);
                 ii.Item.Group = null;
             }
             // The order matters: sort first, then measure sizes, then relocate using those sizes,
