@@ -475,9 +475,9 @@ namespace Meldemex.Control
                     if (_showGroups)
                     {
                         foreach (ListViewGroupHost groupHost in _groupHosts)
-                            needRedraw = needRedraw || groupHost.mouseMove(mv);
+                            needRedraw |= groupHost.mouseMove(mv);
 
-                        needRedraw = needRedraw || _defaultGroupHost.mouseMove(mv);
+                        needRedraw |= _defaultGroupHost.mouseMove(mv);
                     }
                     else
                     {
