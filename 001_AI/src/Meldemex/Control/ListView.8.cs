@@ -392,13 +392,17 @@ namespace Meldemex.Control
             #endregion
 
             /// <summary>
-            /// Exchanges the X positions of two hosts. It then sets each column's display index
-            /// from that host's position in _columnHosts.
+            /// Exchanges the places of two hosts in _columnHosts and their X positions. It then sets
+            /// each column's display index from that host's new place.
             /// </summary>
             private void swapHost(ColumnHost host1, ColumnHost host2)
             {
                 ColumnHost tempHost = host1;
                 int tempPosition = 0;
+                int index1 = _columnHosts.IndexOf(host1);
+                int index2 = _columnHosts.IndexOf(host2);
+                _columnHosts[index1] = host2;
+                _columnHosts[index2] = host1;
                 host1 = host2;
                 host2 = tempHost;
                 tempPosition = host1.X;
@@ -720,7 +724,7 @@ namespace Meldemex.Control
                         // MaxResize. For example, with width 100, minimum 30 and start X 200,
                         // dragging to X 50 gives an offset of -150. The guide is then held at 200
                         // - (100 - 30) = 130.
-                        if (_resizeHost.Width + offset > _resizeHost.MinResize && _resizeHost.Width + offset < _resizeHost.MaxResize)
+                        if (_resizeHost.Width + offset >= _resizeHost.MinResize && _resizeHost.Width + offset <= _resizeHost.MaxResize)
                         {
                             _resizeCurrentX = e.X;
                         }
@@ -1021,6 +1025,7 @@ namespace Meldemex.Control
                         }
                     }
                     _shownChooser.Dispose();
+                    _shownChooser = null;
                 }
                 
             }
