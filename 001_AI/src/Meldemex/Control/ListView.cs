@@ -500,9 +500,9 @@ namespace Meldemex.Control
                             if (itemWidth > 0) totalHeight += column;
                             break;
                         case View.Preview:
-                            // Left and Bottom slides add up item widths plus a 5 px gap. Top and
+                            // Top and Bottom slides add up item widths plus a 5 px gap. Left and
                             // Right slides add up heights instead.
-                            if (_slideLocation == SlideLocation.Left || _slideLocation == SlideLocation.Bottom) { foreach (ListViewItemHost host in _itemHosts) { if (host.Visible) totalWidth += host.Bounds.Width + 5; } }
+                            if (_slideLocation == SlideLocation.Top || _slideLocation == SlideLocation.Bottom) { foreach (ListViewItemHost host in _itemHosts) { if (host.Visible) totalWidth += host.Bounds.Width + 5; } }
                             else { foreach (ListViewItemHost host in _itemHosts) { if (host.Visible) totalHeight += host.Bounds.Height + 5; } }
                             break;
                     }
