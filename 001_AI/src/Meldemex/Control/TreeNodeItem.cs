@@ -26,8 +26,8 @@ namespace Meldemex.Control
 			_color = Color.Black;
 			_value = null;
 			_tag = null;
-			// A cell built without a node gets a new detached node, and Owner._owner must be set
-			// before Color or Value is changed, otherwise the setter fails.
+			// A cell built without a node gets a new detached node, and changing Color or Value
+			// redraws nothing until Owner._owner is set.
 			Owner = new TreeNode();
 		}
 
@@ -51,7 +51,10 @@ namespace Meldemex.Control
 				if (_color != value)
 				{
 					_color = value;
-					Owner._owner.refreshNode(Owner);
+					if (Owner._owner != null)
+					{
+						Owner._owner.refreshNode(Owner);
+					}
 				}
 			}
 		}
@@ -66,7 +69,10 @@ namespace Meldemex.Control
 				if (_value != value)
 				{
 					_value = RuntimeHelpers.GetObjectValue(value);
-					Owner._owner.refreshNode(Owner);
+					if (Owner._owner != null)
+					{
+						Owner._owner.refreshNode(Owner);
+					}
 				}
 			}
 		}
