@@ -9,7 +9,7 @@ public class ElasticSearchSettings : ITargetSettings
 {
     public ElasticSearchSettings()
     {
-        // ExtraFields has no setter, so it is created here; it starts empty, never null.
+        // ExtraFields is created here; it starts empty, never null.
         ExtraFields = new Dictionary<string, string>();
     }
 
@@ -29,7 +29,7 @@ public class ElasticSearchSettings : ITargetSettings
     public bool IsStructured { get; set; }
 
     [Key(nameof(ExtraFields))]
-    public IDictionary<string, string> ExtraFields { get; }
+    public IDictionary<string, string> ExtraFields { get; set; }
 
     [Key(nameof(LogLevel))]
     public LogLevel LogLevel { get; set; }
