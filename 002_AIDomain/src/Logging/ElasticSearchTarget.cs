@@ -21,6 +21,15 @@ namespace AI.Domain.Logging
         }
 
         /// <summary>
+        /// Used by MessagePack, which passes the stored extra fields here because the property has no setter.
+        /// </summary>
+        [SerializationConstructor]
+        public ElasticSearchTarget(IDictionary<string, string> extraFields)
+        {
+            this.ExtraFields = extraFields ?? new Dictionary<string, string>();
+        }
+
+        /// <summary>
         /// JSON and MessagePack keys here use PascalCase, unlike SyslogTarget's camelCase keys for
         /// the same fields.
         /// </summary>
@@ -41,8 +50,8 @@ namespace AI.Domain.Logging
         public ElasticSearchLogFormat LogFormat { get; set; }
         
         /// <summary>
-        /// Get-only, so deserializers must fill the existing dictionary, because they cannot
-        /// replace it.
+        /// Get-only, so JSON deserializers must fill the existing dictionary, because they cannot
+        /// replace it; MessagePack passes it to the constructor.
         /// </summary>
         [JsonProperty("extraFields")]
         [Key("extraFields")]
