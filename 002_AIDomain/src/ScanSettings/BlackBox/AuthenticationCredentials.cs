@@ -44,9 +44,9 @@ public sealed class AuthenticationCredentials : IEquatable<AuthenticationCredent
     public override int GetHashCode()
     {
         var hash = new AI.Common.HashCode(-221557904);
-        hash = hash.Add(Cookie, StringComparer.Ordinal);
+        hash = hash.Add(Cookie, StringComparer.OrdinalIgnoreCase);
         hash = hash.Add((byte)Type);
-        hash = hash.Add(Cookie, StringComparer.Ordinal);
+        hash = hash.Add(Cookie, StringComparer.OrdinalIgnoreCase);
         hash = hash.Add(Login);
         hash = hash.Add(Password);
         hash = hash.Add(CredentialsId);
