@@ -55,12 +55,12 @@ public sealed class AuthenticationItem : IEquatable<AuthenticationItem>
     public override int GetHashCode()
     {
         var hash = new AI.Common.HashCode(-1057830731);
-        hash = hash.Add(Domain, StringComparer.Ordinal);
+        hash = hash.Add(Domain, StringComparer.OrdinalIgnoreCase);
         hash = hash.Add(Credentials);
-        hash = hash.Add(TestUrl, StringComparer.Ordinal);
-        hash = hash.Add(FormUrl, StringComparer.Ordinal);
-        hash = hash.Add(FormXpath, StringComparer.Ordinal);
-        hash = hash.Add(RegexpOfSuccess, StringComparer.Ordinal);
+        hash = hash.Add(TestUrl, StringComparer.OrdinalIgnoreCase);
+        hash = hash.Add(FormUrl, StringComparer.OrdinalIgnoreCase);
+        hash = hash.Add(FormXpath, StringComparer.OrdinalIgnoreCase);
+        hash = hash.Add(RegexpOfSuccess, StringComparer.OrdinalIgnoreCase);
 
         return (int)hash;
     }
