@@ -47,11 +47,11 @@ public sealed class BlackBoxProxySettings : IEquatable<BlackBoxProxySettings>
     {
         var hash = new AI.Common.HashCode(1966313927);
 
-        hash = hash.Add(Host, StringComparer.Ordinal);
+        hash = hash.Add(Host, StringComparer.OrdinalIgnoreCase);
         hash = hash.Add(IsEnabled);
         hash = hash.Add(Port);
         hash = hash.Add((byte)Type);
-        hash = hash.Add(Username, StringComparer.Ordinal);
+        hash = hash.Add(Username, StringComparer.OrdinalIgnoreCase);
         hash = hash.Add(Password, StringComparer.Ordinal);
         hash = hash.Add(CredentialsId);
 
@@ -59,7 +59,7 @@ public sealed class BlackBoxProxySettings : IEquatable<BlackBoxProxySettings>
     }
 
     /// <summary>
-    /// Host, Username and Password compare ignoring case. Port compares as a nullable, so null
+    /// Host and Username compare ignoring case; Password compares exactly. Port compares as a nullable, so null
     /// equals only null.
     /// </summary>
     public bool Equals(BlackBoxProxySettings? other) =>
@@ -69,6 +69,6 @@ public sealed class BlackBoxProxySettings : IEquatable<BlackBoxProxySettings>
         Port == other.Port &&
         Type == other.Type &&
         string.Equals(Username, other.Username, StringComparison.OrdinalIgnoreCase) &&
-        string.Equals(Password, other.Password, StringComparison.OrdinalIgnoreCase) &&
+        string.Equals(Password, other.Password, StringComparison.Ordinal) &&
         CredentialsId == other.CredentialsId;
 }
