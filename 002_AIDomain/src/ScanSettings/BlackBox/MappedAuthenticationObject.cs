@@ -31,9 +31,9 @@ public sealed class MappedAuthenticationObject : IEquatable<MappedAuthentication
     public override int GetHashCode()
     {
         var hash = new AI.Common.HashCode(-2003626366);
-        hash = hash.Add(Name, StringComparer.Ordinal);
-        hash = hash.Add(Value, StringComparer.Ordinal);
-        hash = hash.Add(Regexp, StringComparer.Ordinal);
+        hash = hash.Add(Name, StringComparer.OrdinalIgnoreCase);
+        hash = hash.Add(Value, StringComparer.OrdinalIgnoreCase);
+        hash = hash.Add(Regexp, StringComparer.OrdinalIgnoreCase);
         hash = hash.Add(IsRegexp);
 
         return (int)hash;
