@@ -18,7 +18,7 @@ public static class LocalizationKeyHelper
 
     public static string Normalize(string key)
     {
-        var internalKey = _camelCaseNormalizeRegex.Replace(key, "_$1").ToUpper();
+        var internalKey = _camelCaseNormalizeRegex.Replace(key, "_$1").ToUpperInvariant();
         internalKey = _specialSymbolNormalizeRegex.Replace(internalKey, "_").Trim('_');
         return internalKey;
     }
