@@ -15,7 +15,7 @@ namespace AI.Localization.Contracts
         {
             // The camel-case split must run before uppercasing, because after it no
             // lowercase-to-uppercase break is left to detect.
-            var note = _camelCaseNormalizeRegex.Replace(key, "_$1").ToUpper();
+            var note = _camelCaseNormalizeRegex.Replace(key, "_$1").ToUpperInvariant();
             note = _specialSymbolNormalizeRegex.Replace(note, "_").Trim('_');
 
             return note;
