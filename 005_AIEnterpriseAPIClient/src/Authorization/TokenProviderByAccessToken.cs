@@ -144,7 +144,16 @@ public sealed class TokenProviderByAccessToken : ITokenProvider, IAsyncDisposabl
             {
                 // The validity check calls the server for its time, so even a non-forced refresh
                 // makes a request.
-                var requiredRefresh = force || !await IsValidTokenAsync(token, cancellationToken);
+                bool requiredRefresh;
+                try
+                {
+                    requiredRefresh = force || !await IsValidTokenAsync(token, cancellationToken);
+                }
+                catch
+                {
+                    _refreshCounter = 0;
+                    throw;
+                }
                 if (requiredRefresh)
                 {
                     _refreshTask = _refreshTask.ContinueWith(_ => RefreshInnerAsync(cancellationToken), CancellationToken.None, TaskContinuationOptions.None, TaskScheduler.Default).Unwrap();
@@ -152,6 +161,7 @@ public sealed class TokenProviderByAccessToken : ITokenProvider, IAsyncDisposabl
                 else
                 {
                     // The token is still valid, so the flag is released without queuing any work.
+                    _refreshTask = Task.CompletedTask;
                     _refreshCounter = 0;
                 }
             }
@@ -272,16 +282,22 @@ public sealed class TokenProviderByAccessToken : ITokenProvider, IAsyncDisposabl
             ProxyRequiredErrorHandler = null;
 
             var token = CurrentToken;
-            // Don't send LogoutAsync if tokens are empty or not valid
-            if(await IsValidTokenAsync(token, CancellationToken.None))
+            try
             {
-                await _authorizationClient.LogoutAsync(token);
+                // Don't send LogoutAsync if tokens are empty or not valid
+                if(await IsValidTokenAsync(token, CancellationToken.None))
+                {
+                    await _authorizationClient.LogoutAsync(token);
+                }
             }
-
-            if(DisposeHandler != null)
+            finally
             {
-                await DisposeHandler();
-                DisposeHandler = null;
+                // Runs even when the server cannot be reached for the logout.
+                if(DisposeHandler != null)
+                {
+                    await DisposeHandler();
+                    DisposeHandler = null;
+                }
             }
         }
     }
@@ -292,6 +308,11 @@ public sealed class TokenProviderByAccessToken : ITokenProvider, IAsyncDisposabl
     /// </summary>
     private async Task<bool> IsValidTokenAsync(string token, CancellationToken cancellationToken)
     {
+        if (token.IsNullOrWhiteSpace())
+        {
+            return false;
+        }
+
         var currentTime = await _authorizationClient.GetCurrentTimeAsync(cancellationToken);
 
         return !token.IsNullOrWhiteSpace() && new JwtSecurityTokenHandler().ReadJwtToken(token).ValidTo >= currentTime;
