@@ -66,13 +66,13 @@ namespace AI.Enterprise.API.Client.Base
         }
 
         /// <summary>
-        /// Always reports a length, even 0 when the inner length is unknown. This can produce a
-        /// wrong Content-Length header if the inner content lacks one.
+        /// Reports a length only when the inner content declares one; otherwise the length is
+        /// unknown and 0 is returned in the out parameter.
         /// </summary>
         protected override bool TryComputeLength(out long length)
         {
             length = _content.Headers.ContentLength.GetValueOrDefault();
-            return true;
+            return _content.Headers.ContentLength.HasValue;
         }
 
         /// <summary>
