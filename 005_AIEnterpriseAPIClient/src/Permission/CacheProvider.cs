@@ -63,6 +63,7 @@ public sealed class CacheProvider : ICacheProvider
         try
         {
             var item = _memoryCache[key];
+            if (item is null) return false;
 
             entry = (T)item;
 
