@@ -17,7 +17,7 @@ namespace AI.Enterprise.API.Client
     /// </summary>
     public sealed class ScanApiClient : BaseApiHttpClient
     {
-        private static HttpClient _httpClient;
+        private readonly HttpClient _httpClient;
 
         public ScanApiClient(ITokenProvider tokenProvider, string apiUrl)
             : base(new AuthorizationProviderByJwtToken(tokenProvider, apiUrl), null)
