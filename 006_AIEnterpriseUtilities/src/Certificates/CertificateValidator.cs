@@ -19,8 +19,21 @@ public class CertificateValidator : ICertificateValidator
         }
 
         // A wrong password or an unreadable file throws here, outside the try in BaseValidate,
-        // instead of giving a result.
-        X509Certificate2 cert = new(filePath, password);
+        // so it is mapped to a failed result.
+        X509Certificate2 cert;
+        try
+        {
+            cert = new(filePath, password);
+        }
+        catch (Exception ex)
+        {
+            return new ValidationResult
+            {
+                Message = $"Validation error {ex.Message}",
+                ErrorType = ValidationErrorType.Unknown,
+                IsValid = false,
+            };
+        }
         return BaseValidate(cert);
     }
 
@@ -83,9 +96,10 @@ public class CertificateValidator : ICertificateValidator
     private static bool VerifyCertificate(X509Certificate2 cert)
     {
         X509Chain chain = X509Chain.Create();
-        // Revocation is not checked, so a revoked certificate with a complete trusted chain
-        // passes.
-        chain.ChainPolicy.RevocationMode = X509RevocationMode.NoCheck;
+        // Revocation is checked online, so a revoked certificate fails even with a complete
+        // trusted chain; an unknown or offline revocation status does not fail it.
+        chain.ChainPolicy.RevocationMode = X509RevocationMode.Online;
+        chain.ChainPolicy.VerificationFlags = X509VerificationFlags.IgnoreEndRevocationUnknown | X509VerificationFlags.IgnoreCertificateAuthorityRevocationUnknown;
 
         return chain.Build(cert);
     }
