@@ -140,8 +140,8 @@ namespace AI.Common
             OtherScanResultId = string.IsNullOrEmpty(parameter.OtherScanResultId) ? (Guid?) null : new Guid(parameter.OtherScanResultId);
             if (!string.IsNullOrEmpty(parameter.ShortScanResultId))
             {
-                // This value is always replaced at the ScanResultId assignment below, so --s1 has
-                // no lasting effect in this method.
+                // The ScanResultId assignment below keeps this value unless the long option is
+                // also given.
                 ScanResultId = new Guid(parameter.ShortScanResultId);
             }
             ProjectName = parameter.ProjectName;
@@ -150,7 +150,7 @@ namespace AI.Common
             ReportsFolder = parameter.ReportsFolder;
             ScanTarget = parameter.ScanTarget;
             ProjectId = string.IsNullOrEmpty(parameter.ProjectId) ? (Guid?) null : new Guid(parameter.ProjectId);
-            ScanResultId = string.IsNullOrEmpty(parameter.ScanResultId) ? (Guid?) null : new Guid(parameter.ScanResultId);
+            ScanResultId = !string.IsNullOrEmpty(parameter.ScanResultId) ? new Guid(parameter.ScanResultId) : string.IsNullOrEmpty(parameter.ShortScanResultId) ? (Guid?) null : ScanResultId;
 
             // Explicit --reports takes priority. Giving only --reports-folder implies an HTML
             // report.
