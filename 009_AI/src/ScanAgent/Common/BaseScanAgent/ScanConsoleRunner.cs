@@ -432,7 +432,7 @@ namespace AI.ScanAgent.Common.BaseScanAgent
             return !string.IsNullOrEmpty(CommandParameters.SettingsExportFile) ||
                    CommandParameters.Status ||
                    CommandParameters.ListScanResults ||
-                   !CommandParameters.PolicySettingsPath.IsEmpty() ||
+                   !CommandParameters.PolicySettingsPath.IsEmpty() && CommandParameters.ScanOff ||
                    CommandParameters.ScanOff && !CommandParameters.ProjectSettingsPath.IsEmpty() && CommandParameters.ScanTarget.IsEmpty();
         }
     }
