@@ -143,7 +143,9 @@ namespace AI.ScanAgent.Common
             ReportsFolder = parameter.ReportsFolder.AsPath();
             ScanTarget = parameter.ScanTarget.AsPath();
             ProjectId = string.IsNullOrEmpty(parameter.ProjectId) ? null : new Guid(parameter.ProjectId);
-            ScanResultId = string.IsNullOrEmpty(parameter.ScanResultId) ? null : new Guid(parameter.ScanResultId);
+            ScanResultId = string.IsNullOrEmpty(parameter.ScanResultId)
+                ? (string.IsNullOrEmpty(parameter.ShortScanResultId) ? null : ScanResultId)
+                : new Guid(parameter.ScanResultId);
             // An explicit --reports wins. With only a folder, HTML in the plain report type is
             // assumed, so the folder is not left without a format.
             if (!string.IsNullOrWhiteSpace(parameter.Reports))
