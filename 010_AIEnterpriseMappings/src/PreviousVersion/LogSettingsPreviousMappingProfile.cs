@@ -107,7 +107,7 @@ public class LogSettingsPreviousMappingProfile : Profile
         // Every member is ignored, so the target comes only from the constructor below, with the
         // same host trimming and format rule as the full mapping.
         CreateMap<ExternalLoggingSettingsModel, ElasticSearchTarget>()
-            .ConstructUsing((p, _) => new ElasticSearchTarget
+            .ConstructUsing((p, _) => p.ElasticSearch == null ? null : new ElasticSearchTarget
             {
                 Host = p.ElasticSearch.Host?.Trim().TrimEnd('/'),
                 Port = p.ElasticSearch.Port,
@@ -120,7 +120,7 @@ public class LogSettingsPreviousMappingProfile : Profile
         // Every member is ignored, so the target comes only from the constructor below, with the
         // same host trimming and format rule as the full mapping.
         CreateMap<ExternalLoggingSettingsModel, SyslogTarget>()
-            .ConstructUsing((p, _) => new SyslogTarget
+            .ConstructUsing((p, _) => p.Splunk == null ? null : new SyslogTarget
             {
                 Host = p.Splunk.Host?.Trim().TrimEnd('/'),
                 Port = p.Splunk.Port,
