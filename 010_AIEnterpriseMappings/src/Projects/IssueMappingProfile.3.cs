@@ -156,11 +156,11 @@ public class IssueMappingProfile : Profile
             .ForMember(dest => dest.Severity, opt =>
                 opt.MapFrom(p => p.Severity));
 
-        // On the way back, Aliases are filled from Sources rather than from Aliases, keeping the
+        // On the way back, Aliases are filled from the model's Aliases, keeping the
         // same ascending order. CVSS items are reordered by descending Version here too, so both
         // directions produce the same ordering.
         CreateMap<PtOsvModel, PtOsvData>()
-            .ForMember(dest => dest.Aliases, opt => opt.MapFrom(p => p.Sources.OrderBy(x => x)))
+            .ForMember(dest => dest.Aliases, opt => opt.MapFrom(p => p.Aliases.OrderBy(x => x)))
             .ForMember(dest => dest.Cvss, opt => opt.MapFrom(p => p.CvssItems.OrderByDescending(x => x.Version)))
             .ForMember(dest => dest.Details, opt => opt.MapFrom(p => p.DescriptionMarkdown));
 
