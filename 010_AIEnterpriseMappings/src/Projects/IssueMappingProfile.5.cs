@@ -106,7 +106,7 @@ public partial class IssueMappingProfile : Profile
                     : null))
             .ForMember(p => p.DetectionTool, opt => opt.MapFrom(src => src.DetectionMethod.ToDto()))
             .ForMember(p => p.RiskSeverity, opt => opt.Ignore())
-            .ForMember(p => p.Authors, opt => opt.MapFrom((model, _, _, ctx) => ctx.Mapper.Map<List<Cwe>>(model.Cwes)))
+            .ForMember(p => p.Cwes, opt => opt.MapFrom((model, _, _, ctx) => ctx.Mapper.Map<List<Cwe>>(model.Cwes)))
             .ForMember(p => p.References, opt => opt.MapFrom(src => src.Metadata.Resources))
             .ForMember(p => p.ExecutionTime, opt => opt.Ignore())
             .ForMember(p => p.StateCode, opt => opt.Ignore());
