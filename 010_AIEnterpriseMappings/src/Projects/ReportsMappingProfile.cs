@@ -23,7 +23,7 @@ namespace AI.Enterprise.Mappings.Projects
                 .ForMember(x => x.CompressedData, opt => opt.Ignore())
                 .ForMember(x => x.IsReadOnly, opt => opt.Ignore())
                 .ForMember(x => x.IsFavorite, opt => opt.Ignore())
-                .ForMember(x => x.Type, opt => opt.MapFrom(x => ReportType.None))
+                .ForMember(x => x.Type, opt => opt.Ignore())
                 .ForMember(x => x.UserCreatorId, opt => opt.Ignore())
                 .ForMember(x => x.CreationDate, opt => opt.Ignore());
 

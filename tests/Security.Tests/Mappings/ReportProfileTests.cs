@@ -28,7 +28,7 @@ public class ReportProfileTests
         var creator = Guid.NewGuid();
         var template = new ReportTemplate { IsReadOnly = true, UserCreatorId = creator, Type = ReportType.Html };
         _mapper.Map(new ReportTemplateUpsertModel { Name = " Weekly ", Data = "{{ issues }}", OutputFileName = "weekly.html" }, template);
-        Assert.Equal(("Weekly", ReportType.None, true, creator, "{{ issues }}"), (template.Name, template.Type, template.IsReadOnly, template.UserCreatorId, ReportTemplate.Unpack(template.CompressedData)));
+        Assert.Equal(("Weekly", ReportType.Html, true, creator, "{{ issues }}"), (template.Name, template.Type, template.IsReadOnly, template.UserCreatorId, ReportTemplate.Unpack(template.CompressedData)));
 
         var id = Guid.NewGuid();
         var mapped = _mapper.Map<ReportTemplate>(new ReportTemplateModel { Id = id, Name = "T", Creator = new UserModel { Id = creator } });
