@@ -102,7 +102,7 @@ namespace AI.Enterprise.Mappings.Projects
             CreateMap<Messages.DataContracts.ScanResult, ScanResultModel>()
                 .ForMember(dest => dest.HasDependencyGraph, opt => opt.Ignore())
                 .ForMember(dest => dest.StatisticDelta, opt => opt.Ignore())
-                .ForMember(dest => dest.IsParentNode, opt => opt.MapFrom(source => source.PreviousScanResultId == null && source.ScanType != ScanType.PolicyManagerRuleValidation || source.Progress.Stage != ScanStage.PolicyManagerRuleValidation))
+                .ForMember(dest => dest.IsParentNode, opt => opt.MapFrom(source => source.PreviousScanResultId == null && (source.ScanType != ScanType.PolicyManagerRuleValidation || source.Progress.Stage != ScanStage.PolicyManagerRuleValidation)))
                 .ReverseMap();
 
             // The creation model reuses the same contract as full results, in both directions.

@@ -45,7 +45,7 @@ public class ScanProfileTests
         Assert.True(model.IsParentNode);
         Assert.Null(model.StatisticDelta);
         Assert.False(_mapper.Map<ScanResultModel>(Result(Guid.NewGuid(), ScanType.ChangeScan, Stage.PolicyManagerRuleValidation)).IsParentNode);
-        Assert.True(_mapper.Map<ScanResultModel>(Result(Guid.NewGuid(), ScanType.ChangeScan, Stage.Scanning)).IsParentNode);
+        Assert.False(_mapper.Map<ScanResultModel>(Result(Guid.NewGuid(), ScanType.ChangeScan, Stage.Scanning)).IsParentNode);
 
         var back = _mapper.Map<ScanResult>(model);
         Assert.Equal((10, "5.1"), (back.Statistic.TotalVulnerabilityCount, back.ScanEnvironment.InstallatorVersion.Version));
