@@ -84,7 +84,7 @@ public partial class ScanSettingsMappingProfile : Profile
             .ForMember(dest => dest.Name, opts => opts.MapFrom(src => src.Name))
             .ForMember(dest => dest.WhiteBox, opts => opts.MapFrom(src => src))
             .ForMember(dest => dest.BlackBox, opts => opts.MapFrom((_, _) => new BlackBoxSettingsModel()))
-            .ForMember(dest => dest.VcsSettings, opts => opts.MapFrom(src => src.CommonSettings.Site))
+            .ForMember(dest => dest.VcsSettings, opts => opts.MapFrom(src => src.CommonSettings.VcsConnectionSettings))
             .ForMember(dest => dest.Languages, opts => opts.MapFrom(src => src.CommonSettings.ProgrammingLanguages.ToLegacyProgrammingLanguageGroups().ToArray()))
             .ForMember(dest => dest.BlackBoxEnabled, opts => opts.MapFrom(src => src.CommonSettings.ScanAppType.HasFlag(ScanAppType.BlackBox)));
 
