@@ -63,7 +63,7 @@ public class ScanSettingsMappingProfile : Profile
 						{
 							Login = auth.AuthItem.Credentials.Login.Value,
 							Password = auth.AuthItem.Credentials.Password.Value ?? string.Empty,
-							ValidationAddress = auth.AuthItem.TestUrl.Trim()
+							ValidationAddress = auth.AuthItem.TestUrl?.Trim()
 						};
 						break;
 					}
