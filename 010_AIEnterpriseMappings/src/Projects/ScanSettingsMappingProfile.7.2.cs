@@ -53,10 +53,10 @@ namespace AI.Enterprise.Mappings.Projects
             .ForMember(dest => dest.Verbosity, m => m.MapFrom(src => src.Verbosity.ToString()))
             .ForMember(dest => dest.ScanExcludedModules, m => m.Ignore());
 
-            // This goes the other way, from minutes to seconds with no check for -1. A stored -1
-            // minutes becomes -60 seconds, not the -1 sentinel used on the way out.
+            // This goes the other way, from minutes to seconds. A stored -1 minutes stays the
+            // -1 sentinel used on the way out.
             CreateMap<ScanSettings, ScanSettingsModel>(MemberList.Destination)
-            .ForMember(o => o.SlowFilesTimeoutInSeconds, m => m.MapFrom(src => src.SlowLoadingFilesTimeoutInMinutes * 60));
+            .ForMember(o => o.SlowFilesTimeoutInSeconds, m => m.MapFrom(src => src.SlowLoadingFilesTimeoutInMinutes != -1 ? src.SlowLoadingFilesTimeoutInMinutes * 60 : -1));
 
             // false and null both go out as null, so only an explicit true reaches the message.
             // The reverse map at 55 turns null back into false.
@@ -249,11 +249,11 @@ namespace AI.Enterprise.Mappings.Projects
               .ForMember(o => o.WhiteListedAddresses, m => m.MapFrom(src => src.WhiteListedAddresses.ToBlackBoxAddressModels()))
               .ForMember(o => o.BlackListedAddresses, m => m.MapFrom(src => src.BlackListedAddresses.ToBlackBoxAddressModels()))
               .ForMember(o => o.ProxySettings, m => m.MapFrom(src => src.ProxySettings));
-            // MemberList.None means unmapped message members are not reported. Site is ignored on
+            // MemberList.None means unmapped message members are not reported. BindAddress is ignored on
             // purpose, so a bind address is never taken from this model. CustomHeaders has no null
             // guard here, unlike the other maps.
             CreateMap<BlackBoxSettingsModel, BlackBoxSettings>(MemberList.None)
-                .ForMember(o => o.Site, m => m.Ignore())
+                .ForMember(o => o.BindAddress, m => m.Ignore())
                 .ForMember(o => o.Level, m => m.MapFrom(src => src.Level))
                 .ForMember(o => o.SslCheck, m => m.MapFrom(src => src.SslCheck))
                 .ForMember(o => o.ScanScope, m => m.MapFrom(src => src.ScanScope))
