@@ -52,7 +52,7 @@ public class ScanSettingsMappingProfile : Profile
                 // A null language block leaves the destination member at its current value. Each
                 // language's options are therefore only set when they were supplied.
                 opt.PreCondition(src => src.BlackBoxSettings is not null);
-                opt.MapFrom(src => src);
+                opt.MapFrom(src => src.BlackBoxSettings);
             })
             .ForMember(s => s.DotNetSettings, opt =>
             {
@@ -163,8 +163,7 @@ public class ScanSettingsMappingProfile : Profile
             .IncludeBase<ScanSettingsModel, ScanSettings>()
             .ReverseMap();
 
-        CreateMap<ScanSettingsModel, ScanSettings>()
-            .ReverseMap();
+        CreateMap<ScanSettings, ScanSettingsModel>();
 
         // Each language map reuses the base rules. ReverseMap also allows reading the contract
         // back into the web model.
@@ -271,10 +270,10 @@ public class ScanSettingsMappingProfile : Profile
             .ReverseMap();
 
         CreateMap<ExtendedProjectSettingsModel, ScanSettingsModel>()
-            .AfterMap((source, _, _) =>
+            .AfterMap((source, destination, _) =>
             {
-                // Runs after the destination is filled and rewrites the source's languages, not
-                // the destination's. It only runs when the languages are present and equal 0 or
+                // Runs after the destination is filled and rewrites the destination's languages,
+                // not the source's. It only runs when the languages are present and equal 0 or
                 // FileFlow and scan modules exist. Null languages fail the pattern and are left as
                 // they are.
                 if (source is not { ProgrammingLanguages.Value: 0 or ProgrammingLanguages.FileFlow } || 
@@ -285,7 +284,7 @@ public class ScanSettingsMappingProfile : Profile
 
                 // Re-derives the languages from the selected modules, seeded with the current
                 // value. This turns an unset or FileFlow-only value into concrete languages.
-                source.ProgrammingLanguages = source.ScanModules.ToScanAppType(source.ProgrammingLanguages)
+                destination.ProgrammingLanguages = source.ScanModules.ToScanAppType(source.ProgrammingLanguages)
                     .ToProgrammingLanguages();
             })
             .ReverseMap()
