@@ -333,9 +333,9 @@ namespace AI.Enterprise.Mappings.Projects.SettingsFile
                 .ForMember(dest => dest.ScaSettings, opt =>
                 {
                     // Unlike the language blocks, SCA settings depend on the enabled modules. This
-                    // uses Contains on ScanModules without a null check, unlike the pm-taint
+                    // treats a null ScanModules list as not containing the module, like the pm-taint
                     // condition below.
-                    opt.Condition(settings => settings.ScanModules.Contains(ScanModuleType.ScaNew));
+                    opt.Condition(settings => settings.ScanModules?.Contains(ScanModuleType.ScaNew) == true);
                     opt.MapFrom(src => src);
                 })
                 .ForMember(dest => dest.GoSettings, opt =>
