@@ -48,9 +48,9 @@ namespace AI.Enterprise.Mappings
                                 PasswordKey = auth.AuthItem.Credentials.Password.Name,
                                 Login = auth.AuthItem.Credentials.Login.Value,
                                 Password = auth.AuthItem.Credentials.Password.Value ?? string.Empty,
-                                FormAddress = auth.AuthItem.FormUrl.Trim(),
-                                FormXPath = auth.AuthItem.FormXpath.Trim(),
-                                ValidationTemplate = auth.AuthItem.RegexpOfSuccess.Trim()
+                                FormAddress = auth.AuthItem.FormUrl?.Trim(),
+                                FormXPath = auth.AuthItem.FormXpath?.Trim(),
+                                ValidationTemplate = auth.AuthItem.RegexpOfSuccess?.Trim()
                             };
                             break;
                         case AuthType.Http:
@@ -58,7 +58,7 @@ namespace AI.Enterprise.Mappings
                             {
                                 Login = auth.AuthItem.Credentials.Login.Value,
                                 Password = auth.AuthItem.Credentials.Password.Value ?? string.Empty,
-                                ValidationAddress = auth.AuthItem.TestUrl.Trim()
+                                ValidationAddress = auth.AuthItem.TestUrl?.Trim()
                             };
                             break;
                         case AuthType.RawCookie:
@@ -212,12 +212,11 @@ namespace AI.Enterprise.Mappings
                     }
                 })
                 .ReverseMap()
-                .BeforeMap((source, dest) =>
+                .ConstructUsing((source, context) =>
                 {
-                    // Reassigning the lambda parameter only changes a local copy, so the defaults
-                    // built here never reach the object AutoMapper maps into.
-                    if (dest == null)
-                        dest = (ScanSettings)ScanSettingsDefaults.SetDefaults(new ScanSettings());
+                    // A newly created target starts from the defaults before the members are
+                    // mapped into it.
+                    return (ScanSettings)ScanSettingsDefaults.SetDefaults(new ScanSettings());
                 })
                 .ForMember(dest => dest.ScanAppType, opt =>
                 {
