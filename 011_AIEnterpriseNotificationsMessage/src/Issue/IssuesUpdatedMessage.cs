@@ -25,6 +25,7 @@ namespace AI.Enterprise.Notifications.Messages.Issue
         {
         }
 
+        [JsonConstructor]
         public IssuesUpdatedMessage(Guid id, Guid projectId, Guid scanResultId,
             IReadOnlyCollection<IssueUpdatedInfo> issues)
             : base(id)
