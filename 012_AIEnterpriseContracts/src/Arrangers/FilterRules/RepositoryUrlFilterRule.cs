@@ -27,14 +27,16 @@ public class RepositoryUrlFilterRule : IFilterRule<ProjectWithBaseSourceInfoMode
         return input
             .Where(project => !_repositoryUrl.IsNullOrWhiteSpace() 
                                && !project.RepositoryUrl.IsNullOrWhiteSpace()
-                               && PrepareUrl(_repositoryUrl) == PrepareUrl(project.RepositoryUrl))
+                               && PrepareUrl(_repositoryUrl) is { Length: > 0 } preparedUrl
+                               && preparedUrl == PrepareUrl(project.RepositoryUrl))
             .OrderBy(x => x.Name);
     }
     
     private string PrepareUrl(string url)
     {
-        // Throws UriFormatException when a non-blank address is not an absolute URI.
-        var uri = new Uri(url);
+        // Returns an empty string when a non-blank address is not an absolute URI.
+        if (!Uri.TryCreate(url, UriKind.Absolute, out var uri))
+            return string.Empty;
         var path = uri.AbsolutePath.TrimEnd('/');
         if (path.EndsWith(".git"))
             path = path[..^".git".Length];
