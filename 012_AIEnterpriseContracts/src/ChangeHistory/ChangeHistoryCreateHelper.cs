@@ -115,7 +115,7 @@ namespace AI.Enterprise.Contracts.ChangeHistory
                 case ChangeObjectType.Exploit:
                     // The exploit inequality is checked again here, so a non-vulnerability diff
                     // yields null instead of throwing.
-                    if (issueDiff is IssueVulnerabilityDiff issueVulnerabilityDiff && !issueVulnerabilityDiff.OldExploit.Equals(issueVulnerabilityDiff.NewExploit))
+                    if (issueDiff is IssueVulnerabilityDiff issueVulnerabilityDiff && !Equals(issueVulnerabilityDiff.OldExploit, issueVulnerabilityDiff.NewExploit))
                     {
                         return new Dictionary<string, ChangeHistoryDetail>() {
                              { "Exploit", new ChangeHistoryDetail(JsonConvert.SerializeObject(issueVulnerabilityDiff.OldExploit), JsonConvert.SerializeObject(issueVulnerabilityDiff.NewExploit)) }
