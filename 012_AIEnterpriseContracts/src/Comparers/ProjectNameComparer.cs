@@ -18,9 +18,9 @@ namespace AI.Enterprise.Contracts.Comparers
             // A null search text disables this criterion. An empty text matches every name, so
             // only name order remains.
             if (_projectName == null) { return 0; }
-            // A project whose Name is null throws here because the call after ?. is not guarded.
-            var xComparingResult = x?.Name.Contains(_projectName, StringComparison.OrdinalIgnoreCase) ?? false;
-            var yComparingResult = y?.Name.Contains(_projectName, StringComparison.OrdinalIgnoreCase) ?? false;
+            // A project whose Name is null counts as not matching the search text.
+            var xComparingResult = x?.Name?.Contains(_projectName, StringComparison.OrdinalIgnoreCase) ?? false;
+            var yComparingResult = y?.Name?.Contains(_projectName, StringComparison.OrdinalIgnoreCase) ?? false;
 
             return CompareInternal(x, y, xComparingResult, yComparingResult);
         }
