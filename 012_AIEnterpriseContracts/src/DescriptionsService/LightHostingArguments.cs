@@ -36,7 +36,7 @@ namespace AI.Enterprise.Contracts.DescriptionsService
         /// </summary>
         public static string GetRunArguments(int port, SystemPath feedsFolder, SystemPath logPath, ConfigurationLogLevel logLevel)
         {
-            return $" {LightRun} {Port} {port} {FeedFolderPath} \"{feedsFolder}\" {LogFilePath} \"{logPath} \" {LogLevel} {LogLevelConvert(logLevel)}";
+            return $" {LightRun} {Port} {port} {FeedFolderPath} \"{feedsFolder}\" {LogFilePath} \"{logPath}\" {LogLevel} {LogLevelConvert(logLevel)}";
         }
     }
 }
