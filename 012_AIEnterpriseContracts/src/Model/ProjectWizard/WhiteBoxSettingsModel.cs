@@ -69,6 +69,7 @@ namespace AI.Enterprise.Contracts.Model.ProjectWizard
             }
 
             var scanAppType = languageGroup.ToScanAppType();
+            var hasNonTaintMainLanguage = scanAppType.HasNonTaintMainLanguage();
 
             // Drop the main-language flag if its search is off.
             if (scanAppType.HasNonTaintMainLanguage() && !SearchForVulnerableSourceCodeEnabled)
@@ -76,7 +77,7 @@ namespace AI.Enterprise.Contracts.Model.ProjectWizard
                 scanAppType = ScanAppType.None;
             }
 
-            if ((scanAppType.HasNonTaintMainLanguage()
+            if ((hasNonTaintMainLanguage
                 ? DataFlowAnalysisEnabled
                 : SearchForVulnerableSourceCodeEnabled) || PatternMatchingEnabled)
             {
