@@ -29,12 +29,12 @@ namespace AI.Enterprise.Contracts.Report.Queue
         }
 
         /// <summary>
-        /// Parameter "message" binds to ErrorMessage only through the MessagePack key order; JSON
-        /// matching needs the names to agree.
+        /// Parameter "message" binds to ErrorMessage through the MessagePack key order; for JSON
+        /// it binds through the property name given on the parameter.
         /// </summary>
         [JsonConstructor]
         [SerializationConstructor]
-        public ReportGenerateErrorMessage(Guid id, Guid sessionId, Guid projectId, string message) : base(id)
+        public ReportGenerateErrorMessage(Guid id, Guid sessionId, Guid projectId, [JsonProperty(nameof(ErrorMessage))] string message) : base(id)
         {
             SessionId = sessionId;
             ErrorMessage = message;
@@ -95,7 +95,7 @@ namespace AI.Enterprise.Contracts.Report.Queue
         /// </summary>
         [JsonConstructor]
         [SerializationConstructor]
-        public ReportGenerateProgressMessage(Guid id, Guid sessionId, Guid projectId, string message, float value) : base(id)
+        public ReportGenerateProgressMessage(Guid id, Guid sessionId, Guid projectId, [JsonProperty(nameof(ProgressMessage))] string message, [JsonProperty(nameof(ProgressValue))] float value) : base(id)
         {
             SessionId = sessionId;
             ProgressMessage = message;
