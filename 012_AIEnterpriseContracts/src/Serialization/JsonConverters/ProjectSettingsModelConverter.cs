@@ -35,8 +35,8 @@ namespace AI.Enterprise.Contracts.Serialization.JsonConverters
             // from the raw JSON below.
             var model = (ProjectSettingsModel)_classSerializer.Deserialize(jo.CreateReader(), typeof(ProjectSettingsModel));
 
-            // May be null when the property is missing; the .NET and Java branches would then fail
-            // when calling CreateReader.
+            // May be null when the property is missing; the .NET and Java branches then yield
+            // null additional parameters.
             var additionalParamsJToken = jo["additionalParams"];
             // Only the .NET, .NET Core and Java groups get additional parameters; every other
             // group gets null.
@@ -44,9 +44,9 @@ namespace AI.Enterprise.Contracts.Serialization.JsonConverters
             {
                 Messages.DataContracts.Enums.ProgrammingLanguageGroup.DotNET
                 or Messages.DataContracts.Enums.ProgrammingLanguageGroup.DotNETCore
-                    => (DotNetAdditionalParams)_propertySerializer.Deserialize(additionalParamsJToken.CreateReader(), typeof(DotNetAdditionalParams)),
+                    => additionalParamsJToken == null ? null : (DotNetAdditionalParams)_propertySerializer.Deserialize(additionalParamsJToken.CreateReader(), typeof(DotNetAdditionalParams)),
                 Messages.DataContracts.Enums.ProgrammingLanguageGroup.JAVA
-                    => (JavaAdditionalParams)_propertySerializer.Deserialize(additionalParamsJToken.CreateReader(), typeof(JavaAdditionalParams)),
+                    => additionalParamsJToken == null ? null : (JavaAdditionalParams)_propertySerializer.Deserialize(additionalParamsJToken.CreateReader(), typeof(JavaAdditionalParams)),
                 _ => null,
             };
 
