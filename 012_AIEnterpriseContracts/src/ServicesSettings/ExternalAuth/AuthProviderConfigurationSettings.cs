@@ -14,7 +14,7 @@ namespace AI.Enterprise.Contracts.ServicesSettings.ExternalAuth
         /// Newtonsoft converter, so the enum reaches text as its name only with that serializer;
         /// System.Text.Json ignores this attribute.
         /// </summary>
-        [JsonConverter(typeof(StringEnumConverter))]
+        [Newtonsoft.Json.JsonConverter(typeof(StringEnumConverter))]
         public AuthProviderScheme Scheme { get; set; }
 
         /// <summary>
