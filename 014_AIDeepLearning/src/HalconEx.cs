@@ -75,7 +75,7 @@ namespace AI.DeepLearning
             HObject concatObj = new HObject();
             try
             {
-                // If the AOI library fails, objcount stays 0 and no regions are measured.
+                // If the AOI library fails, the error is passed on to the caller.
                 GlobalVision.aoivision.Detection(imgObj, regionObj, out concatObj);
                 // The mask is zoomed by 2 in both directions before regions are selected. This
                 // assumes the detection output is at half the input resolution.
@@ -85,6 +85,7 @@ namespace AI.DeepLearning
             catch (Exception)
             {
                 concatObj = null;
+                throw;
             }
 
 
