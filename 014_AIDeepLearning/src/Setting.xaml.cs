@@ -82,10 +82,10 @@ namespace AI.DeepLearning
                     return;
                 }
                 wc.Index--;
+                int pos = spBody.Children.IndexOf(image);
                 spBody.Children.Remove(image);
-                // The row is inserted at the new Index rather than Index - 1. This works only
-                // while the row positions line up with the indices.
-                spBody.Children.Insert(wc.Index, image);
+                // The row moves one slot up from where it stands; its partner is the row above.
+                spBody.Children.Insert(pos - 1, image);
 
             };
             image.DownMove += () =>
@@ -100,8 +100,9 @@ namespace AI.DeepLearning
                     return;
                 }
                 wc.Index++;
+                int pos = spBody.Children.IndexOf(image);
                 spBody.Children.Remove(image);
-                spBody.Children.Insert(wc.Index, image);
+                spBody.Children.Insert(pos + 1, image);
 
             };
             spBody.Children.Add(image);
