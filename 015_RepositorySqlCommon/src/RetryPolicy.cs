@@ -31,7 +31,7 @@ public class RetryPolicy(bool useExponentialRetry, int maxRetryCount, TimeSpan m
         }
 
         return useExponentialRetry
-            ? TimeSpan.FromSeconds(MaxRetryDelay.TotalSeconds * retryAttempt)
+            ? TimeSpan.FromSeconds(MaxRetryDelay.TotalSeconds / Math.Pow(2, MaxRetryCount - 1 - retryAttempt))
             : MaxRetryDelay;
     }
 }
