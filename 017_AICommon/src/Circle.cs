@@ -79,6 +79,14 @@ namespace AI.Common
 
         public static bool Equals(Circle one, Circle other)
         {
+            if (object.ReferenceEquals(one, other))
+            {
+                return true;
+            }
+            if (object.ReferenceEquals(one, null) || object.ReferenceEquals(other, null))
+            {
+                return false;
+            }
             // The center must match exactly, while the radius matches within 1e-6.
             return one.Center == other.Center && MathHelper.AlmostEqual(one.Radius, other.Radius, 1e-06);
         }
