@@ -111,6 +111,14 @@ namespace AI.Common
 
         public static bool Equals(Ellipse one, Ellipse other)
         {
+            if (object.ReferenceEquals(one, other))
+            {
+                return true;
+            }
+            if (object.ReferenceEquals(one, null) || object.ReferenceEquals(other, null))
+            {
+                return false;
+            }
             // The center must match exactly, while the axes and angle match within 1e-6.
             return one.Center == other.Center && MathHelper.AlmostEqual(one.AxesWidth, other.AxesWidth, 1e-06) && MathHelper.AlmostEqual(one.AxesHeight, other.AxesHeight, 1e-06) && MathHelper.AlmostEqual(one.Angle, other.Angle, 1e-06);
         }
