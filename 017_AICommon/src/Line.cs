@@ -105,6 +105,14 @@ namespace AI.Common
         /// </summary>
         public static bool Equals(Line one, Line other)
         {
+            if (object.ReferenceEquals(one, other))
+            {
+                return true;
+            }
+            if (object.ReferenceEquals(one, null) || object.ReferenceEquals(other, null))
+            {
+                return false;
+            }
             return one.LineStart == other.LineStart && one.LineEnd == other.LineEnd;
         }
 
