@@ -47,9 +47,15 @@ namespace AI.Common
             {
                 if(this._center != value)
                 {
-                    // Only the center is stored; the corners are not recomputed, so the contour is
-                    // rebuilt around the old corners.
+                    // The corners are moved by the same offset as the center before the contour
+                    // is rebuilt.
+                    int dx = value.X - this._center.X;
+                    int dy = value.Y - this._center.Y;
                     this._center = value;
+                    this._leftUp = new Point2D(this._leftUp.X + dx, this._leftUp.Y + dy);
+                    this._rightUp = new Point2D(this._rightUp.X + dx, this._rightUp.Y + dy);
+                    this._leftDown = new Point2D(this._leftDown.X + dx, this._leftDown.Y + dy);
+                    this._rightDown = new Point2D(this._rightDown.X + dx, this._rightDown.Y + dy);
 
                     this.OnValueChange();
                 }
@@ -227,6 +233,10 @@ namespace AI.Common
 
         public static bool Equals(Parallelogram one, Parallelogram other)
         {
+            if (object.ReferenceEquals(one, other))
+                return true;
+            if (object.ReferenceEquals(one, null) || object.ReferenceEquals(other, null))
+                return false;
             return (one.Center == other.Center) &&
                 (MathHelper.AlmostEqual(one.HorizontalSideLength, other.HorizontalSideLength, 1e-06)) &&
                 (MathHelper.AlmostEqual(one.SlantSideLength, other.SlantSideLength, 1e-06)) &&
