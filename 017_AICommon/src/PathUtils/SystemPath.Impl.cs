@@ -1,6 +1,7 @@
 using System.Runtime.InteropServices.ComTypes;
 using Microsoft.Win32.SafeHandles;
 using System.Security.AccessControl;
+using System.Security.Principal;
 using System.Text.RegularExpressions;
 // ReSharper disable CommentTypo
 
@@ -353,7 +354,7 @@ public readonly partial struct SystemPath
 
         public void SetRWPermissions(string path)
         {
-            var rule = new FileSystemAccessRule(path,
+            var rule = new FileSystemAccessRule(WindowsIdentity.GetCurrent().User!,
                 FileSystemRights.ListDirectory | //file or directory
                 FileSystemRights.CreateFiles | //file or directory
                 FileSystemRights.AppendData | //files
