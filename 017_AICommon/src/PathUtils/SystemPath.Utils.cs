@@ -30,13 +30,16 @@ public readonly partial struct SystemPath
     {
         try 
         {
-            // FileMode.Open with no explicit access requests read-write access, so a read-only
-            // file can fail here; only UnauthorizedAccessException is caught, and a missing file
-            // still throws.
-            using var stream = new FileStream(_value, FileMode.Open);
+            // Only read access is requested, so a read-only file can still be checked; a missing,
+            // inaccessible or locked file reports false.
+            using var stream = new FileStream(_value, FileMode.Open, FileAccess.Read);
             return stream.CanRead;   
         }
         catch (UnauthorizedAccessException)
+        {
+            return false;
+        }
+        catch (IOException)
         {
             return false;
         }
