@@ -309,7 +309,7 @@ public readonly partial struct SystemPath: IEquatable<SystemPath>
         // to "/a" gives "b".
         rootPath = rootPath.EnsureTrailingSlash();
         return StartsWith(rootPath)
-            ? new SystemPath(_value[rootPath._value.Length..])
+            ? new SystemPath(_value[Math.Min(rootPath._value.Length, _value.Length)..])
             : Empty;
     }
 
