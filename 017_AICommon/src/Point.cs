@@ -75,6 +75,14 @@ namespace AI.Common
         public static bool Equals(Point one, Point other)
         {
             // Two points are equal only when their positions are equal.
+            if (object.ReferenceEquals(one, other))
+            {
+                return true;
+            }
+            if (object.ReferenceEquals(one, null) || object.ReferenceEquals(other, null))
+            {
+                return false;
+            }
             return one.Position == other.Position;
         }
 
