@@ -1583,10 +1583,10 @@ namespace AI.Common
                     for (k = 0; k < bytesPerPixel; k++)
                     {
                         // Sixteen taps are weighted by cbufx * cbufy; the sum of all weights is
-                        // 2^22, and the shift by 22 removes that scale. Math.Abs folds a negative
-                        // sum back to a positive value before the conversion to byte.
+                        // 2^22, and the shift by 22 removes that scale. The result is clamped to
+                        // 0..255 before the conversion to byte.
                         dstDataBuffer[i * dstDataBufferDiff + j * bytesPerPixel + k] =
-                            Convert.ToByte(Math.Abs(this._dataBuffer[(ty - 1) * srcDataBufferDiff + (tx - 1) * bytesPerPixel + k] * cbufx[0] * cbufy[0] +
+                            Convert.ToByte(Math.Min(255, Math.Max(0, this._dataBuffer[(ty - 1) * srcDataBufferDiff + (tx - 1) * bytesPerPixel + k] * cbufx[0] * cbufy[0] +
                             this._dataBuffer[ty * srcDataBufferDiff + (tx - 1) * bytesPerPixel + k] * cbufx[0] * cbufy[1] +
                             this._dataBuffer[(ty + 1) * srcDataBufferDiff + (tx - 1) * bytesPerPixel + k] * cbufx[0] * cbufy[2] +
                             this._dataBuffer[(ty + 2) * srcDataBufferDiff + (tx - 1) * bytesPerPixel + k] * cbufx[0] * cbufy[3] +
@@ -1604,7 +1604,7 @@ namespace AI.Common
                             this._dataBuffer[(ty - 1) * srcDataBufferDiff + (tx + 2) * bytesPerPixel + k] * cbufx[3] * cbufy[0] +
                             this._dataBuffer[ty * srcDataBufferDiff + (tx + 2) * bytesPerPixel + k] * cbufx[3] * cbufy[1] +
                             this._dataBuffer[(ty + 1) * srcDataBufferDiff + (tx + 2) * bytesPerPixel + k] * cbufx[3] * cbufy[2] +
-                            this._dataBuffer[(ty + 2) * srcDataBufferDiff + (tx + 2) * bytesPerPixel + k] * cbufx[3] * cbufy[3] >> 22));
+                            this._dataBuffer[(ty + 2) * srcDataBufferDiff + (tx + 2) * bytesPerPixel + k] * cbufx[3] * cbufy[3] >> 22)));
                     }
                 }
             }
