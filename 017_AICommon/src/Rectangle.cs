@@ -80,8 +80,14 @@ namespace AI.Common
                 // Setting an equal center skips the contour rebuild.
                 if(this._center != value)
                 {
-                    // Only the center changes here; the stored corners keep their old positions,
-                    // so the contour is rebuilt from the previous corners.
+                    // The stored corners are shifted by the same offset as the center, so the
+                    // contour is rebuilt at the new position.
+                    int dx = value.X - this._center.X;
+                    int dy = value.Y - this._center.Y;
+                    this._leftUp = new Point2D(this._leftUp.X + dx, this._leftUp.Y + dy);
+                    this._rightUp = new Point2D(this._rightUp.X + dx, this._rightUp.Y + dy);
+                    this._leftDown = new Point2D(this._leftDown.X + dx, this._leftDown.Y + dy);
+                    this._rightDown = new Point2D(this._rightDown.X + dx, this._rightDown.Y + dy);
                     this._center = value;
 
                     this.OnValueChange();
@@ -97,9 +103,10 @@ namespace AI.Common
                 // Changes within 1e-06 are treated as no change and do not rebuild the contour.
                 if(!MathHelper.AlmostEqual(this._width, value, 1e-06))
                 {
-                    // The corners are not recomputed from the new width, so the contour still
-                    // follows the old corners.
+                    // The corners are recomputed from the new width, so the contour follows
+                    // the new size.
                     this._width = value;
+                    this.UpdateCorners();
 
                     this.OnValueChange();
                 }
@@ -114,6 +121,7 @@ namespace AI.Common
                 if (!MathHelper.AlmostEqual(this._height, value, 1e-06))
                 {
                     this._height = value;
+                    this.UpdateCorners();
 
                     this.OnValueChange();
                 }
@@ -139,6 +147,16 @@ namespace AI.Common
         public Point2D RightDown
         {
             get { return this._rightDown; }
+        }
+
+        private void UpdateCorners()
+        {
+            int halfWidthInt = (int)(0.5 * this._width);
+            int halfHeightInt = (int)(0.5 * this._height);
+            this._leftUp = new Point2D(this._center.X - halfWidthInt, this._center.Y - halfHeightInt);
+            this._rightUp = new Point2D(this._center.X + halfWidthInt, this._center.Y - halfHeightInt);
+            this._leftDown = new Point2D(this._center.X - halfWidthInt, this._center.Y + halfHeightInt);
+            this._rightDown = new Point2D(this._center.X + halfWidthInt, this._center.Y + halfHeightInt);
         }
 
         /// <summary>
@@ -238,11 +256,13 @@ namespace AI.Common
         }
 
         /// <summary>
-        /// Only center, width and height are compared, so both arguments must be non-null; the ==
-        /// operator also routes null into this method.
+        /// Only center, width and height are compared; a null argument equals only another null. The
+        /// == operator also routes null into this method.
         /// </summary>
         public static bool Equals(Rectangle one, Rectangle other)
         {
+            if ((object)one == null || (object)other == null)
+                return (object)one == (object)other;
             return (one.Center == other.Center) &&
                 (MathHelper.AlmostEqual(one.Width, other.Width, 1e-06)) &&
                 (MathHelper.AlmostEqual(one.Height, other.Height, 1e-06));
