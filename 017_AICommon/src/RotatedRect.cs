@@ -293,6 +293,14 @@ namespace AI.Common
         /// </summary>
         public static bool Equals(RotatedRect one, RotatedRect other)
         {
+            if (object.ReferenceEquals(one, other))
+            {
+                return true;
+            }
+            if (object.ReferenceEquals(one, null) || object.ReferenceEquals(other, null))
+            {
+                return false;
+            }
             return one.Center == other.Center && one.Width == other.Width && one.Height == other.Height && MathHelper.AlmostEqual(one.Angle, other.Angle, 1e-06);
         }
 
