@@ -22,6 +22,7 @@ namespace AI.Common
                 if (_center != value)
                 {
                     _center = value;
+                    UpdateCorners();
                     OnValueChange();
                 }
             }
@@ -35,9 +36,19 @@ namespace AI.Common
                 if (!MathHelper.AlmostEqual(_sideLength, value, 1e-06))
                 {
                     _sideLength = value;
+                    UpdateCorners();
                     OnValueChange();
                 }
             }
+        }
+
+        private void UpdateCorners()
+        {
+            int halfside = (int)(0.5 * _sideLength);
+            _leftUp = new Point2D(_center.X - halfside, _center.Y - halfside);
+            _rightUp = new Point2D(_center.X + halfside, _center.Y - halfside);
+            _leftDown = new Point2D(_center.X - halfside, _center.Y + halfside);
+            _rightDown = new Point2D(_center.X + halfside, _center.Y + halfside);
         }
 
         public Point2D LeftUp
@@ -153,6 +164,14 @@ namespace AI.Common
         {
             // The center must match exactly, while the side length matches within 1e-6. Corners
             // are not compared.
+            if (object.ReferenceEquals(one, other))
+            {
+                return true;
+            }
+            if (object.ReferenceEquals(one, null) || object.ReferenceEquals(other, null))
+            {
+                return false;
+            }
             return one.Center == other.Center && MathHelper.AlmostEqual(one.SideLength, other.SideLength, 1e-06);
         }
 
