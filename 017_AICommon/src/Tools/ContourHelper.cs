@@ -136,7 +136,7 @@ namespace AI.Common.Tools
                 {
                     DecrementInCirculation(ref startDel, resampleCount, extend_pre - 1);
                 }
-                if (extend_post >= 2)
+                if (extend_post >= 1)
                 {
                     IncrementInCirculation(ref endDel, resampleCount, extend_post);
                 }
