@@ -71,7 +71,7 @@ namespace AI.Cameras
                     List<ResultStuct> ims = new List<ResultStuct>();
                     ims.AddRange(AcquisitionCompletes);
                     AcquisitionCompletes.Clear();
-                    NewImagesEvent.Invoke(ims);
+                    NewImagesEvent?.Invoke(ims);
                 }
 
             }
