@@ -68,20 +68,20 @@ namespace AI.Cameras
             if (types == null)
                 return;
             var ts = Config.GetCameras();
-            CameraConfig.CameraTypes = types;
             int index = 1;
-            foreach (var item in CameraConfig.CameraTypes)
+            foreach (var item in types)
             {
-                // An unknown type name is skipped without advancing index, so later types are read
-                // from earlier-numbered files.
+                // An unknown type name is skipped, but index still advances so each type keeps
+                // its own numbered file.
                 var t = ts.FirstOrDefault((o) => o.FullName == item);
+                var file = string.Format("{0}Cameras/Camera{1}.xml", Floder, index++);
                 if (t != null)
                 {
-                    if (XMLOperate.LoadFromXml(string.Format("{0}Cameras/Camera{1}.xml", Floder, index++), t) is AI.Cameras.Entitys.CameraParamEntity c)
+                    if (XMLOperate.LoadFromXml(file, t) is AI.Cameras.Entitys.CameraParamEntity c)
                     {
                         // Appends to the existing list, so calling ReadConfig twice duplicates
                         // cameras.
-                        CameraConfig.Cameras.Add(c);
+                        CameraConfig.AddCamera(c);
                     }
                 }
             }
