@@ -190,9 +190,9 @@ namespace AI.Cameras
                 }
             }
 
-            // Passes when only lstCamera2 has entries, yet the else branch always reads
-            // lstCamera[0]. Only frame-grabber servers from lstCamera are ever used.
-            if (lstCamera.Count <= 0 && !(lstCamera2.Count > 0))
+            // Fails when lstCamera is empty, since the else branch always reads lstCamera[0].
+            // Only frame-grabber servers from lstCamera are ever used.
+            if (lstCamera.Count <= 0)
             {
                 return false;
             }
@@ -502,8 +502,8 @@ namespace AI.Cameras
                 {
                     Log.Info("***相机初始化完成***");
                     isOk = true;
-                    // Starts a continuous grab right away. The SoftWare trigger path later calls
-                    // Snap on this same transfer.
+                    // Starts a continuous grab right away. The SoftWare trigger path stops it
+                    // before calling Snap on this same transfer.
                     m_Xfer.Grab();
                 }
 
@@ -573,6 +573,8 @@ namespace AI.Cameras
                 case CameraTrgMode.SoftWare:
                     // If Snap fails, the event is set at once so the caller does not block for a
                     // frame that will never come.
+                    if (m_Xfer.Grabbing)
+                        m_Xfer.Abort();
                     if (!m_Xfer.Snap())
                     {
                         TrgWaitImage.Set();
@@ -713,6 +715,8 @@ namespace AI.Cameras
                 case CameraTrgMode.Off:
                     break;
                 case CameraTrgMode.SoftWare:
+                    if (m_Xfer.Grabbing)
+                        m_Xfer.Abort();
                     if (!m_Xfer.Snap())
                     {
                         TrgWaitImage.Set();

@@ -54,14 +54,23 @@ namespace DALSA.SaperaLT.SapClassBasic
             return Initialized;
         }
 
+        public bool Grabbing { get; private set; }
+
         public bool Grab()
         {
+            Grabbing = Initialized;
             return Initialized;
+        }
+
+        public bool Abort()
+        {
+            Grabbing = false;
+            return true;
         }
 
         public bool Snap()
         {
-            if (!Initialized) return false;
+            if (!Initialized || Grabbing) return false;
             Task.Run(() =>
             {
                 Thread.Sleep(10);
@@ -83,6 +92,7 @@ namespace DALSA.SaperaLT.SapClassBasic
             lock (this)
             {
                 Initialized = false;
+                Grabbing = false;
             }
         }
 

@@ -3,7 +3,7 @@
 // camera delivers 640 x 480 Mono8 frames, pixel (x, y) of frame n being (x + y + n) mod 256. The
 // camera file named to SapAcquisition is not read. A transfer once created delivers one frame per
 // Snap, about 10 ms later, through XferNotify; Grab arms it for frames from the camera's own
-// trigger, which this stand-in has not.
+// trigger, which this stand-in has not; Abort stops that grab, and Snap is refused while it runs.
 namespace DALSA.SaperaLT.SapClassBasic
 {
     public static class SapManager
