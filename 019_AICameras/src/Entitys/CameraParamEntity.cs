@@ -220,6 +220,7 @@ namespace AI.Cameras.Entitys
         {
             foreach (var prop in entity.GetType().GetProperties())
             {
+                if (!prop.CanWrite) continue;
                 prop.SetValue(this, prop.GetValue(entity));
             }
         }
