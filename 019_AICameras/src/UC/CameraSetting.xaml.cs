@@ -28,6 +28,8 @@ namespace AI.Cameras.UC
         /// </summary>
         private void CameraSetting_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
+            foreach (Group old in this.spLeft.Children.OfType<Group>().ToList())
+                this.spLeft.Children.Remove(old);
             if (DataContext is ICameraParamEntity)
             {
                 var props = DataContext.GetType().GetProperties();
