@@ -32,10 +32,11 @@ namespace AI.Cameras
         {
             if (camera == null)
                 return;
+            // Stops the grab before disconnecting and releasing.
+            camera.VkCpStopGrab(0);
             camera.VkCpDisconnectCamera();
             camera.VkCpCameraRelease();
-            // Disconnects and releases before the grab stop.
-            camera.VkCpStopGrab(0);
+            camera = null;
         }
 
         public override CameraTrgMode CamTrgMode()
@@ -49,14 +50,20 @@ namespace AI.Cameras
                 return;
  
           
-            // The return codes of connect, register and start are not checked, so StateType
-            // becomes Conn even if one fails.
+            // The return codes of connect, register and start are checked, so StateType
+            // becomes Conn only if all succeed.
             var result = camera.VkCpConnectCamera(disconnectCallback, IntPtr.Zero);
+            if (result != 0)
+                return;
 
             result =camera.VkCpCallBackRegister(0, ImageCallback);
+            if (result != 0)
+                return;
 
             // Channel 0 matches the callback registration above.
             result = camera.VkCpStartGrab(0, 50, IntPtr.Zero);
+            if (result != 0)
+                return;
 
             StateType = CameraStateType.Conn;
         }
