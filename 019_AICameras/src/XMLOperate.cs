@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.IO;
 using System.Xml.Serialization;
 
@@ -9,6 +10,8 @@ namespace AI.Tools
     /// </summary>
     public class XMLOperate
     {
+        private static readonly ConcurrentDictionary<Tuple<Type, string>, XmlSerializer> rootSerializers =
+            new ConcurrentDictionary<Tuple<Type, string>, XmlSerializer>();
         /// <summary>
         /// Does nothing when the path is empty or the object is null. type defaults to the object's
         /// runtime type, and xmlRootName replaces the root element name. A missing directory is
@@ -35,7 +38,8 @@ namespace AI.Tools
                 {
                     XmlSerializer xmlSer = string.IsNullOrEmpty(xmlRootName) ?
                             new XmlSerializer(type) :
-                            new XmlSerializer(type, new XmlRootAttribute(xmlRootName));
+                            rootSerializers.GetOrAdd(Tuple.Create(type, xmlRootName),
+                                k => new XmlSerializer(k.Item1, new XmlRootAttribute(k.Item2)));
                     xmlSer.Serialize(sWriter, sourceObj);
                 }
 
