@@ -25,6 +25,7 @@ public class TokenService : ITokenService
 
     private readonly object _accessTokensLock;
     private readonly object _refreshTokensLock;
+    private readonly object _revokedTokensLock = new object();
 
     public string Create(Guid subject, AuthScope scope, IDictionary<string, string> additionalClaims = null)
     {
@@ -108,11 +109,14 @@ public class TokenService : ITokenService
 
     public void ValidateToken(string token)
     {
-        _memoryCache.TryGetValue(RevokedCacheEntryName, out HashSet<string> storedValue);
-
-        if (storedValue != null && storedValue.Contains(token))
+        lock (_revokedTokensLock)
         {
-            throw new UnauthorizedAccessException("Token was revoked");
+            _memoryCache.TryGetValue(RevokedCacheEntryName, out HashSet<string> storedValue);
+
+            if (storedValue != null && storedValue.Contains(token))
+            {
+                throw new UnauthorizedAccessException("Token was revoked");
+            }
         }
 
         if (_tokenReader.GetAuthScope(token) == AuthScope.None)
@@ -195,8 +199,11 @@ public class TokenService : ITokenService
     {
         var subject = _tokenReader.GetSubject(token);
 
-        var revokedTokens = GetOrCreateRevokedTokens();
-        revokedTokens.Add(token);
+        lock (_revokedTokensLock)
+        {
+            var revokedTokens = GetOrCreateRevokedTokens();
+            revokedTokens.Add(token);
+        }
 
         if (removeRefreshTokens)
         {
@@ -206,16 +213,19 @@ public class TokenService : ITokenService
 
     private HashSet<string> GetOrCreateRevokedTokens()
     {
-        if (_memoryCache.TryGetValue(RevokedCacheEntryName, out HashSet<string> storedValue))
+        lock (_revokedTokensLock)
         {
+            if (_memoryCache.TryGetValue(RevokedCacheEntryName, out HashSet<string> storedValue))
+            {
+                return storedValue;
+            }
+
+            _memoryCache.CreateEntry(RevokedCacheEntryName);
+            storedValue = new HashSet<string>();
+            _memoryCache.Set(RevokedCacheEntryName, storedValue, TimeSpan.FromDays(CacheExpiredDays));
+
             return storedValue;
         }
-
-        _memoryCache.CreateEntry(RevokedCacheEntryName);
-        storedValue = new HashSet<string>();
-        _memoryCache.Set(RevokedCacheEntryName, storedValue, TimeSpan.FromDays(CacheExpiredDays));
-
-        return storedValue;
     }
 
     private string RefreshInternal(string token, Guid subject, string refreshToken)
@@ -253,7 +263,10 @@ public class TokenService : ITokenService
             {
                 foreach (var token in accessTokens)
                 {
-                    revokedTokens.Add(token);
+                    lock (_revokedTokensLock)
+                    {
+                        revokedTokens.Add(token);
+                    }
                     accessTokens.Remove(token);
                     RemoveRefreshTokens(subject, token);
                 }
