@@ -25,6 +25,7 @@ public class TokenService : ITokenService
 
 	private readonly object _accessTokensLock = new();
 	private readonly object _refreshTokensLock = new();
+	private readonly object _revokedTokensLock = new();
 
 	public TokenService(
 		ITokenBuilder tokenBuilder,
@@ -118,11 +119,14 @@ public class TokenService : ITokenService
 
 	public void ValidateToken(string token)
 	{
-		_memoryCache.TryGetValue(RevokedCacheEntryName, out HashSet<string>? revokedTokens);
-		if (revokedTokens is not null && revokedTokens.Contains(token))
+		lock (_revokedTokensLock)
 		{
-			_logger.LogWarning("Token '{}' is revoked", _tokenReader.GetSubject(token));
-			throw new UnauthorizedAccessException("Token is revoked");
+			_memoryCache.TryGetValue(RevokedCacheEntryName, out HashSet<string>? revokedTokens);
+			if (revokedTokens is not null && revokedTokens.Contains(token))
+			{
+				_logger.LogWarning("Token '{}' is revoked", _tokenReader.GetSubject(token));
+				throw new UnauthorizedAccessException("Token is revoked");
+			}
 		}
 
 		if (_tokenReader.GetAuthScope(token) == AuthScope.None)
@@ -197,7 +201,10 @@ public class TokenService : ITokenService
 	private void InvalidateInternal(string token, bool removeRefreshTokens = false)
 	{
 		var sub = _tokenReader.GetSubject(token);
-		GetOrCreateRevokedTokens().Add(token);
+		lock (_revokedTokensLock)
+		{
+			GetOrCreateRevokedTokens().Add(token);
+		}
 		if (removeRefreshTokens)
 		{
 			RemoveRefreshTokens(sub, token);
