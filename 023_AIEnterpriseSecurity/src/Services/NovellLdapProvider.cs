@@ -309,7 +309,16 @@ public class NovellLdapProvider : ILdapProvider
                     settings.Host
                 };
 
-                var lsc = SearchUserIncludeSubDomains(connection, settings, user.Login, attrs, userMappings, visitedHosts);
+                LdapEntry lsc;
+                try
+                {
+                    lsc = SearchUserIncludeSubDomains(connection, settings, user.Login, attrs, userMappings, visitedHosts);
+                }
+                catch (Exception e)
+                {
+                    _logger.LogError(e, "Couldn't perform LDAP search query for user '{}'", user.Login);
+                    continue;
+                }
 
                 if (lsc != null)
                 {
