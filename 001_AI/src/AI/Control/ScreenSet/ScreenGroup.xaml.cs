@@ -182,7 +182,7 @@ namespace AI.Control.ScreenSet
                             if (!string.IsNullOrEmpty(item.Label) && item.Label != "数量")
                             {
                                 // Example: Min 2, Max 5, label "Area" gives "2<Area<5"; with only
-                                // Max, the label is not written, giving "<5".
+                                // Max, "Area<5".
                                 if (item.HasMin)
                                 {
                                     string st1 = string.Format("{0}<", item.Min);
@@ -191,12 +191,15 @@ namespace AI.Control.ScreenSet
                                 }
                                 if (item.HasMax)
                                 {
+                                    if (!item.HasMin)
+                                    {
+                                        sb.Append(item.Label);
+                                    }
                                     string st1 = string.Format("<{0}", item.Max);
                                     sb.Append(st1);
                                 }
-                                // Only fires when nothing was appended yet for this group, so just
-                                // the first unbounded row gets the "-∞<label<+∞" form.
-                                if (sb.Length == 0)
+                                // An item with neither bound is shown as the unbounded range.
+                                if (!item.HasMin && !item.HasMax)
                                 {
                                     sb.Append(string.Format("-∞<{0}<+∞", item.Label));
                                 }
@@ -238,10 +241,14 @@ namespace AI.Control.ScreenSet
                                 }
                                 if (item.HasMax)
                                 {
+                                    if (!item.HasMin)
+                                    {
+                                        sb.Append(item.Label);
+                                    }
                                     string st1 = string.Format("<{0}", item.Max);
                                     sb.Append(st1);
                                 }
-                                if (sb.Length == 0)
+                                if (!item.HasMin && !item.HasMax)
                                 {
                                     sb.Append(string.Format("-∞<{0}<+∞", item.Label));
                                 }

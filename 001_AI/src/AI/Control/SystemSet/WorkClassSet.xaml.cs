@@ -112,7 +112,7 @@ namespace AI.Control.SystemSet
         private string DoubelToTimeString(double time)
         {
             int hou = (int)Math.Truncate(time);
-            int min = (int)((time - hou) * 60);
+            int min = (int)Math.Round((time - hou) * 60, 6);
             return $"{hou}:{min}";
         }
 
