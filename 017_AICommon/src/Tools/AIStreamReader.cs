@@ -90,7 +90,8 @@ namespace AI.Common.Tools
         public object ReadObj()
         {
             var className = ReadString();
-            var type = Type.GetType(className);
+            // The written name is not assembly-qualified, so the loaded assemblies are searched too.
+            var type = Type.GetType(className) ?? AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(className)).FirstOrDefault(t => t != null);
             if (type == typeof(string))
             {
                 return ReadString();
