@@ -239,6 +239,14 @@ namespace AI.Common
 
         public static bool Equals(Sector one, Sector other)
         {
+            if (object.ReferenceEquals(one, other))
+            {
+                return true;
+            }
+            if (object.ReferenceEquals(one, null) || object.ReferenceEquals(other, null))
+            {
+                return false;
+            }
             return (one.CenterOfArc == other.CenterOfArc) &&
                 (MathHelper.AlmostEqual(one.StartAngle, other.StartAngle, 1e-06)) &&
                 (MathHelper.AlmostEqual(one.AngleSpan, other.AngleSpan, 1e-06)) &&

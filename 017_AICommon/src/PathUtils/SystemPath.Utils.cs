@@ -56,6 +56,10 @@ public readonly partial struct SystemPath
         {
             return false;
         }
+        catch (IOException)
+        {
+            return false;
+        }
     }
 
     public void SetRWPermissions() 
