@@ -8,7 +8,7 @@ namespace AI.Domain.Logging;
 public class SplunkSettings : ITargetSettings
 {
     /// <summary>
-    /// ExtraFields is get-only, so the constructor gives an empty dictionary, never null.
+    /// The constructor gives ExtraFields an empty dictionary, never null.
     /// </summary>
     public SplunkSettings()
     {
@@ -31,7 +31,7 @@ public class SplunkSettings : ITargetSettings
     public bool IsStructured { get; set; }
 
     [Key(nameof(ExtraFields))]
-    public IDictionary<string, string> ExtraFields { get; }
+    public IDictionary<string, string> ExtraFields { get; set; }
 
     [Key(nameof(LogLevel))]
     public LogLevel LogLevel { get; set; }

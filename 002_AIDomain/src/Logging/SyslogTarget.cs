@@ -20,6 +20,15 @@ namespace AI.Domain.Logging
         }
 
         /// <summary>
+        /// Used by MessagePack, which passes the stored extra fields here because the property has no setter.
+        /// </summary>
+        [SerializationConstructor]
+        public SyslogTarget(IDictionary<string, string> extraFields)
+        {
+            this.ExtraFields = extraFields ?? new Dictionary<string, string>();
+        }
+
+        /// <summary>
         /// Keys are camelCase, whereas ElasticSearchTarget uses PascalCase for Host, Port and
         /// IsEnabled.
         /// </summary>
@@ -38,7 +47,8 @@ namespace AI.Domain.Logging
         [Key("logFormat")]
         public SyslogFormat LogFormat { get; set; }
         /// <summary>
-        /// Get-only, so deserialization must add entries to the existing instance.
+        /// Get-only, so JSON deserialization must add entries to the existing instance; MessagePack
+        /// passes it to the constructor.
         /// </summary>
         [JsonProperty("extraFields")]
         [Key("extraFields")]

@@ -33,11 +33,11 @@ namespace AI.Enterprise.Contracts.ServicesSettings.Logging
         public bool IsStructured { get; set; }
 
         /// <summary>
-        /// This property is get-only and created in the constructor, so it is never null.
+        /// This property is created in the constructor, so it is never null after construction.
         /// </summary>
         [JsonProperty("ExtraFields")]
         [Key("ExtraFields")]
-        public IDictionary<string, string> ExtraFields { get; }
+        public IDictionary<string, string> ExtraFields { get; set; }
 
         [JsonProperty("LogLevel")]
         [Key("LogLevel")]

@@ -45,7 +45,7 @@ public class SplunkSettings
     /// </summary>
     [JsonProperty(nameof(ExtraFields))]
     [Key(nameof(ExtraFields))]
-    public IDictionary<string, string> ExtraFields { get; }
+    public IDictionary<string, string> ExtraFields { get; set; }
 
     /// <summary>
     /// Gets or sets the log level of splunk.
@@ -58,8 +58,8 @@ public class SplunkSettings
 
     public SplunkSettings()
     {
-        // ExtraFields has no setter, so it can only be created here. It starts empty rather than
-        // null, and Newtonsoft.Json fills this existing instance when reading.
+        // ExtraFields starts empty rather than null, and Newtonsoft.Json fills this existing
+        // instance when reading.
         ExtraFields = new Dictionary<string, string>();
     }
 
