@@ -964,7 +964,8 @@ namespace Meldemex.Control
                 {
                     if (_slideLocation == SlideLocation.Bottom || _slideLocation == SlideLocation.Top)
                     {
-                        int X = (int)_slider.Value;
+                        int X = this._clientArea.X;
+                        if (_slider.Visible) X -= (int)_slider.Value;
                         foreach (ListViewGroupHost iHr in _groupHosts)
                         {
                             ListViewGroupHost groupHost = (ListViewGroupHost)(iHr);
@@ -974,7 +975,8 @@ namespace Meldemex.Control
                     }
                     else
                     {
-                        int Y = (int)_slider.Value;
+                        int Y = this._clientArea.Y;
+                        if (_slider.Visible) Y -= (int)_slider.Value;
                         foreach (ListViewGroupHost iHr in _groupHosts)
                         {
                             ListViewGroupHost groupHost = (ListViewGroupHost)(iHr);

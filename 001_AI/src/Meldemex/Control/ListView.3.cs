@@ -772,6 +772,7 @@ namespace Meldemex.Control
                 ListViewItem item = _items[i];
                 if (item.Text.StartsWith(text, StringComparison.OrdinalIgnoreCase)) return item;
 
+                if (!includeSubItem) continue;
                 for (int k = 1; k <= item.SubItems.Count; k++)
                 {
                     string valuestring = getValueString(item.SubItems[k].Value,k);
@@ -794,6 +795,7 @@ namespace Meldemex.Control
                 StringComparison sc = ignoreCase ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal;
                 if (item.Text.StartsWith(text, sc)) return item;
 
+                if (!includeSubItem) continue;
                 for (int k = 1; k <= item.SubItems.Count; k++)
                 {
                     string valuestring = getValueString(item.SubItems[k].Value,k);

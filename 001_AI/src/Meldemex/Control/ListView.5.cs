@@ -520,11 +520,11 @@ namespace Meldemex.Control {
             }
             if (_showGroups) {      // Eger ListView.ShowGroups gorunur ise
                 foreach (ListViewGroupHost group in _groupHosts)    // Gruplar uzerinden
-                    needToRefresh = needToRefresh || group.mouseLeave();                    // mouse leave ile eventi calistirip eventte needToRefresh eklendiginde true yapilir
-                needToRefresh = needToRefresh || _defaultGroupHost.mouseLeave();    // Default group(Yukaridaki islemler)
+                    needToRefresh |= group.mouseLeave();                    // mouse leave ile eventi calistirip eventte needToRefresh eklendiginde true yapilir
+                needToRefresh |= _defaultGroupHost.mouseLeave();    // Default group(Yukaridaki islemler)
             } else {
                 foreach (ListViewItemHost host in _itemHosts)   // ListView items cagirilip yukaridaki is
-                    needToRefresh = needToRefresh || host.mouseLeave();                     // kodlarinin cagirildigi yer
+                    needToRefresh |= host.mouseLeave();                     // kodlarinin cagirildigi yer
             }
             if (_slider.Visible) {          // Eger ListView uzerinde Slider gorunurse
                 _slider.mouseLeave();       // Slider mouseLeave methodu icindeki kodlar tetiklenir
@@ -542,11 +542,11 @@ namespace Meldemex.Control {
             if (_frozenArea.Contains(e.Location)) { // Mouse donuk alan icinde ise
                 if (_showGroups) {                  // Eger ListView._showGroups acik ise
                     foreach (ListViewGroupHost group in _groupHosts)                        // Gruplar uzerinden
-                        needToRefresh = needToRefresh || group.mouseMove(e);                // Gruplarin mouseMove methodu needToRefresh'e atanarak tetiklenir
-                    needToRefresh = needToRefresh || _defaultGroupHost.mouseMove(e);    //Default group (Yukaridaki islemlerin)
+                        needToRefresh |= group.mouseMove(e);                // Gruplarin mouseMove methodu needToRefresh'e atanarak tetiklenir
+                    needToRefresh |= _defaultGroupHost.mouseMove(e);    //Default group (Yukaridaki islemlerin)
                 } else {
                     foreach (ListViewItemHost host in _itemHosts)   // Olusturulan item uzerinde imle ile gidildiyse
-                        needToRefresh = needToRefresh || host.mouseMove(e); // mouseMove methodu tetiklenir
+                        needToRefresh |= host.mouseMove(e); // mouseMove methodu tetiklenir
                 }
                 if (needToRefresh) Invalidate();    // Gerekli invalidate islemleri yapilir
             } else {
@@ -574,8 +574,8 @@ namespace Meldemex.Control {
                 if (!_slider.InterceptMouseDown){ // Eger _slider.InterceptMouseDown durumu false ise
                     if (_showGroups) {  // Eger ListView.ShowGroups aktif ise altindaki kodlar calisir
                         foreach (ListViewGroupHost group in _groupHosts)    // Gruplar uzerinden cagirilir
-                            needToRefresh = needToRefresh || group.mouseMove(e);    // needToRefresh yapilip Mouse move eventi eklenip cagirilir
-                        needToRefresh = needToRefresh || _defaultGroupHost.mouseMove(e);    // Default group(Yukaridaki)işlemler yapilir
+                            needToRefresh |= group.mouseMove(e);    // needToRefresh yapilip Mouse move eventi eklenip cagirilir
+                        needToRefresh |= _defaultGroupHost.mouseMove(e);    // Default group(Yukaridaki)işlemler yapilir
                     } else {
                         foreach (ListViewItemHost host in _itemHosts)   // ListView items icinden Mouse Move cagirilir
                             needToRefresh |= host.mouseMove(e); // mouseMove sonucu needToRefresh'e eklenir

@@ -423,14 +423,14 @@ namespace Meldemex.Control
                 if (_showGroups)
                 {
                     foreach (ListViewGroupHost groupHost in _groupHosts)
-                        needRedraw = needRedraw || groupHost.mouseLeave();
+                        needRedraw |= groupHost.mouseLeave();
 
-                    needRedraw = needRedraw || _defaultGroupHost.mouseLeave();
+                    needRedraw |= _defaultGroupHost.mouseLeave();
                 }
                 else
                 {
                     foreach (ListViewItemHost host in _itemHosts)
-                        needRedraw = needRedraw || host.mouseLeave();
+                        needRedraw |= host.mouseLeave();
                 }
 
                 if (needRedraw) Invalidate();
@@ -644,6 +644,8 @@ namespace Meldemex.Control
                 // Every item takes the header's state. Only CheckState.Checked checks; Unchecked
                 // and Indeterminate both uncheck.
                 item.setChecked(_columnControl.CheckState == System.Windows.Forms.CheckState.Checked);
+                if (item.Checked) _checkedItems.Add(item);
+                else _checkedItems.Remove(item);
 
                 if (item.Group != null)
                 {

@@ -1201,9 +1201,10 @@ public partial class ListView : System.Windows.Forms.Control
 
                 try
                 {
-                    // The cast unboxes Value as a double; a value of any other type throws, the
-                    // catch below swallows it, and only the outline is drawn.
-                    double value = (double)subItem.Value;
+                    // Value is converted to a double, so any numeric type is accepted; a value that
+                    // cannot be converted throws, the catch below swallows it, and only the outline
+                    // is drawn.
+                    double value = Convert.ToDouble(subItem.Value, _owner._ci);
                     double range = column.MaximumValue - column.MinimumValue;
                     Rectangle valueRect = barRect;
                     double offset = value - column.MinimumValue;
