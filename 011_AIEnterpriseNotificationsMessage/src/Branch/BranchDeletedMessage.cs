@@ -20,6 +20,7 @@ namespace AI.Enterprise.Notifications.Messages.Branch
         /// The parameter order id, projectId, branchId follows keys 0 to 2. Keep them aligned when
         /// adding members.
         /// </summary>
+        [Newtonsoft.Json.JsonConstructor]
         public BranchDeletedMessage(Guid id,
             Guid projectId,
             Guid branchId)

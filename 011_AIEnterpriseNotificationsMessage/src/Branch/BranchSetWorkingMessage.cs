@@ -19,6 +19,7 @@ namespace AI.Enterprise.Notifications.Messages.Branch
         /// Parameter order follows keys 0 to 3. A new member would need key 4 and a matching
         /// trailing parameter.
         /// </summary>
+        [Newtonsoft.Json.JsonConstructor]
         public BranchSetWorkingMessage(Guid id,
             Guid projectId,
             Guid branchId,

@@ -21,6 +21,7 @@ namespace AI.Enterprise.Notifications.Messages.Issue
 		public IssuesUpdatedMessage (Guid projectId, Guid scanResultId, IReadOnlyCollection<IssueUpdatedInfo> issues)
 			: this (Guid.NewGuid(), projectId, scanResultId, issues) { }
 
+		[JsonConstructor]
 		public IssuesUpdatedMessage (Guid id, Guid projectId, Guid scanResultId, IReadOnlyCollection<IssueUpdatedInfo> issues) : base (id)
 		{
 			ProjectId = projectId;
