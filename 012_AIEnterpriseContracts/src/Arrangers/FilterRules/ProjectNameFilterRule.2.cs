@@ -14,6 +14,6 @@ public class ProjectNameFilterRule(string projectName) : IFilterRule<ProjectWith
     private readonly string _projectName = projectName;
 
     public IEnumerable<ProjectWithBaseSourceInfoModel> Apply(IEnumerable<ProjectWithBaseSourceInfoModel> input)
-        => input.Where(project => _projectName != null && project?.Name.Contains(_projectName, StringComparison.OrdinalIgnoreCase) == true)
+        => input.Where(project => _projectName != null && project?.Name?.Contains(_projectName, StringComparison.OrdinalIgnoreCase) == true)
                 .OrderBy(x => x.Name);
 }

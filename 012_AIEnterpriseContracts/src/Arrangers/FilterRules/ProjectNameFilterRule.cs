@@ -21,7 +21,7 @@ namespace AI.Enterprise.Contracts.Arrangers.FilterRules
         public IEnumerable<ProjectWithBaseSourceInfoModel> Apply(IEnumerable<ProjectWithBaseSourceInfoModel> input) =>
             input
                 .Where(project => _projectName != null &&
-                                  project?.Name.Contains(_projectName, StringComparison.OrdinalIgnoreCase) == true)
+                                  project?.Name?.Contains(_projectName, StringComparison.OrdinalIgnoreCase) == true)
                 .OrderBy(x => x.Name);
     }
 }
