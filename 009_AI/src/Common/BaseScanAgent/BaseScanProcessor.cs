@@ -198,10 +198,12 @@ namespace AI.Common.BaseScanAgent
                 {
                     exitCode = 5;
                 }
-
-                // This call runs even when validation has just set exit code 5, because it sits
-                // outside the check above; settings is non-null here since parsing succeeded.
-                await flowProcessor.ValidateAutocheckSettingsAsync(settings, true).ConfigureAwait(false);
+                else
+                {
+                    // This call runs only when validation above passes; settings is non-null here
+                    // since parsing succeeded.
+                    await flowProcessor.ValidateAutocheckSettingsAsync(settings, true).ConfigureAwait(false);
+                }
             }
 
             if (exitCode == 1000)
