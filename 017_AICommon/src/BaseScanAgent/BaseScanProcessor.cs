@@ -97,11 +97,14 @@ namespace AI.Common.BaseScanAgent
                     exitCode = 7;
                 }
 
-                // PrepareSettings and ValidateAutocheckSettingsAsync run even if an earlier check
+                // PrepareSettings and ValidateAutocheckSettingsAsync run only when no earlier check
                 // set a failing exit code; the project is only updated in the second exit-code
                 // check below.
-                processor.PrepareSettings(settings);
-                await processor.ValidateAutocheckSettingsAsync(settings, true).ConfigureAwait(false);
+                if (exitCode == 1000)
+                {
+                    processor.PrepareSettings(settings);
+                    await processor.ValidateAutocheckSettingsAsync(settings, true).ConfigureAwait(false);
+                }
             }
 
             if (exitCode == 1000)

@@ -469,7 +469,7 @@ namespace AI.Common.BaseScanAgent
                 || CommandParameters.Status
                 || CommandParameters.CompareScanResults
                 || CommandParameters.ListScanResults
-                || !string.IsNullOrEmpty(CommandParameters.PolicySettingsPath)
+                || !string.IsNullOrEmpty(CommandParameters.PolicySettingsPath) && CommandParameters.ScanOff
                 || CommandParameters.ScanOff && !string.IsNullOrEmpty(CommandParameters.ProjectSettingsPath) && string.IsNullOrEmpty(CommandParameters.ScanTarget);
         }
 
