@@ -121,11 +121,11 @@ namespace AI.Enterprise.Mappings
                 return obj;
             });
 
-            // Maps only the ElasticSearch section; ElasticSearch must be non-null here, since the
-            // constructor dereferences it without a null check. ForAllMembers Ignore stops
+            // Maps only the ElasticSearch section; a missing ElasticSearch entry gives null, as the
+            // full mapping does. ForAllMembers Ignore stops
             // AutoMapper from overwriting the constructed values by convention afterwards.
             CreateMap<ExternalLoggingSettingsModel, ElasticSearchTarget>().ConstructUsing((p, _)
-                 => new ElasticSearchTarget
+                 => p.ElasticSearch == null ? null : new ElasticSearchTarget
                  {
                         Host = p.ElasticSearch.Host?.Trim().TrimEnd('/'),
                         Port = p.ElasticSearch.Port,
@@ -134,10 +134,10 @@ namespace AI.Enterprise.Mappings
                         LogLevel = p.ElasticSearch.LogLevel
                  }).ForAllMembers(opt => opt.Ignore());
 
-            // Same pattern as the ElasticSearch map: Syslog must be non-null, and every member is
-            // ignored so the values set in the constructor are kept.
+            // Same pattern as the ElasticSearch map: a missing Syslog entry gives null, and every
+            // member is ignored so the values set in the constructor are kept.
             CreateMap<ExternalLoggingSettingsModel, SyslogTarget>().ConstructUsing((p, _)
-                 => new SyslogTarget
+                 => p.Syslog == null ? null : new SyslogTarget
                  {
                      Host = p.Syslog.Host?.Trim().TrimEnd('/'),
                      Port = p.Syslog.Port,
