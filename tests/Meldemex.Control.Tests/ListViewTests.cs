@@ -26,6 +26,13 @@ namespace Meldemex.Control.Tests
                 check(lv.getItemRect(c).Y > lv.getItemRect(b).Y, "rows stacked in order");
                 check(lv.getItemRect(b).Right > lv.Columns[0].Width, "the sub-item lies in the second column");
                 check(lv.findItemWithText("3", true) == c, "found by its sub-item text");
+                check(lv.findItemWithText("3", false) == null, "sub-item text is not searched when not asked");
+
+                lv.Columns[1].Format = ColumnFormat.Number;
+                ListViewItem d = new ListViewItem("d");
+                d.SubItems.Add(1500);
+                lv.Items.Add(d);
+                check(lv.findItemWithText("1,500.00", true) == d, "an int in a Number column shows formatted");
             }
         }
 
@@ -80,6 +87,8 @@ namespace Meldemex.Control.Tests
                 paint(lv);
                 check(apple.Checked && pear.Checked && !stone.Checked, "checking the group checks its items");
                 check(fruit.CheckState == CheckState.Checked, "the group shows checked");
+                fruit.Checked = false;
+                check(!apple.Checked && lv.CheckedItems.Count == 0, "unchecking the group takes its items out of CheckedItems");
             }
         }
 
@@ -111,6 +120,8 @@ namespace Meldemex.Control.Tests
                 check(before == 1 && after == 1, "ItemBeforeCheck and ItemAfterCheck once");
                 c.Checked = true;
                 check(!c.Checked && !lv.CheckedItems.Contains(c) && before == 2 && after == 1, "a cancelled check leaves c unchecked");
+                lv.SelectedIndex = -1;
+                check(lv.SelectedItem == null && lv.SelectedIndex == -1, "SelectedIndex -1 clears the selection");
                 paint(lv);
             }
         }
