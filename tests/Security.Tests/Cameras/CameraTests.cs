@@ -42,6 +42,16 @@ public class CameraTests
         Assert.Equal("HIK00001", (string)top.SerialNumber);
         Assert.Equal(1500, (int)Assert.IsType<DalsaCameraParamEntity>(Config.CameraConfig.Cameras[1]).ExposureTime);
         Assert.Contains(typeof(VisionKitCameraParamEntity), Config.GetCameras());
+
+        // A saved type that is no longer known keeps its numbered file, so the camera after it
+        // still reads its own file and the type list stays in step with the cameras.
+        Configure(hik, new Do3ThinkCameraParamEntity(), dalsa);
+        File.WriteAllText("Config/CameraTypes.xml", File.ReadAllText("Config/CameraTypes.xml")
+            .Replace(typeof(Do3ThinkCameraParamEntity).FullName, "AI.Cameras.Entitys.RetiredCameraParamEntity"));
+        Config.ReadConfig();
+        Assert.Equal(new[] { "Top", "Line" }, Config.CameraConfig.Cameras.Select(c => c.CameraName.Value));
+        Assert.Equal(1500, (int)Assert.IsType<DalsaCameraParamEntity>(Config.CameraConfig.Cameras[1]).ExposureTime);
+        Assert.Equal(new[] { typeof(HikVisonCameraParamEntity).FullName, typeof(DalsaCameraParamEntity).FullName }, Config.CameraConfig.CameraTypes);
     }
 
     [Theory]

@@ -24,6 +24,7 @@ public class SystemPathTests
 
         Assert.Equal("demo/a.cs", "/data/projects/demo/a.cs".AsPath().GetRelativeFrom(root).ToString());
         Assert.True("/data/projectsX/a.cs".AsPath().GetRelativeFrom(root).IsEmpty());
+        Assert.True("/data/projects".AsPath().GetRelativeFrom(root).IsEmpty());
         Assert.Equal("/backup/demo/a.cs", "/data/projects/demo/a.cs".AsPath().Rebase(root, "/backup".AsPath()).ToString());
         Assert.Equal("a/b", "././a/b".AsPath().TrimStartCurrentDirectoryNotation().ToString());
         Assert.Equal("../x", "./../x".AsPath().TrimStartCurrentDirectoryNotation().ToString());
@@ -43,6 +44,8 @@ public class SystemPathTests
             Assert.True(dir.Exists(out isDirectory) && isDirectory);
             Assert.False(dir.Append("missing/").Exists(out isDirectory));
             Assert.True(isDirectory);
+            Assert.True(file.IsFileReadable());
+            Assert.False(dir.Append("missing.txt").IsFileReadable());
             Assert.Equal(new[] { "a.txt" }, dir.EnumerateFiles(true).Select(x => x.GetName()));
             Assert.Equal(1, dir.CountSize());
         }

@@ -1,5 +1,6 @@
 using AI.DeepLearning;
 using AI.DeepLearning.Entitys;
+using AI.DeepLearning.VisionDll;
 using AI.Entitys;
 using HalconDotNet;
 using Xunit;
@@ -59,6 +60,18 @@ public class DeepLearnTests
         Assert.Equal(230, region.GrayMean);
         Assert.InRange(region.Lenght, 0.3, 0.36);
         Assert.All(region.XldPoints, p => Assert.True(p.X is 20 or 29 || p.Y is 20 or 29));
+
+        // Without a loaded AOI library the segmentation fails instead of leaving the cell clean.
+        var aoi = GlobalVision.aoivision;
+        GlobalVision.aoivision = new AOIVisionLorvebexEx();
+        try
+        {
+            Assert.False(deepLearn.Run(Cell()));
+        }
+        finally
+        {
+            GlobalVision.aoivision = aoi;
+        }
     }
 
     [Fact]

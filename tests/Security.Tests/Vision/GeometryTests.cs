@@ -66,6 +66,13 @@ public class GeometryTests
         rectangle.DragWholeGeometry(P(5, 5), P(0, 0));
         Assert.Equal(P(15, 5), rectangle.Center);
         Assert.Equal(new Rect(-5, -5, 40, 20), rectangle.Contour.BoundingBox());
+
+        // A new center or width moves the corners the contour is traced from.
+        var placed = new Rectangle(P(20, 10), 40, 20);
+        placed.Center = P(30, 10);
+        Assert.Equal(new Rect(10, 0, 40, 20), placed.Contour.BoundingBox());
+        placed.Width = 20;
+        Assert.Equal(new Rect(20, 0, 20, 20), placed.Contour.BoundingBox());
     }
 
     [Fact]
@@ -136,8 +143,16 @@ public class GeometryTests
     }
 
     [Fact]
-    public void ShapesAreReadBackFromTheirBytes()
+    public void ShapesAreReadBackFromTheirBytesAndCompareWithNull()
     {
+        Circle noCircle = null;
+        Rectangle noRectangle = null;
+        Assert.True(noCircle == null);
+        Assert.False(new Circle(P(0, 0), 5) == null);
+        Assert.True(noRectangle == null);
+        Assert.False(new Rectangle(P(0, 0), P(4, 4)) == null);
+        Assert.False(new Sector(P(0, 0), 0, 90, 5, 5) == null);
+
         var rect = new RotatedRect(P(7, 8), 30, 10, 45);
         Assert.Equal(rect, RotatedRect.FromBytes(rect.ToBytes()));
         var sector = new Sector(P(1, 2), 10, 80, 5, 15);

@@ -31,7 +31,7 @@ public class RawImageTests
     }
 
     [Fact]
-    public void BilinearResizeKeepsTheEdges()
+    public void ResizeKeepsTheEdges()
     {
         var image = new RawImage(new byte[] { 0, 30, 60, 90, 120, 150, 180, 210 }, 4, 2, EnumColorType.Gray8);
         Assert.Equal(image.DataBuffer, image.Resize(4, 2, EnumResizeMethod.Bilinear).DataBuffer);
@@ -42,6 +42,12 @@ public class RawImageTests
 
         var nearest = image.Resize(2, 1, EnumResizeMethod.NearestNeighbor);
         Assert.Equal(new byte[] { 0, 60 }, nearest.DataBuffer);
+
+        // A sharp dark-to-bright step: the cubic over- and undershoot is held within 0..255.
+        var step = new RawImage(Enumerable.Range(0, 64).Select(i => (byte)(i % 8 < 4 ? 0 : 255)).ToArray(), 8, 8, EnumColorType.Gray8);
+        var cubic = step.Resize(16, 16, EnumResizeMethod.Cubic);
+        Assert.Equal(0, cubic.DataBuffer[16 * 8]);
+        Assert.Equal(255, cubic.DataBuffer[16 * 8 + 15]);
     }
 
     [Fact]
