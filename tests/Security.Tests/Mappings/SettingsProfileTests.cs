@@ -48,6 +48,8 @@ public class SettingsProfileTests
         Assert.Null(_mapper.Map<LogSettingsModel>(new LoggerSettings { FileLoggingLevel = LogLevel.Info }).ExternalLoggingSettings);
 
         Assert.Equal("syslog.local", _mapper.Map<SyslogTarget>(model.ExternalLoggingSettings).Host);
+        Assert.Null(_mapper.Map<ElasticSearchTarget>(model.ExternalLoggingSettings));
+        Assert.Null(_mapper.Map<SyslogTarget>(new ExternalLoggingSettingsModel()));
         model.ExternalLoggingSettings.ElasticSearch = new ElasticSearchTargetModel { Host = "es/", Port = 1 };
         Assert.Equal(("es", 1), (_mapper.Map<ElasticSearchTarget>(model.ExternalLoggingSettings).Host, _mapper.Map<ElasticSearchTarget>(model.ExternalLoggingSettings).Port));
     }
@@ -70,6 +72,8 @@ public class SettingsProfileTests
         Assert.Equal(ElasticSearchLogFormat.Normal, settings.ElasticSearchTarget.LogFormat);
         Assert.Equal(SyslogFormat.Json, _mapper.Map<SyslogTarget>(model.ExternalLoggingSettings).LogFormat);
         Assert.Equal(ElasticSearchLogFormat.Normal, _mapper.Map<ElasticSearchTarget>(model.ExternalLoggingSettings).LogFormat);
+        Assert.Null(_mapper.Map<SyslogTarget>(new Previous.ExternalLoggingSettingsModel()));
+        Assert.Null(_mapper.Map<ElasticSearchTarget>(new Previous.ExternalLoggingSettingsModel()));
 
         settings.ElasticSearchTarget = null;
         var back = _mapper.Map<Previous.LogSettingsModel>(settings);

@@ -32,6 +32,11 @@ public class CommandLineTests
         Assert.True(CommandParameters.SynchronizeWithOtherInstances);
         Assert.Equal(projectId, CommandParameters.ProjectId);
         Assert.Null(CommandParameters.ScanResultId);
+
+        // --s1 alone gives the scan result id.
+        var firstScanResultId = Guid.NewGuid();
+        Assert.Equal(ParserExitCodes.Ok, ScanConsoleRunner.PrepareAgent(new[] { "--s1", firstScanResultId.ToString() }));
+        Assert.Equal(firstScanResultId, CommandParameters.ScanResultId);
     }
 
     [Fact]

@@ -130,6 +130,10 @@ public sealed class ScanFlowTests : IAsyncLifetime
         Assert.Equal(ExitCodes.Ok, RunConsoleClient("--project-name", "demo", "--policy-settings-file", policy.ToString(), "--scan-off"));
         Assert.Equal(ExitCodes.PoliticApproved, RunAgent("--project-name", "demo", "--scan-target", target.Append("a.js").ToString()));
         Assert.Equal(ExitCodes.FailedPoliciesAndNotCriticalError, RunAgent("--project-name", "demo", "--scan-target", target.ToString()));
+        // A policy file without --scan-off is a scan, and its relative target is resolved.
+        var relativeTarget = Path.GetRelativePath(Environment.CurrentDirectory, target.ToString());
+        var output = Output(() => Assert.Equal(ExitCodes.FailedPoliciesAndNotCriticalError, RunConsoleClient("--project-name", "demo", "--policy-settings-file", policy.ToString(), "--scan-target", relativeTarget)));
+        Assert.Contains($"Uploading {target}/", output);
 
         policy.WriteAllText("{ \"Medium\": \"none\" }");
         Assert.Equal(ExitCodes.InvalidPolicies, RunConsoleClient("--project-name", "demo", "--policy-settings-file", policy.ToString(), "--scan-off"));

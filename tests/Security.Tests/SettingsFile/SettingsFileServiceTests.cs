@@ -116,6 +116,11 @@ public class SettingsFileServiceTests
         // Machine learning on a taint language brings the pm/taint block, from the same flat options.
         Assert.Equal("--old", settings.PmTaintSettings.CustomParameters);
         Assert.False(settings.PmTaintSettings.UsePublicAnalysisMethod);
+
+        // A file whose module list is null converts with none.
+        var withoutModules = JObject.Parse(previousFile);
+        withoutModules["ScanModules"] = null;
+        Assert.Empty(_service.ConvertToCurrentVersion(withoutModules).ToObject<AiprojSettingsFile>().ScanModules);
     }
 
     [Fact]

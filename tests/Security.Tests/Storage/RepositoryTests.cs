@@ -25,9 +25,19 @@ public class RepositoryTests
         public static Task WriteJson(Stream stream, IAsyncEnumerator<string> items) => WriteJsonDataToStreamAsync(stream, items, CancellationToken.None);
     }
 
-    private sealed class CountingRetryPolicy() : RetryPolicy(false, 2, TimeSpan.FromMilliseconds(10))
+    private sealed class CountingRetryPolicy(bool useExponentialRetry = false, int maxRetryCount = 2, double maxRetryDelaySeconds = 0.01)
+        : RetryPolicy(useExponentialRetry, maxRetryCount, TimeSpan.FromSeconds(maxRetryDelaySeconds))
     {
         public int Failures => ExceptionsEncountered.Count;
+        public readonly List<TimeSpan?> Delays = new();
+
+        // Keeps the delays the policy picks, and retries without waiting them.
+        protected override TimeSpan? GetNextDelay(Exception lastException)
+        {
+            var delay = base.GetNextDelay(lastException);
+            Delays.Add(delay);
+            return delay == null ? null : TimeSpan.Zero;
+        }
     }
 
     private sealed class TraceLogger : ILogger
@@ -97,6 +107,12 @@ public class RepositoryTests
         var ex = await Assert.ThrowsAsync<NpgsqlException>(() => repository.Run(context => context.ExecuteAsync<int>("SELECT 1")));
         Assert.IsType<SocketException>(ex.InnerException);
         Assert.Equal(3, policy.Failures);
+
+        // Exponential retry doubles the delay up to the maximum.
+        policy = new CountingRetryPolicy(true, 3, 4);
+        repository = new Repository(null, new DbContextFactory(refused.ConnectionString, retryPolicy: policy));
+        await Assert.ThrowsAsync<NpgsqlException>(() => repository.Run(context => context.ExecuteAsync<int>("SELECT 1")));
+        Assert.Equal(new TimeSpan?[] { TimeSpan.FromSeconds(1), TimeSpan.FromSeconds(2), TimeSpan.FromSeconds(4), null }, policy.Delays);
 
         // A server error is no connection failure: it comes back at once, not retried.
         policy = new CountingRetryPolicy();
