@@ -41,6 +41,24 @@ public class AuthorizationTests
     }
 
     [Fact]
+    public async Task AFailedRefreshNeitherBlocksNorFailsTheNextOne()
+    {
+        using var server = new ApiListener();
+        var provider = await server.SignInAsync();
+
+        server.On("GET api/auth/currentTime", _ => ApiAnswer.Status(400), anonymous: true);
+        await Assert.ThrowsAsync<EnterpriseApiException>(() => provider.RefreshTokenAsync());
+        server.On("GET api/auth/currentTime", _ => ApiAnswer.Json(DateTime.UtcNow), anonymous: true);
+        // Run apart, so that a refresh that never ends cannot hold the test.
+        await Task.Run(() => provider.RefreshTokenAsync()).WaitAsync(TimeSpan.FromSeconds(10));
+
+        server.On("GET api/auth/refreshToken", _ => ApiAnswer.Status(400), anonymous: true);
+        await Assert.ThrowsAsync<EnterpriseApiException>(() => provider.RefreshTokenAsync(force: true));
+        // The token is still valid, so nothing is refreshed and the failed refresh is not thrown again.
+        await provider.RefreshTokenAsync();
+    }
+
+    [Fact]
     public async Task UnauthorizedRequestLogsInAndIsSentAgain()
     {
         using var server = new ApiListener { Token = "none yet" };

@@ -74,6 +74,17 @@ public class LocalizationTests
         Assert.Equal("MENU__OPEN_FILE", LocalizationKeyHelper.Get("menu", "openFile"));
         Assert.Equal("OPEN_FILE", LocalizationKeyHelper.Get(" ", "openFile"));
         Assert.Equal("MENU__OPENFILE.X", LocalizationKeyHelper.Get("menu", "openFile.x", false));
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("tr-TR");
+        try
+        {
+            // Turkish upper-cases "i" to a dotted capital; the key stays ASCII.
+            Assert.Equal("OPEN_FILE", LocalizationKeyHelper.Normalize("openFile"));
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
 
         var localization = new AppLocalization(NullLogger.Instance);
         Assert.Equal("File not found.", localization.GetValue("SCAN_ERRORS__TEXT", "fileNotFoundErrorMessage"));

@@ -5,6 +5,7 @@ using AI.Enterprise.Contracts;
 using AI.Enterprise.Models.Permission;
 using AI.Enterprise.Models.ScanResult;
 using AI.Enterprise.Notifications.Messages.Common;
+using AI.Enterprise.Notifications.Messages.Issue;
 using AI.Enterprise.Notifications.Messages.Permission;
 using AI.Enterprise.Notifications.Messages.PmRuleVulnType;
 using AI.Enterprise.Notifications.Messages.Report;
@@ -14,6 +15,7 @@ using MessagePack;
 using Microsoft.AspNetCore.SignalR;
 using Newtonsoft.Json;
 using Xunit;
+using Queue = AI.Enterprise.Contracts.Report.Queue;
 
 namespace Security.Tests.Notifications;
 
@@ -51,6 +53,9 @@ public class NotificationMessagesTests
         new object[] { new PmRuleVulnTypeCreatedMessage(Guid.NewGuid()) },
         new object[] { new ReportGenerateProgressMessage(Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid(), "tables", 0.5f) },
         new object[] { new ReportGenerateErrorMessage(Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid(), "no template") },
+        new object[] { new Queue.ReportGenerateProgressMessage(Guid.NewGuid(), Guid.NewGuid(), "tables", 0.5f) },
+        new object[] { new Queue.ReportGenerateErrorMessage(Guid.NewGuid(), Guid.NewGuid(), "no template") },
+        new object[] { new IssuesUpdatedMessage(Guid.NewGuid(), Guid.NewGuid(), new[] { new IssueUpdatedInfo(true, default, null, null, Guid.NewGuid(), "hash") }) },
     };
 
     [Theory]

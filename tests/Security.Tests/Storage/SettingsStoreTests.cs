@@ -4,6 +4,7 @@ using AI.Enterprise.Contracts.ServicesSettings.ExternalAuth;
 using LinqToDB;
 using LinqToDB.Async;
 using LinqToDB.Data;
+using MessagePack;
 using Messages.DataContracts.GlobalSettings;
 using Xunit;
 using LogLevel = AI.Enterprise.Contracts.LogLevel;
@@ -59,6 +60,11 @@ public class SettingsStoreTests : IAsyncLifetime
         Assert.Equal(("syslog.local", 514, SyslogFormat.Cef, LogLevel.Warn), (syslog.Host, syslog.Port, syslog.LogFormat, syslog.LogLevel));
         var stored = await Repository.GetElasticSearchSettingsAsync(default);
         Assert.Equal(("elastic.local", 9200, true, LogLevel.Error, "tests"), (stored.Host, stored.Port, stored.IsEnabled, stored.LogLevel, stored.ExtraFields["AppName"]));
+
+        // Through MessagePack the extra fields come back as well.
+        Assert.Equal("tests", MessagePackSerializer.Deserialize<ElasticSearchTarget>(MessagePackSerializer.Serialize(elastic)).ExtraFields["AppName"]);
+        var settings = new ElasticSearchSettings { Host = "elastic.local", ExtraFields = { ["AppName"] = "tests" } };
+        Assert.Equal("tests", MessagePackSerializer.Deserialize<ElasticSearchSettings>(MessagePackSerializer.Serialize(settings)).ExtraFields["AppName"]);
     }
 
     [Fact]

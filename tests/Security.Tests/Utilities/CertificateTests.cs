@@ -122,6 +122,7 @@ public class CertificateTests
             Assert.Equal(ValidationErrorType.FileNotFound, validator.Validate(dir.Append("none.pfx").ToString(), "pw").ErrorType);
             Assert.Equal(ValidationErrorType.Expired, validator.Validate(Save(expired), "pw").ErrorType);
             Assert.Equal(ValidationErrorType.Invalid, validator.Validate(Save(untrusted), "pw").ErrorType);
+            Assert.Equal(ValidationErrorType.Unknown, validator.Validate(Save(untrusted), "wrong").ErrorType);
             var result = validator.Validate(Save(good), "pw");
             Assert.True(result.IsValid, result.Message);
         }
