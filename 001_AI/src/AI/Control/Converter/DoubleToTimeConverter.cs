@@ -16,8 +16,7 @@ namespace AI.Control.Converter
             try
             {
                 double doubleValue = double.Parse(value.ToString());
-                string time = DoubelToTimeString(doubleValue);
-                return time;
+                return DoubleToTimeString(doubleValue);
             }
             catch (Exception)
             {
@@ -29,7 +28,7 @@ namespace AI.Control.Converter
         {
             try
             {
-                return TimeStringToDoubel(value.ToString());
+                return TimeStringToDouble(value.ToString());
             }
             catch (Exception)
             {
@@ -37,7 +36,7 @@ namespace AI.Control.Converter
             }
         }
 
-        private double TimeStringToDoubel(string s)
+        private double TimeStringToDouble(string s)
         {
             double ret = 0;
             string[] arr = s.Split(new char[] { ':' });
@@ -50,7 +49,7 @@ namespace AI.Control.Converter
             return ret;
         }
 
-        private string DoubelToTimeString(double time)
+        private string DoubleToTimeString(double time)
         {
             int Minute = (int)Math.Truncate(time);
             // Seconds are truncated and not zero-padded, so 2.5 gives "2:30" and 2.05 gives "2:3".

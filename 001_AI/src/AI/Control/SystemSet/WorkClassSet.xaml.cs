@@ -109,11 +109,11 @@ namespace AI.Control.SystemSet
         /// <summary>
         /// Minutes are truncated and not zero-padded: 6.25 gives "6:15" and 6.0 gives "6:0".
         /// </summary>
-        private string DoubelToTimeString(double time)
+        private string DoubleToTimeString(double time)
         {
-            int hou = (int)Math.Truncate(time);
-            int min = (int)Math.Round((time - hou) * 60, 6);
-            return $"{hou}:{min}";
+            int hours = (int)Math.Truncate(time);
+            int min = (int)Math.Round((time - hours) * 60, 6);
+            return $"{hours}:{min}";
         }
 
         #endregion
