@@ -9,21 +9,21 @@ namespace AI.DeepLearning
     /// </summary>
     public class Config
     {
-        private static string Floder = "Config/";
+        private static string Folder = "Config/";
         private static string ConfigFile = "DeepLearningConfig.xml";
 
         public static DeepLearningEntity SingleVisionConfig = new DeepLearningEntity();
 
         public static void SaveConfig()
         {
-            XMLOperate.SaveToXml(Floder + ConfigFile, SingleVisionConfig);
+            XMLOperate.SaveToXml(Folder + ConfigFile, SingleVisionConfig);
         }
 
         public static void ReadConfig()
         {
             // Replaces SingleVisionConfig with the object loaded from the file, so references
             // taken earlier keep the old settings.
-            XMLOperate.LoadFromXml(Floder + ConfigFile, out SingleVisionConfig);
+            XMLOperate.LoadFromXml(Folder + ConfigFile, out SingleVisionConfig);
         }
     }
 }

@@ -18,7 +18,7 @@ namespace AI.Cameras
         /// <summary>
         /// 文件目录
         /// </summary>
-        static string Floder = "Config/";
+        static string Folder = "Config/";
 
         /// <summary>
         /// 配置文件
@@ -48,13 +48,13 @@ namespace AI.Cameras
         {
             // The type list is saved in the same order as the camera files, so position N in it
             // matches CameraN.xml.
-            XMLOperate.SaveToXml(Floder + ConfigFile, CameraConfig.CameraTypes);
+            XMLOperate.SaveToXml(Folder + ConfigFile, CameraConfig.CameraTypes);
             int index = 1;
             foreach (var item in CameraConfig.Cameras)
             {
                 // File numbering starts at 1, for example Config/Cameras/Camera1.xml for the first
                 // camera.
-                XMLOperate.SaveToXml(string.Format("{0}Cameras/Camera{1}.xml",Floder, index++), item,item.Type);
+                XMLOperate.SaveToXml(string.Format("{0}Cameras/Camera{1}.xml",Folder, index++), item,item.Type);
             }
         }
 
@@ -64,7 +64,7 @@ namespace AI.Cameras
         public static void ReadConfig()
         {
             // A missing or unreadable type list leaves the current config unchanged.
-            XMLOperate.LoadFromXml(Floder + ConfigFile, out List<string> types);
+            XMLOperate.LoadFromXml(Folder + ConfigFile, out List<string> types);
             if (types == null)
                 return;
             var ts = Config.GetCameras();
@@ -74,7 +74,7 @@ namespace AI.Cameras
                 // An unknown type name is skipped, but index still advances so each type keeps
                 // its own numbered file.
                 var t = ts.FirstOrDefault((o) => o.FullName == item);
-                var file = string.Format("{0}Cameras/Camera{1}.xml", Floder, index++);
+                var file = string.Format("{0}Cameras/Camera{1}.xml", Folder, index++);
                 if (t != null)
                 {
                     if (XMLOperate.LoadFromXml(file, t) is AI.Cameras.Entitys.CameraParamEntity c)
