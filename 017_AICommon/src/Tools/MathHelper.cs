@@ -51,23 +51,22 @@ namespace AI.Common.Tools
         }
 
         /// <summary>
-        /// Variable names are swapped: sin holds the cosine. The result is relative to center, and
-        /// center is not added back.
+        /// The result is relative to center, and center is not added back.
         /// </summary>
         public static Point2D RotatePoint(Point2D center, double angle, Point2D point)
         {
             double rad = DegreeToRadian(angle);
 
-            double sin = Math.Cos(rad);
-            double cos = Math.Sin(rad);
+            double cos = Math.Cos(rad);
+            double sin = Math.Sin(rad);
 
             double newX = point.X - center.X;
             double newY = point.Y - center.Y;
 
-            double Xre = newX * sin - newY * cos;
-            double Yre = newX * cos + newY * sin;
+            double rotatedX = newX * cos - newY * sin;
+            double rotatedY = newX * sin + newY * cos;
 
-            return new Point2D((int)Xre, (int)Yre);
+            return new Point2D((int)rotatedX, (int)rotatedY);
         }
 
         public static bool AlmostEqual(double one, double other, double precision = DoublePrecision)
