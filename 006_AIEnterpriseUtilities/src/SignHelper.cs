@@ -49,10 +49,10 @@ public static class SignHelper
 
     private static (string PublicKey, string Signature) GetSignInformation(SystemPath signPath)
     {
-        Dictionary<string, string> sings = JsonConvert.DeserializeObject<Dictionary<string, string>>(signPath.ReadAllText());
+        Dictionary<string, string> signs = JsonConvert.DeserializeObject<Dictionary<string, string>>(signPath.ReadAllText());
         // Walks the entries from last to first, so when several known keys appear the last one in
         // the file wins.
-        foreach (KeyValuePair<string, string> sign in sings.Reverse())
+        foreach (KeyValuePair<string, string> sign in signs.Reverse())
         {
             if (KeysFileNamesMapping.ContainsKey(sign.Key))
             {

@@ -303,11 +303,11 @@ namespace AI.Common
                 int centerXInt = reader.ReadInt();
                 int centerYInt = reader.ReadInt();
                 float horizontalSideLength = reader.ReadFloat();
-                float slantSideLengh = reader.ReadFloat();
+                float slantSideLength = reader.ReadFloat();
                 float angle = reader.ReadFloat();
                 // Going back through the constructor folds the angle into [0, 180] again.
                 returnV = new Parallelogram(new Point2D(centerXInt, centerYInt),
-                    horizontalSideLength, slantSideLengh, angle);
+                    horizontalSideLength, slantSideLength, angle);
             }
             return returnV;
         }

@@ -895,11 +895,11 @@ namespace AI.Common
             // Source rows are _width * bytesPerPixel apart, and destination rows are packed at
             // width * bytesPerPixel. For example, a 2x2 crop at (1, 1) from a 4-pixel-wide Gray8
             // image reads from bytes 5 and 9.
-            int srcSatrtIndex = top * _width * _bytesPerPixel + left * _bytesPerPixel;
+            int srcStartIndex = top * _width * _bytesPerPixel + left * _bytesPerPixel;
             int diff = _width * _bytesPerPixel;
             for (int i = 0; i < height; i++)
             {
-                Buffer.BlockCopy(this._dataBuffer, srcSatrtIndex + i * diff, dstDataBuffer, i * rowByteCount, rowByteCount);
+                Buffer.BlockCopy(this._dataBuffer, srcStartIndex + i * diff, dstDataBuffer, i * rowByteCount, rowByteCount);
             }
         }
 

@@ -49,7 +49,7 @@ namespace AI.Enterprise.API.Client.Base
                     .SendPutOrPostFileAsStreamAsync(HttpClient, AuthProvider, requestMethod, requestUrl, pathToFile,
                         default, action, formParams, ct);
 
-            await UploadFIleInternalAsync(requestUrl, pathToFile, onProgress, responseProvider, options,
+            await UploadFileInternalAsync(requestUrl, pathToFile, onProgress, responseProvider, options,
                 cancellationToken);
         }
 
@@ -62,11 +62,11 @@ namespace AI.Enterprise.API.Client.Base
                     .SendPutOrPostFileAsStreamAsync<T>(HttpClient, AuthProvider, requestMethod, requestUrl, pathToFile,
                         default, action, formParams, ct);
 
-            return await UploadFIleInternalAsync(requestUrl, pathToFile, onProgress, responseProvider, options,
+            return await UploadFileInternalAsync(requestUrl, pathToFile, onProgress, responseProvider, options,
                 cancellationToken);
         }
 
-        private async Task<T> UploadFIleInternalAsync<T>(string requestUrl, SystemPath pathToFile,
+        private async Task<T> UploadFileInternalAsync<T>(string requestUrl, SystemPath pathToFile,
             Action<int> onProgress, Func<Action<long, long>, Func<CancellationToken, Task<T>>> responseProvider,
             InvokeOptions options = default, CancellationToken cancellationToken = default
             )

@@ -41,15 +41,15 @@ namespace AI.Enterprise.Contracts.Serialization
 
             // A peek reader leaves the main reader at the start of the array, so the chosen
             // formatter still reads the whole object.
-            var peekReaded = reader.CreatePeekReader();
+            var peekReader = reader.CreatePeekReader();
 
             // IssueType is read as the second array element; the first element is skipped. Moving
             // either key would break this lookup.
-            peekReaded.ReadArrayHeader();
-            peekReaded.Skip();
+            peekReader.ReadArrayHeader();
+            peekReader.Skip();
 
             // The cast through byte keeps only the low 8 bits, so 257 would be read as 1.
-            var issueType = (IssueType)(byte)peekReaded.ReadInt32();
+            var issueType = (IssueType)(byte)peekReader.ReadInt32();
 
             // A type missing from the dictionary, or present there but missing from the switch,
             // ends in the exception below.

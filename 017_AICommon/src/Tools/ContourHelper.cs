@@ -198,9 +198,9 @@ namespace AI.Common.Tools
             for (int i = 0; i < filterLen; ++i)
             {
                 // 获取全体轮廓点下标
-                int command_index = (filterIdxStart + i) % count;
-                srcIntensityX[i] = deburPoints[command_index].X;
-                srcIntensityY[i] = deburPoints[command_index].Y;
+                int wrappedIndex = (filterIdxStart + i) % count;
+                srcIntensityX[i] = deburPoints[wrappedIndex].X;
+                srcIntensityY[i] = deburPoints[wrappedIndex].Y;
             }
 
             double[] dstIntensityX = GaussianBlur(srcIntensityX, filterRadius);
@@ -299,12 +299,12 @@ namespace AI.Common.Tools
             double[] newDatas = new double[len];
             Array.Copy(datas, newDatas, len);
 
-            int klen = kernel.Length;
-            double[] klur = new double[klen];
+            int kernelLength = kernel.Length;
+            double[] klur = new double[kernelLength];
             for (int i = radius; i < len - radius; ++i)
             {
                 double sum = 0;
-                for (int j = 0; j < klen; j++)
+                for (int j = 0; j < kernelLength; j++)
                 {
                     klur[j] = datas[i + j - radius] * kernel[j];
                     sum += klur[j];
@@ -717,12 +717,12 @@ namespace AI.Common.Tools
             // sigma = radius / 1.5; radius 0 makes sigma 0 and the kernel NaN.
             double sigma = radius / 1.5;
 
-            double[] kernal = new double[totalLen];
+            double[] kernel = new double[totalLen];
             double sum = 0;
             for (int i = 0; i < totalLen; ++i)
             {
-                kernal[i] = Math.Exp(-(Math.Pow(i - radius, 2) / (2 * Math.Pow(sigma, 2)))) / (sigma * Math.Sqrt(2 * Math.PI));
-                sum += kernal[i];
+                kernel[i] = Math.Exp(-(Math.Pow(i - radius, 2) / (2 * Math.Pow(sigma, 2)))) / (sigma * Math.Sqrt(2 * Math.PI));
+                sum += kernel[i];
             }
 
             // 均值归一化
@@ -730,10 +730,10 @@ namespace AI.Common.Tools
             {
                 // Normalizing makes the weights sum to 1, so smoothing keeps coordinate scale; the
                 // constant factor before this has no effect.
-                kernal[i] /= sum;
+                kernel[i] /= sum;
             }
 
-            return kernal;
+            return kernel;
         }
     }
 }

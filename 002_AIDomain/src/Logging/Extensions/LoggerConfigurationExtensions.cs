@@ -64,12 +64,12 @@ public static class LoggerConfigurationExtensions
 
         // The queue holds at most 10000 events and drops new ones when full, so a slow or
         // unreachable Elasticsearch never blocks the logging thread.
-        var asynWrapper = new AsyncTargetWrapper(target)
+        var asyncWrapper = new AsyncTargetWrapper(target)
         {
             Name = "ElasticBufferingWrapper", OverflowAction = AsyncTargetWrapperOverflowAction.Discard, QueueLimit = 10000
         };
 
-        return asynWrapper;
+        return asyncWrapper;
     }
 
     /// <summary>
