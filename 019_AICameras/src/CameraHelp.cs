@@ -45,7 +45,7 @@ namespace AI.Cameras
                 Camera camera = new Camera();//初始化Camera实例
                 // Handlers are attached before SetParams because Camera copies them into its
                 // driver at that call.
-                camera.ExposureComplet += Help_ExposureComplet; //添加相机曝光完成回调
+                camera.ExposureComplet += Help_ExposureComplete; //添加相机曝光完成回调
                 camera.AcquisitionCompleteEvent += Help_AcquisitionCompleteEvent;//添加相机采集完成回调
                 camera.SetParams(item);//设置参数
                 cameras.Add(camera);//cameras集合添加相机
@@ -68,32 +68,32 @@ namespace AI.Cameras
                     // The results are copied before clearing so the handler gets a list the next
                     // round cannot alter. With 3 cameras, the third callback fires NewImagesEvent
                     // with 3 results and empties the buffer.
-                    List<ResultStuct> ims = new List<ResultStuct>();
-                    ims.AddRange(AcquisitionCompletes);
+                    List<ResultStuct> images = new List<ResultStuct>();
+                    images.AddRange(AcquisitionCompletes);
                     AcquisitionCompletes.Clear();
-                    NewImagesEvent?.Invoke(ims);
+                    NewImagesEvent?.Invoke(images);
                 }
 
             }
         }
-        List<object> ExposureCompletes = new List<object>();
+        List<object> exposedCameraIds = new List<object>();
         List<ResultStuct> AcquisitionCompletes = new List<ResultStuct>();
 
         /// <summary>
         /// 相机曝光完成回调
         /// </summary>
         /// <param name="obj">相机ID</param>
-        private void Help_ExposureComplet(string obj)
+        private void Help_ExposureComplete(string obj)
         {
             Log.Info("曝光回调" + obj);
             // This list is not cleared here; only GetImages and TrigerImages reset it. So
             // ExposureCompletEvent fires when the count first equals the camera count in a round.
-            lock (ExposureCompletes)
+            lock (exposedCameraIds)
             {
-                ExposureCompletes.Add(obj);//ExposureCompletes集合中添加相机ID
-                Log.Info(string.Format("曝光回调:{0}-----{1}", ExposureCompletes?.Count, cameras.Count));
-                //当cameras集合中相机个数等于ExposureCompletes集合中相机数量时,执行ExposureCompletEvent事件
-                if (ExposureCompletes.Count == cameras.Count)
+                exposedCameraIds.Add(obj);//exposedCameraIds集合中添加相机ID
+                Log.Info(string.Format("曝光回调:{0}-----{1}", exposedCameraIds?.Count, cameras.Count));
+                //当cameras集合中相机个数等于exposedCameraIds集合中相机数量时,执行ExposureCompletEvent事件
+                if (exposedCameraIds.Count == cameras.Count)
                 {
                     ExposureCompletEvent?.Invoke();
                 }
@@ -134,7 +134,7 @@ namespace AI.Cameras
         {
             // Both round buffers are reset so callbacks left over from an earlier round do not
             // count toward this one.
-            ExposureCompletes.Clear();
+            exposedCameraIds.Clear();
             AcquisitionCompletes.Clear();
             List<ResultStuct> images = new List<ResultStuct>();
             foreach (var item in cameras)
@@ -155,7 +155,7 @@ namespace AI.Cameras
         {
             // Both round buffers are reset before triggering so the counts start from zero for
             // this round.
-            ExposureCompletes.Clear();
+            exposedCameraIds.Clear();
             AcquisitionCompletes.Clear();
             List<ResultStuct> images = new List<ResultStuct>();
             foreach (var item in cameras)

@@ -134,10 +134,10 @@ namespace AI.Cameras
             }
 
             //   ch:创建设备 | en:Create device
-            int indexCmare = FindCamera(_setting.SerialNumber.Value);
+            int cameraIndex = FindCamera(_setting.SerialNumber.Value);
             // FindCamera returns 0 when no serial number matches, so the first enumerated device
             // is opened in that case.
-            MyCamera.MV_CC_DEVICE_INFO device = (MyCamera.MV_CC_DEVICE_INFO)Marshal.PtrToStructure(m_stDeviceList.pDeviceInfo[indexCmare], typeof(MyCamera.MV_CC_DEVICE_INFO));
+            MyCamera.MV_CC_DEVICE_INFO device = (MyCamera.MV_CC_DEVICE_INFO)Marshal.PtrToStructure(m_stDeviceList.pDeviceInfo[cameraIndex], typeof(MyCamera.MV_CC_DEVICE_INFO));
             if (null == m_MyCamera)
             {
                 m_MyCamera = new MyCamera();

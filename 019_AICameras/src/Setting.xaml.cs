@@ -56,9 +56,9 @@ namespace AI.Cameras
         {
             // The chooser is modeless. The camera is created when the window closes, from whatever
             // type is selected at that moment.
-            var tps = Config.GetCameras();
+            var cameraTypes = Config.GetCameras();
             Window w = new Window() { Topmost=true};
-            ComboBox cbb = new ComboBox() { ItemsSource = tps, DisplayMemberPath= "Name" };
+            ComboBox cbb = new ComboBox() { ItemsSource = cameraTypes, DisplayMemberPath= "Name" };
             cbb.SelectedIndex = 0;
             WrapPanel wp = new WrapPanel();
             Label label = new Label() { Content = "选择相机" };
@@ -69,7 +69,7 @@ namespace AI.Cameras
             w.Closed += (o, args) =>
             {
                 var tp = cbb.SelectedItem as Type;
-                var cam = CreatCamera(tp);
+                var cam = CreateCamera(tp);
                 Config.CameraConfig.AddCamera(cam);
                 DispUI(cam);
             };
@@ -77,9 +77,9 @@ namespace AI.Cameras
             w.Show();
         }
 
-        private Entitys.CameraParamEntity CreatCamera(Type cam)
+        private Entitys.CameraParamEntity CreateCamera(Type cameraType)
         {
-            var entity = Activator.CreateInstance(cam) as Entitys.CameraParamEntity;
+            var entity = Activator.CreateInstance(cameraType) as Entitys.CameraParamEntity;
             // Name and index come from the count before the add. With 2 cameras configured, the
             // new one is "Camera3" with index "3".
             entity.CameraName.Value = $"Camera{Config.CameraConfig.Cameras.Count + 1}";
@@ -88,10 +88,10 @@ namespace AI.Cameras
             {
                 // If the driver object cannot be created or enumeration fails, the error is
                 // ignored and SerialNumber keeps the ValueList the entity was built with.
-                CameraBase base1 = Activator.CreateInstance(entity.CameraEnityType) as CameraBase;
-                if (base1 != null)
+                CameraBase cameraPart = Activator.CreateInstance(entity.CameraEnityType) as CameraBase;
+                if (cameraPart != null)
                 {
-                    entity.SerialNumber.ValueList = base1.FindCameras().ToArray();
+                    entity.SerialNumber.ValueList = cameraPart.FindCameras().ToArray();
                 }
             }
             catch (Exception) { }

@@ -70,7 +70,7 @@ namespace AI.Cameras
 
         public override List<string> FindCameras()
         {
-            List<string> caremeras = new List<string>();
+            List<string> cameraNames = new List<string>();
             CardManager mgr = new CardManager();
             int CardNum = mgr.VkCpEnumCard(Device_Type.USB3VISION_DEVICE);
             byte[] Namebuff = new byte[128];
@@ -102,13 +102,13 @@ namespace AI.Cameras
                     // Camera names have the form "x@y"; only the part after '@' is listed, and
                     // names without exactly one '@' are left out.
                     if (infos.Length == 2)
-                        caremeras.Add(infos[1]??"");
+                        cameraNames.Add(infos[1]??"");
                 }
             }
             Cameras.Clear();
-            Cameras.AddRange(caremeras);
+            Cameras.AddRange(cameraNames);
 
-            return caremeras;
+            return cameraNames;
         }
         private List<string> Cameras = new List<string>();
         /// <summary>

@@ -12,7 +12,7 @@ namespace AI.Cameras.Entitys
     public class CameraParamEntity
     {
         /// <summary>
-        /// Every ItemEntity property is created here. CreatCamera writes CameraName.Value and
+        /// Every ItemEntity property is created here. CreateCamera writes CameraName.Value and
         /// CameraIndex.Value right after construction, and CameraSetting skips any property left
         /// null.
         /// </summary>
@@ -32,7 +32,7 @@ namespace AI.Cameras.Entitys
             // of CameraTrgMode names.
             TRGMode = new ItemEntity() { Label = CameraLabels.触发模式, Group = CameraLabels.采集, ValueList = System.Enum.GetNames(typeof(CameraTrgMode)) };
 
-            // CreatCamera fills the ValueList when enumeration succeeds, which turns this item
+            // CreateCamera fills the ValueList when enumeration succeeds, which turns this item
             // into a drop-down.
             SerialNumber = new ItemEntity() { Label = CameraLabels.识别号, Group = CameraLabels.相机, Tip = "相机识别号：序列号，名称，等" };
 
@@ -233,7 +233,7 @@ namespace AI.Cameras.Entitys
         public virtual Type Type { get; }
 
         /// <summary>
-        /// The driver class that CreatCamera instantiates to list serial numbers. It must derive
+        /// The driver class that CreateCamera instantiates to list serial numbers. It must derive
         /// from CameraBase, or the list is not filled.
         /// </summary>
         [XmlIgnore]

@@ -5,7 +5,7 @@ using System.Xml.Serialization;
 namespace AI.Cameras.Entitys
 {
     /// <summary>
-    /// Type returns the runtime type. CreatCamera lists serial numbers through DALSA.
+    /// Type returns the runtime type. CreateCamera lists serial numbers through DALSA.
     /// </summary>
     public class DalsaCameraParamEntity : CameraParamEntity, ICameraParamEntity
     {
