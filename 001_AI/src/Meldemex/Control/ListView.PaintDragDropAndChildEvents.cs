@@ -181,23 +181,23 @@ namespace Meldemex.Control
 
                     if (_rowNumbers)
                     {
-                        // nowt is the width given to the right-aligned number: the client area's
+                        // rowNumberWidth is the width given to the right-aligned number: the client area's
                         // left edge minus the start offset and one pixel. With checkboxes and
                         // _clientArea.X = 60, it is 60 - 24 = 36.
-                        int nowt = _clientArea.X - (rw + 1);
+                        int rowNumberWidth = _clientArea.X - (rw + 1);
                         StringFormat format = new StringFormat();
                         format.LineAlignment = StringAlignment.Center;
                         format.Alignment = StringAlignment.Far;
                         if (_showGroups)
                         {
                             foreach (ListViewGroupHost groupHost in _groupHosts)
-                                groupHost.drawItemsRowNumber(e.Graphics, format, rw, nowt, Enabled ? Brushes.Black : Brushes.Gray);
+                                groupHost.drawItemsRowNumber(e.Graphics, format, rw, rowNumberWidth, Enabled ? Brushes.Black : Brushes.Gray);
 
-                            _defaultGroupHost.drawItemsRowNumber(e.Graphics, format, rw, nowt, Enabled ? Brushes.Black : Brushes.Gray);
+                            _defaultGroupHost.drawItemsRowNumber(e.Graphics, format, rw, rowNumberWidth, Enabled ? Brushes.Black : Brushes.Gray);
                         }
                         else
                         {
-                            Rectangle dummy = new Rectangle(rw, 0, nowt, 0);
+                            Rectangle dummy = new Rectangle(rw, 0, rowNumberWidth, 0);
                             foreach (ListViewItemHost host in _itemHosts)
                             {
                                 if (host.IsVisible)

@@ -529,7 +529,7 @@ namespace Meldemex.Control
             if (isFound && !_internalThread) Invalidate();
         }
 
-        private void _selectedItems_AfterClear(object semder, CollectionEventArgs e)
+        private void _selectedItems_AfterClear(object sender, CollectionEventArgs e)
         {
             Boolean isFound = _itemHosts.Count > 0;
             // Every host is deselected directly instead of one per item, since the whole selection

@@ -1104,10 +1104,10 @@ namespace Meldemex.Control
             /// </summary>
             public Boolean ItemIsVisible(ListViewItem item)
             {
-                foreach (ListViewItemHost hos in this._itemHosts)
+                foreach (ListViewItemHost host in this._itemHosts)
                 {
-                    if (ReferenceEquals(hos.Item, item))
-                        return hos.Visible;
+                    if (ReferenceEquals(host.Item, item))
+                        return host.Visible;
                 }
 
                 return false;

@@ -30,7 +30,7 @@ namespace AI.Control.DataStatistiscs
 
         private void UpdateTime_Tick(object sender, EventArgs e)
         {
-            OnRefreshGrap();
+            OnRefreshGraph();
         }
 
         void InitQuantityData()
@@ -42,8 +42,8 @@ namespace AI.Control.DataStatistiscs
                 dataSimpleItems.Clear();
                 spQuantity.Children.Clear();
             });
-            var quantitys = Global.Config.XMLConfig.CellConfig.Qualitys;
-            for (int i = 0; i < quantitys.Count; i++)
+            var qualities = Global.Config.XMLConfig.CellConfig.Qualitys;
+            for (int i = 0; i < qualities.Count; i++)
             {
                 this.Dispatcher.Invoke(() =>
                 {
@@ -64,12 +64,12 @@ namespace AI.Control.DataStatistiscs
 
         private void btnRefreshGraph_Click(object sender, RoutedEventArgs e)
         {
-            OnRefreshGrap();
+            OnRefreshGraph();
         }
 
-        void OnRefreshGrap()
+        void OnRefreshGraph()
         {
-            var quantitys = Global.Config.XMLConfig.CellConfig.Qualitys;
+            var qualities = Global.Config.XMLConfig.CellConfig.Qualitys;
             var percents = Global.Config.XMLConfig.DataSetEntity.QualitysPercent;
             var datas = Global.Config.XMLConfig.DataSetEntity.Qualitys;
             string result = "";
@@ -111,7 +111,7 @@ namespace AI.Control.DataStatistiscs
                 {
                     per = percents[i].Value;
                 }
-                dataSimpleItems[i].SetLabelValue(quantitys[i].Label, value, per);
+                dataSimpleItems[i].SetLabelValue(qualities[i].Label, value, per);
             }
         }
     }

@@ -54,15 +54,15 @@ namespace AI.Control.DefectManager
                  // Keeps the collection from s.SEGDefects so adds and deletes below act on it.
                  list = s.SEGDefects;
                // Null entries are dropped before grouping.
-               var dd= (from r in s.SEGDefects where r != null select r).GroupBy(r=>r.Group).ToList();
-                var aa = Global.Config.XMLConfig.CellConfig.DefectGroups;
+               var defectsByGroup= (from r in s.SEGDefects where r != null select r).GroupBy(r=>r.Group).ToList();
+                var groupNames = Global.Config.XMLConfig.CellConfig.DefectGroups;
                 
                 // Walking the configured groups first shows panels in configured order; defect
                 // groups missing from that list never appear.
-                foreach (var item in aa)
+                foreach (var item in groupNames)
                 {
                     
-                    foreach (var block in dd)
+                    foreach (var block in defectsByGroup)
                     {
                         if (block.Key != item)
                             continue;
@@ -89,15 +89,15 @@ namespace AI.Control.DefectManager
                 // ToList takes a separate copy of the classification defects.
                 clslist = s.CLSDefects.ToList();
 
-                var b = (from r in s.CLSDefects where r != null select r).GroupBy(r => r.Group).ToList();
-                var cc = Global.Config.XMLConfig.CellConfig.CLSDefectGroups;
+                var clsDefectsByGroup = (from r in s.CLSDefects where r != null select r).GroupBy(r => r.Group).ToList();
+                var clsGroupNames = Global.Config.XMLConfig.CellConfig.CLSDefectGroups;
 
 
 
-                foreach (var item in cc)
+                foreach (var item in clsGroupNames)
                 {
                     
-                    foreach (var block in b)
+                    foreach (var block in clsDefectsByGroup)
                     {
                         if (block.Key != item)
                             continue;
@@ -130,22 +130,22 @@ namespace AI.Control.DefectManager
         private void Add_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             // CreatBy "N" marks a user-added defect, unlike built-in entries with empty CreatBy.
-            TopForm fasx = new TopForm(new DefectItemDetail() { DataContext = new ConfigSEGDefectEntity() { TypeLabel = "新缺陷", Priority = "1", Group = "分割", Used = true, CreatBy = "N" } });
-            fasx.Title = "缺陷管理 -> 新增缺陷";
+            TopForm dialog = new TopForm(new DefectItemDetail() { DataContext = new ConfigSEGDefectEntity() { TypeLabel = "新缺陷", Priority = "1", Group = "分割", Used = true, CreatBy = "N" } });
+            dialog.Title = "缺陷管理 -> 新增缺陷";
             // This handler only warns and never sets Cancel, so the dialog always closes; Closed
             // decides whether to save.
-            fasx.Closing += (a,i)=> {
+            dialog.Closing += (a,i)=> {
                 // The dialog body's first child is the DefectItemDetail passed in above.
-                var detail = (fasx.Body.Children[0] as DefectItemDetail).DataContext as ConfigSEGDefectEntity;
+                var detail = (dialog.Body.Children[0] as DefectItemDetail).DataContext as ConfigSEGDefectEntity;
                 if ((detail.TypeLabel == null && detail.Group == null) || 
                     detail.Type == null || detail.Priority == null || detail.ShowColor == null || detail.Child.Count == 0 || detail.Child[0].Type == null)
                 {
                     MessageBox.Show("内容没有全部填写完成，此时不会保存", "提醒");
                 }
                 };
-            fasx.Closed += (a,re) =>//缺陷不允许有空项
+            dialog.Closed += (a,re) =>//缺陷不允许有空项
             {
-                var defect = (fasx.Body.Children[0] as DefectItemDetail).DataContext as ConfigSEGDefectEntity;
+                var defect = (dialog.Body.Children[0] as DefectItemDetail).DataContext as ConfigSEGDefectEntity;
                 if (!string.IsNullOrEmpty(defect.TypeLabel) && !string.IsNullOrEmpty(defect.Group) && !string.IsNullOrEmpty(defect.Type) && !string.IsNullOrEmpty(defect.Priority) &&
                     !string.IsNullOrEmpty(defect.ShowColor) && defect.Child.Count > 0 && !string.IsNullOrEmpty(defect.Child[0].Type))
                 {
@@ -173,7 +173,7 @@ namespace AI.Control.DefectManager
                 }
             };
 
-            fasx.ShowDialog();
+            dialog.ShowDialog();
         }
 
         /// <summary>

@@ -102,8 +102,8 @@ namespace AI.Control.InnerForms
 
         private void EcbUint_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            var conbert = new System.Windows.Media.BrushConverter();
-            if (this.ecbUint.SelectedValue != null && !string.IsNullOrEmpty(this.ecbUint.SelectedValue.ToString())) this.rectShow.Fill = (System.Windows.Media.Brush)conbert.ConvertFromString(this.ecbUint.SelectedValue.ToString());
+            var brushConverter = new System.Windows.Media.BrushConverter();
+            if (this.ecbUint.SelectedValue != null && !string.IsNullOrEmpty(this.ecbUint.SelectedValue.ToString())) this.rectShow.Fill = (System.Windows.Media.Brush)brushConverter.ConvertFromString(this.ecbUint.SelectedValue.ToString());
         }
     }
 }

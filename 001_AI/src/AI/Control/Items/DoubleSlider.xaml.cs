@@ -137,7 +137,7 @@ namespace AI.Control.Items
         /// For example, with width 500, range 0..1000, start 200 and end 600: slip is 400, and the
         /// split is 500*(200+200)/1000 = 200.
         /// </summary>
-        private void ClipSilder()
+        private void ClipSlider()
         {
             int slip = this.EndValue - this.StartValue;
             int w = this.Maximum - this.Minimum;
@@ -147,7 +147,7 @@ namespace AI.Control.Items
         }
         private void UC_Arrange_Loaded(object sender, RoutedEventArgs e)
         {
-            this.ClipSilder();
+            this.ClipSlider();
         }
 
         /// <summary>
@@ -161,7 +161,7 @@ namespace AI.Control.Items
                 this.StartValue = this.EndValue;
 
             Datas.Min =(int) System.Math.Min(value, this.EndValue);
-            this.ClipSilder();
+            this.ClipSlider();
         }
 
         /// <summary>
@@ -176,7 +176,7 @@ namespace AI.Control.Items
             }
 
             Datas.Max =(int) System.Math.Max(value, this.StartValue);
-            this.ClipSilder();
+            this.ClipSlider();
         }
         /// <summary>
         /// The text box binding is OneWay, so typing only commits on Return. Text that is not a

@@ -47,10 +47,10 @@ namespace AI.Control.Items
         /// </summary>
         private  bool Chk()
         {
-            bool isrigtht = true;
+            bool isValid = true;
             int a;
             int.TryParse(ecbDll.Text, out a);
-            return isrigtht;
+            return isValid;
         }
 
         /// <summary>
