@@ -118,7 +118,7 @@ namespace AI.ScanAgent.Common
         {
             Version = parameter.Version;
             NoLocalize = parameter.NoLocalize;
-            NoClearCache = parameter.NoClearCach;
+            NoClearCache = parameter.NoClearCache;
             IsDebug = parameter.IsDebug;
             // --full-scan overrides --incremental. For example, incremental=true with full-scan
             // gives false.

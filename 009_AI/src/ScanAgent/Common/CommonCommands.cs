@@ -63,7 +63,7 @@ namespace AI.ScanAgent.Common
         public bool NoLocalize { get; set; }
 
         [Option("noclearcache", HelpText = "Clear cache", Hidden = true)]
-        public bool NoClearCach { get; set; }
+        public bool NoClearCache { get; set; }
 
         [Option("debug", HelpText = "Work in debug regime", Hidden = true)]
         public bool IsDebug { get; set; }

@@ -57,7 +57,7 @@ public class CommonCommands
     public bool NoLocalize { get; set; }
 
     [Option("noclearcache", HelpText = "Clear cache", Hidden = true)]
-    public bool NoClearCach { get; set; }
+    public bool NoClearCache { get; set; }
 
 
     [Option("debug", HelpText = "Work in debug regime", Hidden = true)]
