@@ -73,7 +73,7 @@ namespace AI.ScanAgent.Common
         private static int AisaParse(string[] args, Parser parser)
         {
             // Stays 0 unless WithNotParsed runs, because the two callbacks are mutually exclusive.
-            int parserExitCode = 0;
+            int parserExitCode = ParserExitCodes.Ok;
             var parserResult = parser.ParseArguments<AisaCommands>(args);
             parserResult.WithParsed(parameter =>
             {
@@ -95,7 +95,7 @@ namespace AI.ScanAgent.Common
         /// </summary>
         private static int AgentParse(string[] args, Parser parser)
         {
-            int parserExitCode = 0;
+            int parserExitCode = ParserExitCodes.Ok;
             var parserResult = parser.ParseArguments<AgentCommands>(args);
             parserResult.WithParsed(parameter =>
             {
@@ -198,7 +198,7 @@ namespace AI.ScanAgent.Common
                     h.AutoVersion = false;
                     return HelpText.DefaultParsingErrorsHandler(parserResult, h);
                 }, 80));
-                return 1;
+                return ParserExitCodes.HelpRequested;
             }
 
             Console.WriteLine("Parsing failed");
@@ -211,17 +211,17 @@ namespace AI.ScanAgent.Common
                 if (error.Tag == ErrorType.MissingValueOptionError)
                 {
                     Console.WriteLine("Some of console option values were missed");
-                    return 2;
+                    return ParserExitCodes.MissedOptionValue;
                 }
 
                 if (error.Tag == ErrorType.UnknownOptionError)
                 {
                     Console.WriteLine("Unknown argument");
-                    return 3;
+                    return ParserExitCodes.InvalidArgument;
                 }
             }
 
-            return 4;
+            return ParserExitCodes.UnknownError;
         }
 
         /// <summary>

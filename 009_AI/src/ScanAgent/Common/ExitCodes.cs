@@ -13,9 +13,9 @@ namespace AI.ScanAgent.Common
 
         public const int DirectoryNotFound = 2;
 
-        public static readonly IReadOnlySet<int> NonCriticalErrorCodes = new HashSet<int>(new[] { 10, 6, ExitCodes.FailedPoliciesAndNotCriticalError });
+        public static readonly IReadOnlySet<int> NonCriticalErrorCodes = new HashSet<int>(new[] { ExitCodes.PoliticApproved, ExitCodes.NotCriticalErrorReceived, ExitCodes.FailedPoliciesAndNotCriticalError });
 
-        public static readonly IReadOnlySet<int> SystemErrorCodes = new HashSet<int>(new[] { 3, ExitCodes.CertificateNotFound, ExitCodes.CertificatePasswordIsNotCorrect, ExitCodes.CoreNotFound, ExitCodes.FalseInitKeeper, ExitCodes.UnknownError, ExitCodes.AccessTokenIsInvalid });
+        public static readonly IReadOnlySet<int> SystemErrorCodes = new HashSet<int>(new[] { ExitCodes.InvalidLicense, ExitCodes.CertificateNotFound, ExitCodes.CertificatePasswordIsNotCorrect, ExitCodes.CoreNotFound, ExitCodes.FalseInitKeeper, ExitCodes.UnknownError, ExitCodes.AccessTokenIsInvalid });
 
         public static LogLevel GetLogLevel(int exitCode) => exitCode == Ok
             ? LogLevel.Information

@@ -34,7 +34,7 @@ namespace AI.ScanAgent.Common.BaseScanAgent
 
         private static int PrepareCommon(int prepareCommandLineResult)
         {
-            if (prepareCommandLineResult != 0 )
+            if (prepareCommandLineResult != ParserExitCodes.Ok )
             {
                 return prepareCommandLineResult;
             }
@@ -70,16 +70,16 @@ namespace AI.ScanAgent.Common.BaseScanAgent
             }
             catch (Exception e) when (e.IsCanceledException())
             {
-                exitcode = 100;
+                exitcode = ExitCodes.Cancelled;
             }
             catch (InvalidServerUriException e)
             {
-                exitcode = 25;
+                exitcode = ExitCodes.ServerUriIsInvalid;
                 Trace.WriteLine(e.Message);
             }
             catch (UnauthorizedAccessException e)
             {
-                exitcode = 29;
+                exitcode = ExitCodes.AccessTokenIsInvalid;
             }
             catch (Exception e) when (e.TryGetExceptionOfType(ref exitEx))
             {
@@ -100,7 +100,7 @@ namespace AI.ScanAgent.Common.BaseScanAgent
 
                 // Logging can throw while the logger is being torn down; the console fallback
                 // still prints both exceptions.
-                if (exitcode == 1000)
+                if (exitcode == ExitCodes.UnknownError)
                 {
                     try
                     {
@@ -117,7 +117,7 @@ namespace AI.ScanAgent.Common.BaseScanAgent
 
                 // Unknown errors (1000) are rethrown after logging, so GetExitCodeInfo is not
                 // reached and the caller sees the exception.
-                if (exitcode is 1000)
+                if (exitcode is ExitCodes.UnknownError)
                 {
                     throw;
                 }
@@ -135,133 +135,133 @@ namespace AI.ScanAgent.Common.BaseScanAgent
         {
             switch (exitcode)
             {
-                case 0:
+                case ExitCodes.Ok:
                     baseScanProcessor.ScanProgressLogAction($"Exitcode {exitcode}: The task is completed without errors", LogLevel.Information);
                     break;
-                case 2:
+                case ExitCodes.DirectoryNotFound:
                     baseScanProcessor.ScanProgressLogAction($"Exitcode {exitcode}: The folder or file to scan is not found", LogLevel.Error);
                     break;
-                case 3:
+                case ExitCodes.InvalidLicense:
                     baseScanProcessor.ScanProgressLogAction($"Exitcode {exitcode}: Invalid license", LogLevel.Critical);
                     break;
-                case 4:
+                case ExitCodes.ProjectNotFound:
                     baseScanProcessor.ScanProgressLogAction($"Exitcode {exitcode}: The project to scan is not found", LogLevel.Error);
                     break;
-                case 5:
+                case ExitCodes.InvalidProjectSettings:
                     baseScanProcessor.ScanProgressLogAction($"Exitcode {exitcode}: Invalid project settings", LogLevel.Error);
                     break;
-                case 6:
+                case ExitCodes.NotCriticalErrorReceived:
                     baseScanProcessor.ScanProgressLogAction($"Exitcode {exitcode}: Non-critical error", LogLevel.Warning);
                     break;
-                case 7:
+                case ExitCodes.EmailSendingError:
                     baseScanProcessor.ScanProgressLogAction($"Exitcode {exitcode}: Failed to send the email", LogLevel.Error);
                     break;
-                case 8:
+                case ExitCodes.ProjectFileNotExists:
                     baseScanProcessor.ScanProgressLogAction($"Exitcode {exitcode}: Invalid path to the project settings file", LogLevel.Error);
                     break;
-                case 9:
+                case ExitCodes.InvalidReportsFolder:
                     baseScanProcessor.ScanProgressLogAction($"Exitcode {exitcode}: Invalid path to the report folder", LogLevel.Error);
                     break;
-                case 10:
+                case ExitCodes.PoliticApproved:
                     baseScanProcessor.ScanProgressLogAction($"Exitcode {exitcode}: The scan policy is violated", LogLevel.Warning);
                     break;
-                case 11:
+                case ExitCodes.InvalidReportSettings:
                     baseScanProcessor.ScanProgressLogAction($"Exitcode {exitcode}: Invalid report settings", LogLevel.Error);
                     break;
-                case 12:
+                case ExitCodes.CertificateNotFound:
                     baseScanProcessor.ScanProgressLogAction($"Exitcode {exitcode}: The certificate is not found", LogLevel.Critical);
                     break;
-                case 13:
+                case ExitCodes.ScanRemoved:
                     baseScanProcessor.ScanProgressLogAction($"Exitcode {exitcode}: The scan task is removed from the queue", LogLevel.Error);
                     break;
-                case 14:
+                case ExitCodes.InvalidAutocheckAuthentication:
                     baseScanProcessor.ScanProgressLogAction($"Exitcode {exitcode}: Failed to pass authentication for autocheck", LogLevel.Error);
                     break;
-                case 15:
+                case ExitCodes.InvalidAutocheckProxy:
                     baseScanProcessor.ScanProgressLogAction($"Exitcode {exitcode}: Invalid autocheck proxy server", LogLevel.Error);
                     break;
-                case 16:
+                case ExitCodes.InvalidAutocheckHost:
                     baseScanProcessor.ScanProgressLogAction($"Exitcode {exitcode}: Invalid autocheck host", LogLevel.Error);
                     break;
-                case 17:
+                case ExitCodes.InvalidPolicies:
                     baseScanProcessor.ScanProgressLogAction($"Exitcode {exitcode}: Invalid policies", LogLevel.Error);
                     break;
-                case 18:
+                case ExitCodes.CriticalCoreError:
                     baseScanProcessor.ScanProgressLogAction($"Exitcode {exitcode}: Core failure", LogLevel.Error);
                     break;
-                case 19:
+                case ExitCodes.CoreNotFound:
                     baseScanProcessor.ScanProgressLogAction($"Exitcode {exitcode}: The core is not found", LogLevel.Critical);
                     break;
-                case 20:
+                case ExitCodes.RecoverableSourcesNotFound:
                     baseScanProcessor.ScanProgressLogAction($"Exitcode {exitcode}: The recoverable sources are not found", LogLevel.Error);
                     break;
-                case 21:
+                case ExitCodes.LifetimeTimeout:
                     baseScanProcessor.ScanProgressLogAction($"Exitcode {exitcode}: Agent lifetime timeout", LogLevel.Error);
                     break;
-                case 22:
+                case ExitCodes.UpdateError:
                     baseScanProcessor.ScanProgressLogAction($"Exitcode {exitcode}: Update error", LogLevel.Error);
                     break;
-                case 23:
+                case ExitCodes.CertificatePasswordIsNotCorrect:
                     baseScanProcessor.ScanProgressLogAction($"Exitcode {exitcode}: Incorrect certificate password", LogLevel.Critical);
                     break;
-                case 24:
+                case ExitCodes.ServerCertificateNotFound:
                     baseScanProcessor.ScanProgressLogAction($"Exitcode {exitcode}: The server certificate is not found", LogLevel.Error);
                     break;
-                case 25:
+                case ExitCodes.ServerUriIsInvalid:
                     baseScanProcessor.ScanProgressLogAction($"Exitcode {exitcode}: Invalid server URL", LogLevel.Error);
                     break;
-                case 26:
+                case ExitCodes.SchedulerServiceIsRunning:
                     baseScanProcessor.ScanProgressLogAction($"Exitcode {exitcode}: The scheduler service is running", LogLevel.Error);
                     break;
-                case 27:
+                case ExitCodes.VersionIsOutdated:
                     baseScanProcessor.ScanProgressLogAction($"Exitcode {exitcode}: The application version is out of date", LogLevel.Error);
                     break;
-                case 28:
+                case ExitCodes.ScanAgentsNotFound:
                     baseScanProcessor.ScanProgressLogAction($"Exitcode {exitcode}: No active scan agents", LogLevel.Error);
                     break;
-                case 29:
+                case ExitCodes.AccessTokenIsInvalid:
                     baseScanProcessor.ScanProgressLogAction($"Exitcode {exitcode}: Invalid access token", LogLevel.Critical);
                     break;
-                case 30:
+                case ExitCodes.PolicySettingsFileNotExists:
                     baseScanProcessor.ScanProgressLogAction($"Exitcode {exitcode}: The file with the policy settings does not exist", LogLevel.Error);
                     break;
-                case 31:
+                case ExitCodes.ProjectScanIsAlreadyRunning:
                     baseScanProcessor.ScanProgressLogAction($"Exitcode {exitcode}: Another scan for this project is already running", LogLevel.Error);
                     break;
-                case 33:
+                case ExitCodes.FailedRefreshSources:
                     baseScanProcessor.ScanProgressLogAction($"Exitcode {exitcode}: An error occurred while refreshing the sources", LogLevel.Error);
                     break;
-                case 36:
+                case ExitCodes.InvalidProjectSettingsVersion:
                     baseScanProcessor.ScanProgressLogAction($"Exitcode {exitcode}: Invalid .aiproj settings file version", LogLevel.Error);
                     break;
-                case 34:
+                case ExitCodes.NoScanModules:
                     baseScanProcessor.ScanProgressLogAction($"Exitcode {exitcode}: No scan modules selected", LogLevel.Error);
                     break;
-                case 60:
+                case ExitCodes.FailedPoliciesAndNotCriticalError:
                     baseScanProcessor.ScanProgressLogAction($"Exitcode {exitcode}: Non-critical error. The scan policy is violated", LogLevel.Warning);
                     break;
-                case -1:
+                case ExitCodes.FalseInitKeeper:
                     baseScanProcessor.ScanProgressLogAction($"Exitcode {exitcode}: Failed to initialize the application", LogLevel.Critical);
                     break;
-                case 35:
+                case ExitCodes.InvalidBlackBoxSettings:
                     baseScanProcessor.ScanProgressLogAction($"Exitcode {exitcode}: Invalid BlackBox settings", LogLevel.Error);
                     break;
-                case 37:
+                case ExitCodes.InvalidLogLevel:
                     baseScanProcessor.ScanProgressLogAction($"Exitcode {exitcode}: Invalid log level", LogLevel.Error);
                     break;
-                case 38:
+                case ExitCodes.InvalidConfiguration:
                     baseScanProcessor.ScanProgressLogAction($"Exitcode {exitcode}: The appSettings.json file content is incorrect or the file is missing", LogLevel.Error);
                     break;
-                case 39:
+                case ExitCodes.InvalidProgrammingLanguage:
                     baseScanProcessor.ScanProgressLogAction($"Exitcode {exitcode}: Failed to determine the programming language", LogLevel.Error);
                     break;
-                case -2:
+                case ExitCodes.RunAnotherProcessFailed:
                     baseScanProcessor.ScanProgressLogAction($"Exitcode {exitcode}: The process is already started", LogLevel.Error);
                     break;
-                case 100:
+                case ExitCodes.Cancelled:
                     baseScanProcessor.ScanProgressLogAction($"Exitcode {exitcode}: Scan canceled", LogLevel.Error);
                     break;
-                case 1000:
+                case ExitCodes.UnknownError:
                     baseScanProcessor.ScanProgressLogAction($"Exitcode {exitcode}: Unknown error", LogLevel.Critical);
                     break;
             }
@@ -338,7 +338,7 @@ namespace AI.ScanAgent.Common.BaseScanAgent
             // with 11 even for commands that make no report.
             if (!ValidateReportSettings() || !await baseScanProcessor.InitReportTemplatesAsync())
             {
-                return 11;
+                return ExitCodes.InvalidReportSettings;
             }
 
             // Any report request needs a local folder, unless reports are saved on the server.
@@ -347,7 +347,7 @@ namespace AI.ScanAgent.Common.BaseScanAgent
                 if (!CommandParameters.SaveReportsOnServer && CommandParameters.ReportsFolder.IsEmpty())
                 {
                     baseScanProcessor.ScanProgressLogAction("Invalid value for the --reports-folder parameter", LogLevel.Error);
-                    return 9;
+                    return ExitCodes.InvalidReportsFolder;
                 }
             }
 
@@ -356,7 +356,7 @@ namespace AI.ScanAgent.Common.BaseScanAgent
                 if (!CommandParameters.ProjectSettingsPath.FileExists())
                 {
                     baseScanProcessor.ScanProgressLogAction($"Invalid value for the --project-settings-file parameter. Settings file not exists: {CommandParameters.ProjectSettingsPath}", LogLevel.Error);
-                    return 8;
+                    return ExitCodes.ProjectFileNotExists;
                 }
 
                 return await baseScanProcessor
@@ -378,7 +378,7 @@ namespace AI.ScanAgent.Common.BaseScanAgent
                 if (!CommandParameters.PolicySettingsPath.FileExists())
                 {
                     baseScanProcessor.ScanProgressLogAction($"Invalid value for the --policy-settings-file parameter. Policy settings file does not exist: {CommandParameters.PolicySettingsPath}", LogLevel.Error);
-                    return 30;
+                    return ExitCodes.PolicySettingsFileNotExists;
                 }
 
                 return await baseScanProcessor.UpdatePolicyAsync(CommandParameters.ProjectName, CommandParameters.PolicySettingsPath);

@@ -14,56 +14,56 @@ namespace AI.ScanAgent.Common.Exceptions
             switch (ex)
             {
                 case ReportEmailSendingException:
-                    return 7;
+                    return ExitCodes.EmailSendingError;
                 case ProjectNotFoundException:
-                    return 4;
+                    return ExitCodes.ProjectNotFound;
                 case InvalidLicenseException:
-                    return 3;
+                    return ExitCodes.InvalidLicense;
                 case MyDirectoryNotFoundException:
-                    return 2;
+                    return ExitCodes.DirectoryNotFound;
                 case InvalidCertificateException:
-                    return 12;
+                    return ExitCodes.CertificateNotFound;
                 case InvalidCertificatePasswordException:
-                    return 23;
+                    return ExitCodes.CertificatePasswordIsNotCorrect;
                 // Exit code 13 is shared by removed scans, dequeued scans and deleted projects.
                 case ScanRemovedException:
-                    return 13;
+                    return ExitCodes.ScanRemoved;
                 case ScanDequeuedException:
-                    return 13;
+                    return ExitCodes.ScanRemoved;
                 case InvalidPoliciesException:
-                    return 17;
+                    return ExitCodes.InvalidPolicies;
                 case InvalidReportsFolderException:
-                    return 9;
+                    return ExitCodes.InvalidReportsFolder;
                 case InvalidSettingsException:
-                    return 5;
+                    return ExitCodes.InvalidProjectSettings;
                 case InvalidServerCertificateException:
-                    return 24;
+                    return ExitCodes.ServerCertificateNotFound;
                 case InvalidServerUriException:
-                    return 25;
+                    return ExitCodes.ServerUriIsInvalid;
                 case InvalidAccessTokenException:
-                    return 29;
+                    return ExitCodes.AccessTokenIsInvalid;
                 case ProjectScanIsAlreadyRunningException:
-                    return 31;
+                    return ExitCodes.ProjectScanIsAlreadyRunning;
                 case ProjectDeletedException:
-                    return 13;
+                    return ExitCodes.ScanRemoved;
                 case FailedRefreshSourcesException:
-                    return 33;
+                    return ExitCodes.FailedRefreshSources;
                 case InvalidBlackBoxSettingsException:
-                    return 35;
+                    return ExitCodes.InvalidBlackBoxSettings;
                 case InvalidProjectSettingsVersionException:
-                    return 36;
+                    return ExitCodes.InvalidProjectSettingsVersion;
                 case InvalidLogLevelException:
-                    return 37;
+                    return ExitCodes.InvalidLogLevel;
                 case InvalidConfigurationException:
-                    return 38;
+                    return ExitCodes.InvalidConfiguration;
                 case InvalidProgrammingLanguageException:
-                    return 39;
+                    return ExitCodes.InvalidProgrammingLanguage;
                 // Stopped and failed scans both exit with 100.
                 case ScanStoppedException:
                 case FailedScanException:
-                    return 100;
+                    return ExitCodes.Cancelled;
                 default:
-                    return 1000;
+                    return ExitCodes.UnknownError;
             }
         }
     }
