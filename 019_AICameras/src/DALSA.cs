@@ -293,7 +293,7 @@ namespace AI.Cameras
             IsCallBack = true;
             if (!argsNotify.Trash)
             {
-                Log.Info($"***相机图像格式为{m_Buffers.Format.ToString()}***");
+                Log.Info($"***相机图像格式为{m_Buffers.Format}***");
                 IntPtr addr;
                 m_Buffers.GetAddress(out addr);
                 try

@@ -83,7 +83,7 @@ namespace AI.Cameras
             // Name and index come from the count before the add. With 2 cameras configured, the
             // new one is "Camera3" with index "3".
             entity.CameraName.Value = $"Camera{Config.CameraConfig.Cameras.Count + 1}";
-            entity.CameraIndex.Value = $"{(Config.CameraConfig.Cameras.Count + 1).ToString()}";
+            entity.CameraIndex.Value = (Config.CameraConfig.Cameras.Count + 1).ToString();
             try
             {
                 // If the driver object cannot be created or enumeration fails, the error is
