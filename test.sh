@@ -45,7 +45,7 @@ PG_PORT=55432
 PG_DATA=/tmp/security-pg
 PG_DB=security
 # Schema files loaded into $PG_DB in this order, each written to run again harmlessly.
-PG_SCHEMA_FILES=(004_AIEnterpriseConfiguration/Schema/settings.sql)
+PG_SCHEMA_FILES=(src/AI/Enterprise/Configuration/Schema/settings.sql)
 export SECURITY_TEST_POSTGRES="Host=127.0.0.1;Port=$PG_PORT;Database=$PG_DB;Username=security;Password=security"
 
 as_pg() { if [ "$(id -u)" = 0 ]; then runuser -u postgres -- "$@"; else "$@"; fi; }
@@ -156,7 +156,7 @@ echo "$out"
 add_counts "$out"
 if [ $status -ne 0 ] && [ $failed -eq 0 ]; then failed=1; fi
 
-# The WinForms ListView (001_AI/Meldemex.Control.csproj) runs under Debian's Mono with an X display.
+# The WinForms ListView (src/Meldemex/Control/Meldemex.Control.csproj) runs under Debian's Mono with an X display.
 mono_pkgs="mono-runtime libmono-system-windows-forms4.0-cil libmono-system-drawing4.0-cil libmono-system-design4.0-cil libgdiplus fonts-dejavu-core xvfb xauth"
 missing=$(for p in $mono_pkgs; do dpkg-query -W -f='${Status}' "$p" 2>/dev/null | grep -q 'ok installed' || echo "$p"; done)
 if [ -n "$missing" ]; then

@@ -12,7 +12,7 @@ using LogLevel = AI.Enterprise.Contracts.LogLevel;
 namespace Security.Tests.Storage;
 
 /// <summary>
-/// 004's settings store on the PostgreSQL that test.sh starts with 004_AIEnterpriseConfiguration/Schema/settings.sql loaded.
+/// The settings store on the PostgreSQL that test.sh starts with src/AI/Enterprise/Configuration/Schema/settings.sql loaded.
 /// Each test works in a schema of its own, holding the store's tables and a copy of their rows, so that it may remove rows
 /// without touching the tables that other test runs share.
 /// </summary>
