@@ -569,6 +569,9 @@ namespace AI.Cameras
             switch (config.TRGMode.ToEnum<CameraTrgMode>())
             {
                 case CameraTrgMode.Off:
+                    // The grab that a software trigger stopped starts again for the camera's own frames.
+                    if (!m_Xfer.Grabbing)
+                        m_Xfer.Grab();
                     break;
                 case CameraTrgMode.SoftWare:
                     // If Snap fails, the event is set at once so the caller does not block for a
@@ -583,6 +586,8 @@ namespace AI.Cameras
 
                     break;
                 case CameraTrgMode.IO:
+                    if (!m_Xfer.Grabbing)
+                        m_Xfer.Grab();
                     break;
                 default:
                     break;
@@ -713,6 +718,8 @@ namespace AI.Cameras
             switch (config.TRGMode.ToEnum<CameraTrgMode>())
             {
                 case CameraTrgMode.Off:
+                    if (!m_Xfer.Grabbing)
+                        m_Xfer.Grab();
                     break;
                 case CameraTrgMode.SoftWare:
                     if (m_Xfer.Grabbing)
@@ -725,6 +732,8 @@ namespace AI.Cameras
                     Log.Info("***等待相机采图完成***");
                     break;
                 case CameraTrgMode.IO:
+                    if (!m_Xfer.Grabbing)
+                        m_Xfer.Grab();
                     Log.Info("***等待相机采图完成***");
                     break;
                 default:
