@@ -1,7 +1,7 @@
 /*
  * Small working replacement for CvCropUltImgRegion, the native routine that finds the imaged
- * region of an ultrasound frame, called through DllImport by src/AI/Common
- * Tools/UsImageRegionSegHelper; the original cannot be had. CropImage reads the frame as
+ * region of an ultrasound frame, called through DllImport by
+ * src/AI/Common/Tools/UsImageRegionSegHelper; the original cannot be had. CropImage reads the frame as
  * imgInfoIn gives it (width, height, stride, bytes per pixel, Bgr or Bgra) and writes to
  * rectInfoOut (x, y, width, height) the bounding box of the pixels whose grey value is above a
  * fixed threshold; it answers false when there are none, so CropWithCvCore keeps the whole frame.

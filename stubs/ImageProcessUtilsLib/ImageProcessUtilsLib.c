@@ -1,6 +1,6 @@
 /*
  * Small working replacement for ImageProcessUtilsLib, the native image library that
- * src/AI/Common MoldedImage calls through DllImport to build network inputs; the original cannot
+ * src/AI/Common/MoldedImage calls through DllImport to build network inputs; the original cannot
  * be had. It is written from MoldedImage's calls and follows the managed twins in RawImage
  * (bilinear resize) and MoldedImage (ExtractRGB24AsGray/AsColor). test.sh builds it with the
  * machine's C compiler into libImageProcessUtilsLib.so, which the build copies next to the

@@ -1,5 +1,5 @@
 // Small working replacement for the NLog.Targets.ElasticSearch package (not served), for
-// src/AI/Domain Logging/Extensions/LoggerConfigurationExtensions.
+// src/AI/Domain/Logging/Extensions/LoggerConfigurationExtensions.
 using NLog.Layouts;
 
 namespace NLog.Targets.ElasticSearch;

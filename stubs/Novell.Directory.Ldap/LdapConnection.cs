@@ -1,5 +1,5 @@
 // Small working replacement for the Novell.Directory.Ldap package (not served), for
-// src/AI/Enterprise/Security Services/NovellLdapProvider; it hands on to System.DirectoryServices.Protocols.
+// src/AI/Enterprise/Security/Services/NovellLdapProvider; it hands on to System.DirectoryServices.Protocols.
 using System.Net;
 using System.Net.Security;
 using System.Net.Sockets;

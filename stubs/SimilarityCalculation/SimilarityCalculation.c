@@ -1,6 +1,6 @@
 /*
  * Small working replacement for SimilarityCalculation, the native SIFT and MS-SSIM image
- * similarity library that src/AI/Common Tools/ImageSimilarityCalcHelper calls through DllImport;
+ * similarity library that src/AI/Common/Tools/ImageSimilarityCalcHelper calls through DllImport;
  * the original cannot be had. Both entry points compare the grey values of the two images by
  * their structural similarity (SSIM, the mean over 8x8 blocks): SIFTCalcuSimilarity at full
  * size, MSSSIMAddSIFTCalcuSimilarity averaged over the full size and up to four halvings of it.

@@ -1,5 +1,5 @@
 // Small working replacement for the NLog.StructuredLogging.Json package (not served), for
-// src/AI/Domain Logging/Layouts/JsonWithDefinedPropertiesLayout and LoggerConfigurationExtensions.
+// src/AI/Domain/Logging/Layouts/JsonWithDefinedPropertiesLayout and LoggerConfigurationExtensions.
 using System.Globalization;
 
 namespace NLog.StructuredLogging.Json.Helpers;

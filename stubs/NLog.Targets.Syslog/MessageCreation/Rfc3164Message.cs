@@ -1,5 +1,5 @@
 // Small working replacement for the NLog.Targets.Syslog package (not served), for
-// src/AI/Domain Logging/Extensions/LoggerConfigurationExtensions.
+// src/AI/Domain/Logging/Extensions/LoggerConfigurationExtensions.
 using System.Globalization;
 
 namespace NLog.Targets.Syslog.MessageCreation;
