@@ -82,17 +82,20 @@ if ! ( flock 9 && start_postgres ) 9>/tmp/security-pg.lock; then
 fi
 
 # OpenLDAP for the LDAP sign-in tests (023): a private slapd under /tmp that listens on 127.0.0.1
-# only, plain on $LDAP_PORT and over SSL (a self-signed certificate) on $LDAPS_PORT, holding the
-# directory of $LDAP_LDIF (users, and groups that the memberof overlay lists on their members).
+# only, plain on $LDAP_PORT and over SSL on $LDAPS_PORT (a self-signed certificate for 127.0.0.1,
+# in $SECURITY_TEST_LDAP_CERT), holding the directory of $LDAP_LDIF (users, and groups that the
+# memberof overlay lists on their members).
 # Debian's slapd, ldap-utils and libldap (which System.DirectoryServices.Protocols loads) are
 # installed when missing; a server already running there is reused, and made anew when the LDIF
-# has changed.
+# or the certificate's names have changed.
 LDAP_PORT=55389
 LDAPS_PORT=55636
 LDAP_DIR=/tmp/security-ldap
 LDAP_LDIF=tests/Security.Tests/Security/directory.ldif
 LDAP_SUFFIX=dc=security,dc=test
+LDAP_CERT_SUBJECT=(-subj /CN=localhost -addext subjectAltName=IP:127.0.0.1)
 export SECURITY_TEST_LDAP="127.0.0.1:$LDAP_PORT:$LDAPS_PORT"
+export SECURITY_TEST_LDAP_CERT="$LDAP_DIR/cert.pem"
 
 start_slapd() {
     local pkg missing=() sum
@@ -104,13 +107,13 @@ start_slapd() {
         echo "slapd slapd/no_configuration boolean true" | debconf-set-selections
         { apt-get update -qq && DEBIAN_FRONTEND=noninteractive apt-get install -y -qq "${missing[@]}"; } >/dev/null || return 1
     fi
-    sum=$(sha1sum <"$LDAP_LDIF")
+    sum=$( { cat "$LDAP_LDIF"; echo "${LDAP_CERT_SUBJECT[*]}"; } | sha1sum)
     if [ "$(cat "$LDAP_DIR/loaded" 2>/dev/null)" != "$sum" ]; then
         if [ -s "$LDAP_DIR/slapd.pid" ] && kill "$(cat "$LDAP_DIR/slapd.pid")" 2>/dev/null; then
             for _ in $(seq 50); do [ -e "$LDAP_DIR/slapd.pid" ] || break; sleep 0.2; done  # slapd removes it on exit
         fi
         rm -rf "$LDAP_DIR" && mkdir -p "$LDAP_DIR/data" || return 1
-        openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj /CN=localhost \
+        openssl req -x509 -newkey rsa:2048 -nodes -days 3650 "${LDAP_CERT_SUBJECT[@]}" \
             -keyout "$LDAP_DIR/key.pem" -out "$LDAP_DIR/cert.pem" 2>/dev/null || return 1
         cat >"$LDAP_DIR/slapd.conf" <<CONF
 include /etc/ldap/schema/core.schema

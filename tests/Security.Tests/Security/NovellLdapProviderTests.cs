@@ -5,6 +5,7 @@ using AI.Enterprise.Audit.Subjects;
 using AI.Enterprise.Contracts.Model;
 using AI.Enterprise.Security.Services;
 using AI.Enterprise.Security.Settings;
+using System.Security.Cryptography.X509Certificates;
 using Microsoft.Extensions.Logging.Abstractions;
 using NLog.Extensions.Logging;
 using Security.Tests.Logging;
@@ -75,9 +76,22 @@ public class NovellLdapProviderTests
         Assert.Equal(("alice", "Alice Archer", "alice@security.test", false), (user.Login, user.Name, user.Email, user.IsRoot));
         provider.ValidateCredentials(settings, "alice", "alice-secret", UserMappings);
 
-        // Over SSL the provider's certificate callback accepts the server's self-signed certificate.
-        signedIn = await provider.AuthenticateAsync(providerId, Settings(useSsl: true), "bob", "bob-secret", UserMappings, RoleMappings);
-        Assert.Equal("Bob Baker", signedIn.User.Name);
+        // Over SSL the server's self-signed certificate is refused until it is trusted.
+        await Assert.ThrowsAsync<UnauthorizedAccessException>(() =>
+            provider.AuthenticateAsync(providerId, Settings(useSsl: true), "bob", "bob-secret", UserMappings, RoleMappings));
+        using var certificate = X509Certificate2.CreateFromPem(File.ReadAllText(Environment.GetEnvironmentVariable("SECURITY_TEST_LDAP_CERT")!));
+        using var trusted = new X509Store(StoreName.Root, StoreLocation.CurrentUser);
+        trusted.Open(OpenFlags.ReadWrite);
+        trusted.Add(certificate);
+        try
+        {
+            signedIn = await provider.AuthenticateAsync(providerId, Settings(useSsl: true), "bob", "bob-secret", UserMappings, RoleMappings);
+            Assert.Equal("Bob Baker", signedIn.User.Name);
+        }
+        finally
+        {
+            trusted.Remove(certificate);
+        }
 
         await Assert.ThrowsAsync<UnauthorizedAccessException>(() =>
             provider.AuthenticateAsync(providerId, settings, "alice", "bob-secret", UserMappings, RoleMappings));
@@ -85,9 +99,10 @@ public class NovellLdapProviderTests
         Assert.Null(await provider.AuthenticateAsync(providerId, settings, "mallory", "x", UserMappings, RoleMappings));
         Assert.Null(await provider.AuthenticateAsync(providerId, settings, "a*", "alice-secret", UserMappings, RoleMappings));
 
-        var audit = Assert.Single(NLogConfigs.Lines(_audit, "audit"));
-        Assert.Matches($@"\|Authentication\|Authentication\|5\|.* suser=alice obj={providerId} dsthost=127\.0\.0\.1 " +
-                       @"cat=/Authentication/Login outcome=Failed msg=Login failed\. Invalid username or password$", audit);
+        Assert.Collection(NLogConfigs.Lines(_audit, "audit"),
+            refused => Assert.Matches(@" suser=bob .* outcome=Failed msg=Login error\. Couldn't connect to host$", refused),
+            audit => Assert.Matches($@"\|Authentication\|Authentication\|5\|.* suser=alice obj={providerId} dsthost=127\.0\.0\.1 " +
+                                    @"cat=/Authentication/Login outcome=Failed msg=Login failed\. Invalid username or password$", audit));
 
         Assert.True(provider.TestConnection(settings));
         Assert.False(provider.TestConnection(new LdapSettings { Host = settings.Host, Port = 1, BaseDn = settings.BaseDn }));

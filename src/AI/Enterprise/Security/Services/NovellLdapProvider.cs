@@ -1,4 +1,5 @@
 using System.Net;
+using System.Net.Security;
 using System.Text;
 using AI.Domain.Constants;
 using AI.Enterprise.Security.Settings;
@@ -361,7 +362,7 @@ public class NovellLdapProvider : ILdapProvider
 
         var connectionOptions = new LdapConnectionOptions();
         connectionOptions.ConfigureRemoteCertificateValidationCallback(
-            (_, _, _, _) => true);  // Allows self-signed certificates
+            (_, _, _, errors) => errors == SslPolicyErrors.None);  // A trusted certificate that names the host
 
         var connection = new LdapConnection(connectionOptions) { ConnectionTimeout = ConnectionTimeoutInMilliSeconds };
 
