@@ -94,6 +94,13 @@ public class TokenServiceTests
         Assert.False(service.ValidateTokenSilent(access));
         Assert.Throws<UnauthorizedAccessException>(() => service.ValidateRefreshToken(subject, refresh));
 
+        // A token revoked near the end of the revoked set's day stays revoked after that day.
+        var later = service.Create(subject, AuthScope.Application);
+        _clock.UtcNow += TimeSpan.FromHours(23);
+        service.Invalidate(later);
+        _clock.UtcNow += TimeSpan.FromHours(2);
+        Assert.Throws<UnauthorizedAccessException>(() => service.ValidateToken(later));
+
         var noScope = service.Create(subject, AuthScope.None);
         Assert.Throws<SecurityTokenValidationException>(() => service.ValidateToken(noScope));
     }

@@ -213,9 +213,11 @@ public class TokenService : ITokenService
 
 	private HashSet<string> GetOrCreateRevokedTokens()
 	{
+		// Each new revocation keeps the whole set for another day, so the set never expires with
+		// revocations younger than the tokens they revoke.
 		if (_memoryCache.TryGetValue(RevokedCacheEntryName, out HashSet<string>? tokens))
 		{
-			return tokens!;
+			return _memoryCache.Set(RevokedCacheEntryName, tokens!, TimeSpan.FromDays(CacheExpiredDays));
 		}
 
 		_memoryCache.CreateEntry(RevokedCacheEntryName);
