@@ -1,6 +1,9 @@
 using System.IO.Compression;
 using System.Text;
 using AI.Common.PathUtils;
+using AI.Enterprise.API.Client.Authorization;
+using AI.Enterprise.API.Client.Authorization.Abstract;
+using AI.Enterprise.API.Client.Base;
 using AI.Enterprise.API.Client.FilesStore;
 using Microsoft.Extensions.Logging.Abstractions;
 using Utilities.Common.Compression;
@@ -51,6 +54,36 @@ public class StoreTests
         {
             work.TryDelete();
         }
+    }
+
+    [Fact]
+    public async Task ANamedDownloadKeepsTheResponsesNameOrIsUnpacked()
+    {
+        using var server = new ApiListener();
+        using var client = new NamedDownloadClient(new AuthorizationProviderByJwtToken(await server.SignInAsync(), server.Url));
+        var work = SystemPath.CreateRandomTempDirectory();
+        try
+        {
+            server.On("GET api/files/log", _ => new ApiAnswer(200, Encoding.UTF8.GetBytes("started"), "text/plain", "agent.log"));
+            server.On("GET api/files/reports", _ => new ApiAnswer(200, Zip(("report.html", "<html/>")), "application/zip", "reports.zip"));
+
+            Assert.Equal("started", (await client.DownloadNamedAsync("api/files/log", work)).ReadAllText());
+            Assert.Equal("started", work.Append("agent.log").ReadAllText());
+            var reports = await client.DownloadNamedAsync("api/files/reports", work.Append("reports"));
+            Assert.Equal("<html/>", reports.Append("report.html").ReadAllText());
+        }
+        finally
+        {
+            work.TryDelete();
+        }
+    }
+
+    private sealed class NamedDownloadClient : BaseApiFileHttpClient
+    {
+        public NamedDownloadClient(IAuthorizationProvider authProvider)
+            : base(authProvider, new DotNetCompressor(), NullLogger.Instance, new HttpClientSettings(false, true)) => InitializeHttpClient(AuthProvider);
+
+        public Task<SystemPath> DownloadNamedAsync(string url, SystemPath folder) => DownloadFileAsync(url, folder, readFileNameFromResponse: true);
     }
 
     private static byte[] Zip(params (string Name, string Text)[] files)

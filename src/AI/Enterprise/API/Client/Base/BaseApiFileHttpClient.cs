@@ -308,7 +308,7 @@ namespace AI.Enterprise.API.Client.Base
                         {
                             return await HttpClientHelper.DownloadFileAsync(HttpClient, AuthProvider,
                                 requestUrl, tempPathToDownload, onProgress: default, progressCallback,
-                                downloadFileNameFromResponse: readFileNameFromResponse, cancellationToken: cancellationToken
+                                downloadFileNameFromResponse: readFileNameFromResponse, cancellationToken: ct
                                 );
                         }
                         catch (ResponseStreamReadException)
@@ -332,12 +332,12 @@ namespace AI.Enterprise.API.Client.Base
                         // as the target folder. Any other content type is kept as a single file.
                         if (downloadedFileOptions.ContentType == "application/zip")
                         {
-                            Logger.LogDebug("Decompress downloaded file: {} to {}. Request id {}", tempPathToDownload,
+                            Logger.LogDebug("Decompress downloaded file: {} to {}. Request id {}", downloadedFileOptions.FilePath,
                                 pathToDownload, operationId
                             );
 
                             // Полученный файл архива распаковывается
-                            _compressor.DecompressFolder(tempPathToDownload, pathToDownload, cancellationToken, unpackProgress);
+                            _compressor.DecompressFolder(downloadedFileOptions.FilePath, pathToDownload, cancellationToken, unpackProgress);
                         }
                         else
                         {
@@ -367,8 +367,8 @@ namespace AI.Enterprise.API.Client.Base
                 );
 
                 // Matches the placement above: folder plus response name, or the caller's path
-                // unchanged.
-                return readFileNameFromResponse
+                // unchanged (also the folder that an archive was unpacked into).
+                return readFileNameFromResponse && downloadedFileOptions.ContentType != "application/zip"
                     ? pathToDownload.Append(downloadedFileOptions.FilePath.GetName())
                     : pathToDownload;
             }
