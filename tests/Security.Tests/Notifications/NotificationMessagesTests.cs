@@ -1,14 +1,17 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using AI.Domain.Scan.Enums;
 using AI.Enterprise.Contracts;
 using AI.Enterprise.Models.Permission;
 using AI.Enterprise.Models.ScanResult;
+using AI.Enterprise.Notifications.Messages;
 using AI.Enterprise.Notifications.Messages.Common;
 using AI.Enterprise.Notifications.Messages.Issue;
 using AI.Enterprise.Notifications.Messages.Permission;
 using AI.Enterprise.Notifications.Messages.PmRuleVulnType;
 using AI.Enterprise.Notifications.Messages.Report;
+using AI.Enterprise.Notifications.Messages.Role;
 using AI.Enterprise.Notifications.Messages.Scan;
 using AI.Enterprise.Notifications.Messages.ScanScheduler;
 using MessagePack;
@@ -43,6 +46,13 @@ public class NotificationMessagesTests
         Assert.Equal(42, copy.Progress.Value);
         Assert.Equal(3, copy.Statistic.High);
         Assert.Equal(7, copy.Statistic.Total);
+    }
+
+    [Fact]
+    public void EachRoleMessageHasItsOwnNotificationKey()
+    {
+        Assert.Equal(new[] { "RoleCreated", "RoleUpdated", "RoleDeleted" },
+            new[] { nameof(RoleCreatedMessage), nameof(RoleUpdatedMessage), nameof(RoleDeletedMessage) }.Select(MessageTypesExtensions.GetNotificationKey));
     }
 
     public static IEnumerable<object[]> Messages() => new[]

@@ -66,8 +66,8 @@ public static class MessageTypesExtensions
             { nameof(LdapSyncFinishedMessage), (typeof(LdapSyncFinishedMessage), nameof(LdapSyncFinishedMessage)[..^7]) },
 
             { nameof(RoleCreatedMessage), (typeof(RoleCreatedMessage), nameof(RoleCreatedMessage)[..^7]) },
-            { nameof(RoleUpdatedMessage), (typeof(RoleUpdatedMessage), nameof(RoleCreatedMessage)[..^7]) },
-            { nameof(RoleDeletedMessage), (typeof(RoleDeletedMessage), nameof(RoleCreatedMessage)[..^7]) },
+            { nameof(RoleUpdatedMessage), (typeof(RoleUpdatedMessage), nameof(RoleUpdatedMessage)[..^7]) },
+            { nameof(RoleDeletedMessage), (typeof(RoleDeletedMessage), nameof(RoleDeletedMessage)[..^7]) },
 
             { nameof(ProjectSettingsChangedMessage), (typeof(ProjectSettingsChangedMessage), nameof(ProjectSettingsChangedMessage)[..^7]) },
 

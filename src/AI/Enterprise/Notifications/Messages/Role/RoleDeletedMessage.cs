@@ -6,8 +6,7 @@ using Newtonsoft.Json;
 namespace AI.Enterprise.Notifications.Messages.Role;
 
 /// <summary>
-/// Shares the subscription key "RoleCreated" in the table, so clients subscribed to that key also
-/// receive deletions.
+/// Published under its own subscription key "RoleDeleted", so clients can tell deletions from creations.
 /// </summary>
 [MessagePackObject]
 public sealed class RoleDeletedMessage : BroadcastMessage

@@ -6,8 +6,7 @@ using Newtonsoft.Json;
 namespace AI.Enterprise.Notifications.Messages.Role;
 
 /// <summary>
-/// Shares the subscription key "RoleCreated" in the table, so clients subscribed to that key also
-/// receive updates.
+/// Published under its own subscription key "RoleUpdated", so clients can tell updates from creations.
 /// </summary>
 [MessagePackObject]
 public sealed class RoleUpdatedMessage : BroadcastMessage
