@@ -26,13 +26,13 @@ public sealed class StopAgentMessage : BroadcastMessage
     }
 
     /// <summary>
-    /// Both serializers use this constructor. The spelling of the parameter name differs from the
-    /// ScanResultId property, which matters for JSON name matching.
+    /// Both serializers use this constructor. JSON matches the parameters to the properties by
+    /// name, so scanResultId keeps the name of ScanResultId.
     /// </summary>
     [JsonConstructor, SerializationConstructor]
-    public StopAgentMessage(Guid id, Guid scanResutId) : base(id)
+    public StopAgentMessage(Guid id, Guid scanResultId) : base(id)
     {
-        ScanResultId = scanResutId;
+        ScanResultId = scanResultId;
     }
 
     [Key(1)]
