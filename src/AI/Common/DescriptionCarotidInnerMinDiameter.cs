@@ -4,14 +4,15 @@ using System.Runtime.Serialization;
 namespace AI.Common
 {
     /// <summary>
-    /// A single line given by two endpoints. Only the endpoints are data members, so the pixel
-    /// length is not serialized.
+    /// A single line given by two endpoints. The pixel length is a data member too, because
+    /// deserialization runs no constructor.
     /// </summary>
     [DataContract]
     public class MeasuringLine
     {
         private Point2D _startPoint;
         private Point2D _endPoint;
+        [DataMember]
         private int _Len;
 
         /// <summary>

@@ -4,8 +4,8 @@ using System.Runtime.Serialization;
 namespace AI.Common
 {
     /// <summary>
-    /// Holds two measuring lines, each given by two endpoints, plus their pixel lengths. Only the
-    /// four points are data members, so the lengths are not serialized.
+    /// Holds two measuring lines, each given by two endpoints, plus their pixel lengths. The
+    /// lengths are data members too, because deserialization runs no constructor.
     /// </summary>
     [DataContract]
     public class LesionSize
@@ -14,7 +14,9 @@ namespace AI.Common
         private Point2D _hPoint2;
         private Point2D _vPoint1;
         private Point2D _vPoint2;
+        [DataMember]
         private int _hLen;
+        [DataMember]
         private int _vLen;
 
         /// <summary>

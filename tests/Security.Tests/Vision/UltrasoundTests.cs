@@ -24,9 +24,11 @@ public class UltrasoundTests
         Assert.Equal(EnumDescriptionType.LesionSize, backSize.Type);
         Assert.Equal(P(3, 4), backSize.Value.HorizontalPoint2);
         Assert.Equal(0.4f, Assert.IsType<DescriptionCarotidRateOfStenosis>(back.Descriptions[1]).Value);
-        // The pixel lengths are worked out at construction: 5 and 1.414 truncated to 1.
-        Assert.Equal((5, 1), (size.Value.HorizontalLengthInPixel, size.Value.VerticalLengthInPixel));
-        Assert.Equal(5, new DescriptionCarotidInnerDiameter(new MeasuringLine(P(1, 1), P(4, 5))).Value.MeasuringLineLengthInPixel);
+        // The pixel lengths are worked out at construction (5, and 1.414 truncated to 1) and read back.
+        Assert.Equal((5, 1), (backSize.Value.HorizontalLengthInPixel, backSize.Value.VerticalLengthInPixel));
+        var line = new DescriptionCarotidInnerDiameter(new MeasuringLine(P(1, 1), P(4, 5)));
+        var lineBack = SerializeDeserializeHelper.DeserializeJsonResult<DescriptionCarotidInnerDiameter>(SerializeDeserializeHelper.SerializeToJsonString(line));
+        Assert.Equal(5, lineBack.Value.MeasuringLineLengthInPixel);
     }
 
     [Fact]
