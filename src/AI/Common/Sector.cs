@@ -22,10 +22,10 @@ namespace AI.Common
         {
             this._centerOfArc = centerOfArc;
             // A negative span is turned positive by moving the start: start 30 with span -20
-            // becomes start 50 with span 20.
+            // becomes start 10 with span 20.
             if (angleSpan < 0)
             {
-                this._startAngle = startAngle - angleSpan;
+                this._startAngle = startAngle + angleSpan;
                 this._angleSpan = -angleSpan;
             }
             else
@@ -39,11 +39,11 @@ namespace AI.Common
                 this._angleSpan = 360;
             }
 
-            // Works the same way as the angle: start radius 10 with span -4 becomes start 14 with
+            // Works the same way as the angle: start radius 10 with span -4 becomes start 6 with
             // span 4.
             if (radiusSpan < 0)
             {
-                this._startRadius = startRadius - radiusSpan;
+                this._startRadius = startRadius + radiusSpan;
                 this._radiusSpan = -radiusSpan;
             }
             else

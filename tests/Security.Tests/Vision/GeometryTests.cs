@@ -140,6 +140,9 @@ public class GeometryTests
 
         Assert.Throws<ArgumentException>(() => sector.AngleSpan = -10);
         Assert.Throws<ArgumentException>(() => sector.RadiusSpan = -1);
+        // Negative spans at construction cover the same ring: from 90 back to 30, from 20 in to 10.
+        var turned = new Sector(P(0, 0), 90, -60, 20, -10);
+        Assert.Equal((30f, 60f, 10f, 10f), (turned.StartAngle, turned.AngleSpan, turned.StartRadius, turned.RadiusSpan));
     }
 
     [Fact]
