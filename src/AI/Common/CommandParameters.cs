@@ -63,12 +63,29 @@ namespace AI.Common
         /// </summary>
         public static int LoadAgent(string[] args)
         {
-            return AgentParse(args, ArgParser);
+            return ParseIds(() => AgentParse(args, ArgParser));
         }
 
         public static int LoadAisa(string[] args)
         {
-            return AisaParse(args, ArgParser);
+            return ParseIds(() => AisaParse(args, ArgParser));
+        }
+
+        /// <summary>
+        /// An id option that is no Guid fails the parse as an invalid argument (3).
+        /// </summary>
+        private static int ParseIds(Func<int> parse)
+        {
+            try
+            {
+                return parse();
+            }
+            catch (FormatException e)
+            {
+                Console.WriteLine(@"Parsing failed");
+                Console.WriteLine(e.Message);
+                return 3;
+            }
         }
 
         /// <summary>
@@ -135,8 +152,8 @@ namespace AI.Common
             RunByService = parameter.RunByService;
             ListScanResults = parameter.ListScanResults;
             CompareScanResults = parameter.CompareScanResults;
-            // new Guid throws FormatException on malformed text, and that exception is not caught
-            // here.
+            // new Guid throws FormatException on malformed text, which ParseIds turns into exit
+            // code 3.
             OtherScanResultId = string.IsNullOrEmpty(parameter.OtherScanResultId) ? (Guid?) null : new Guid(parameter.OtherScanResultId);
             if (!string.IsNullOrEmpty(parameter.ShortScanResultId))
             {

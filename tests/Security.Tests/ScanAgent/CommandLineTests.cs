@@ -62,6 +62,7 @@ public class CommandLineTests
     [InlineData(ParserExitCodes.InvalidArgument, "--no-such-option")]
     [InlineData(ParserExitCodes.UnknownError, "-v", "--version")]
     [InlineData(ParserExitCodes.InvalidArgument, "--create-project")]
+    [InlineData(ParserExitCodes.InvalidArgument, "--project-id", "not-a-guid")]
     public void BadCommandLineGivesTheParserExitCode(int expected, params string[] args)
     {
         Assert.Equal(expected, ScanConsoleRunner.PrepareAgent(args));

@@ -59,13 +59,31 @@ namespace AI.ScanAgent.Common
 
         /// <summary>
         /// Returns 0 on success. A non-zero value comes from HandleErrors: 1 for help, 2 for a
-        /// missing value, 3 for an unknown option, 4 for anything else.
+        /// missing value, 3 for an unknown option (or, from ParseIds, a malformed id), 4 for
+        /// anything else.
         /// </summary>
         public static int LoadAgent(string[] args)
-            => AgentParse(args, ArgParser);
+            => ParseIds(() => AgentParse(args, ArgParser));
 
         public static int LoadAisa(string[] args)
-            => AisaParse(args, ArgParser);
+            => ParseIds(() => AisaParse(args, ArgParser));
+
+        /// <summary>
+        /// An id option that is no Guid fails the parse as an invalid argument.
+        /// </summary>
+        private static int ParseIds(Func<int> parse)
+        {
+            try
+            {
+                return parse();
+            }
+            catch (FormatException e)
+            {
+                Console.WriteLine("Parsing failed");
+                Console.WriteLine(e.Message);
+                return ParserExitCodes.InvalidArgument;
+            }
+        }
 
         /// <summary>
         /// Console client entry. It copies the client-only options first, then the shared ones.
@@ -112,7 +130,7 @@ namespace AI.ScanAgent.Common
 
         /// <summary>
         /// Copies options shared by both commands. Any non-empty id string that is not a valid Guid
-        /// makes the Guid constructor throw a FormatException, which is not caught here.
+        /// makes the Guid constructor throw a FormatException, which ParseIds turns into an exit code.
         /// </summary>
         private static void CommonParse(CommonCommands parameter)
         {
