@@ -63,7 +63,7 @@ public class ScanSettingsMappingTests
         BlackBoxSettings = new BlackBoxSettings
         {
             CustomHeaders = new List<string[]> { new[] { "X-Api", "1" } },
-            ProxySettings = new BlackBoxProxySettings { Username = "proxy", Password = "secret", Port = 3128 },
+            ProxySettings = new BlackBoxProxySettings { IsEnabled = true, Username = "proxy", Password = "secret", Port = 3128 },
             Authentication = new BlackBoxAuthentication
             {
                 AuthItem = new AuthenticationItem
@@ -129,6 +129,7 @@ public class ScanSettingsMappingTests
         Assert.Equal("http://shop.local", model.BlackBoxSettings.Site);
         Assert.Equal(("X-Api", "1"), (Assert.Single(model.BlackBoxSettings.AdditionalHttpHeaders).Key, Assert.Single(model.BlackBoxSettings.AdditionalHttpHeaders).Value));
         Assert.Equal((true, "proxy", 3128), (model.BlackBoxSettings.ProxySettings.IsActive, model.BlackBoxSettings.ProxySettings.Login, model.BlackBoxSettings.ProxySettings.Port));
+        Assert.True(_mapper.Map<BlackBoxProxySettingsModel>(new BlackBoxProxySettings { IsEnabled = true, Host = "proxy.local", Port = 3128 }).IsActive); // no login needed
         Assert.Equal(AuthType.Http, model.BlackBoxSettings.Authentication.Type);
         Assert.Equal(("web", "http://shop.local/me"), (model.BlackBoxSettings.Authentication.Http.Login, model.BlackBoxSettings.Authentication.Http.ValidationAddress));
         Assert.Equal(("https://git.local/shop.git", "main"), (model.SourceSettings.VcsSettings.RepositoryUrl, model.SourceSettings.VcsSettings.Branch));
@@ -148,7 +149,7 @@ public class ScanSettingsMappingTests
         Assert.Equal(@".\Scripting\JSAScripts", back.CommonSettings.JsaScriptingFolder);
         Assert.Equal((true, false, true), (back.PmTaintSettings.UseTaintAnalysis, back.PmTaintSettings.UsePmAnalysis, back.PmTaintSettings.UseCustomPmRules));
         Assert.Equal(new[] { "X-Api", "1" }, Assert.Single(back.BlackBoxSettings.CustomHeaders));
-        Assert.Equal(("proxy", "web"), (back.BlackBoxSettings.ProxySettings.Username, back.BlackBoxSettings.Authentication.AuthItem.Credentials.Login.Value));
+        Assert.Equal((true, "proxy", "web"), (back.BlackBoxSettings.ProxySettings.IsEnabled, back.BlackBoxSettings.ProxySettings.Username, back.BlackBoxSettings.Authentication.AuthItem.Credentials.Login.Value));
         Assert.Equal("-net", back.DotNetSettings.CustomParameters);
         Assert.Equal(75, back.CommonSettings.SourceSettings.LangPercentDistribution[LegacyProgrammingLanguageGroup.NetCsharpVB]);
 

@@ -23,7 +23,7 @@ public class ScanSettingsMappingProfile : Profile
 
 		CreateMap<Domain.ScanSettings.BlackBox.BlackBoxProxySettings, BlackBoxProxySettingsModel>()
 			.ForMember(x => x.IsEnabled, x => x.MapFrom(p => p.IsEnabled))
-			.ForMember(x => x.ConnectionUrl, x => x.MapFrom(p => p.Username))
+			.ForMember(x => x.ConnectionUrl, x => x.MapFrom(p => p.Host))
 			.ForMember(x => x.ProxyPassword, x => x.MapFrom(p => p.Password ?? string.Empty))
 			.ForMember(x => x.ProxyPort, x => x.MapFrom(p => p.Port ?? 3128));
 

@@ -181,10 +181,10 @@ public partial class ScanSettingsMappingProfile : Profile
                 opt => opt.MapFrom(x => x.CommonSettings.SearchWithScaEnabled))
             .ReverseMap();
 
-        // IsActive is derived from the user name: a proxy counts as active only when Username is
-        // not null or empty, so a password without a user name maps to an inactive proxy.
+        // IsActive and IsEnabled carry the same flag in both directions; a proxy needs no login
+        // to be active.
         CreateMap<BlackBoxProxySettings, BlackBoxProxySettingsModel>()
-            .ForMember(x => x.IsActive, opt => opt.MapFrom(x => !string.IsNullOrEmpty(x.Username)))
+            .ForMember(x => x.IsActive, opt => opt.MapFrom(x => x.IsEnabled))
             .ForMember(x => x.Login, opt => opt.MapFrom(x => x.Username))
             .ForMember(x => x.Password, opt => opt.MapFrom(x => x.Password))
             .ForMember(x => x.Port, opt => opt.MapFrom(x => x.Port))
