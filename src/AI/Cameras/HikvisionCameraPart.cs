@@ -249,9 +249,9 @@ namespace AI.Cameras
             ShowErrorMsg("ReceiveThreadProcess!1", nRet);
             uint nPayloadSize = stParam.nCurValue;    //获取数据包大小
 
-            m_BufForDriver = new byte[nPayloadSize];
-            // The address is taken without a pinning handle, so the same pointer is reused for
-            // every frame read by this thread.
+            // Allocated pinned, so the same pointer stays valid for every frame read by this
+            // thread.
+            m_BufForDriver = GC.AllocateArray<byte>((int)nPayloadSize, pinned: true);
             IntPtr pData = Marshal.UnsafeAddrOfPinnedArrayElement(m_BufForDriver, 0);
     
             if (pData == IntPtr.Zero)

@@ -245,7 +245,8 @@ namespace AI.Cameras
                 image.Type = imgInfo.imageType.ToString();
                 image.ByteLenght = img.VkCpGetBuffNeed();
                 image.Bits = 8;
-                image.Buffer = new byte[image.ByteLenght];
+                // Allocated pinned, so the address taken below stays valid for the buffer's life.
+                image.Buffer = GC.AllocateArray<byte>(image.ByteLenght, pinned: true);
 
 
                 Stopwatch sw = new Stopwatch();
@@ -255,8 +256,6 @@ namespace AI.Cameras
 
                 // Copies out of the SDK buffer before VkCpImageRelease returns it to the driver.
                 Marshal.Copy(img.VkCpGetImageBuff(), image.Buffer, 0, image.ByteLenght);
-                // The pointer is taken without a pinning handle, so it is only valid while the GC
-                // leaves Buffer in place.
                 image.IntPtr = Marshal.UnsafeAddrOfPinnedArrayElement(image.Buffer, 0);
 
 
