@@ -48,6 +48,8 @@ public class PermissionTests
         var back = project.ToModel().ToEntity();
         Assert.Equal(new[] { PermissionType.ViewProject, PermissionType.ManageProjectTags }, project.ToModel().Permissions);
         Assert.Equal(project, back);
+        // Rows that differ only by id are one entry in a set.
+        Assert.Single(new HashSet<ProjectPermissions> { project, new() { Id = 2, ProjectId = project.ProjectId, RoleId = 4, Permissions = project.Permissions } });
         Assert.Null(((ProjectPermissionsModel)null).ToEntity());
     }
 }

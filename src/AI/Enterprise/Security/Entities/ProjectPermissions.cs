@@ -17,12 +17,11 @@ namespace AI.Enterprise.Security.Entities
         public PermissionType Permissions { get; set; }
 
 		/// <summary>
-		/// Id is included in the hash but ignored by Equals.
+		/// Id is left out, as in Equals.
 		/// </summary>
 		public override int GetHashCode()
 		{
 			var hashCode = new HashCode (-259985287);
-			hashCode = hashCode.Add (Id);
 			hashCode = hashCode.Add (ProjectId.GetHashCode());
 			hashCode = hashCode.Add (RoleId);
 			return (int) hashCode.Add ((int)Permissions);
