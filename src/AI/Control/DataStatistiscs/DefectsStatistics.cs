@@ -65,11 +65,11 @@ namespace AI.Control.DataStatistiscs
             int defectcount = 0;
             var clsdefects = XMLConfig.CellConfig.CLSDefects.ToList();
             var clsDatas = XMLConfig.DataSetEntity.ClassDefects;
-            // The total is the number of entries in both data lists, not the sum of their values.
-            defectcount = clsDatas.Count;
+            // The total is the sum of the counts in both data lists.
+            defectcount = (int)clsDatas.Sum(s => s.ToDouble);
             var defects = XMLConfig.CellConfig.SEGDefects.ToList();
             var Datas = XMLConfig.DataSetEntity.DropDefects;
-            defectcount += Datas.Count;
+            defectcount += (int)Datas.Sum(s => s.ToDouble);
             string datapoints = defectcount.ToString() + ",";
             for (var i = 0; i < clsdefects.Count; i++)
             {
