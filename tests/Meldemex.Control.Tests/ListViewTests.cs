@@ -89,6 +89,13 @@ namespace Meldemex.Control.Tests
                 check(fruit.CheckState == CheckState.Checked, "the group shows checked");
                 fruit.Checked = false;
                 check(!apple.Checked && lv.CheckedItems.Count == 0, "unchecking the group takes its items out of CheckedItems");
+
+                lv.View = View.Icon;
+                lv.filterItem(0, new object[] { "stone" });
+                stoneY = lv.getItemRect(stone).Y;
+                lv.filterItem(0, new object[] { "stone" });
+                paint(lv);
+                check(lv.getItemRect(stone).Y == stoneY, "in Icon view a group whose items are all filtered out does not grow on each measure");
             }
         }
 
@@ -154,6 +161,34 @@ namespace Meldemex.Control.Tests
                 lv.filterItem(0, "B", FilterRangeMode.ContainsAll);
                 paint(lv);
                 check(filtered == 3 && lv.getItemRect(b).Y == firstRow, "only b holds the word");
+            }
+        }
+
+        public static void ColumnOptionRowsHoverAndWheel()
+        {
+            using (Form form = new Form())
+            {
+                ListView lv = newList(form);
+                for (int i = 0; i < 10; i++) lv.Columns.Add("Column " + i);
+                // The popup that hides and freezes columns: with 12 columns both its lists scroll.
+                Type type = typeof(ListView).Assembly.GetType("Meldemex.Control.ListView+ColumnHeaderControl+OptionControl");
+                System.Windows.Forms.Control options = (System.Windows.Forms.Control)Activator.CreateInstance(type, field(lv, "_columnControl"), lv.Font);
+                form.Controls.Add(options);
+                System.Collections.IList shown = (System.Collections.IList)field(options, "itemsVisibility");
+                System.Collections.IList frozen = (System.Collections.IList)field(options, "itemsFreeze");
+
+                // Visibility rows are 20 px high from y 23, freeze rows from y 247.
+                raise(options, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, 10, 53, 0));
+                raise(options, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, 10, 33, 0));
+                check((bool)field(shown[0], "hover") && !(bool)field(shown[1], "hover"), "moving up a row leaves only that row hovered");
+                raise(options, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, 10, 257, 0));
+                check(!(bool)field(shown[0], "hover") && (bool)field(frozen[0], "hover"), "the freeze list's row takes the hover");
+
+                ScrollBar scroll = (ScrollBar)field(options, "vscFreeze");
+                raise(options, "OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, 10, 257, -120));
+                check(scroll.Value == 1, "turning the wheel down scrolls the list down");
+                raise(options, "OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, 10, 257, 120));
+                check(scroll.Value == 0, "turning it up scrolls back");
             }
         }
 
@@ -237,6 +272,11 @@ namespace Meldemex.Control.Tests
         private static void raise(System.Windows.Forms.Control control, string method, EventArgs e)
         {
             typeof(System.Windows.Forms.Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { e });
+        }
+
+        private static object field(object target, string name)
+        {
+            return target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
         }
 
         private static void check(bool condition, string what)

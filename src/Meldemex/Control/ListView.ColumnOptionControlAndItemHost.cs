@@ -949,7 +949,7 @@ public partial class ListView : System.Windows.Forms.Control
                     i = 0;
                     for (; i < ViewableRowCount; i++)
                     {
-                        redraw = redraw || itemsVisibility[i + vscVisibility.Value].mouseMove(e);
+                        redraw |= itemsVisibility[i + vscVisibility.Value].mouseMove(e);
                     }
                 }
                 else
@@ -968,7 +968,7 @@ public partial class ListView : System.Windows.Forms.Control
                     i = 0;
                     for (; i < ViewableRowCount; i++)
                     {
-                        redraw = redraw || itemsFreeze[i + vscFreeze.Value].mouseMove(e);
+                        redraw |= itemsFreeze[i + vscFreeze.Value].mouseMove(e);
                     }
                 }
                 else
@@ -996,7 +996,7 @@ public partial class ListView : System.Windows.Forms.Control
                 {
                     if (vscVisibility.Visible)
                     {
-                        if (e.Delta < 0)
+                        if (e.Delta > 0)
                         {
                             if (vscVisibility.Value > 0)
                                 vscVisibility.Value -= 1;
@@ -1012,7 +1012,7 @@ public partial class ListView : System.Windows.Forms.Control
                 {
                     if (vscFreeze.Visible)
                     {
-                        if (e.Delta < 0)
+                        if (e.Delta > 0)
                         {
                             if (vscFreeze.Value > 0)
                                 vscFreeze.Value -= 1;

@@ -727,9 +727,9 @@ namespace Meldemex.Control
                         if (this._groupSize.Width < w)
                             this._groupSize.Width = w;
 
-                        // When nothing is visible y stays 0 and the previous height is kept.
-                        if (y > 0)
-                            this._groupSize.Height = y;
+                        // When nothing is visible y stays 0, so the group measures zero high and
+                        // gets no header.
+                        this._groupSize.Height = y;
 
                         this._headerSize.Width = this._groupSize.Width;
 
