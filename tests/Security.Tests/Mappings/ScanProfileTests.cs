@@ -62,14 +62,14 @@ public class ScanProfileTests
         var agent = new ScanAgentWithScanSource
         {
             Name = "agent-1", ProjectName = "Shop", BranchName = "main", Progress = new ScanProgress(Stage.Scanning, 10),
-            Tags = new List<Tag> { new() { Type = TagType.Environment, Value = "Linux" }, new() { Type = TagType.Environment, Value = "Windows" } },
+            Tags = new List<Tag> { new() { Type = TagType.Environment, Value = "prod" }, new() { Type = TagType.Operating_system, Value = "Linux" }, new() { Type = TagType.Operating_system, Value = "Windows" } },
         };
         var agentModel = _mapper.Map<ScanAgentModel>(agent);
         Assert.Equal(("agent-1", "Linux", "Shop", "main", 10), (agentModel.Name, agentModel.OperatingSystem, agentModel.ProjectName, agentModel.BranchName, agentModel.Progress.Value));
-        var plain = _mapper.Map<ScanAgentModel>(new AI.Domain.ScanScheduler.ScanAgent { Name = "agent-2", ProjectId = Guid.NewGuid(), Tags = new List<Tag> { new() { Type = TagType.Environment, Value = "Mac" } } });
+        var plain = _mapper.Map<ScanAgentModel>(new AI.Domain.ScanScheduler.ScanAgent { Name = "agent-2", ProjectId = Guid.NewGuid(), Tags = new List<Tag> { new() { Type = TagType.Operating_system, Value = "Mac" } } });
         Assert.Equal(("Mac", null, null), (plain.OperatingSystem, plain.ProjectName, plain.Progress));
         // the older agent with its project (ScanScheduler's profile) keeps its progress and the agent rules
-        var older = _mapper.Map<ScanAgentModel>(new ScanAgentWithProject { ProjectName = "Shop", Progress = new ScanProgress(Stage.Scanning, 20), Tags = new List<Tag> { new() { Type = TagType.Environment, Value = "Linux" } } });
+        var older = _mapper.Map<ScanAgentModel>(new ScanAgentWithProject { ProjectName = "Shop", Progress = new ScanProgress(Stage.Scanning, 20), Tags = new List<Tag> { new() { Type = TagType.Operating_system, Value = "Linux" } } });
         Assert.Equal(("Linux", 20), (older.OperatingSystem, older.Progress.Value));
 
         var light = _mapper.Map<ScanStatisticLightModel>(new ScanStatisticLight { High = 2, Initiator = new InitiatorInfo { Type = InitiatorType.AccessToken, Name = "ci" } });

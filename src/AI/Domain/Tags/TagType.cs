@@ -2,6 +2,7 @@ namespace AI.Domain.Tags
 {
     public enum TagType
     {
-        Environment
+        Environment,
+        Operating_system
     }
 }

@@ -150,12 +150,12 @@ namespace AI.Enterprise.Mappings.Projects
                 .ForMember(dest => dest.BranchName, opt => opt.Ignore());
 
             // IncludeAllDerived lets maps for derived source types inherit this configuration,
-            // including the OperatingSystem rule below. If several Environment tags exist, the
+            // including the OperatingSystem rule below. If several Operating_system tags exist, the
             // first in Tags order supplies the value.
             CreateMap<AI.Domain.ScanScheduler.ScanAgent, ScanAgentModel>()
                 .IncludeAllDerived()
                 .ForMember(dest => dest.OperatingSystem, opt => opt.MapFrom(x =>
-                    x.Tags.FirstOrDefault(y => y.Type == TagType.Environment)!.Value)
+                    x.Tags.FirstOrDefault(y => y.Type == TagType.Operating_system)!.Value)
                 )
                 .ForMember(dest => dest.ProjectName, opt => opt.Ignore())
                 .ForMember(dest => dest.BranchName, opt => opt.Ignore())
