@@ -49,6 +49,12 @@ public class StoreTests
             Assert.Equal("<html/>", work.Append("reports", "report.html").ReadAllText());
             Assert.Equal("{}", work.Append("reports", "data", "report.json").ReadAllText());
             Assert.Equal(100, downloaded.Last());
+
+            // with no target path the logs land in a temp file, and the caller is told which
+            server.On($"GET api/store/{projectId}/logs/{scanResultId}", _ => new ApiAnswer(200, Encoding.UTF8.GetBytes("scan log"), "text/plain"));
+            var logs = await store.DownloadLogsAsync(projectId, scanResultId, downloaded.Add);
+            Assert.Equal("scan log", logs.ReadAllText());
+            logs.Delete();
         }
         finally
         {

@@ -43,7 +43,8 @@ public interface IStoreClient
     /// <param name="progress">Action to report downloading progress.</param>
     /// <param name="cancellationToken">Cancellation token.</param>
     /// <param name="options">Options for invoking service.</param>
-    Task DownloadLogsAsync(
+    /// <returns>Path to downloaded logs.</returns>
+    Task<SystemPath> DownloadLogsAsync(
         Guid projectId,
         Guid scanResultId,
         Action<int> progress,

@@ -11,7 +11,7 @@ namespace AI.Enterprise.Contracts.Clients
     public interface IStoreClient
     {
         Task DownloadLogsAsync(Guid projectId, Guid scanResultId, SystemPath pathToDownload, Action<int> progress, CancellationToken cancellationToken = default, InvokeOptions options = InvokeOptions.None);
-        Task DownloadLogsAsync(Guid projectId, Guid scanResultId, Action<int> progress, CancellationToken cancellationToken = default, InvokeOptions options = InvokeOptions.None);
+        Task<SystemPath> DownloadLogsAsync(Guid projectId, Guid scanResultId, Action<int> progress, CancellationToken cancellationToken = default, InvokeOptions options = InvokeOptions.None);
         Task DownloadReportsAsync(Guid projectId, Guid scanResultId, SystemPath pathToDownload, Action<int> progress, CancellationToken cancellationToken = default, InvokeOptions options = InvokeOptions.None);
         Task DownloadSourcesAsync(Guid projectId, Guid branchId, SystemPath pathToDownload, Action<int> progress, Action<int> unpackProgress, CancellationToken cancellationToken = default, InvokeOptions options = InvokeOptions.None);
         Task<SystemPath> DownloadSourcesAsync(Guid projectId, Guid branchId, Action<int> progress, Action<int> unpackProgress, CancellationToken cancellationToken = default, InvokeOptions options = InvokeOptions.None);

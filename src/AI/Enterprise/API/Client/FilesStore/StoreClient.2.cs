@@ -76,7 +76,7 @@ public sealed class StoreClient : BaseApiFileHttpClient, IStoreClient
             return DownloadFileAsync(contentLocation, pathToDownload, progress, cancellationToken: cancellationToken, options: options);
         }
         
-        public Task DownloadLogsAsync(Guid projectId, Guid scanResultId, Action<int> progress, CancellationToken cancellationToken = default, InvokeOptions options = InvokeOptions.None)
+        public Task<SystemPath> DownloadLogsAsync(Guid projectId, Guid scanResultId, Action<int> progress, CancellationToken cancellationToken = default, InvokeOptions options = InvokeOptions.None)
         {
             var contentLocation = $"{Store}/{projectId}/{Logs}/{scanResultId}";
             return DownloadFileAsync(contentLocation, progress, cancellationToken: cancellationToken, options: options);

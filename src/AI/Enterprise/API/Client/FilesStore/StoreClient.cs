@@ -89,9 +89,10 @@ public sealed class StoreClient : BaseApiFileHttpClient, IStoreClient
     }
 
     /// <summary>
-    /// With no target path given, the base class decides where the file is stored.
+    /// With no target path given, the base class decides where the file is stored and returns
+    /// that path.
     /// </summary>
-    public Task DownloadLogsAsync(
+    public Task<SystemPath> DownloadLogsAsync(
         Guid projectId,
         Guid scanResultId,
         Action<int> progress,
