@@ -31,6 +31,16 @@ public class SystemPathTests
     }
 
     [Fact]
+    public void EscapedNamesComeBackAsTheyWere()
+    {
+        var escaped = SystemPath.EscapeFileName("a:b#3ac", new[] { ':' });
+
+        Assert.Equal("a#3ab#233ac", escaped);
+        Assert.Equal("a:b#3ac", SystemPath.UnescapeFileName(escaped, new[] { ':' }));
+        Assert.Equal("/data/a#2fb", "/data/a#2fb".AsPath().EscapePath().UnescapePath().ToString());
+    }
+
+    [Fact]
     public void ExistsTellsFilesFromFolders()
     {
         var dir = SystemPath.CreateRandomTempDirectory();

@@ -34,8 +34,8 @@ public readonly partial struct SystemPath: IEquatable<SystemPath>
     private static readonly char[] _directorySeparatorChars = new[] { Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar };
     
     /// <summary>
-    /// Escaping writes each invalid file-name char as '#' plus at least two lowercase hex digits of
-    /// its code, e.g. ':' (58) becomes "#3a".
+    /// Escaping writes each invalid file-name char, and '#' itself, as '#' plus at least two
+    /// lowercase hex digits of its code, e.g. ':' (58) becomes "#3a" and '#' becomes "#23".
     /// </summary>
     private static readonly IReadOnlyDictionary<char, string> _escapeMap = InvalidCharsToEscapeMap(_invalidFileNameChars);
     /// <summary>
@@ -72,17 +72,18 @@ public readonly partial struct SystemPath: IEquatable<SystemPath>
 
     /// <summary>
     /// ToDictionary throws on duplicate keys, so a caller-supplied char list must not repeat a
-    /// character.
+    /// character. '#' is added last, so that a '#' in the name is escaped too.
     /// </summary>
     private static Dictionary<char, string> InvalidCharsToEscapeMap(IEnumerable<char> invalidChars)
-        => invalidChars.ToDictionary(x => x,
+        => invalidChars.Where(x => x != '#').Append('#').ToDictionary(x => x,
             static x => $"#{Convert.ToInt32(x):x2}");
 
     /// <summary>
     /// Two chars give the same key only if they repeat, so the same duplicate rule applies here.
+    /// "#23" comes last, so the '#' it gives back starts no other escape.
     /// </summary>
     private static Dictionary<string, string> InvalidCharsToUnescapeMap(IEnumerable<char> invalidChars)
-        => invalidChars.ToDictionary(
+        => invalidChars.Where(x => x != '#').Append('#').ToDictionary(
             static x => $"#{Convert.ToInt32(x):x2}",
             static x => x.ToString());
     
