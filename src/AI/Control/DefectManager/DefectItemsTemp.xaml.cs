@@ -21,9 +21,10 @@ namespace AI.Control.DefectManager
         /// </summary>
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
-            typeComboBox.ItemsSource = new string[] { "面积", "数量", "长度", "中心点X", "中心点Y", "平均灰度值", "方差" };
-            // Taken from DataContext at load; a later DataContext change is not picked up.
+            // Taken from DataContext at load, before the items let a bound Type select one; a later
+            // DataContext change is not picked up.
             itemEntity = DataContext as ConfigItemEntity;
+            typeComboBox.ItemsSource = new string[] { "面积", "数量", "长度", "中心点X", "中心点Y", "平均灰度值", "方差" };
         }
 
         private void BtDelete_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
@@ -84,8 +85,8 @@ namespace AI.Control.DefectManager
                 default:
                     break;
             }
-            // Writes the unit straight to the entity; this throws if selection changes before
-            // Loaded sets itemEntity or when DataContext is not a ConfigItemEntity.
+            // Writes the unit straight to the entity; this throws when DataContext is not a
+            // ConfigItemEntity.
             itemEntity.Unit = unitTextBox.Text;
         }
 
