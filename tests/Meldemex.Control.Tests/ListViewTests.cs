@@ -189,6 +189,13 @@ namespace Meldemex.Control.Tests
                 check(scroll.Value == 1, "turning the wheel down scrolls the list down");
                 raise(options, "OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, 10, 257, 120));
                 check(scroll.Value == 0, "turning it up scrolls back");
+                // clicks on the bar below its thumb page down until the last rows show
+                for (int i = 0; i < 3; i++)
+                {
+                    raise(scroll, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, scroll.Height - 20, 0));
+                    raise(scroll, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 5, scroll.Height - 20, 0));
+                }
+                check(scroll.Value == scroll.Maximum, "the scroll bar reaches the last rows");
             }
         }
 

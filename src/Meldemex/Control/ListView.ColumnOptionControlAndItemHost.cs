@@ -437,13 +437,14 @@ public partial class ListView : System.Windows.Forms.Control
             private Rectangle chkVisibilityRect = new Rectangle(0, 0, 0, 0);
             private bool chkVisibilityHover = false;
             private List<ItemHost> itemsVisibility = new List<ItemHost>();
-            private VScrollBar vscVisibility = new VScrollBar();
+            // Maximum is the last top row, so a large change of one lets the thumb reach it.
+            private VScrollBar vscVisibility = new VScrollBar { LargeChange = 1 };
 
             private Rectangle txtFreezeRect = new Rectangle(0, 0, 0, 0);
             private Rectangle chkFreezeRect = new Rectangle(0, 0, 0, 0);
             private bool chkFreezeHover = false;
             private List<ItemHost> itemsFreeze = new List<ItemHost>();
-            private VScrollBar vscFreeze = new VScrollBar();
+            private VScrollBar vscFreeze = new VScrollBar { LargeChange = 1 };
 
             private Rectangle btnRect;
             private bool btnHover = false;
