@@ -339,13 +339,13 @@ namespace AI.Common
             float value1 = (this._centerOfArc.X - this._startUp.X) * (this._centerOfArc.Y - point.Y) - 
                 (this._centerOfArc.Y - this._startUp.Y) * (this._centerOfArc.X - point.X);
             // Cross products decide which side of the start ray and the end ray the point lies on.
-            // The point counts as inside only when it is between the two rays and within the
-            // radius range.
+            // The point counts as inside when it is within the radius range and between the two
+            // rays: on the inner side of both for a span up to 180 degrees, of either beyond it.
             float value2 = (this._centerOfArc.X - this._endUp.X) * (this._centerOfArc.Y - point.Y) -
                 (this._centerOfArc.Y - this._endUp.Y) * (this._centerOfArc.X - point.X);
             // 3. 返回判断结果
             return pointRadius >= this._startRadius && pointRadius <= this._startRadius + this._radiusSpan &&
-                value1 <= 0 && value2 >= 0;
+                (this._angleSpan <= 180 ? value1 <= 0 && value2 >= 0 : value1 <= 0 || value2 >= 0);
         }
         public override void DragWholeGeometry(Point2D dragStartPoint, Point2D dragEndPoint)
         {

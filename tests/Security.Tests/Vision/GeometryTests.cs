@@ -143,6 +143,10 @@ public class GeometryTests
         // Negative spans at construction cover the same ring: from 90 back to 30, from 20 in to 10.
         var turned = new Sector(P(0, 0), 90, -60, 20, -10);
         Assert.Equal((30f, 60f, 10f, 10f), (turned.StartAngle, turned.AngleSpan, turned.StartRadius, turned.RadiusSpan));
+        // Beyond 180 degrees the sector is wider than a half plane: 0 to 270 holds 45, not 315.
+        var wide = new Sector(P(0, 0), 0, 270, 10, 10);
+        Assert.True(wide.InShape(P(10, -10)));
+        Assert.False(wide.InShape(P(10, 10)));
     }
 
     [Fact]
